@@ -1,0 +1,9 @@
+namespace ValriNex.Manager
+{
+    public class DailyPatternManager : AbstractManager
+    {
+        public DailyPatternManager() : base("DailyPattern")
+        {
+        }
+    }
+}

@@ -1,0 +1,152 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace Infragistics.Controls.Description
+{
+    [DontHide]
+    [DontObfuscate]
+    public abstract class ScatterTriangulationSeriesDescription : SeriesDescription
+    {
+        private string _xMemberPath;
+        private string _yMemberPath;
+        private string _xAxisRef;
+        private string _yAxisRef;
+        private string _trianglesSourceRef;
+        private string _triangleVertexMemberPath1;
+        private string _triangleVertexMemberPath2;
+        private string _triangleVertexMemberPath3;
+        private string _triangulationStatusChanged;
+
+        public override string Type
+        {
+            get { return "ScatterTriangulationSeries"; }
+        }
+
+        [ClientName("xMemberPath")]
+        public string XMemberPath
+        {
+            get
+            {
+                return _xMemberPath;
+            }
+            set
+            {
+                _xMemberPath = value;
+                MarkDirty("XMemberPath");
+            }
+        }
+
+        [ClientName("yMemberPath")]
+        public string YMemberPath
+        {
+            get
+            {
+                return _yMemberPath;
+            }
+            set
+            {
+                _yMemberPath = value;
+                MarkDirty("YMemberPath");
+            }
+        }
+
+        [ClientName("xAxisRef")]
+        public string XAxisRef
+        {
+            get
+            {
+                return _xAxisRef;
+            }
+            set
+            {
+                _xAxisRef = value;
+                MarkDirty("XAxisRef");
+            }
+        }
+
+        [ClientName("yAxisRef")]
+        public string YAxisRef
+        {
+            get
+            {
+                return _yAxisRef;
+            }
+            set
+            {
+                _yAxisRef = value;
+                MarkDirty("YAxisRef");
+            }
+        }
+
+        [ClientName("trianglesSourceRef")]
+        public string TrianglesSourceRef
+        {
+            get
+            {
+                return _trianglesSourceRef;
+            }
+            set
+            {
+                _trianglesSourceRef = value;
+                MarkDirty("TrianglesSourceRef");
+            }
+        }
+
+        [ClientName("triangleVertexMemberPath1")]
+        public string TriangleVertexMemberPath1
+        {
+            get
+            {
+                return _triangleVertexMemberPath1;
+            }
+            set
+            {
+                _triangleVertexMemberPath1 = value;
+                MarkDirty("TriangleVertexMemberPath1");
+            }
+        }
+
+        [ClientName("triangleVertexMemberPath2")]
+        public string TriangleVertexMemberPath2
+        {
+            get
+            {
+                return _triangleVertexMemberPath2;
+            }
+            set
+            {
+                _triangleVertexMemberPath2 = value;
+                MarkDirty("TriangleVertexMemberPath2");
+            }
+        }
+
+        [ClientName("triangleVertexMemberPath3")]
+        public string TriangleVertexMemberPath3
+        {
+            get
+            {
+                return _triangleVertexMemberPath3;
+            }
+            set
+            {
+                _triangleVertexMemberPath3 = value;
+                MarkDirty("TriangleVertexMemberPath3");
+            }
+        }
+
+        [ClientName("triangulationStatusChangedRef")]
+        [NativeProperty]
+        public string TriangulationStatusChangedRef
+        {
+            get
+            {
+                return _triangulationStatusChanged;
+            }
+            set
+            {
+                _triangulationStatusChanged = value;
+                MarkDirty("TriangulationStatusChangedRef");
+            }
+        }
+    }
+}

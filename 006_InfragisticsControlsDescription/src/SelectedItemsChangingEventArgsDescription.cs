@@ -1,0 +1,31 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace Infragistics.Controls.Description
+{
+    [DontHide]
+    [DontObfuscate]
+    public class SelectedItemsChangingEventArgsDescription : SelectedItemsChangedEventArgsDescription
+    {
+        private bool _cancel;
+
+        public override string Type
+        {
+            get { return "SelectedItemsChangingEventArgs"; }
+        }
+
+        [ClientName("cancel")]
+        public bool Cancel
+        {
+            get
+            {
+                return _cancel;
+            }
+            set
+            {
+                _cancel = value;
+                MarkDirty("Cancel");
+            }
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+
+namespace Infragistics.Controls.Description
+{
+		public class SortIndicatorRenderCompletedEventArgsDescriptionMetadata
+		{
+		#region Fields
+		private static Dictionary<string, string> _metadata;
+		#endregion Fields
+
+		#region Static Methods
+		private static void EnsureMetadata(TypeDescriptionContext context)
+		{
+			if (_metadata == null)
+			{
+				_metadata = new Dictionary<string, string>();
+				FillMetadata(context, _metadata);
+			 }
+		}
+
+		internal static void FillMetadata(TypeDescriptionContext context, Dictionary<string, string> metadata)
+		{
+		}
+		#endregion Static Methods
+
+		#region Public Methods
+		public static void Register(TypeDescriptionContext context)
+		{
+			EnsureMetadata(context);
+			context.RegisterDescriptionConstructor(
+				"SortIndicatorRenderCompletedEventArgs", new Func<object>(() => { return new SortIndicatorRenderCompletedEventArgsDescription(); }));
+			context.Register("SortIndicatorRenderCompletedEventArgs", _metadata);
+		}
+		#endregion Public Methods
+		}
+	}

@@ -1,0 +1,42 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.ComponentModel;
+namespace Infragistics.Controls.Description
+{
+	[DontHide]
+	[DontObfuscate]
+	public partial class StyleSelectorDescription : Description
+	{
+		#region Members
+
+		#endregion //Members
+
+		#region Constructor
+		public StyleSelectorDescription() : base()
+		{
+		}
+		#endregion // Constructor
+		#region Type
+		public virtual string Type
+		{
+			get
+			{
+				return "StyleSelector";
+			}
+		}
+		#endregion //Type
+		#region DescriptionBase
+
+		#endregion // DescriptionBase
+
+
+		#region JsonImplementation
+		// JsonImplementation Region
+		#endregion // JsonImplementation
+
+		#region NativeImplementation
+		// NativeImplementation Region
+		#endregion // NativeImplementation
+
+	}
+}

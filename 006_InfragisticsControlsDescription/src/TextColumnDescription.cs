@@ -1,0 +1,42 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.ComponentModel;
+namespace Infragistics.Controls.Description
+{
+	[DontHide]
+	[DontObfuscate]
+	public partial class TextColumnDescription : ColumnDescription
+	{
+		#region Members
+
+		#endregion //Members
+
+		#region Constructor
+		public TextColumnDescription() : base()
+		{
+		}
+		#endregion // Constructor
+		#region Type
+		public override string Type
+		{
+			get
+			{
+				return "TextColumn";
+			}
+		}
+		#endregion //Type
+		#region DescriptionBase
+
+		#endregion // DescriptionBase
+
+
+		#region JsonImplementation
+		// JsonImplementation Region
+		#endregion // JsonImplementation
+
+		#region NativeImplementation
+		// NativeImplementation Region
+		#endregion // NativeImplementation
+
+	}
+}
