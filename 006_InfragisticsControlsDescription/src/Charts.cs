@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using Infragistics.Controls.Charts;
 using Infragistics.Controls.Gauges;
-using System.Windows.Controls;
 
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Resources;
 using System.ComponentModel;
 using System.Windows;
-using System.Windows.Media;
 using System.Runtime.CompilerServices;
 
 namespace Infragistics.Controls.Description

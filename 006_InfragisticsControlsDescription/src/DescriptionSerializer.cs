@@ -95,7 +95,11 @@ namespace Infragistics.Controls.Description
 
                 var item = obj[key];
 
-                if (item is JsonDictionaryObject)
+                if (item is JsonDictionaryObject && (metadata.KnownType == TypeDescriptionWellKnownType.Point || metadata.KnownType == TypeDescriptionWellKnownType.Size || metadata.KnownType == TypeDescriptionWellKnownType.Rect))
+                {
+                    context.SetDescriptionProperty(desc, key, item);
+                }
+                else if (item is JsonDictionaryObject)
                 {
                     var childObj = (JsonDictionaryObject)item;
                     var desc2 = ConvertObjToDescription(context, childObj, metadata.KnownType);
@@ -384,7 +388,7 @@ namespace Infragistics.Controls.Description
                 case TypeDescriptionWellKnownType.Point:
                 case TypeDescriptionWellKnownType.Size:
                 case TypeDescriptionWellKnownType.Rect:
-                    SerializeHelper(context, (DescriptionTreeNode)value, builder);
+                    builder.Append(System.Text.Json.JsonSerializer.Serialize(value, new System.Text.Json.JsonSerializerOptions { PropertyNamingPolicy = System.Text.Json.JsonNamingPolicy.CamelCase }));
                     break;
             }
         }
@@ -405,7 +409,7 @@ namespace Infragistics.Controls.Description
                     break;
                 case "double":
                 case "number":
-                    builder.Append(((double)v).ToString(CultureInfo.InvariantCulture));
+                    builder.Append(Convert.ToDouble(v).ToString(CultureInfo.InvariantCulture));
                     break;
                 case "int":
                     builder.Append(((int)v).ToString(CultureInfo.InvariantCulture));

@@ -48,7 +48,7 @@ namespace ValriNex.Common
         // 集約例外用
         public static void TraceAggregateException(System.AggregateException ex)
         {
-            if (ex.InnerException != null)
+            if (ex.InnerExceptions.Count == 1)
             {
                 TraceWrite(ex.InnerException);
                 return;

@@ -1,0 +1,9 @@
+namespace ValriNex.Models
+{
+    /// <summary>
+    /// 計算の状態
+    /// </summary>
+    public enum CalculationStatus
+    {
+    }
+}

@@ -1,0 +1,98 @@
+// Stand-in for Aspose.Pdf.Document, PageCollection and Page.
+// Opening, page import and saving are handed on to PDFsharp: the file is read into memory, its pages are listed from a copy
+// opened for import and added pages are imported into a copy opened for editing, which Save writes out.
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.IO;
+
+namespace Aspose.Pdf
+{
+    /// <summary>
+    /// A PDF file held in memory.
+    /// </summary>
+    public class Document
+    {
+        private readonly byte[] content;
+        private PdfDocument source;
+
+        public Document(string filename)
+        {
+            content = File.ReadAllBytes(filename);
+            Target = PdfReader.Open(new MemoryStream(content), PdfDocumentOpenMode.Modify);
+        }
+
+        public PageCollection Pages
+        {
+            get { return new PageCollection(this); }
+        }
+
+        /// <summary>
+        /// The copy that pages are added to.
+        /// </summary>
+        internal PdfDocument Target { get; private set; }
+
+        /// <summary>
+        /// The copy that pages are read from (PDFsharp imports only pages of a document opened for import).
+        /// </summary>
+        internal PdfDocument Source
+        {
+            get { return source ??= PdfReader.Open(new MemoryStream(content), PdfDocumentOpenMode.Import); }
+        }
+
+        public void Save(string outputFileName)
+        {
+            var saved = new MemoryStream();
+            Target.Save(saved, false);
+            File.WriteAllBytes(outputFileName, saved.ToArray());
+            // PDFsharp saves a document once; go on with the saved pages.
+            Target = PdfReader.Open(new MemoryStream(saved.ToArray()), PdfDocumentOpenMode.Modify);
+        }
+    }
+
+    /// <summary>
+    /// The pages of a document.
+    /// </summary>
+    public class PageCollection : IEnumerable<Page>
+    {
+        private readonly Document document;
+
+        internal PageCollection(Document document)
+        {
+            this.document = document;
+        }
+
+        /// <summary>
+        /// Adds a copy of a page of another document at the end.
+        /// </summary>
+        public Page Add(Page page)
+        {
+            return new Page(document.Target.AddPage(page.PdfPage));
+        }
+
+        public IEnumerator<Page> GetEnumerator()
+        {
+            return document.Source.Pages.Cast<PdfPage>().Select(x => new Page(x)).ToList().GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+    }
+
+    /// <summary>
+    /// A page of a document.
+    /// </summary>
+    public class Page
+    {
+        internal Page(PdfPage page)
+        {
+            PdfPage = page;
+        }
+
+        internal PdfPage PdfPage { get; }
+    }
+}
