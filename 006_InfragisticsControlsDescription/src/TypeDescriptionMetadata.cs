@@ -7,7 +7,8 @@ namespace Infragistics.Controls.Description
 	/// The parsed form of one metadata string, which reads
 	/// <c>(platform:Name/Transform,...)KnownType:SpecificExternalType:SpecificType:CollectionElementType</c>,
 	/// e.g. <c>(w:Width/DimensionTransform)String</c> or <c>Collection:Column:GridColumnsCollection:Column</c>.
-	/// The platform part and the trailing parts are optional; an empty part means none.
+	/// The platform part and the trailing parts are optional; an empty part means none, and a missing
+	/// SpecificType is the SpecificExternalType (so <c>Array:string</c> holds strings).
 	/// </summary>
 	[DontObfuscate]
 	public class TypeDescriptionMetadata
@@ -60,7 +61,7 @@ namespace Infragistics.Controls.Description
 			}
 			this.KnownType = knownType;
 			this.SpecificExternalType = GetPart(parts, 1);
-			this.SpecificType = GetPart(parts, 2);
+			this.SpecificType = GetPart(parts, 2) ?? this.SpecificExternalType;
 			this.CollectionElementType = GetPart(parts, 3);
 		}
 		#endregion //Constructor
@@ -83,7 +84,7 @@ namespace Infragistics.Controls.Description
 		public string SpecificExternalType { get; private set; }
 
 		/// <summary>
-		/// Gets the type of the value on the platform (e.g. an enum or collection type).
+		/// Gets the type of the value on the platform (e.g. an enum or collection type); if the metadata names none, the SpecificExternalType.
 		/// </summary>
 		public string SpecificType { get; private set; }
 

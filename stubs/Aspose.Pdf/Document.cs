@@ -15,13 +15,13 @@ namespace Aspose.Pdf
     /// </summary>
     public class Document
     {
-        private readonly byte[] content;
+        private byte[] content;
+        private PdfDocument target;
         private PdfDocument source;
 
         public Document(string filename)
         {
             content = File.ReadAllBytes(filename);
-            Target = PdfReader.Open(new MemoryStream(content), PdfDocumentOpenMode.Modify);
         }
 
         public PageCollection Pages
@@ -32,7 +32,10 @@ namespace Aspose.Pdf
         /// <summary>
         /// The copy that pages are added to.
         /// </summary>
-        internal PdfDocument Target { get; private set; }
+        internal PdfDocument Target
+        {
+            get { return target ??= PdfReader.Open(new MemoryStream(content), PdfDocumentOpenMode.Modify); }
+        }
 
         /// <summary>
         /// The copy that pages are read from (PDFsharp imports only pages of a document opened for import).
@@ -46,9 +49,11 @@ namespace Aspose.Pdf
         {
             var saved = new MemoryStream();
             Target.Save(saved, false);
-            File.WriteAllBytes(outputFileName, saved.ToArray());
-            // PDFsharp saves a document once; go on with the saved pages.
-            Target = PdfReader.Open(new MemoryStream(saved.ToArray()), PdfDocumentOpenMode.Modify);
+            content = saved.ToArray();
+            File.WriteAllBytes(outputFileName, content);
+            // PDFsharp saves a document once; go on from the saved file.
+            target = null;
+            source = null;
         }
     }
 

@@ -7,6 +7,7 @@ using System.Linq;
 using Aspose.Words.Saving;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
+using DW = DocumentFormat.OpenXml.Drawing.Wordprocessing;
 using W = DocumentFormat.OpenXml.Wordprocessing;
 
 namespace Aspose.Words
@@ -129,11 +130,17 @@ namespace Aspose.Words
         }
 
         /// <summary>
-        /// Copies the parts and links that an element from another document refers to and points the element at the copies.
+        /// Copies the parts and links that an element from another document refers to and points the element at the copies;
+        /// its drawings get ids not yet used here.
         /// </summary>
         internal void Import(OpenXmlElement element, Document from)
         {
             const string RelationshipNamespace = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
+            var drawingId = Body.Descendants<DW.DocProperties>().Select(x => x.Id.Value).DefaultIfEmpty(0u).Max();
+            foreach (var drawing in element.Descendants<DW.DocProperties>())
+            {
+                drawing.Id = ++drawingId;
+            }
             foreach (var x in element.Descendants().Prepend(element).ToList())
             {
                 foreach (var attribute in x.GetAttributes().Where(a => a.NamespaceUri == RelationshipNamespace))

@@ -158,11 +158,6 @@ namespace Aspose.Words
             this.nodes = nodes;
         }
 
-        public int Count
-        {
-            get { return nodes.Count; }
-        }
-
         public Node this[int index]
         {
             get { return index >= 0 && index < nodes.Count ? nodes[index] : null; }

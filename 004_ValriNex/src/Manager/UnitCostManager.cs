@@ -32,9 +32,9 @@ namespace ValriNex.Manager
                     string[] values = line.Split(',');
                     CostSetting.UnitCostSetting.CostSettingList.Where(x => x.EquipmentID == values[2]).Iterate(CostSetting =>
                     {
-                        CostSetting.EquipmentCost = Double.Parse(values[3]);
-                        CostSetting.MaterialCost = Double.Parse(values[4]);
-                        CostSetting.InstallCost = Double.Parse(values[5]);
+                        CostSetting.EquipmentCost = values[3].ConvertToDouble();
+                        CostSetting.MaterialCost = values[4].ConvertToDouble();
+                        CostSetting.InstallCost = values[5].ConvertToDouble();
                     });
                     if ((UnitCostTypes)Enum.Parse(typeof(UnitCostTypes), values[1]) == UnitCostTypes.LocalSupply)
                     {

@@ -37,7 +37,7 @@ namespace ValriNex.Entity.ProjectGroup
         /// 表示するかどうか
         /// </summary>
         [DefaultValue(true)]
-        public bool Visibled { get; set; }
+        public bool Visibled { get; set; } = true;
 
         public LocalSupplyDevice Clone()
         {

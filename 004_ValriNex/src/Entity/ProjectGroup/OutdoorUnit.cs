@@ -85,7 +85,7 @@ namespace ValriNex.Entity.ProjectGroup
 
         /// <summary>指定費用がセットされているか</summary>
         [DefaultValue(true)]
-        public bool SetCost { get; set; }
+        public bool SetCost { get; set; } = true;
 
         /// <summary>グループ等で使用する略名を取得する、設定する</summary>
         [DefaultValue("")]

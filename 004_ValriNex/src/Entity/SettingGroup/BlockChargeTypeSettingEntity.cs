@@ -51,7 +51,7 @@ namespace ValriNex.Entity.SettingGroup
         {
             try
             {
-                QuantityConsumedAccountEntity setAccountInformation = this.QuantityConsumedAccountList.Find(this.IsSearchAccount);
+                QuantityConsumedAccountEntity setAccountInformation = this.QuantityConsumedAccountList.Find(x => x.No == account.No);
                 setAccountInformation.QuantityConsumedStart = account.QuantityConsumedStart;
                 setAccountInformation.No = account.No;
                 setAccountInformation.QuantityConsumedEnd = account.QuantityConsumedEnd;

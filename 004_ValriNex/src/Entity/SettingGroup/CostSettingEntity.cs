@@ -92,7 +92,7 @@ namespace ValriNex.Entity.SettingGroup
                 }
 
             }
-            this.UnitCostSetting.CostSettingList = this.UnitCostSetting.CostSettingList.OrderBy(x => x.EquipmentID).ThenBy(x => x.EquipmentType).ThenBy(x => x.Region).ToList();
+            this.UnitCostSetting.CostSettingList = this.UnitCostSetting.CostSettingList.OrderBy(x => x.Region).ThenBy(x => x.EquipmentType).ThenBy(x => x.EquipmentID).ToList();
         }
 
         private void UnitListCheck(UnitCostTypes costType, AbstractUnit unit)

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 
 using ValriNex.Models;
-using ValriNex.Utilities;
 
 namespace ValriNex.Entity.SettingGroup
 {

@@ -1,0 +1,10 @@
+namespace ValriNex
+{
+    /// <summary>
+    /// First day of the week
+    /// </summary>
+    public enum DayOfWeekSetting
+    {
+        Monday = 0,
+    }
+}

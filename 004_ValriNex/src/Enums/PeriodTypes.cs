@@ -1,0 +1,10 @@
+namespace ValriNex
+{
+    /// <summary>
+    /// Billing period of the block tariff
+    /// </summary>
+    public enum PeriodTypes
+    {
+        BiMonthly = 0,
+    }
+}

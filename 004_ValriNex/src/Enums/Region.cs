@@ -1,0 +1,10 @@
+namespace ValriNex
+{
+    /// <summary>
+    /// Sales region
+    /// </summary>
+    public enum Region
+    {
+        Europe = 0,
+    }
+}

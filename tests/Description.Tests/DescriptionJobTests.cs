@@ -1,0 +1,157 @@
+using System.Collections.Generic;
+using System.Linq;
+using Infragistics.Controls.Description;
+using Xunit;
+
+namespace DescriptionFramework.Tests
+{
+	// The four jobs of the description framework, each through the classes as a program joins them.
+	public class DescriptionJobTests
+	{
+		internal static TypeDescriptionContext CreateContext()
+		{
+			var context = new TypeDescriptionContext();
+			LiveGridDescriptionMetadata.Register(context);
+			TextColumnDescriptionMetadata.Register(context);
+			TemplateColumnDescriptionMetadata.Register(context);
+			DataChartFinancialIndicatorsDescriptionModule.Register(context);
+			ShapeDataSourceDescriptionMetadata.Register(context);
+			return context;
+		}
+
+		internal static LiveGridDescription CreateGrid()
+		{
+			var grid = new LiveGridDescription();
+			grid.RowHeight = 30;
+			grid.DefaultColumnMinWidth = 12.5;
+			grid.AutoGenerateColumns = false;
+			grid.HeaderBackground = "#336699";
+			grid.PrimaryKey = new[] { "Id" };
+			grid.Columns = new ColumnDescription[]
+			{
+				new TextColumnDescription { Name = "id" },
+				new TemplateColumnDescription { Name = "action", CellUpdatingRef = "onActionCell" },
+			};
+			return grid;
+		}
+
+		// No chart description that holds series exists in the library (DataChart is registered by its module with
+		// no class behind it), so the series is serialized on its own.
+		internal static ChaikinOscillatorIndicatorDescription CreateSeries()
+		{
+			return new ChaikinOscillatorIndicatorDescription { Name = "chaikin", ShortPeriod = 3, LongPeriod = 10 };
+		}
+
+		[Fact]
+		public void RegisterMetadata_ModuleFillsContextWithEachTypesProperties()
+		{
+			var context = new TypeDescriptionContext();
+
+			DataChartFinancialIndicatorsDescriptionModule.Register(context);
+			LiveGridDescriptionMetadata.Register(context);
+
+			var shortPeriod = context.GetMetadata("ChaikinOscillatorIndicator", "ShortPeriod");
+			Assert.Equal(TypeDescriptionWellKnownType.Number, shortPeriod.KnownType);
+			Assert.Equal("int", shortPeriod.SpecificExternalType);
+			Assert.Equal(TypeDescriptionWellKnownType.Number, context.GetMetadata("DetrendedPriceOscillatorIndicator", "Period").KnownType);
+			Assert.IsType<ChaikinOscillatorIndicatorDescription>(context.CreateDescriptionForType("ChaikinOscillatorIndicator"));
+			var columns = context.GetMetadata("LiveGrid", "Columns");
+			Assert.Equal(TypeDescriptionWellKnownType.Collection, columns.KnownType);
+			Assert.Equal("Column", columns.CollectionElementType);
+			Assert.Equal("ItemsSource", context.GetMetadata("LiveGrid", "DataSourceRef").GetPlatformName(TypeDescriptionPlatform.WPF));
+			Assert.Null(context.GetMetadata("LiveGrid", "NoSuchProperty"));
+			Assert.Null(context.CreateDescriptionForType("NoSuchType"));
+		}
+
+		[Fact]
+		public void Serialize_GridWithColumnsAndSeries_WritesTheirProperties()
+		{
+			var context = CreateContext();
+			var serializer = new DescriptionSerializer();
+
+			string grid = serializer.Serialize(context, CreateGrid());
+			string series = serializer.Serialize(context, CreateSeries());
+
+			Assert.Contains("\"type\": \"LiveGrid\"", grid);
+			Assert.Contains("\"rowHeight\": 30,", grid);
+			Assert.Contains("\"defaultColumnMinWidth\": 12.5,", grid);
+			Assert.Contains("\"autoGenerateColumns\": false,", grid);
+			Assert.Contains("\"headerBackground\": \"#336699\",", grid);
+			Assert.Contains("\"primaryKey\": [\"Id\"],", grid);
+			Assert.Contains("\"type\": \"TextColumn\"", grid);
+			Assert.Contains("\"type\": \"TemplateColumn\"", grid);
+			Assert.Contains("\"cellUpdatingRef\": \"onActionCell\",", grid);
+			Assert.Contains("\"name\": \"action\",", grid);
+			Assert.DoesNotContain("headerHeight", grid);
+
+			Assert.Contains("\"type\": \"ChaikinOscillatorIndicator\"", series);
+			Assert.Contains("\"shortPeriod\": 3,", series);
+			Assert.Contains("\"longPeriod\": 10,", series);
+		}
+
+		[Fact]
+		public void Deserialize_SerializedJson_GivesEqualDescription_AndReportsUnknownType()
+		{
+			var context = CreateContext();
+			var serializer = new DescriptionSerializer();
+			string gridJson = serializer.Serialize(context, CreateGrid());
+			string seriesJson = serializer.Serialize(context, CreateSeries());
+
+			var gridResult = serializer.Deserialize(context, gridJson);
+			var seriesResult = serializer.Deserialize(context, seriesJson);
+
+			Assert.Empty(gridResult.Warnings);
+			Assert.Empty(seriesResult.Warnings);
+			var grid = Assert.IsType<LiveGridDescription>(gridResult.Result);
+			Assert.Equal(30, grid.RowHeight);
+			Assert.Equal("onActionCell", Assert.IsType<TemplateColumnDescription>(grid.Columns[1]).CellUpdatingRef);
+			Assert.Equal(gridJson, serializer.Serialize(context, grid));
+			Assert.Equal(seriesJson, serializer.Serialize(context, seriesResult.Result));
+
+			var unknown = serializer.Deserialize(context,
+				"{ \"type\": \"LiveGrid\", \"columns\": [ { \"type\": \"SparkColumn\", \"name\": \"x\" } ] }");
+			Assert.Contains(unknown.Warnings, w => w.Contains("SparkColumn"));
+			Assert.Null(((LiveGridDescription)unknown.Result).Columns[0]);
+			Assert.Null(serializer.Deserialize(context, "{ \"type\": \"SparkGrid\" }").Result);
+		}
+
+		[Fact]
+		public void Diff_TwoTrees_GiveInsertUpdateRemoveAndResetActions()
+		{
+			var context = CreateContext();
+			var before = new LiveGridDescription();
+			before.RowHeight = 30;
+			before.HeaderBackground = "red";
+			before.Columns = new ColumnDescription[] { new TextColumnDescription { Name = "a" }, new TextColumnDescription { Name = "b" } };
+			var after = new LiveGridDescription();
+			after.RowHeight = 40;
+			after.Columns = new ColumnDescription[] { new TextColumnDescription { Name = "a" }, new TextColumnDescription { Name = "c" } };
+
+			var actions = DescriptionTreeReconciler.DiffTrees(
+				DescriptionTreeBuilder.CreateTree(context, before),
+				DescriptionTreeBuilder.CreateTree(context, after));
+
+			Assert.Equal(
+				new[]
+				{
+					"ResetProperty HeaderBackground red>",
+					"UpdateProperty RowHeight 30>40",
+					"RemoveItem Columns b@1",
+					"InsertItem Columns c@1",
+				},
+				actions.Select(Describe).ToArray());
+		}
+
+		static string Describe(DescriptionTreeAction action)
+		{
+			switch (action.ActionType)
+			{
+				case DescriptionTreeActionType.RemoveItem:
+					return "RemoveItem " + action.PropertyName + " " + ((DescriptionTreeNode)action.OldValue).Get("Name").Value + "@" + action.OldIndex;
+				case DescriptionTreeActionType.InsertItem:
+					return "InsertItem " + action.PropertyName + " " + ((DescriptionTreeNode)action.NewValue).Get("Name").Value + "@" + action.NewIndex;
+			}
+			return action.ActionType + " " + action.PropertyName + " " + action.OldValue + ">" + action.NewValue;
+		}
+	}
+}
