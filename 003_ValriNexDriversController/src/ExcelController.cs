@@ -387,7 +387,7 @@ namespace ValriNex.Drivers.Controller
         public void SetColumnWidth(int firstIndex, int lastIndex, float width)
         {
             _workSheet.Cells
-                .CreateRange(GetExcelRangeName(firstIndex, 0, lastIndex, 0))
+                .CreateRange(GetExcelRangeName(0, firstIndex, 0, lastIndex))
                 .ColumnWidth = width;
         }
 
@@ -401,7 +401,7 @@ namespace ValriNex.Drivers.Controller
         public void SetRowHeight(int firstIndex, int lastIndex, float height)
         {
             _workSheet.Cells
-                .CreateRange(GetExcelRangeName(0, firstIndex, 0, lastIndex))
+                .CreateRange(GetExcelRangeName(firstIndex, 0, lastIndex, 0))
                 .RowHeight = height;
         }
 
@@ -636,7 +636,7 @@ namespace ValriNex.Drivers.Controller
                                          int finalRow, int finalColumn)
         {
             string start = GetExcelCellName(startRow, startColumn);
-            string final = GetExcelCellName((finalRow - startRow) + 1, (finalColumn - startColumn) + 1);
+            string final = GetExcelCellName(finalRow, finalColumn);
 
             return start + ":" + final;
         }
