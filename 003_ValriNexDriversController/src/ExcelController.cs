@@ -221,7 +221,7 @@ namespace ValriNex.Drivers.Controller
             var dr = de.Cells.CreateRange(name);
 
             // 範囲を指定
-            sr.Copy(dr);
+            dr.Copy(sr);
 
             // ページ設定
 
