@@ -3,7 +3,7 @@ namespace Infragistics.Controls.Description
 {
 	/// <summary>
 	/// Represents a client description for the corresponding type.
-	/// Only its type name is described here: the control it stands for is not part of this library.
+	/// It adds only its type name to what DefinitionBaseDescription describes.
 	/// </summary>
 	[DontHide]
 	[DontObfuscate]
