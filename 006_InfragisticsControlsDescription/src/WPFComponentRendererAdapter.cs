@@ -155,9 +155,9 @@ namespace Infragistics.Controls.Description
 				info.SetValue(owner, info.PropertyType.IsValueType ? Activator.CreateInstance(info.PropertyType) : null, null);
 				return;
 			}
-			if (info != null && info.GetValue(owner, null) is IList)
+			if (info != null && info.GetValue(owner, null) is IList list)
 			{
-				((IList)info.GetValue(owner, null)).Clear();
+				list.Clear();
 				return;
 			}
 

@@ -85,7 +85,7 @@ namespace Aspose.Cells
             }
             set
             {
-                var cell = Find() ?? (sheet.GetRow(row) ?? sheet.CreateRow(row)).CreateCell(column);
+                var cell = FindOrCreate();
                 if (cell.CellType == CellType.Formula)
                 {
                     cell.RemoveFormula();
@@ -126,14 +126,18 @@ namespace Aspose.Cells
         /// <summary>Gives the cell this look.</summary>
         public void SetStyle(Style style)
         {
-            var cell = Find() ?? (sheet.GetRow(row) ?? sheet.CreateRow(row)).CreateCell(column);
-            style.Apply(sheet.Workbook, cell);
+            style.Apply(sheet.Workbook, FindOrCreate());
         }
 
         private ICell Find()
         {
             var r = sheet.GetRow(row);
             return r == null ? null : r.GetCell(column);
+        }
+
+        private ICell FindOrCreate()
+        {
+            return Find() ?? (sheet.GetRow(row) ?? sheet.CreateRow(row)).CreateCell(column);
         }
     }
 
