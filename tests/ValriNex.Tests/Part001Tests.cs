@@ -176,8 +176,8 @@ namespace ValriNex.Tests
 
         public Part001EnvironmentTests()
         {
-            // LocalApplicationData is $XDG_DATA_HOME on Linux: keep the real profile untouched
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", temp);
+            // LocalApplicationData is $XDG_DATA_HOME on Linux: keep the real profile untouched; a folder not there yet, as for a new user
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(temp, "local"));
         }
 
         public void Dispose()

@@ -75,12 +75,12 @@ namespace ValriNex.Tests
                 T(1, 2, 10, 5.4),   // Monday, heating
                 T(1, 2, 3, -3.5),   // night set-back slot
                 T(1, 2, 12, 5),     // heating run slot off
-                T(1, 3, 10, 4.6),   // heating
+                T(3, 31, 10, 4.6),  // heating (last day of the window)
                 T(2, 1, 10, 21),    // above heating thermo-off, outside cooling window
                 T(5, 1, 10, 10),    // outside the heating windows
                 T(7, 3, 14, 26),    // cooling
                 T(7, 4, 14, 25.5),  // cooling
-                T(8, 1, 12, 30),    // cooling (cooling run slot on at 12 h)
+                T(8, 31, 12, 30),   // cooling (last day of the window, cooling run slot on at 12 h)
                 T(7, 5, 3, 15),     // below cooling thermo-off
             };
             return project;

@@ -129,7 +129,7 @@ namespace ValriNex.Calculater
 
                 if (weatherData.Temperature <= conditionSetting.HeatingThermoOffTemperature)
                 {
-                    if (conditionSetting.UseAllYearCheck || weatherData.Date.IsBetween(conditionSetting.HeatingRunTimeStart, conditionSetting.HeatingRunTimeEnd, conditionSetting.HeatingRunTimeStart2, conditionSetting.HeatingRunTimeEnd2))
+                    if (conditionSetting.UseAllYearCheck || weatherData.Date.Date.IsBetween(conditionSetting.HeatingRunTimeStart, conditionSetting.HeatingRunTimeEnd, conditionSetting.HeatingRunTimeStart2, conditionSetting.HeatingRunTimeEnd2))
                     {
                         if (heatingRuns.Any(x => x.SpecifiedDay == weatherData.Date.DayOfWeek && x.SpecifiedTime == weatherData.Hour))
                         {
@@ -149,7 +149,7 @@ namespace ValriNex.Calculater
 
                 if (conditionSetting.UseCooling)
                 {
-                    if (weatherData.Temperature >= conditionSetting.CoolingThermoOffTemperature && weatherData.Date.IsBetween(conditionSetting.CoolingRunTimeStart, conditionSetting.CoolingRunTimeEnd, conditionSetting.CoolingRunTimeStart2, conditionSetting.CoolingRunTimeEnd2))
+                    if (weatherData.Temperature >= conditionSetting.CoolingThermoOffTemperature && weatherData.Date.Date.IsBetween(conditionSetting.CoolingRunTimeStart, conditionSetting.CoolingRunTimeEnd, conditionSetting.CoolingRunTimeStart2, conditionSetting.CoolingRunTimeEnd2))
                     {
                         if (coolingRuns.Any(x => x.SpecifiedDay == weatherData.DayOfWeek && x.SpecifiedTime == weatherData.Hour))
                         {

@@ -83,7 +83,7 @@ namespace ValriNex.Common.Utils
         {
             //パスを作成
             var path = Path.Combine(
-                System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData),
+                System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData, System.Environment.SpecialFolderOption.Create),
                 GetAppSetting("Category"),
                 GetProductName());
 
