@@ -99,7 +99,7 @@ namespace Infragistics.Controls.Description
 			sb.AppendLine("");
 			if(this._userValues.Count > 0)
 			{
-				sb.AppendLine("refs: {");
+				sb.AppendLine("\"refs\": {");
 				sb.IncreaseTabLevel();
 				{
 					bool first = true;
@@ -737,7 +737,7 @@ namespace Infragistics.Controls.Description
 
 		private object CoerceToTimeSpan(DescriptionTreeAction action)
 		{
-			return TimeSpan.FromMilliseconds((double)action.NewValue);
+			return TimeSpan.FromMilliseconds(Convert.ToDouble(action.NewValue));
 		}
 
 		private object CoerceToString(DescriptionTreeAction action)

@@ -120,7 +120,7 @@ namespace Infragistics.Controls.Description
 
                     if (metadata.KnownType == TypeDescriptionWellKnownType.Collection)
                     {
-                        xt = metadata.CollectionElementType;
+                        xt = metadata.SpecificExternalType;
                     }
 
                     object[] array = ConvertArrayToDescriptionArray(result, context, childObj, xt);
@@ -251,13 +251,14 @@ namespace Infragistics.Controls.Description
         {
             builder.AppendLine("{");
             builder.IncreaseTabLevel();
-            builder.AppendLine("\"type\": \"" + tree.Type  + "\",");
+            builder.Append("\"type\": \"" + tree.Type  + "\"");
             var items = tree.Items();
             for (int i = 0; i < items.Count; i++)
             {
                 DescriptionPropertyValue item = items[i];
                 SerializeItem(context, tree, item, builder);
             }
+            builder.AppendLine("");
             builder.DecreaseTabLevel();
             builder.AppendLine("}");
         }
@@ -279,11 +280,11 @@ namespace Infragistics.Controls.Description
                 return;
             }
 
+            builder.AppendLine(",");
+
             builder.Append("\"" + Camelize(item.PropertyName) + "\": ");
 
             SerializeValue(context, owner, item, item.Value, builder);
-
-            builder.AppendLine(",");
         }
 
         private void SerializeValue(TypeDescriptionContext context, DescriptionTreeNode owner, DescriptionPropertyValue item, object value, DescriptionSerializerBuilder builder)
@@ -366,7 +367,7 @@ namespace Infragistics.Controls.Description
                 case TypeDescriptionWellKnownType.Collection:
                     builder.Append("[");
                     var arr2 = (object[])item.Value;
-                    var eleType2 = item.Metadata.CollectionElementType;
+                    var eleType2 = item.Metadata.SpecificExternalType;
                     for (int i = 0; i < arr2.Length; i++)
                     {
                         if (i > 0)
@@ -404,7 +405,12 @@ namespace Infragistics.Controls.Description
                     }
                     else
                     {
-                        builder.Append("\"" + ((string)v).Replace("\"", "\\\"") + "\"");
+                        builder.Append("\"");
+                        foreach (char c in (string)v)
+                        {
+                            builder.Append(c == '"' || c == '\\' ? "\\" + c : c < ' ' ? "\\u" + ((int)c).ToString("x4") : c.ToString());
+                        }
+                        builder.Append("\"");
                     }
                     break;
                 case "double":

@@ -6,8 +6,8 @@ using System.Text;
 namespace Infragistics.Controls.Description
 {
 	/// <summary>
-	/// Parses json into <see cref="JsonDictionaryItem"/> nodes. It is lenient in the ways the serializers of this
-	/// library write json: a comma may trail the last member or element, and keys may be unquoted (e.g. <c>refs:</c>).
+	/// Parses json into <see cref="JsonDictionaryItem"/> nodes. It is lenient: a comma may trail the last member or
+	/// element, and keys may be unquoted (e.g. <c>refs:</c>).
 	/// </summary>
 	[DontObfuscate]
 	public class JsonDictionaryParser

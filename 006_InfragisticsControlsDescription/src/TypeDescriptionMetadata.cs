@@ -8,7 +8,8 @@ namespace Infragistics.Controls.Description
 	/// <c>(platform:Name/Transform,...)KnownType:SpecificExternalType:SpecificType:CollectionElementType</c>,
 	/// e.g. <c>(w:Width/DimensionTransform)String</c> or <c>Collection:Column:GridColumnsCollection:Column</c>.
 	/// The platform part and the trailing parts are optional; an empty part means none, and a missing
-	/// SpecificType is the SpecificExternalType (so <c>Array:string</c> holds strings).
+	/// SpecificType is the SpecificExternalType (so <c>Array:string</c> holds strings); an array's missing
+	/// CollectionElementType is its SpecificType.
 	/// </summary>
 	[DontObfuscate]
 	public class TypeDescriptionMetadata
@@ -62,7 +63,7 @@ namespace Infragistics.Controls.Description
 			this.KnownType = knownType;
 			this.SpecificExternalType = GetPart(parts, 1);
 			this.SpecificType = GetPart(parts, 2) ?? this.SpecificExternalType;
-			this.CollectionElementType = GetPart(parts, 3);
+			this.CollectionElementType = GetPart(parts, 3) ?? (knownType == TypeDescriptionWellKnownType.Array ? this.SpecificType : null);
 		}
 		#endregion //Constructor
 
@@ -89,7 +90,7 @@ namespace Infragistics.Controls.Description
 		public string SpecificType { get; private set; }
 
 		/// <summary>
-		/// Gets the element type of a collection.
+		/// Gets the element type of a collection or an array.
 		/// </summary>
 		public string CollectionElementType { get; private set; }
 

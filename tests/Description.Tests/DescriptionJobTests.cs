@@ -16,6 +16,10 @@ namespace DescriptionFramework.Tests
 			TemplateColumnDescriptionMetadata.Register(context);
 			DataChartFinancialIndicatorsDescriptionModule.Register(context);
 			ShapeDataSourceDescriptionMetadata.Register(context);
+			PieChartBaseDescriptionMetadata.Register(context);
+			ScatterTriangulationSeriesDescriptionMetadata.Register(context);
+			context.RegisterDescriptionConstructor("PieChartBase", () => new PieChartDescription());
+			context.RegisterDescriptionConstructor("ScatterTriangulationSeries", () => new HeatSeriesDescription());
 			return context;
 		}
 
@@ -29,7 +33,7 @@ namespace DescriptionFramework.Tests
 			grid.PrimaryKey = new[] { "Id" };
 			grid.Columns = new ColumnDescription[]
 			{
-				new TextColumnDescription { Name = "id" },
+				new TextColumnDescription { Name = "dept\\sales \"id\"\n" },
 				new TemplateColumnDescription { Name = "action", CellUpdatingRef = "onActionCell" },
 			};
 			return grid;
@@ -40,6 +44,25 @@ namespace DescriptionFramework.Tests
 		internal static ChaikinOscillatorIndicatorDescription CreateSeries()
 		{
 			return new ChaikinOscillatorIndicatorDescription { Name = "chaikin", ShortPeriod = 3, LongPeriod = 10 };
+		}
+
+		// The library's pie chart and triangulation series descriptions are abstract: a program describes its own.
+		internal class PieChartDescription : PieChartBaseDescription
+		{
+		}
+
+		internal class HeatSeriesDescription : ScatterTriangulationSeriesDescription
+		{
+		}
+
+		internal static PieChartDescription CreatePieChart()
+		{
+			return new PieChartDescription { ExplodedSlices = new[] { 1, 3 } };
+		}
+
+		internal static HeatSeriesDescription CreateHeatSeries()
+		{
+			return new HeatSeriesDescription { Thickness = 2.5, Brush = "red", TransitionDuration = 500, IsHighlightingEnabled = true, XMemberPath = "X" };
 		}
 
 		[Fact]
@@ -71,22 +94,31 @@ namespace DescriptionFramework.Tests
 
 			string grid = serializer.Serialize(context, CreateGrid());
 			string series = serializer.Serialize(context, CreateSeries());
+			string pie = serializer.Serialize(context, CreatePieChart());
+			string heat = serializer.Serialize(context, CreateHeatSeries());
 
+			var parsed = System.Text.Json.JsonDocument.Parse(grid).RootElement;
+			Assert.Equal("dept\\sales \"id\"\n", parsed.GetProperty("columns")[0].GetProperty("name").GetString());
+			Assert.Contains("\"name\": \"dept\\\\sales \\\"id\\\"\\u000a\"", grid);
+			Assert.Contains("\"explodedSlices\": [1, 3]", pie);
+			Assert.Contains("\"transitionDuration\": 500", heat);
+			Assert.Contains("\"isHighlightingEnabled\": true", heat);
+			Assert.Contains("\"thickness\": 2.5", heat);
 			Assert.Contains("\"type\": \"LiveGrid\"", grid);
 			Assert.Contains("\"rowHeight\": 30,", grid);
 			Assert.Contains("\"defaultColumnMinWidth\": 12.5,", grid);
 			Assert.Contains("\"autoGenerateColumns\": false,", grid);
 			Assert.Contains("\"headerBackground\": \"#336699\",", grid);
-			Assert.Contains("\"primaryKey\": [\"Id\"],", grid);
+			Assert.Contains("\"primaryKey\": [\"Id\"]", grid);
 			Assert.Contains("\"type\": \"TextColumn\"", grid);
 			Assert.Contains("\"type\": \"TemplateColumn\"", grid);
 			Assert.Contains("\"cellUpdatingRef\": \"onActionCell\",", grid);
-			Assert.Contains("\"name\": \"action\",", grid);
+			Assert.Contains("\"name\": \"action\"", grid);
 			Assert.DoesNotContain("headerHeight", grid);
 
 			Assert.Contains("\"type\": \"ChaikinOscillatorIndicator\"", series);
 			Assert.Contains("\"shortPeriod\": 3,", series);
-			Assert.Contains("\"longPeriod\": 10,", series);
+			Assert.Contains("\"longPeriod\": 10", series);
 		}
 
 		[Fact]
@@ -96,14 +128,24 @@ namespace DescriptionFramework.Tests
 			var serializer = new DescriptionSerializer();
 			string gridJson = serializer.Serialize(context, CreateGrid());
 			string seriesJson = serializer.Serialize(context, CreateSeries());
+			string pieJson = serializer.Serialize(context, CreatePieChart());
+			string heatJson = serializer.Serialize(context, CreateHeatSeries());
 
 			var gridResult = serializer.Deserialize(context, gridJson);
 			var seriesResult = serializer.Deserialize(context, seriesJson);
+			var pieResult = serializer.Deserialize(context, pieJson);
+			var heatResult = serializer.Deserialize(context, heatJson);
 
 			Assert.Empty(gridResult.Warnings);
 			Assert.Empty(seriesResult.Warnings);
+			Assert.Empty(pieResult.Warnings);
+			Assert.Empty(heatResult.Warnings);
+			Assert.Equal(new[] { 1, 3 }, Assert.IsType<PieChartDescription>(pieResult.Result).ExplodedSlices);
+			Assert.Equal(2.5, Assert.IsType<HeatSeriesDescription>(heatResult.Result).Thickness);
+			Assert.Equal(heatJson, serializer.Serialize(context, heatResult.Result));
 			var grid = Assert.IsType<LiveGridDescription>(gridResult.Result);
 			Assert.Equal(30, grid.RowHeight);
+			Assert.Equal("dept\\sales \"id\"\n", grid.Columns[0].Name);
 			Assert.Equal("onActionCell", Assert.IsType<TemplateColumnDescription>(grid.Columns[1]).CellUpdatingRef);
 			Assert.Equal(gridJson, serializer.Serialize(context, grid));
 			Assert.Equal(seriesJson, serializer.Serialize(context, seriesResult.Result));

@@ -16,7 +16,7 @@ namespace DescriptionFramework.Tests
 		[InlineData("Columns", "Collection:Column:GridColumnsCollection:Column", TypeDescriptionWellKnownType.Collection, "Column", "GridColumnsCollection", "Column", "Columns", null, "columns")]
 		[InlineData("DataSourceRef", "(w:ItemsSource,wf:ItemsSource)DataRef::object", TypeDescriptionWellKnownType.DataRef, null, "object", null, "ItemsSource", null, "dataSourceRef")]
 		[InlineData("LabelsPosition", "ExportedType:string:LabelsPosition", TypeDescriptionWellKnownType.ExportedType, "string", "LabelsPosition", null, "LabelsPosition", null, "labelsPosition")]
-		[InlineData("PrimaryKey", "Array:string", TypeDescriptionWellKnownType.Array, "string", "string", null, "PrimaryKey", null, "primaryKey")]
+		[InlineData("PrimaryKey", "Array:string", TypeDescriptionWellKnownType.Array, "string", "string", "string", "PrimaryKey", null, "primaryKey")]
 		[InlineData("Gadget", "Gizmo:thing", TypeDescriptionWellKnownType.Unknown, "thing", "thing", null, "Gadget", null, "gadget")]
 		public void Metadata_IsParsedFromItsMiniLanguage(string property, string text, TypeDescriptionWellKnownType knownType,
 			string externalType, string specificType, string elementType, string wpfName, string wpfTransform, string webName)
@@ -91,7 +91,7 @@ namespace DescriptionFramework.Tests
 			string json = serializer.Serialize(context, source);
 			var result = serializer.Deserialize(context, json);
 
-			Assert.Contains("\"worldRect\": {\"left\":-180,\"top\":-90,\"width\":360,\"height\":180.5},", json);
+			Assert.Contains("\"worldRect\": {\"left\":-180,\"top\":-90,\"width\":360,\"height\":180.5}", json);
 			Assert.Empty(result.Warnings);
 			var rect = ((ShapeDataSourceDescription)result.Result).WorldRect;
 			Assert.Equal(new[] { -180.0, -90.0, 360.0, 180.5 }, new[] { rect.Left, rect.Top, rect.Width, rect.Height });
