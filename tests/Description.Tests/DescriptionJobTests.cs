@@ -3,6 +3,9 @@ using System.Linq;
 using Infragistics.Controls.Description;
 using Xunit;
 
+// The metadata classes keep their metadata in statics that registration fills, as one program thread does: no parallel runs.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DescriptionFramework.Tests
 {
 	// The four jobs of the description framework, each through the classes as a program joins them.

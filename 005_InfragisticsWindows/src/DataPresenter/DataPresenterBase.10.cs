@@ -666,7 +666,7 @@ namespace Infragistics.Windows.DataPresenter
             }
             else
             {
-                DynamicResourceString windowTitleBinding = Resources.GetDynamicResourceString( "FieldChooser_Title" );
+                DynamicResourceString windowTitleBinding = Infragistics.Windows.DataPresenter.Resources.GetDynamicResourceString( "FieldChooser_Title" );
                 fieldChooserWindow.SetBinding( ToolWindow.TitleProperty, Utilities.CreateBindingObject( "Value", BindingMode.OneWay, windowTitleBinding ) );
             }
 
@@ -1089,7 +1089,7 @@ namespace Infragistics.Windows.DataPresenter
             if( null != this._currentRecordListControl )
             {
                 // Clearing the panel settings clears the items and their containers
-                this.SetPanelSettings( this._currentRecordListControl, null );
+                SetPanelSettings( this._currentRecordListControl, null );
             }
 		}
 

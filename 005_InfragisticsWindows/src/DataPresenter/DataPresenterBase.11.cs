@@ -10,7 +10,6 @@ using System.Windows.Markup;
 using System.ComponentModel;
 using System.Windows.Controls.Primitives;
 
-using Infragistics.Windows.Shared;
 
 using Infragistics.Collections;
 using Infragistics.Windows.Selection;
@@ -21,7 +20,6 @@ using Infragistics.Windows.Internal;
 
 using Infragistics.Windows.Editors;
 using Infragistics.Windows.Resizing;
-using Infragistics.Windows.Editors.Events;
 using Infragistics.Windows.Automation.Peers.DataPresenter;
 using System.Windows.Automation.Peers;
 using System.Windows.Threading;

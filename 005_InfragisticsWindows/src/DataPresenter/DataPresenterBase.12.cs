@@ -339,7 +339,7 @@ namespace Infragistics.Windows.DataPresenter
 			this.LayoutUpdated -= this.ProcessLayoutUpdatedCallbackList;
 			if (null != this._layoutUpdatedCallbacks && this._layoutUpdatedCallbacks.Count > 0)
 			{
-				GridUtilities.MethodDelegate[] delegatesCopy = this._layoutUpdatedCallbacks.ToArray();
+				GridUtilities.MethodDelegate[] delegatesCopy = this._layoutUpdatedCallbacks.Cast<GridUtilities.MethodDelegate>().ToArray();
 				this._layoutUpdatedCallbacks.Clear();
 
 				// The ordering ranks null entries first and delegates whose target is a
@@ -475,7 +475,7 @@ namespace Infragistics.Windows.DataPresenter
 				// Passing null discards the cached settings for the list control, so the panel is
 				// looked up and cached again on the next VerifyCurrentPanel.
 				currentPanel.InvalidateMeasure();
-				this.SetPanelSettings(this._currentRecordListControl, null);
+				SetPanelSettings(this._currentRecordListControl, null);
 			}
 
 			if (null != DefaultFieldLayout)
@@ -1139,7 +1139,7 @@ namespace Infragistics.Windows.DataPresenter
 				ItemsControl itemsOwner = ItemsControl.GetItemsOwner( itemsPanel );
 				if ( null != itemsOwner )
 				{
-					panelSettings = this.GetPanelSettings( itemsOwner );
+					panelSettings = GetPanelSettings( itemsOwner );
 					// Existing settings with a panel are never overwritten; they are cached only
 					// when absent or without a panel.
 					if ( null == panelSettings || null == panelSettings.Panel )

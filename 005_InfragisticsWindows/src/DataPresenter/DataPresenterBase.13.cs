@@ -25,10 +25,8 @@ namespace Infragistics.Windows.DataPresenter {
     using System.Windows.Interop;
     using System.Windows.Media;
     using Infragistics.Controls;
-    using Infragistics.Utilities;
     using Infragistics.Windows.Commands;
     using Infragistics.Windows.Controls;
-    using Infragistics.Windows.ExpressionEditors;
     using Infragistics.Windows.Resizing;
     using Infragistics.Windows.Scrolling;    
     using Infragistics.Windows.Selection;    
@@ -36,7 +34,6 @@ namespace Infragistics.Windows.DataPresenter {
     using Infragistics.Windows.DataPresenter.Events;
     using Infragistics.Windows.DataPresenter.Internal;
     using Infragistics.Windows.DataSources;
-    using Infragistics.Windows.DataPresenter.Internal.Proxies;    
     using System.Runtime.CompilerServices;
     using Infragistics.Windows.Reporting;
     using System.Windows;
@@ -45,7 +42,6 @@ namespace Infragistics.Windows.DataPresenter {
     using System.Linq;
     using System.Windows.Documents;
     using System.Data.Common;
-    using Infragistics.Documents.Report.Text;
 
 
     /// <summary>
@@ -79,8 +75,8 @@ namespace Infragistics.Windows.DataPresenter {
             // The resource key is the enum member name with UIOperation_ in front, so each
             // UIOperation value needs a matching string resource for the message to name it.
             string operationStringKey = "UIOperation_" + operation.ToString();
-            string message = this.GetString("ExportOperationDisabled_Message", this.GetString(operationStringKey));
-            string caption = this.GetString("ExportOperationDisabled_Title");
+            string message = GetString("ExportOperationDisabled_Message", GetString(operationStringKey));
+            string caption = GetString("ExportOperationDisabled_Title");
 
             // MessageBox.Show blocks until the user closes the dialog, so the false result reaches
             // the caller only after the warning is dismissed.
@@ -593,7 +589,7 @@ namespace Infragistics.Windows.DataPresenter {
         {
             Field field = commandInfo.Parameter as Field;
 
-            return (null != field && AutoFitOptions.None != field.AutoSizeOptionsResolved);
+            return (null != field && FieldAutoSizeOptions.None != field.AutoSizeOptionsResolved);
         }
         #endregion //CanAutoSizeField	
     
@@ -1029,7 +1025,7 @@ namespace Infragistics.Windows.DataPresenter {
                     continue;
 
                 // exclude fields that don't allow for auto sizing
-                if (autoSize && AutoFitOptions.None == currentOtherField.AutoSizeOptionsResolved)
+                if (autoSize && FieldAutoSizeOptions.None == currentOtherField.AutoSizeOptionsResolved)
                     continue;
 
                 Field currHeaderLayoutItem = currentOtherField as Field;
@@ -1273,7 +1269,7 @@ namespace Infragistics.Windows.DataPresenter {
             foreach(Infragistics.Controls.Layouts.Primitives.ILayoutItem currentLayoutItem in layoutManager.LayoutItems)
             {
                 FieldLayoutItemBase fieldLayoutItem = currentLayoutItem as FieldLayoutItemBase;
-                if(fieldLayoutItem == null || fieldLayoutItem.IsLabel || fieldLayoutItem.Visibility == Visibility.Collapsed)
+                if(fieldLayoutItem == null || fieldLayoutItem.IsLabel || currentLayoutItem.Visibility == Visibility.Collapsed)
                     continue;
                 
                 Infragistics.Controls.Layouts.Primitives.IGridBagConstraint constraint = 

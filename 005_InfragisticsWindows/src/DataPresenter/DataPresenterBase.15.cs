@@ -886,7 +886,7 @@ namespace Infragistics.Windows.DataPresenter
 
 			Grid newContentSiteGrid = contentSiteGridVerific as Grid;
 			if (newContentSiteGrid == null)
-				throw new NotSupportedException(this.GetString("LE_NotSupportedException_4", "Grid", "PART_ContentSiteGrid", "DataPresenterBase", contentSiteGridVerific.GetType().Name));
+				throw new NotSupportedException(GetString("LE_NotSupportedException_4", "Grid", "PART_ContentSiteGrid", "DataPresenterBase", contentSiteGridVerific.GetType().Name));
 
 			_contentSiteGrid = newContentSiteGrid;
 

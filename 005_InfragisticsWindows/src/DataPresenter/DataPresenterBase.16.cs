@@ -463,7 +463,7 @@ namespace Infragistics.Windows.DataPresenter
                 {
                     resizingMode = fl.ResizingModeResolved;
 
-                    VirtualizingDataRecordCellPanel vdrcp = this.GetCellPanelForResize( resizableItem, record );
+                    VirtualizingDataRecordCellPanel vdrcp = GetCellPanelForResize( resizableItem, record );
 
                     if ( null != vdrcp )
                     {
@@ -611,7 +611,7 @@ namespace Infragistics.Windows.DataPresenter
             var isLabelPresenterOrLabelContainer = resizableItem is LabelPresenter || resizableItem is FieldGroupLabelPresenter;
             bool isFieldResizing = resizeInXAxis ? fl.IsHorizontal : !fl.IsHorizontal;
 
-            VirtualizingDataRecordCellPanel vdrcp = this.GetCellPanelForResize( resizableItem, record );
+            VirtualizingDataRecordCellPanel vdrcp = GetCellPanelForResize( resizableItem, record );
 
             if ( null == vdrcp )
                 return;

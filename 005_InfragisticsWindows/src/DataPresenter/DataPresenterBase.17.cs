@@ -56,7 +56,7 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 
-			FieldLayout fieldLayout = this.GetFieldLayoutForSelectableItem(item);
+			FieldLayout fieldLayout = GetFieldLayoutForSelectableItem(item);
 
 			if (null != fieldLayout)
 				return fieldLayout.GetSelectionStrategyForItem(item);
@@ -314,7 +314,7 @@ namespace Infragistics.Windows.DataPresenter
 
 			if (cell != null)
 			{
-				Record parentRecord = cell.Record;
+				DataRecord parentRecord = cell.Record;
 
 				if (parentRecord.GetCellClickActionResolved(cell.Field) == CellClickAction.SelectRecord) 
 					return parentRecord;
@@ -672,7 +672,7 @@ namespace Infragistics.Windows.DataPresenter
 
 				else if (routedCommand == DataPresenterCommands.ToggleRecordIsExpanded)
 				{
-					return this.CanToggleIsExpanded(commandInfo);
+					return CanToggleIsExpanded(commandInfo);
 				}
 
 				else if (routedCommand == DataPresenterCommands.AutoSizeField)
@@ -682,12 +682,12 @@ namespace Infragistics.Windows.DataPresenter
 
 				else if (routedCommand == DataPresenterCommands.ToggleCardCollapsedState)
 				{
-					return this.CanToggleCardCollapsedState(commandInfo);
+					return CanToggleCardCollapsedState(commandInfo);
 				}
 
 				else if (routedCommand == DataPresenterCommands.ToggleEmptyCardCellsCollapsedState)
 				{
-					return this.CanToggleEmptyCardCellsCollapsedState(commandInfo);
+					return CanToggleEmptyCardCellsCollapsedState(commandInfo);
 				}
 
 				else if (routedCommand == DataPresenterCommands.FlipOrientation)

@@ -16,7 +16,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.TextFormatting;
 using Infragistics.Windows.Helpers;
-using Infragistics.Windows.Data;
 using System.ComponentModel;
 using Infragistics.Windows.Controls;
 using Infragistics.Windows.Selection;
@@ -698,7 +697,7 @@ namespace Infragistics.Windows.DataPresenter
 		/// <summary>
 		/// Instances of this class are used to notify listeners that the cells in view of the containing DataPresenter have changed.
 		/// </summary>		
-		internal class CellsInViewChangedNotifier : PropertyChangeNotifier
+		internal partial class CellsInViewChangedNotifier : PropertyChangeNotifier
 		{
 			/// <summary>
 			/// Called when the cells in view have been changed.

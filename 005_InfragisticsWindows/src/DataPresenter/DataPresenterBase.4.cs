@@ -290,7 +290,7 @@ namespace Infragistics.Windows.DataPresenter
 			// The text comes from args.Message, read after the handlers ran. The title comes from
 			// the DataErrorMessageTitle resource string. Passing true lets DisplayDataError try
 			// once more on the dispatcher if the first attempt throws.
-			this.DisplayDataError( args.Message, this.GetString( "DataErrorMessageTitle" ),
+			this.DisplayDataError( args.Message, GetString( "DataErrorMessageTitle" ),
 				MessageBoxButton.OK, MessageBoxImage.Information, true );
 		}
 

@@ -1470,7 +1470,7 @@ namespace Infragistics.Windows.DataPresenter
 			}
 			else if (command == DataPresenterCommands.ToggleFieldGroupIsCollapsed)
 			{
-				FieldGroup fieldGroup = this.GetFieldGroup(commandInfo);
+				FieldGroup fieldGroup = GetFieldGroup(commandInfo);
 
 				if (null != fieldGroup)
 				{
@@ -1481,7 +1481,7 @@ namespace Infragistics.Windows.DataPresenter
 			}
 			else if (command == DataPresenterCommands.ToggleRecordIsExpanded)
 			{
-				Record record = this.GetRecord(commandInfo);
+				Record record = GetRecord(commandInfo);
 
 				if (null != record)
 				{
@@ -1532,7 +1532,7 @@ namespace Infragistics.Windows.DataPresenter
 			// Added new CardCollapsed commands
 			else if (command == DataPresenterCommands.ToggleCardCollapsedState)
 			{
-				Record record = this.GetRecord(commandInfo);
+				Record record = GetRecord(commandInfo);
 
 				if (null != record)
 				{
@@ -1543,7 +1543,7 @@ namespace Infragistics.Windows.DataPresenter
 			}
 			else if (command == DataPresenterCommands.ToggleEmptyCardCellsCollapsedState)
 			{
-				Record record = this.GetRecord(commandInfo);
+				Record record = GetRecord(commandInfo);
 
 				if (null != record)
 				{

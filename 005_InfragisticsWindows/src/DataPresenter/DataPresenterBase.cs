@@ -1,12 +1,10 @@
 /*
- * Declares the state of the abstract base control: static identifiers for its routed events,
- * dependency properties and resource keys, plus the instance fields for record management,
+ * Declares the instance state of the abstract base control (its static identifiers for routed
+ * events, dependency properties and resource keys are registered in DataPresenterBase.2.cs):
+ * the fields for record management,
  * activation, selection, scrolling, filtering, history, auto-sizing, export and command
  * bookkeeping. Nothing here runs code, so every field holds its language default or the value
- * written beside it until another member of the class assigns it. Each read-only dependency
- * property pairs a private DependencyPropertyKey, which is needed to set the value, with an
- * identifier that other code uses to read it. The static readonly identifiers have no
- * initializers, so only a static constructor of this class can assign them.
+ * written beside it until another member of the class assigns it.
  */
 using System;
 using System.Collections;
@@ -525,248 +523,51 @@ namespace Infragistics.Windows.DataPresenter
         #region Routed Events
 
         /// <summary>
-        /// Static readonly, so each routed event identifier is shared by all instances and cannot
-        /// change after the static constructor assigns it.
-        /// </summary>
-        public static readonly RoutedEvent AssigningFieldLayoutToItemEvent;
-        public static readonly RoutedEvent QuerySummaryResultEvent;
-        public static readonly RoutedEvent CellActivatedEvent;
-        public static readonly RoutedEvent CellActivatingEvent;
-        public static readonly RoutedEvent CellChangedEvent;
-        public static readonly RoutedEvent CellDeactivatingEvent;
-        public static readonly RoutedEvent CellUpdatingEvent;
-        public static readonly RoutedEvent CellUpdatedEvent;
-        public static readonly RoutedEvent ClipboardCopyingEvent;
-        public static readonly RoutedEvent ClipboardOperationErrorEvent;
-        public static readonly RoutedEvent ClipboardPastingEvent;
-        public static readonly RoutedEvent CrossFieldRecordFilterChangedEvent;
-        public static readonly RoutedEvent CrossFieldRecordFilterChangingEvent;
-        public static readonly RoutedEvent CustomFilterSelectionControlOpeningEvent;
-        public static readonly RoutedEvent DataErrorEvent;
-        public static readonly RoutedEvent DataSourceChangedEvent;
-        public static readonly RoutedEvent DataValueChangedEvent;
-        public static readonly RoutedEvent EditModeEndedEvent;
-        public static readonly RoutedEvent EditModeEndingEvent;
-        public static readonly RoutedEvent EditModeStartedEvent;
-        public static readonly RoutedEvent EditModeStartingEvent;
-        public static readonly RoutedEvent EditModeValidationErrorEvent;
-        public static readonly RoutedEvent ExecutingCommandEvent;
-        public static readonly RoutedEvent ExecutedCommandEvent;
-        public static readonly RoutedEvent FieldChooserOpeningEvent;
-        public static readonly RoutedEvent FieldGroupCollapsedEvent;
-        public static readonly RoutedEvent FieldGroupExpandedEvent;
-        public static readonly RoutedEvent FieldLayoutInitializingEvent;
-        public static readonly RoutedEvent FieldLayoutInitializedEvent;
-        public static readonly RoutedEvent FieldPositionChangedEvent;
-        public static readonly RoutedEvent FieldPositionChangingEvent;
-        public static readonly RoutedEvent GroupingEvent;
-        public static readonly RoutedEvent GroupedEvent;
-        public static readonly RoutedEvent InitializeCellValuePresenterEvent;
-        public static readonly RoutedEvent InitializeRecordEvent;
-        public static readonly RoutedEvent InitializeTemplateAddRecordEvent;
-        public static readonly RoutedEvent RecordActivatedEvent;
-        public static readonly RoutedEvent RecordActivatingEvent;
-        public static readonly RoutedEvent RecordAddingEvent;
-        public static readonly RoutedEvent RecordAddedEvent;
-        public static readonly RoutedEvent RecordCollapsedEvent;
-        public static readonly RoutedEvent RecordCollapsingEvent;
-        public static readonly RoutedEvent RecordDeactivatingEvent;
-        public static readonly RoutedEvent RecordFilterChangedEvent;
-        public static readonly RoutedEvent RecordFilterChangingEvent;
-        public static readonly RoutedEvent RecordFilterDropDownItemInitializingEvent;
-        public static readonly RoutedEvent RecordFilterDropDownOpeningEvent;
-        public static readonly RoutedEvent RecordFilterDropDownPopulatingEvent;
-        public static readonly RoutedEvent RecordFilterDropDownPopulatedEvent;
-        public static readonly RoutedEvent RecordsDeletedEvent;
-        public static readonly RoutedEvent RecordsDeletingEvent;
-        public static readonly RoutedEvent RecordExpandedEvent;
-        public static readonly RoutedEvent RecordExpandingEvent;
-        public static readonly RoutedEvent RecordFixedLocationChangedEvent;
-        public static readonly RoutedEvent RecordFixedLocationChangingEvent;
-        public static readonly RoutedEvent RecordsInViewChangedEvent;
-        public static readonly RoutedEvent RecordUpdateCancelingEvent;
-        public static readonly RoutedEvent RecordUpdateCanceledEvent;
-        public static readonly RoutedEvent RecordUpdatingEvent;
-        public static readonly RoutedEvent RecordUpdatedEvent;
-        public static readonly RoutedEvent SelectedItemsChangedEvent;
-        /// <summary>
-        /// A private instance field of type Type placed among the static routed event identifiers;
-        /// it is not an event identifier.
+        /// A private instance field of type Type; it is not an event identifier.
         /// </summary>
         private Type _selectedItemsChangePending;
-        public static readonly RoutedEvent SelectedItemsChangingEvent;
-        public static readonly RoutedEvent SortingEvent;
-        public static readonly RoutedEvent SortedEvent;
-        public static readonly RoutedEvent SummaryResultChangedEvent;
-        public static readonly RoutedEvent SummarySelectionControlClosedEvent;
-        public static readonly RoutedEvent SummarySelectionControlOpeningEvent;
 
         #endregion //Routed Events
 
         #region Public Properties
 
         /// <summary>
-        /// Dependency property identifiers are static and shared by all instances; the per-instance
-        /// values live in the dependency property system, not in these fields.
-        /// </summary>
-        public static readonly DependencyProperty ActiveDataItemProperty;
-        public static readonly DependencyProperty ActiveCellProperty;
-        /// <summary>
         /// Private instance caches like this one keep a copy of a value beside its dependency
         /// property, so the copy and the property can differ until one of them is updated.
         /// </summary>
         private Cell _cachedLastActiveCell;
-        public static readonly DependencyProperty ActiveRecordProperty;
-        public static readonly DependencyProperty AutoFitProperty;
         private bool? _cachedAutoFit;
-        public static readonly DependencyProperty BindToSampleDataProperty;
-        public static readonly DependencyProperty CalculationAdapterProperty;
         internal IDataPresenterCalculationAdapterInternal _calculationAdapter;
-        public static readonly DependencyProperty CellContainerGenerationModeProperty;
         private CellContainerGenerationMode _cachedCellContainerGenerationMode;
-        public static readonly DependencyProperty ClipboardCellDelimiterProperty;
-        public static readonly DependencyProperty ClipboardCellSeparatorProperty;
-        public static readonly DependencyProperty ClipboardRecordSeparatorProperty;
-        public static readonly DependencyProperty CurrentViewProperty;
-        /// <summary>
-        /// ResourceKey identifiers serve as keys for looking up templates and styles in resource
-        /// dictionaries.
-        /// </summary>
-        public static readonly ResourceKey DataErrorContentTemplateKey;
-        public static readonly ResourceKey DataErrorIconStyleKey;
         private IEqualityComparer<object> _dataItemEqualityComparerResolved;
-        public static readonly DependencyProperty DataItemEqualityComparerProperty;
-        public static readonly DependencyProperty DataSourceProperty;
-        public static readonly DependencyProperty DataSourceResetBehaviorProperty;
-        public static readonly DependencyProperty DropIndicatorClipBehaviorProperty;
         private RecordExportStatus _cachedExportStatus;
-        /// <summary>
-        /// A DependencyPropertyKey comes only from a read-only registration, and SetValue on a
-        /// read-only property needs the key; keeping it private means only this class can set the
-        /// value, while the public identifier allows reading.
-        /// </summary>
-        private static readonly DependencyPropertyKey ExportStatusPropertyKey;
-        public static readonly DependencyProperty ExportStatusProperty;
-        public static readonly ResourceKey FieldChooserButtonStyleKey;
-        public static readonly DependencyProperty FieldLayoutSettingsProperty;
         /// <summary>
         /// Shares the FieldLayoutSettings type with its property, so it can store an instance of
         /// that type separately from the dependency property value.
         /// </summary>
         private FieldLayoutSettings _x_FieldLayoutSettings;
-        public static readonly DependencyProperty FieldSettingsProperty;
         private FieldSettings _x_FieldSettings;
-        public static readonly ResourceKey FilterCellClearButtonStyleKey;
-        public static readonly ResourceKey FilterDropDownLoadingTemplateKey;
-        public static readonly ResourceKey FilterRecordClearButtonStyleKey;
-        public static readonly DependencyProperty GroupByAreaProperty;
-        /// <summary>
-        /// The class's StyleTypedProperty attribute names GroupByAreaFieldLabel as the target type
-        /// for styles assigned through GroupByAreaFieldLabelStyle.
-        /// </summary>
-        public static readonly DependencyProperty GroupByAreaFieldLabelStyleProperty;
-        public static readonly DependencyProperty GroupByAreaFieldLabelStyleSelectorProperty;
-        public static readonly DependencyProperty GroupByAreaLocationProperty;
-        public static readonly DependencyProperty GroupByAreaModeProperty;
-        public static readonly DependencyProperty GroupByAreaMultiProperty;
         /// <summary>
         /// EditorBrowsable(Never) hides this identifier from code completion, but it stays public
         /// and usable.
         /// </summary>
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public static readonly DependencyProperty GroupByAreaStyleProperty;
-        /// <summary>
-        /// The private key and its public identifier below form the same read-only pattern used for
-        /// ExportStatus.
-        /// </summary>
-        private static readonly DependencyPropertyKey IsAsyncDataPendingPropertyKey;
-        public static readonly DependencyProperty IsAsyncDataPendingProperty;
-        private static readonly DependencyPropertyKey IsExportingPropertyKey;
-        public static readonly DependencyProperty IsExportingProperty;
-        public static readonly DependencyProperty IsGroupByAreaExpandedProperty;
-        public static readonly DependencyProperty IsNestedDataDisplayEnabledProperty;
         private bool _cachedIsNestedDataDisplayEnabled;
-        public static readonly DependencyProperty IsSynchronizedWithCurrentItemProperty;
-        public static readonly DependencyProperty IsTouchSupportEnabledProperty;
-        public static readonly DependencyProperty IsUndoEnabledProperty;
-        public static readonly DependencyProperty RecordContainerGenerationModeProperty;
-        public static readonly DependencyProperty RecordLoadModeProperty;
-        private static readonly DependencyPropertyKey RecordsPropertyKey;
-        public static readonly DependencyProperty RecordsProperty;
-        public static readonly DependencyProperty RecordSelectorExtentProperty;
-        public static readonly DependencyProperty RecordSelectorErrorIconExtentProperty;
-        public static readonly DependencyProperty RecordSelectorFixButtonExtentProperty;
-        public static readonly DependencyProperty ReportViewProperty;
-        public static readonly DependencyProperty RecordContainerRetentionModeProperty;
         private RecordContainerRetentionMode _cachedRecordContainerRetentionMode;
-        public static readonly DependencyProperty ScrollBehaviorOnListChangeProperty;
-        public static readonly DependencyProperty ScrollingModeProperty;
-        public static readonly DependencyProperty SelectedDataItemProperty;
-        public static readonly DependencyProperty SelectedDataItemsProperty;
-        public static readonly DependencyProperty SelectedDataItemsScopeProperty;
-        public static readonly DependencyProperty SortRecordsByDataTypeProperty;
-        public static readonly DependencyProperty SummaryCellContainerGenerationModeProperty;
-        public static readonly DependencyProperty SuppressAutoActivationOnRecordDeletionProperty;
-        public static readonly DependencyProperty ThemeProperty;
-        /// <summary>
-        /// Declared among the properties, but it is a RoutedEvent identifier, not a dependency
-        /// property.
-        /// </summary>
-        public static readonly RoutedEvent ThemeChangedEvent;
         /// <summary>
         /// Holds a ResourceDictionary instance, so the dictionary it refers to stays reachable
         /// while the field is set.
         /// </summary>
         private ResourceDictionary _themeRegistered_DP_ResourceSet;
-        public static readonly DependencyProperty UndoLimitProperty;
-        public static readonly DependencyProperty UpdateModeProperty;
-        private static readonly DependencyPropertyKey ViewableRecordsPropertyKey;
-        public static readonly DependencyProperty ViewableRecordsProperty;
         /// <summary>
         /// An int version that wraps past int.MaxValue unless the assembly uses checked arithmetic.
         /// </summary>
         private int _alternateIndexOrderVersion;
-        public static readonly DependencyProperty DataPresenterProperty;
 
         #endregion //Public Properties
 
         #region Internal Properties
 
-        /// <summary>
-        /// The key stays private while the identifier is internal, so code in the assembly can read
-        /// the value but only this class can set it.
-        /// </summary>
-        private static readonly DependencyPropertyKey DataSourceInternalPropertyKey;
-        internal static readonly DependencyProperty DataSourceInternalProperty;
-        internal static readonly DependencyProperty GridMeasureVersionProperty;
-        /// <summary>
-        /// Private and not read-only, so only this class can see the identifier, and any holder of
-        /// it can call SetValue.
-        /// </summary>
-        private static readonly DependencyProperty InternalRecordsProperty;
-        private static readonly DependencyPropertyKey IsScrollingPropertyKey;
-        internal static readonly DependencyProperty IsScrollingProperty;
-        private static readonly DependencyPropertyKey ItemsPanelPropertyKey;
-        internal static readonly DependencyProperty ItemsPanelProperty;
-        internal static readonly DependencyProperty OverallSortVersionProperty;
-        private static readonly DependencyProperty PanelSettingsProperty;
-        private static readonly DependencyPropertyKey RecordNumberVersionPropertyKey;
-        internal static readonly DependencyProperty RecordNumberVersionProperty;
-        private static readonly DependencyPropertyKey RecordsInViewVersionPropertyKey;
-        internal static readonly DependencyProperty RecordsInViewVersionProperty;
-        private static readonly DependencyPropertyKey RenderVersionPropertyKey;
-        internal static readonly DependencyProperty RenderVersionProperty;
-        internal static readonly DependencyProperty ScrollableRecordCountVersionProperty;
-        internal static readonly DependencyProperty ScrollCountRecalcVersionProperty;
-        internal static readonly DependencyProperty ScrollVersionProperty;
-        /// <summary>
-        /// Both the key and the identifier are private, so only this class can read or set the
-        /// scroll bar visibility values.
-        /// </summary>
-        private static readonly DependencyPropertyKey HorizontalScrollBarVisibilityPropertyKey;
-        private static readonly DependencyProperty HorizontalScrollBarVisibilityProperty;
-        private static readonly DependencyPropertyKey VerticalScrollBarVisibilityPropertyKey;
-        private static readonly DependencyProperty VerticalScrollBarVisibilityProperty;
 
         #endregion //Internal Properties
     }

@@ -75,14 +75,6 @@ namespace Infragistics.Windows.DataPresenter
  
         #region CellValuePresenterStyle
 
-		/// <summary>
-		/// Identifies the <see cref="CellValuePresenterStyle"/> dependency property
-		/// </summary>
-		/// <seealso cref="CellValuePresenterStyle"/>
-        public static readonly DependencyProperty CellValuePresenterStyleProperty = DependencyProperty.Register("CellValuePresenterStyle", typeof(Style), typeof(Field),
-            new FrameworkPropertyMetadata(null,
-                new PropertyChangedCallback(Field.OnCellValuePresenterStyleChanged)));
-
         private static void OnCellValuePresenterStyleChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
         {
             Field item = target as Field;
@@ -722,12 +714,6 @@ namespace Infragistics.Windows.DataPresenter
 		#region EditorStyle
 
 		/// <summary>
-		/// Identifies the <see cref="EditorStyle"/> dependency property
-		/// </summary>
-		/// <seealso cref="EditorStyle"/>
-		public static readonly DependencyProperty EditorStyleProperty = DependencyProperty.Register("EditorStyle", typeof(Style), typeof(Field), new FrameworkPropertyMetadata(null, new PropertyChangedCallback(Field.OnEditorStyleChanged)));
-
-		/// <summary>
 		/// Gets/sets the Style that will be used for the cells in this field.
 		/// </summary>
 		[Description("Description")]
@@ -746,12 +732,6 @@ namespace Infragistics.Windows.DataPresenter
 		#endregion //EditorStyle
 
 		#region EditorType
-
-		/// <summary>
-		/// Identifies the <see cref="EditorType"/> dependency property
-		/// </summary>
-		/// <seealso cref="EditorType"/>
-		public static readonly DependencyProperty EditorTypeProperty = DependencyProperty.Register("EditorType", typeof(Type), typeof(Field), new FrameworkPropertyMetadata(null, new PropertyChangedCallback(Field.OnEditorTypeChanged)));
 
 		/// <summary>
 		/// Gets/sets the FieldEditType that will be used for the cellss in this field.
@@ -854,12 +834,6 @@ namespace Infragistics.Windows.DataPresenter
 		#endregion //EditorTypeResolved
 
 		#region EditAsType
-
-		/// <summary>
-		/// Identifies the <see cref="EditAsType"/> dependency property
-		/// </summary>
-		/// <seealso cref="EditAsType"/>
-		public static readonly DependencyProperty EditAsTypeProperty = DependencyProperty.Register("EditAsType", typeof(Type), typeof(Field), new FrameworkPropertyMetadata(null, new PropertyChangedCallback(Field.OnEditAsTypeChanged)));
 
 		/// <summary>
 		/// Gets/sets the data that will be used for editing cells in this field.
@@ -1094,15 +1068,6 @@ namespace Infragistics.Windows.DataPresenter
 		#endregion //ExpandableFieldRecordHeaderDisplayModeResolved
 
 		#region ExpandGroupByRecordsByDefault
-
-		/// <summary>
-		/// Identifies the <see cref="ExpandGroupByRecordsByDefault"/> dependency property
-		/// </summary>
-		/// <seealso cref="ExpandGroupByRecordsByDefault"/>
-		public static readonly DependencyProperty ExpandGroupByRecordsByDefaultProperty = DependencyProperty.Register("ExpandGroupByRecordsByDefault", 
-            typeof(Nullable<bool>), typeof(Field),
-			new FrameworkPropertyMetadata((Nullable<bool>)null,
-            new PropertyChangedCallback(Field.OnExpandGroupByRecordsByDefaultChanged)));
 
         private static void OnExpandGroupByRecordsByDefaultChanged( DependencyObject target, DependencyPropertyChangedEventArgs e )
         {

@@ -23,7 +23,6 @@ using System.Windows.Input;
 using Infragistics.Windows.Controls;
 using Infragistics.Windows.DataPresenter.Internal;
 using Infragistics.Windows.DataPresenter.Events;
-using Infragistics.Windows.Design;
 using Infragistics.Windows.Editors;
 using Infragistics.Windows.Helpers;
 using Infragistics.Windows.Internal;

@@ -133,32 +133,11 @@ namespace Infragistics.Windows.DataPresenter
                 new FrameworkPropertyMetadata(
                     new PropertyChangedCallback(OnCellValuePresenterStyleChanged)));
 
-            // Converter, ConverterCulture and ConverterParameter each have their own changed
-            // callback, so a change to any one of the three is reported separately.
-            ConverterProperty = DependencyProperty.Register("Converter",
-                typeof(IValueConverter), typeof(Field), new FrameworkPropertyMetadata(
-                    null,
-                    new PropertyChangedCallback(OnConverterChanged)));
-
-            ConverterCultureProperty = DependencyProperty.Register("ConverterCulture",
-                typeof(CultureInfo), typeof(Field), new FrameworkPropertyMetadata(
-                    null,
-                    new PropertyChangedCallback(OnConverterCultureChanged)));
-
-            // The overload that takes only a callback sets no default, so the default is null,
-            // which is the default for a property of type object.
-            ConverterParameterProperty = DependencyProperty.Register("ConverterParameter",
-                typeof(object), typeof(Field), new FrameworkPropertyMetadata(
-                    new PropertyChangedCallback(OnConverterParameterChanged)));
-
             // DataType has a validate callback but no change callback. OnValidateDataType runs on
             // every assignment, including those made by the constructors. WPF throws
             // ArgumentException when the callback returns false.
             DataTypeProperty = DependencyProperty.Register("DataType",
                 typeof(Type), typeof(Field), new FrameworkPropertyMetadata(DEFAULT_DATA_TYPE), new ValidateValueCallback(OnValidateDataType));
-
-            DisallowModificationViaClipboardProperty = DependencyProperty.Register("DisallowModificationViaClipboard",
-                typeof(bool), typeof(Field), new FrameworkPropertyMetadata(KnownBoxes.FalseBox));
 
             EditorStyleProperty = FieldSettings.EditorStyleProperty.AddOwner(
                 typeof(Field),

@@ -22,7 +22,7 @@ namespace Infragistics.Windows.DataPresenter
 	/// <seealso cref="FieldLayout.Fields"/>
 	/// <seealso cref="Field"/>
 	/// <seealso cref="FieldGroup"/>
-	public abstract class FieldItem : DependencyObjectNotifier
+	public abstract partial class FieldItem : DependencyObjectNotifier
 	{
 		#region Member variables
 

@@ -784,7 +784,7 @@ namespace Infragistics.Windows.DataPresenter
 					foreach (Field field in this.Fields)
 					{
 						if (field != null &&
-							field.BindingType != FieldBindingType.None &&
+							field.BindingType != BindingType.UseNameBinding &&
 							field.GetValue(UnboundField.BindingPathProperty) == null &&
 							field.AlternateBinding == null)
 						{

@@ -12,17 +12,14 @@ using Infragistics.Windows.Internal;
 using Infragistics.Collections;
 using System.ComponentModel;
 using System.Xml;
-using Infragistics.Windows.Internal.Serialization;
 using Infragistics.Windows.Controls;
 using System.Reflection;
 using Infragistics.Windows.Licensing;
 using System.Collections;
-using Infragistics.Windows.Internal.Licensing;
 using System.ComponentModel.Design;
 using Infragistics.Windows.Themes;
 using System.Diagnostics.CodeAnalysis;
 using Infragistics.Windows.DataPresenter.Internal;
-using Infragistics.Shared.Serialization;
 
 #endregion //Using directives
 
@@ -958,37 +955,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 		#endregion //EnsureStyleGeneratorInitialized	
 
-		#region GetAllFieldItems
-		/// <summary>
-		/// Returns an <see cref="IEnumerable"/> containing the FieldItems in the layout
-		/// </summary>
-		/// <param name="includeFieldsNotInLayout">Indicates whether to include field that are not currently in the layout.</param>
-		/// <param name="includeGroups">Indicates whether to include groups fields.</param>
-		/// <param name="includeFields">Indicates whether to include non-group fields.</param>
-		/// <returns></returns>
-		internal IEnumerable<FieldItem> GetAllFieldItems(bool includeFieldsNotInLayout = false, bool includeGroups = true, bool includeFields = true)
-		{
-			// AS 3/3/11 TFS67952
-			// Moved into the static class.
-			foreach (FieldItem fieldItem in FieldItem.GetAllFieldItems(this, includeFieldsNotInLayout, includeGroups, includeFields))
-			{
-				yield return fieldItem;
-			}
-			yield break;
-		} 
-		#endregion //GetAllFieldItems	
-    
-		// AS 12/19/08
-		#region GetAllFields
-		internal IEnumerable<Field> GetAllFields(bool includeFieldsNotInLayout = false)
-		{
-			foreach (Field field in Field.GetAllFields(this, includeFieldsNotInLayout))
-			{
-				yield return field;
-			}
-			yield break;
-		}
-		#endregion //GetAllFields	
     
 		#region GetAllFieldItemsForFieldChooser
 		internal IEnumerable<FieldItem> GetAllFieldItemsForFieldChooser(bool includeFieldsNotInLayout = false, bool includeGroups = true, bool includeFields = true)

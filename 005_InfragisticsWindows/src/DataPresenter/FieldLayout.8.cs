@@ -622,7 +622,7 @@ namespace Infragistics.Windows.DataPresenter
             {
                 // Only fields bound to property descriptors take part; other fields are never
                 // matched or removed here.
-                if (field.BindingType == FieldBindingType.PropertyDescriptor)
+                if (field.BindingType == BindingType.UseNameBinding)
                 {
                     PropertyDescriptor pdOld;
                     if (newProps.TryGetValue(field.Name, out pdOld))

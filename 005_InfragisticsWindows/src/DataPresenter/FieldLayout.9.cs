@@ -22,7 +22,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
-using System.Windows.Forms;
 using System.Windows.Input;
 using System.Windows.Markup;
 using Infragistics;
@@ -33,7 +32,6 @@ using Infragistics.Windows.Controls;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.Internal;
-using Infragistics.Windows.Filtering;
 
 
 
@@ -1005,7 +1003,7 @@ namespace Infragistics.Windows.DataPresenter
 						if ( 
 							false == this._fieldLayout.AutoGenerateFieldsResolved && 
 							_fieldLayout._fieldLayoutInitializedEventRaised && 
-							field.BindingType == FieldBindingType.DataItemProperty && 
+							field.BindingType == BindingType.UseNameBinding && 
 							false == field.IsPropertyDescriptorInitialized )
 						{
 							//Initialize the field's data type
@@ -1041,7 +1039,7 @@ namespace Infragistics.Windows.DataPresenter
 				{
 					Field field = unmappedFields[ i ];
 
-					if ( null != field && field.BindingType != FieldBindingType.DataItemProperty )
+					if ( null != field && field.BindingType != BindingType.UseNameBinding )
 					{
 						PropertyPath bindingPathOfUnboundField = 
 							field.GetValue( UnboundField.BindingPathProperty ) as PropertyPath;

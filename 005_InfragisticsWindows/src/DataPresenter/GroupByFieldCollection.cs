@@ -19,7 +19,6 @@ namespace Infragistics.Windows.DataPresenter
 	using Infragistics.Shared;
 
 	using System.Windows.Media.Animation;
-	using Infragistics.Collections.Services;
 	using Infragistics.Windows.DataPresenter.Internal;
 	using Infragistics.Windows.Internal;
 	using Infragistics.Windows.Controls;

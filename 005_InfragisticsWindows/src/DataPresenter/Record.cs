@@ -1182,7 +1182,7 @@ namespace Infragistics.Windows.DataPresenter
 
 				ViewBase view = dp.CurrentViewInternal;
 
-				return view != null && view.SupportedDataDisplayMode != ViewDataDisplayMode.None;
+				return view != null && view.SupportedDataDisplayMode != DataDisplayMode.None;
 			}
 		}
 		#endregion CanExpand
@@ -2972,7 +2972,7 @@ namespace Infragistics.Windows.DataPresenter
 
 				if (dp != null && 
 					dp.IsNestedDataDisplayEnabled && 
-					dp.CurrentViewInternal.SupportedDataDisplayMode != ViewDataDisplayMode.None && 
+					dp.CurrentViewInternal.SupportedDataDisplayMode != DataDisplayMode.None && 
 					this.HasVisibleChildren)
 				{
 					IViewPanelInfo viewInfo = dp as IViewPanelInfo;

@@ -1602,17 +1602,17 @@ namespace Infragistics.Windows.DataPresenter.Internal
             if (dp == null || dp.SummaryCellContainerGenerationMode == CellContainerGenerationMode.PreLoad)
             {
 
-                FieldItem[] virtualizablefields = new FieldItem[0];
-                FieldItem[] nonVirtualizablefields = new FieldItem[virtualizableSummaryFields.Count];
-                virtualizableSummaryFields.Keys.CopyTo(nonVirtualizablefields, 0);
+                FieldItem[] virtualizablefieldsArray = new FieldItem[0];
+                FieldItem[] nonVirtualizablefieldsArray = new FieldItem[virtualizableSummaryFields.Count];
+                virtualizableSummaryFields.Keys.CopyTo(nonVirtualizablefieldsArray, 0);
 
                 // sort them to be based on their location in the FieldLayout
                 //
-                Array.Sort(virtualizablefields, comparer);
-                Array.Sort(nonVirtualizablefields, comparer);
+                Array.Sort(virtualizablefieldsArray, comparer);
+                Array.Sort(nonVirtualizablefieldsArray, comparer);
 
-                virtualizedFields = virtualizablefields;
-                nonVirtualizedFields = nonVirtualizablefields;
+                virtualizedFields = virtualizablefieldsArray;
+                nonVirtualizedFields = nonVirtualizablefieldsArray;
 
                 return;
             }

@@ -1,0 +1,29 @@
+/*
+ * The copy of a data presenter its records are exported from: a data presenter made from the
+ * source (see DataPresenterExportControlBase) that shows the source's data with the source's view.
+ */
+using System.ComponentModel;
+
+namespace Infragistics.Windows.DataPresenter
+{
+	/// <summary>
+	/// The control the records of a <see cref="DataPresenterBase"/> are exported from.
+	/// </summary>
+	[DesignTimeVisible(false)]
+	public class DataPresenterExportControl : DataPresenterExportControlBase
+	{
+		#region Constructor
+
+		/// <summary>
+		/// Initializes a new <see cref="DataPresenterExportControl"/> showing the data and the field layouts of the source.
+		/// </summary>
+		/// <param name="sourceDataPresenter">The data presenter whose records are exported.</param>
+		public DataPresenterExportControl(DataPresenterBase sourceDataPresenter)
+			: base(sourceDataPresenter)
+		{
+			this.CurrentViewInternal = sourceDataPresenter.CurrentViewInternal;
+		}
+
+		#endregion //Constructor
+	}
+}

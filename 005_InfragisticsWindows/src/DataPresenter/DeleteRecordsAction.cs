@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+
+namespace Infragistics.Windows.DataPresenter
+{
+	/// <summary>
+	/// Deletes records; the reverse action puts them back if the <see cref="Events.RecordsDeletingEventArgs.UndeleteStrategy"/>
+	/// of the deletion allows it.
+	/// </summary>
+	internal class DeleteRecordsAction : DataPresenterAction
+	{
+		#region Member Variables
+
+		private readonly DataPresenterBase _dataPresenter;
+		private readonly List<Record> _records;
+		private readonly bool _displayPromptMessage;
+
+		#endregion //Member Variables
+
+		#region Constructor
+
+		/// <param name="dataPresenter">The presenter the records belong to.</param>
+		/// <param name="records">The records to delete.</param>
+		/// <param name="displayPromptMessage">True to ask the user to confirm the deletion.</param>
+		internal DeleteRecordsAction(DataPresenterBase dataPresenter, IList<Record> records, bool displayPromptMessage)
+		{
+			_dataPresenter = dataPresenter;
+			_records = new List<Record>(records);
+			_displayPromptMessage = displayPromptMessage;
+		}
+
+		#endregion //Constructor
+
+		#region Base Class Overrides
+
+		internal override bool CanPerform(DataPresenterBase dataPresenter)
+		{
+			return dataPresenter == _dataPresenter && _records.Exists(record => IsRecordValid(record, dataPresenter));
+		}
+
+		internal override bool Perform(DataPresenterBase dataPresenter, out DataPresenterAction reverseAction)
+		{
+			List<Record> records = _records.FindAll(record => IsRecordValid(record, dataPresenter));
+			UndeleteRecordsAction undeleteAction;
+			int deletionCount;
+
+			bool result = dataPresenter.DeleteRecords(records, _displayPromptMessage, true, out undeleteAction, out deletionCount);
+
+			reverseAction = undeleteAction;
+			return result;
+		}
+
+		internal override IEnumerable<Record> Records
+		{
+			get { return _records; }
+		}
+
+		internal override void ReplaceRecords(IDictionary<Record, Record> map)
+		{
+			ReplaceRecords(_records, map);
+		}
+
+		#endregion //Base Class Overrides
+	}
+}

@@ -1,0 +1,528 @@
+using System;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using System.Windows.Media;
+using Infragistics.Windows.Controls;
+using Infragistics.Windows.Helpers;
+using Infragistics.Windows.Resizing;
+using Infragistics.Windows.Selection;
+
+namespace Infragistics.Windows.DataPresenter
+{
+	/// <summary>
+	/// Displays the label of a <see cref="Field"/> (in a header, a card, the group-by area or the field chooser).
+	/// </summary>
+	/// <remarks>
+	/// <p class="body">A click on the label performs the field's <see cref="Field.LabelClickActionResolved"/> (e.g. sorts by the
+	/// field); dragging the label starts moving the field.</p>
+	/// </remarks>
+	[DesignTimeVisible(false)]
+	public class LabelPresenter : DataItemPresenter, ISelectableElement, IResizableElement
+	{
+		#region Private Members
+
+		private LabelStyleSelectorHelper _styleSelectorHelper;
+		private bool _mouseClickedOnLabel;
+		private Point _lastLeftButtonDownPoint;
+
+		#endregion //Private Members
+
+		#region Dependency Properties
+
+		#region FieldItem
+
+		internal static readonly DependencyPropertyKey FieldItemPropertyKey =
+			DependencyProperty.RegisterReadOnly("FieldItem", typeof(FieldItem), typeof(LabelPresenter),
+				new FrameworkPropertyMetadata(null));
+
+		/// <summary>
+		/// Identifies the read-only FieldItem dependency property: the field or field group whose label the element shows.
+		/// </summary>
+		public static readonly DependencyProperty FieldItemProperty = FieldItemPropertyKey.DependencyProperty;
+
+		#endregion //FieldItem
+
+		#region FixedButtonVisibility
+
+		internal static readonly DependencyPropertyKey FixedButtonVisibilityPropertyKey =
+			DependencyProperty.RegisterReadOnly("FixedButtonVisibility", typeof(Visibility), typeof(LabelPresenter),
+				new FrameworkPropertyMetadata(KnownBoxes.VisibilityCollapsedBox));
+
+		/// <summary>
+		/// Identifies the dependency property that determines the visibility of the fixed button or indicator.
+		/// </summary>
+		public static readonly DependencyProperty FixedButtonVisibilityProperty = FixedButtonVisibilityPropertyKey.DependencyProperty;
+
+		#endregion //FixedButtonVisibility
+
+		#region InnerBorderBrush
+
+		/// <summary>
+		/// Identifies the <see cref="InnerBorderBrush"/> dependency property
+		/// </summary>
+		public static readonly DependencyProperty InnerBorderBrushProperty = DependencyProperty.Register("InnerBorderBrush",
+			typeof(Brush), typeof(LabelPresenter), new FrameworkPropertyMetadata(null));
+
+		#endregion //InnerBorderBrush
+
+		#region IsDragSource
+
+		/// <summary>
+		/// Identifies the dependency property that indicates if the element is the source of a drag operation.
+		/// </summary>
+		public static readonly DependencyProperty IsDragSourceProperty = DependencyProperty.Register("IsDragSource",
+			typeof(bool), typeof(LabelPresenter), new FrameworkPropertyMetadata(KnownBoxes.FalseBox));
+
+		#endregion //IsDragSource
+
+		#region IsInFieldChooser
+
+		/// <summary>
+		/// Identifies the <see cref="IsInFieldChooser"/> dependency property
+		/// </summary>
+		public static readonly DependencyProperty IsInFieldChooserProperty = DependencyProperty.Register("IsInFieldChooser",
+			typeof(bool), typeof(LabelPresenter), new FrameworkPropertyMetadata(KnownBoxes.FalseBox));
+
+		#endregion //IsInFieldChooser
+
+		#region IsInGroupByArea
+
+		/// <summary>
+		/// Identifies the <see cref="IsInGroupByArea"/> dependency property
+		/// </summary>
+		public static readonly DependencyProperty IsInGroupByAreaProperty = DependencyProperty.Register("IsInGroupByArea",
+			typeof(bool), typeof(LabelPresenter), new FrameworkPropertyMetadata(KnownBoxes.FalseBox));
+
+		#endregion //IsInGroupByArea
+
+		#region IsSelectedInFieldChooser
+
+		/// <summary>
+		/// Identifies the <see cref="IsSelectedInFieldChooser"/> dependency property
+		/// </summary>
+		public static readonly DependencyProperty IsSelectedInFieldChooserProperty = DependencyProperty.Register("IsSelectedInFieldChooser",
+			typeof(bool), typeof(LabelPresenter), new FrameworkPropertyMetadata(KnownBoxes.FalseBox));
+
+		#endregion //IsSelectedInFieldChooser
+
+		#region OuterBorderBrush
+
+		/// <summary>
+		/// Identifies the <see cref="OuterBorderBrush"/> dependency property
+		/// </summary>
+		public static readonly DependencyProperty OuterBorderBrushProperty = DependencyProperty.Register("OuterBorderBrush",
+			typeof(Brush), typeof(LabelPresenter), new FrameworkPropertyMetadata(null));
+
+		#endregion //OuterBorderBrush
+
+		#endregion //Dependency Properties
+
+		#region Constructor
+
+		static LabelPresenter()
+		{
+			UIElement.FocusableProperty.OverrideMetadata(typeof(LabelPresenter), new FrameworkPropertyMetadata(KnownBoxes.FalseBox));
+			ContentControl.ContentTemplateSelectorProperty.OverrideMetadata(typeof(LabelPresenter),
+				new FrameworkPropertyMetadata(LPContentTemplateSelector.Instance));
+		}
+
+		/// <summary>
+		/// Initializes a new <see cref="LabelPresenter"/>
+		/// </summary>
+		public LabelPresenter()
+		{
+			_styleSelectorHelper = new LabelStyleSelectorHelper(this);
+		}
+
+		#endregion //Constructor
+
+		#region Base class overrides
+
+		#region OnFieldChanged
+
+		/// <summary>
+		/// Shows the label of the new field.
+		/// </summary>
+		protected override void OnFieldChanged(Field oldField, Field newField)
+		{
+			base.OnFieldChanged(oldField, newField);
+
+			if (null == newField)
+			{
+				this.ClearValue(FieldItemPropertyKey);
+				BindingOperations.ClearBinding(this, ContentProperty);
+			}
+			else
+			{
+				this.SetValue(FieldItemPropertyKey, newField);
+				this.SetBinding(ContentProperty, Utilities.CreateBindingObject(FieldItem.LabelProperty, BindingMode.OneWay, newField));
+			}
+
+			_styleSelectorHelper.InvalidateStyle();
+		}
+
+		#endregion //OnFieldChanged
+
+		#region OnLostMouseCapture
+
+		/// <summary>
+		/// Invoked when the element loses the mouse capture.
+		/// </summary>
+		protected override void OnLostMouseCapture(MouseEventArgs e)
+		{
+			_mouseClickedOnLabel = false;
+
+			base.OnLostMouseCapture(e);
+		}
+
+		#endregion //OnLostMouseCapture
+
+		#region OnMouseLeftButtonDown
+
+		/// <summary>
+		/// Captures the mouse to tell a click (performs the label click action) from a drag (moves the field).
+		/// </summary>
+		protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+		{
+			base.OnMouseLeftButtonDown(e);
+
+			Field field = this.Field;
+
+			if (e.Handled || null == field || this.IsDragIndicator || e.MouseDevice.Captured == this)
+				return;
+
+			_mouseClickedOnLabel = true;
+			_lastLeftButtonDownPoint = e.GetPosition(this);
+			this.CaptureMouse();
+
+			if (null != field.Owner)
+				field.Owner.LastSelectableItemLabel = this;
+
+			e.Handled = true;
+		}
+
+		#endregion //OnMouseLeftButtonDown
+
+		#region OnMouseLeftButtonUp
+
+		/// <summary>
+		/// Performs the field's label click action when the mouse is released over the label it was pressed on.
+		/// </summary>
+		protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+		{
+			base.OnMouseLeftButtonUp(e);
+
+			if (!_mouseClickedOnLabel)
+				return;
+
+			_mouseClickedOnLabel = false;
+			this.ReleaseMouseCapture();
+
+			Field field = this.Field;
+			Visual over = e.MouseDevice.DirectlyOver as Visual;
+
+			if (!e.Handled && null != field && !this.IsInFieldChooser && null != over && over.IsDescendantOf(this))
+			{
+				field.PerformLabelClickAction(this.IsInGroupByArea);
+				e.Handled = true;
+			}
+		}
+
+		#endregion //OnMouseLeftButtonUp
+
+		#region OnMouseMove
+
+		/// <summary>
+		/// Starts dragging the field once the pressed mouse moved away from where it was pressed.
+		/// </summary>
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+
+			if (_mouseClickedOnLabel && GridUtilities.Distance(e.GetPosition(this), _lastLeftButtonDownPoint) >= 2)
+			{
+				_mouseClickedOnLabel = false;
+
+				if (!this.StartDragHelper(e, true))
+					this.ReleaseMouseCapture();
+			}
+		}
+
+		#endregion //OnMouseMove
+
+		#region ToString
+
+		/// <summary>
+		/// Returns the type name and the field.
+		/// </summary>
+		public override string ToString()
+		{
+			return "LabelPresenter: " + (null != this.Field ? this.Field.ToString() : string.Empty);
+		}
+
+		#endregion //ToString
+
+		#endregion //Base class overrides
+
+		#region Properties
+
+		#region DataPresenter
+
+		/// <summary>
+		/// Returns the <see cref="DataPresenterBase"/> of the field.
+		/// </summary>
+		public DataPresenterBase DataPresenter
+		{
+			get { return null != this.Field ? this.Field.DataPresenter : null; }
+		}
+
+		#endregion //DataPresenter
+
+		#region FixedButtonVisibility
+
+		/// <summary>
+		/// Returns the visibility of the fixed button.
+		/// </summary>
+		public Visibility FixedButtonVisibility
+		{
+			get { return (Visibility)this.GetValue(FixedButtonVisibilityProperty); }
+		}
+
+		#endregion //FixedButtonVisibility
+
+		#region InnerBorderBrush
+
+		/// <summary>
+		/// Gets or sets the brush used to paint the inner border.
+		/// </summary>
+		public Brush InnerBorderBrush
+		{
+			get { return (Brush)this.GetValue(InnerBorderBrushProperty); }
+			set { this.SetValue(InnerBorderBrushProperty, value); }
+		}
+
+		#endregion //InnerBorderBrush
+
+		#region IsDragSource
+
+		/// <summary>
+		/// Indicates if the element is the source of a drag operation.
+		/// </summary>
+		public bool IsDragSource
+		{
+			get { return (bool)this.GetValue(IsDragSourceProperty); }
+			set { this.SetValue(IsDragSourceProperty, KnownBoxes.FromValue(value)); }
+		}
+
+		#endregion //IsDragSource
+
+		#region IsInFieldChooser
+
+		/// <summary>
+		/// Returns or sets whether the element is within the field chooser.
+		/// </summary>
+		public bool IsInFieldChooser
+		{
+			get { return (bool)this.GetValue(IsInFieldChooserProperty); }
+			set { this.SetValue(IsInFieldChooserProperty, KnownBoxes.FromValue(value)); }
+		}
+
+		#endregion //IsInFieldChooser
+
+		#region IsInGroupByArea
+
+		/// <summary>
+		/// Returns or sets whether the element is within the group-by area.
+		/// </summary>
+		public bool IsInGroupByArea
+		{
+			get { return (bool)this.GetValue(IsInGroupByAreaProperty); }
+			set { this.SetValue(IsInGroupByAreaProperty, KnownBoxes.FromValue(value)); }
+		}
+
+		#endregion //IsInGroupByArea
+
+		#region IsSelectedInFieldChooser
+
+		/// <summary>
+		/// Returns or sets whether the field is selected in the field chooser.
+		/// </summary>
+		public bool IsSelectedInFieldChooser
+		{
+			get { return (bool)this.GetValue(IsSelectedInFieldChooserProperty); }
+			set { this.SetValue(IsSelectedInFieldChooserProperty, KnownBoxes.FromValue(value)); }
+		}
+
+		#endregion //IsSelectedInFieldChooser
+
+		#region OuterBorderBrush
+
+		/// <summary>
+		/// Gets or sets the brush used to paint the outer border.
+		/// </summary>
+		public Brush OuterBorderBrush
+		{
+			get { return (Brush)this.GetValue(OuterBorderBrushProperty); }
+			set { this.SetValue(OuterBorderBrushProperty, value); }
+		}
+
+		#endregion //OuterBorderBrush
+
+		#endregion //Properties
+
+		#region Methods
+
+		#region StartDragHelper
+
+		/// <summary>
+		/// Starts dragging the field of the label.
+		/// </summary>
+		/// <param name="e">The mouse event that started the drag</param>
+		/// <param name="captureMouse">True when the label holds the mouse capture, false when the data presenter does</param>
+		/// <returns>True if the drag started.</returns>
+		internal bool StartDragHelper(MouseEventArgs e, bool captureMouse)
+		{
+			// the label gives up the capture it holds when the drag ends
+			Action onDragEnded = captureMouse ? new Action(this.ReleaseMouseCapture) : null;
+
+			return StartDragHelper(this.Field, this, this.IsInFieldChooser, onDragEnded, e, captureMouse);
+		}
+
+		/// <summary>
+		/// Starts dragging a field or field group from the element showing its label, unless the layout doesn't allow
+		/// moving fields (a field chooser always allows it).
+		/// </summary>
+		/// <param name="fieldItem">The field or field group dragged</param>
+		/// <param name="dragElement">The element showing the label</param>
+		/// <param name="isInFieldChooser">True when the element is in the field chooser</param>
+		/// <param name="onDragEnded">Called when the drag ends; may be null</param>
+		/// <param name="e">The mouse event that started the drag</param>
+		/// <param name="captureMouse">True when the element holds the mouse capture, false when the data presenter does</param>
+		/// <returns>True if the drag started.</returns>
+		internal static bool StartDragHelper(FieldItem fieldItem, FrameworkElement dragElement, bool isInFieldChooser,
+			Action onDragEnded, MouseEventArgs e, bool captureMouse)
+		{
+			FieldLayout fl = null != fieldItem ? fieldItem.Owner : null;
+			DataPresenterBase dp = null != fl ? fl.DataPresenter : null;
+
+			if (null == dp || null == dragElement)
+				return false;
+
+			if (!isInFieldChooser && AllowFieldMoving.No == fl.AllowFieldMovingResolved)
+				return false;
+
+			FieldDragManager manager = new FieldDragManager(dp, fieldItem, dragElement, isInFieldChooser, onDragEnded);
+
+			if (!manager.StartDrag(e, captureMouse))
+				return false;
+
+			dp.SetFieldDragManagerHelper(manager);
+
+			return true;
+		}
+
+		#endregion //StartDragHelper
+
+		#endregion //Methods
+
+		#region LabelStyleSelectorHelper
+
+		private class LabelStyleSelectorHelper : StyleSelectorHelperBase
+		{
+			private LabelPresenter _lp;
+
+			internal LabelStyleSelectorHelper(LabelPresenter lp) : base(lp)
+			{
+				_lp = lp;
+			}
+
+			public override Style Style
+			{
+				get
+				{
+					DataPresenterBase dp = _lp.DataPresenter;
+
+					return null != dp ? dp.InternalLabelPresenterStyleSelector.SelectStyle(_lp, _lp) : null;
+				}
+			}
+		}
+
+		#endregion //LabelStyleSelectorHelper
+
+		#region LPContentTemplateSelector
+
+		/// <summary>
+		/// Shows a label that is text with the resolved text alignment, trimming and wrapping of the field (or field
+		/// group) of the element showing it.
+		/// </summary>
+		internal class LPContentTemplateSelector : DataTemplateSelector
+		{
+			internal static readonly LPContentTemplateSelector Instance = new LPContentTemplateSelector();
+
+			private DataTemplate _textTemplate;
+
+			public override DataTemplate SelectTemplate(object item, DependencyObject container)
+			{
+				if (item is string)
+					return this.TextTemplate;
+
+				return base.SelectTemplate(item, container);
+			}
+
+			private DataTemplate TextTemplate
+			{
+				get
+				{
+					if (null == _textTemplate)
+					{
+						FrameworkElementFactory text = new FrameworkElementFactory(typeof(TextBlock));
+						text.SetBinding(TextBlock.TextProperty, new Binding());
+						text.SetBinding(TextBlock.TextAlignmentProperty, CreateFieldItemBinding("LabelTextAlignmentResolved"));
+						text.SetBinding(TextBlock.TextTrimmingProperty, CreateFieldItemBinding("LabelTextTrimmingResolved"));
+						text.SetBinding(TextBlock.TextWrappingProperty, CreateFieldItemBinding("LabelTextWrappingResolved"));
+
+						DataTemplate template = new DataTemplate();
+						template.VisualTree = text;
+						template.Seal();
+
+						_textTemplate = template;
+					}
+
+					return _textTemplate;
+				}
+			}
+
+			private static Binding CreateFieldItemBinding(string propertyName)
+			{
+				Binding binding = new Binding();
+				binding.Path = new PropertyPath("(0)." + propertyName, FieldItemProperty);
+				binding.RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(ContentControl), 1);
+
+				return binding;
+			}
+		}
+
+		#endregion //LPContentTemplateSelector
+
+		#region ISelectableElement Members
+
+		ISelectableItem ISelectableElement.SelectableItem
+		{
+			get { return this.Field; }
+		}
+
+		#endregion //ISelectableElement Members
+
+		#region IResizableElement Members
+
+		object IResizableElement.ResizeContext
+		{
+			get { return this.Field; }
+		}
+
+		#endregion //IResizableElement Members
+	}
+}

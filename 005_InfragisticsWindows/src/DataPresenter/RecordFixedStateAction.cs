@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+
+namespace Infragistics.Windows.DataPresenter
+{
+	/// <summary>
+	/// Fixes records at the top or bottom, or makes them scrollable again; the reverse action restores the location the records had.
+	/// </summary>
+	internal class RecordFixedStateAction : DataPresenterAction
+	{
+		#region Member Variables
+
+		private readonly List<Record> _records;
+		private readonly FixedRecordLocation _fixedLocation;
+
+		#endregion //Member Variables
+
+		#region Constructor
+
+		/// <param name="records">The records whose location is set.</param>
+		/// <param name="fixedLocation">The location the records get.</param>
+		internal RecordFixedStateAction(IList<Record> records, FixedRecordLocation fixedLocation)
+		{
+			_records = new List<Record>(records);
+			_fixedLocation = fixedLocation;
+		}
+
+		#endregion //Constructor
+
+		#region Base Class Overrides
+
+		internal override bool CanPerform(DataPresenterBase dataPresenter)
+		{
+			return _records.Exists(record => this.CanChange(record, dataPresenter));
+		}
+
+		internal override bool Perform(DataPresenterBase dataPresenter, out DataPresenterAction reverseAction)
+		{
+			List<Record> recordsChanged = new List<Record>();
+			FixedRecordLocation previousLocation = FixedRecordLocation.Scrollable;
+
+			foreach (Record record in _records)
+			{
+				if (!this.CanChange(record, dataPresenter))
+					continue;
+
+				// the records of one action share one location (the fix commands act on one record)
+				if (recordsChanged.Count == 0)
+					previousLocation = record.FixedLocation;
+
+				record.FixedLocation = _fixedLocation;
+				recordsChanged.Add(record);
+			}
+
+			reverseAction = recordsChanged.Count > 0 ? new RecordFixedStateAction(recordsChanged, previousLocation) : null;
+			return recordsChanged.Count > 0;
+		}
+
+		internal override IEnumerable<Record> Records
+		{
+			get { return _records; }
+		}
+
+		internal override void ReplaceRecords(IDictionary<Record, Record> map)
+		{
+			ReplaceRecords(_records, map);
+		}
+
+		#endregion //Base Class Overrides
+
+		#region Private Methods
+
+		private bool CanChange(Record record, DataPresenterBase dataPresenter)
+		{
+			return IsRecordValid(record, dataPresenter)
+				&& record.FixedLocation != _fixedLocation
+				&& record.IsFixedLocationAllowed(_fixedLocation);
+		}
+
+		#endregion //Private Methods
+	}
+}

@@ -1,0 +1,108 @@
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using Infragistics.Windows.Controls;
+
+namespace Infragistics.Windows.DataPresenter
+{
+	/// <summary>
+	/// Displays the value of the cell of the tree field of a record in a tree view, preceded by the expansion indicator
+	/// of the record.
+	/// </summary>
+	/// <seealso cref="Field.IsTreeViewExpander"/>
+	[TemplatePart(Name = "PART_ExpansionIndicator", Type = typeof(FrameworkElement))]
+	[DesignTimeVisible(false)]
+	public class TreeCellValuePresenter : CellValuePresenter
+	{
+		#region Private Members
+
+		private static ControlTemplate s_DefaultTemplate;
+
+		#endregion //Private Members
+
+		#region Constructor
+
+		static TreeCellValuePresenter()
+		{
+			FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(TreeCellValuePresenter), new FrameworkPropertyMetadata(typeof(TreeCellValuePresenter)));
+		}
+
+		/// <summary>
+		/// Initializes a new <see cref="TreeCellValuePresenter"/>
+		/// </summary>
+		public TreeCellValuePresenter()
+		{
+			// without a template from a style the built-in one shows the expansion indicator
+			this.SetCurrentValue(TemplateProperty, GetDefaultTemplate());
+		}
+
+		#endregion //Constructor
+
+		#region Properties
+
+		#region ExpansionIndicator
+
+		/// <summary>
+		/// Returns the element of the template that expands and collapses the record, or null.
+		/// </summary>
+		internal FrameworkElement ExpansionIndicator
+		{
+			get { return this.GetTemplateChild("PART_ExpansionIndicator") as FrameworkElement; }
+		}
+
+		#endregion //ExpansionIndicator
+
+		#endregion //Properties
+
+		#region Methods
+
+		#region GetDefaultTemplate
+
+		/// <summary>
+		/// The built-in template: the record's expansion indicator and the cell's text.
+		/// </summary>
+		private static ControlTemplate GetDefaultTemplate()
+		{
+			if (null == s_DefaultTemplate)
+			{
+				RelativeSource recordPresenter = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(RecordPresenter), 1);
+
+				Binding isExpanded = new Binding();
+				isExpanded.Path = new PropertyPath(RecordPresenter.IsExpandedProperty);
+				isExpanded.RelativeSource = recordPresenter;
+				isExpanded.Mode = BindingMode.TwoWay;
+
+				Binding visibility = new Binding();
+				visibility.Path = new PropertyPath(RecordPresenter.ExpansionIndicatorVisibilityProperty);
+				visibility.RelativeSource = recordPresenter;
+
+				FrameworkElementFactory indicator = new FrameworkElementFactory(typeof(ExpansionIndicator), "PART_ExpansionIndicator");
+				indicator.SetValue(DockPanel.DockProperty, Dock.Left);
+				indicator.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
+				indicator.SetBinding(ToggleButton.IsCheckedProperty, isExpanded);
+				indicator.SetBinding(UIElement.VisibilityProperty, visibility);
+
+				FrameworkElementFactory content = new FrameworkElementFactory(typeof(ContentPresenter));
+				content.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
+
+				FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
+				root.AppendChild(indicator);
+				root.AppendChild(content);
+
+				ControlTemplate template = new ControlTemplate(typeof(TreeCellValuePresenter));
+				template.VisualTree = root;
+				template.Seal();
+
+				s_DefaultTemplate = template;
+			}
+
+			return s_DefaultTemplate;
+		}
+
+		#endregion //GetDefaultTemplate
+
+		#endregion //Methods
+	}
+}
