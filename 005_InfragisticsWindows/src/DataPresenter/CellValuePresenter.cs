@@ -100,6 +100,9 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			FrameworkElement.DataContextProperty.OverrideMetadata(typeof(CellValuePresenter),
 				new FrameworkPropertyMetadata(new PropertyChangedCallback(OnDataContextChanged)));
+
+			// a cell of the scrollable area doesn't show over the fixed fields
+			UIElement.ClipProperty.OverrideMetadata(typeof(CellValuePresenter), new FrameworkPropertyMetadata(null, new CoerceValueCallback(VirtualizingDataRecordCellPanel.CoerceCellClip)));
 		}
 
 		/// <summary>

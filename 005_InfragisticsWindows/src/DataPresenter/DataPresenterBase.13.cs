@@ -184,14 +184,13 @@ namespace Infragistics.Windows.DataPresenter {
             if (fieldLayout != null && this.HasFieldLayoutSettings)
                 style = this.FieldLayoutSettings.RecordListControlStyle;
 
-            // Falls through to the resource lookup. FindResource throws when no resource is keyed
-            // by the RecordListControl type, and the as cast gives null when the found resource is
-            // not a Style.
+            // Falls through to the resource lookup, which gives null when no resource is keyed by
+            // the RecordListControl type or the found resource is not a Style.
             if (style != null)
                 return style;
 
             //Get the style from the resources
-            return this.FindResource(typeof(RecordListControl)) as Style;
+            return this.TryFindResource(typeof(RecordListControl)) as Style;
         }
 
         #endregion //GetRecordListControlStyle

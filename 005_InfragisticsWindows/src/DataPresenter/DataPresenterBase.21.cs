@@ -1,4 +1,6 @@
 using System;
+using System.Windows;
+using System.Windows.Controls;
 
 namespace Infragistics.Windows.DataPresenter
 {
@@ -12,6 +14,28 @@ namespace Infragistics.Windows.DataPresenter
 		internal const string PartContentSiteGrid = "PART_ContentSiteGrid";
 
 		#endregion //Constants
+
+		#region DefaultTemplate
+
+		// Registered before the static constructor runs: the template a presenter shows when no style gives it one.
+		private static readonly ControlTemplate s_DefaultTemplate = RegisterDefaultTemplate();
+
+		/// <summary>
+		/// Makes a template holding only the grid named <see cref="PartContentSiteGrid"/> (which VerifyContentSiteGrid fills
+		/// with the group-by area and the records) the default value of the Template property.
+		/// </summary>
+		private static ControlTemplate RegisterDefaultTemplate()
+		{
+			ControlTemplate template = new ControlTemplate(typeof(DataPresenterBase));
+			template.VisualTree = new FrameworkElementFactory(typeof(Grid), PartContentSiteGrid);
+			template.Seal();
+
+			Control.TemplateProperty.OverrideMetadata(typeof(DataPresenterBase), new FrameworkPropertyMetadata(template));
+
+			return template;
+		}
+
+		#endregion //DefaultTemplate
 
 		#region VisibleRecordsInfo
 

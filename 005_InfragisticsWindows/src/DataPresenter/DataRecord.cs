@@ -98,7 +98,7 @@ namespace Infragistics.Windows.DataPresenter
 
 		internal override RecordCollectionBase ChildRecordsIfNeeded
 		{
-			get { return this.GetChildRecords( this.IsExpanded ); }
+			get { return this.GetChildRecords( this.IsExpanded || ( null != this.FieldLayout && this.FieldLayout.ExpansionIndicatorDisplayModeResolved == ExpansionIndicatorDisplayMode.CheckOnDisplay ) ); }
 		}
 
 		#endregion //ChildRecordsInternal

@@ -5,7 +5,10 @@
  * first), and fields collapsed in the cell area are left out of the layout. It then tells the
  * layout its row and column counts and whether it has a separate header, builds the template grid
  * whose row and column definitions the record cache reads, and the data templates of the header
- * area and of the record content area (a panel named ContentItemGrid). Invalidating marks all of
+ * area (a HeaderLabelArea holding a panel named HeaderItemGrid) and of the record content area (a
+ * DataRecordCellArea holding a panel named ContentItemGrid): a VirtualizingDataRecordCellPanel that
+ * creates the labels or cells, or, for the template record the layout measures its fields with, a
+ * Grid the record cache fills with placeholders. Invalidating marks all of
  * it stale; it is built again on the next GenerateTemplates. The derived generators give the
  * view-specific defaults: orientation, cell presentation, content alignment and navigation.
  */
@@ -30,6 +33,7 @@ namespace Infragistics.Windows.DataPresenter
 		private ColumnDefinition _defaultColumnDefinition;
 		private RowDefinition _defaultRowDefinition;
 		private DataTemplate _headerTemplate;
+		private DataTemplate _templateRecordHeaderTemplate;
 		private DataTemplate _virtualRecordContentAreaTemplate;
 		private DataTemplate _templateRecordContentAreaTemplate;
 		private bool _areTemplatesValid;
@@ -153,7 +157,8 @@ namespace Infragistics.Windows.DataPresenter
 		#region GeneratedHeaderTemplate
 
 		/// <summary>
-		/// The template of the header area: a <see cref="HeaderLabelArea"/> showing the labels of the field layout.
+		/// The template of the header area: a <see cref="HeaderLabelArea"/> holding a <see cref="VirtualizingDataRecordCellPanel"/>
+		/// named HeaderItemGrid that creates the labels of the field layout.
 		/// </summary>
 		internal DataTemplate GeneratedHeaderTemplate
 		{
@@ -169,7 +174,8 @@ namespace Infragistics.Windows.DataPresenter
 		#region GeneratedVirtualRecordContentAreaTemplate
 
 		/// <summary>
-		/// The template of the content area of a record: a <see cref="VirtualizingDataRecordCellPanel"/> named ContentItemGrid that creates the cells in view.
+		/// The template of the content area of a record: a <see cref="DataRecordCellArea"/> holding a <see cref="VirtualizingDataRecordCellPanel"/>
+		/// named ContentItemGrid that creates the cells in view.
 		/// </summary>
 		internal DataTemplate GeneratedVirtualRecordContentAreaTemplate
 		{
@@ -257,7 +263,8 @@ namespace Infragistics.Windows.DataPresenter
 		#region TemplateDataRecordContentAreaTemplate
 
 		/// <summary>
-		/// The template of the content area of the template record used for measuring: a <see cref="Grid"/> named ContentItemGrid that holds a placeholder for each field.
+		/// The template of the content area of the template record used for measuring: a <see cref="DataRecordCellArea"/> holding a
+		/// <see cref="Grid"/> named ContentItemGrid that the record cache fills with a placeholder for each field.
 		/// </summary>
 		internal DataTemplate TemplateDataRecordContentAreaTemplate
 		{
@@ -269,6 +276,23 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //TemplateDataRecordContentAreaTemplate
+
+		#region TemplateDataRecordHeaderTemplate
+
+		/// <summary>
+		/// The template of the header area of the template record used for measuring: a <see cref="HeaderLabelArea"/> holding a
+		/// <see cref="Grid"/> named HeaderItemGrid that the record cache fills with a placeholder for each label.
+		/// </summary>
+		internal DataTemplate TemplateDataRecordHeaderTemplate
+		{
+			get
+			{
+				this.GenerateTemplates();
+				return _templateRecordHeaderTemplate;
+			}
+		}
+
+		#endregion //TemplateDataRecordHeaderTemplate
 
 		#region TemplateGrid
 
@@ -345,9 +369,10 @@ namespace Infragistics.Windows.DataPresenter
 
 				if (_headerTemplate == null)
 				{
-					_headerTemplate = CreateTemplate(typeof(HeaderLabelArea), null);
-					_virtualRecordContentAreaTemplate = CreateTemplate(typeof(VirtualizingDataRecordCellPanel), "ContentItemGrid");
-					_templateRecordContentAreaTemplate = CreateTemplate(typeof(Grid), "ContentItemGrid");
+					_headerTemplate = CreateTemplate(typeof(HeaderLabelArea), typeof(VirtualizingDataRecordCellPanel), "HeaderItemGrid");
+					_templateRecordHeaderTemplate = CreateTemplate(typeof(HeaderLabelArea), typeof(Grid), "HeaderItemGrid");
+					_virtualRecordContentAreaTemplate = CreateTemplate(typeof(DataRecordCellArea), typeof(VirtualizingDataRecordCellPanel), "ContentItemGrid");
+					_templateRecordContentAreaTemplate = CreateTemplate(typeof(DataRecordCellArea), typeof(Grid), "ContentItemGrid");
 				}
 
 				if (_gridFieldMap != null)
@@ -426,7 +451,7 @@ namespace Infragistics.Windows.DataPresenter
 				_invalidatedWhileGenerating = true;
 
 			if (regenerateTemplates)
-				_headerTemplate = _virtualRecordContentAreaTemplate = _templateRecordContentAreaTemplate = null;
+				_headerTemplate = _templateRecordHeaderTemplate = _virtualRecordContentAreaTemplate = _templateRecordContentAreaTemplate = null;
 
 			if (_gridFieldMap != null)
 				_gridFieldMap.ResetMap();
@@ -534,11 +559,14 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region CreateTemplate
 
-		private static DataTemplate CreateTemplate(System.Type rootType, string name)
+		// An area (a content control) whose content is the named panel.
+		private static DataTemplate CreateTemplate(System.Type areaType, System.Type panelType, string panelName)
 		{
-			DataTemplate template = new DataTemplate();
+			FrameworkElementFactory area = new FrameworkElementFactory(areaType);
+			area.AppendChild(new FrameworkElementFactory(panelType, panelName));
 
-			template.VisualTree = new FrameworkElementFactory(rootType, name);
+			DataTemplate template = new DataTemplate();
+			template.VisualTree = area;
 			template.Seal();
 
 			return template;

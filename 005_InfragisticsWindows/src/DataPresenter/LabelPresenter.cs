@@ -127,6 +127,9 @@ namespace Infragistics.Windows.DataPresenter
 			UIElement.FocusableProperty.OverrideMetadata(typeof(LabelPresenter), new FrameworkPropertyMetadata(KnownBoxes.FalseBox));
 			ContentControl.ContentTemplateSelectorProperty.OverrideMetadata(typeof(LabelPresenter),
 				new FrameworkPropertyMetadata(LPContentTemplateSelector.Instance));
+
+			// a label of the scrollable area doesn't show over the fixed fields
+			UIElement.ClipProperty.OverrideMetadata(typeof(LabelPresenter), new FrameworkPropertyMetadata(null, new CoerceValueCallback(VirtualizingDataRecordCellPanel.CoerceCellClip)));
 		}
 
 		/// <summary>

@@ -591,11 +591,11 @@ namespace Infragistics.Windows.DataPresenter
 		#region CellArea
 
 		/// <summary>
-		/// Returns the cell area of the record's content, not looking into nested records.
+		/// Returns the cell area of the record's content, not looking into the header or nested records.
 		/// </summary>
 		internal RecordCellAreaBase CellArea
 		{
-			get { return Utilities.GetDescendantFromType<RecordCellAreaBase>(this, true, null, typeof(RecordPresenter)); }
+			get { return Utilities.GetDescendantFromType<RecordCellAreaBase>(this, true, null, typeof(RecordPresenter), typeof(HeaderPresenter)); }
 		}
 
 		#endregion //CellArea
@@ -798,7 +798,11 @@ namespace Infragistics.Windows.DataPresenter
 			}
 			else
 			{
-				this.SetBinding(ExpansionIndicatorVisibilityProperty, Utilities.CreateBindingObject("ExpansionIndicatorVisibility", BindingMode.OneWay, newRecord));
+				// in a tree the tree cell shows a data record's expansion indicator
+				if (newRecord is DataRecord && null != newRecord.DataPresenter && newRecord.DataPresenter.IsTreeView)
+					this.SetValue(ExpansionIndicatorVisibilityProperty, KnownBoxes.VisibilityCollapsedBox);
+				else
+					this.SetBinding(ExpansionIndicatorVisibilityProperty, Utilities.CreateBindingObject("ExpansionIndicatorVisibility", BindingMode.OneWay, newRecord));
 				this.SetValue(ShouldDisplayRecordContentPropertyKey, KnownBoxes.FromValue(newRecord.RecordType != RecordType.HeaderRecord));
 			}
 
@@ -1033,6 +1037,11 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				header = fl.GetHeaderPresenterFromCache();
 				_headerFieldLayout = fl;
+
+				// the hidden measuring element's header holds the label placeholders of the layout's record cache
+				if (this.Tag == TemplateRecordPresenterId && null != fl.StyleGenerator)
+					header.ContentTemplate = fl.StyleGenerator.TemplateDataRecordHeaderTemplate;
+
 				this.SetValue(HeaderContentPropertyKey, header);
 			}
 
@@ -1428,7 +1437,9 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				FieldLayout fl = record.FieldLayout;
 
-				if (null != fl && fl.HasSeparateHeader && null != _siblings && _siblings.Count > 0 && _siblings[0] == record)
+				// in a flat view only the top-level list carries the header
+				if (null != fl && fl.HasSeparateHeader && null != _siblings && _siblings.Count > 0 && _siblings[0] == record
+					&& (null == record.ParentRecord || !record.DataPresenter.IsFlatView))
 				{
 					if (record is GroupByRecord)
 						hasHeader = null == record.ParentRecord && fl.HeaderPlacementInGroupByResolved == HeaderPlacementInGroupBy.OnTopOnly;

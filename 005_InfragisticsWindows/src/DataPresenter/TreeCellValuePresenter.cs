@@ -36,9 +36,30 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			// without a template from a style the built-in one shows the expansion indicator
 			this.SetCurrentValue(TemplateProperty, GetDefaultTemplate());
+
+			// a recycled element shows another record, maybe at another level
+			this.DataContextChanged += delegate { this.UpdateIndent(); };
 		}
 
 		#endregion //Constructor
+
+		#region Base class overrides
+
+		#region OnApplyTemplate
+
+		/// <summary>
+		/// Indents the expansion indicator of the applied template.
+		/// </summary>
+		public override void OnApplyTemplate()
+		{
+			base.OnApplyTemplate();
+
+			this.UpdateIndent();
+		}
+
+		#endregion //OnApplyTemplate
+
+		#endregion //Base class overrides
 
 		#region Properties
 
@@ -74,9 +95,8 @@ namespace Infragistics.Windows.DataPresenter
 				isExpanded.RelativeSource = recordPresenter;
 				isExpanded.Mode = BindingMode.TwoWay;
 
-				Binding visibility = new Binding();
-				visibility.Path = new PropertyPath(RecordPresenter.ExpansionIndicatorVisibilityProperty);
-				visibility.RelativeSource = recordPresenter;
+				// the visibility the record (the data context) resolves for its indicator
+				Binding visibility = new Binding("ExpansionIndicatorVisibility");
 
 				FrameworkElementFactory indicator = new FrameworkElementFactory(typeof(ExpansionIndicator), "PART_ExpansionIndicator");
 				indicator.SetValue(DockPanel.DockProperty, Dock.Left);
@@ -102,6 +122,23 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //GetDefaultTemplate
+
+		#region UpdateIndent
+
+		// Indents the expansion indicator by the tree view's IndentPerLevel for each level of data records above the
+		// record, so that a child stands under its parent's indicator (where TreeLineRenderer draws its lines).
+		private void UpdateIndent()
+		{
+			FrameworkElement indicator = this.ExpansionIndicator;
+			Record record = this.DataContext as Record;
+			DataPresenterBase dp = null != record && null != record.ParentCollection ? record.DataPresenter : null;
+			TreeView view = null != dp ? dp.CurrentViewInternal as TreeView : null;
+
+			if (null != indicator && null != view)
+				indicator.Margin = new Thickness(view.ViewSettings.IndentPerLevel * record.NestingDepthOfDataRcds, 0, 0, 0);
+		}
+
+		#endregion //UpdateIndent
 
 		#endregion //Methods
 	}

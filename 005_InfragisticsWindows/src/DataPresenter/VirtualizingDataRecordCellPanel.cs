@@ -485,7 +485,10 @@ namespace Infragistics.Windows.DataPresenter
 			if (_fieldLayout.UseCellPresenters)
 				return new CellPresenter { Field = dataField };
 
-			return new CellValuePresenter { Field = dataField };
+			// the field gives a tree cell (with the expansion indicator) for the tree view's expander field
+			CellValuePresenter cvp = dataField.GetCellValuePresenter();
+			cvp.Field = dataField;
+			return cvp;
 		}
 
 		#endregion //CreateElement
