@@ -126,24 +126,8 @@ namespace Infragistics.Windows.Editors
 			if (typeof(ImageSource).IsAssignableFrom(t))
 				return typeof(ImageEditor);
 
-			if (!t.IsEnum)
-			{
-				switch (Type.GetTypeCode(t))
-				{
-					case TypeCode.Byte:
-					case TypeCode.SByte:
-					case TypeCode.Int16:
-					case TypeCode.UInt16:
-					case TypeCode.Int32:
-					case TypeCode.UInt32:
-					case TypeCode.Int64:
-					case TypeCode.UInt64:
-					case TypeCode.Single:
-					case TypeCode.Double:
-					case TypeCode.Decimal:
-						return typeof(XamNumericEditor);
-				}
-			}
+			if (!t.IsEnum && Utilities.IsNumericType(t))
+				return typeof(XamNumericEditor);
 
 			return typeof(XamTextEditor);
 		}

@@ -1,13 +1,11 @@
 /*
- * A breadcrumb of a carousel: a content control naming one level the user navigated through. A
- * left click, or Invoke through UI Automation (CarouselBreadcrumbAutomationPeer), runs
- * OnCarouselBreadcrumbClick, which raises the Click routed event for the carousel to act on.
+ * A breadcrumb of a carousel: a content control naming one level the user navigated through. It
+ * exposes itself to UI Automation through a CarouselBreadcrumbAutomationPeer, whose Invoke runs
+ * OnCarouselBreadcrumbClick.
  */
 using System.ComponentModel;
-using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
-using System.Windows.Input;
 using Infragistics.Windows.Automation.Peers.DataPresenter;
 
 namespace Infragistics.Windows.DataPresenter
@@ -18,29 +16,6 @@ namespace Infragistics.Windows.DataPresenter
 	[DesignTimeVisible(false)]
 	public class CarouselBreadcrumb : ContentControl
 	{
-		#region Events
-
-		#region Click
-
-		/// <summary>
-		/// Identifies the <see cref="Click"/> routed event
-		/// </summary>
-		public static readonly RoutedEvent ClickEvent = EventManager.RegisterRoutedEvent("Click",
-			RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(CarouselBreadcrumb));
-
-		/// <summary>
-		/// Occurs when the breadcrumb is clicked or invoked.
-		/// </summary>
-		public event RoutedEventHandler Click
-		{
-			add { this.AddHandler(ClickEvent, value); }
-			remove { this.RemoveHandler(ClickEvent, value); }
-		}
-
-		#endregion //Click
-
-		#endregion //Events
-
 		#region Base class overrides
 
 		#region OnCreateAutomationPeer
@@ -55,24 +30,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //OnCreateAutomationPeer
 
-		#region OnMouseLeftButtonUp
-
-		/// <summary>
-		/// Treats the release of the left button over the breadcrumb as a click.
-		/// </summary>
-		protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
-		{
-			base.OnMouseLeftButtonUp(e);
-
-			if (!e.Handled && this.IsEnabled)
-			{
-				e.Handled = true;
-				this.OnCarouselBreadcrumbClick();
-			}
-		}
-
-		#endregion //OnMouseLeftButtonUp
-
 		#endregion //Base class overrides
 
 		#region Methods
@@ -80,11 +37,10 @@ namespace Infragistics.Windows.DataPresenter
 		#region OnCarouselBreadcrumbClick
 
 		/// <summary>
-		/// Raises the <see cref="Click"/> event.
+		/// The breadcrumb's click handler, run when it is invoked through UI Automation; the carousel does not navigate by breadcrumbs, so it does nothing.
 		/// </summary>
 		internal void OnCarouselBreadcrumbClick()
 		{
-			this.RaiseEvent(new RoutedEventArgs(ClickEvent, this));
 		}
 
 		#endregion //OnCarouselBreadcrumbClick

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Controls;
 using Infragistics.Windows.DataPresenter.Events;
@@ -26,7 +25,6 @@ namespace Infragistics.Windows.DataPresenter
 		private Field _field;
 		private bool _selected;
 		private WeakReference _associatedCellValuePresenter;
-		private List<object> _valueHistory;
 
 		#endregion //Member Vars
 
@@ -258,25 +256,10 @@ namespace Infragistics.Windows.DataPresenter
 		#region AddDataValueChangedHistoryEntryForCurrentValue
 
 		/// <summary>
-		/// Adds the current value to the cell's value history when the field's data value changed notifications are
-		/// active; the oldest entries are dropped beyond the field's history limit.
+		/// Nothing to record: no value history is kept, as nothing reads one (the DataValueChanged event arguments carry none).
 		/// </summary>
 		internal void AddDataValueChangedHistoryEntryForCurrentValue()
 		{
-			Field field = this._field;
-
-			if (!field.DataValueChangedNotificationsActiveResolved)
-				return;
-
-			int limit = Math.Max(1, field.DataValueChangedHistoryLimitResolved);
-
-			if (null == this._valueHistory)
-				this._valueHistory = new List<object>();
-
-			this._valueHistory.Add(this.Value);
-
-			if (this._valueHistory.Count > limit)
-				this._valueHistory.RemoveRange(0, this._valueHistory.Count - limit);
 		}
 
 		#endregion //AddDataValueChangedHistoryEntryForCurrentValue
@@ -409,7 +392,7 @@ namespace Infragistics.Windows.DataPresenter
 
 		/// <summary>
 		/// Called by the record when the value changed in the data item or was written through the record. When the field's
-		/// data value changed notifications are active, the value is added to the history and the presenter's
+		/// data value changed notifications are active, the presenter's
 		/// <see cref="DataPresenterBase.DataValueChanged"/> is raised, with this cell as its CellRaisedDataValueChanged meanwhile.
 		/// </summary>
 		internal void RefreshCellValue()
@@ -420,8 +403,6 @@ namespace Infragistics.Windows.DataPresenter
 
 			if (null == dp || !this._field.DataValueChangedNotificationsActiveResolved)
 				return;
-
-			this.AddDataValueChangedHistoryEntryForCurrentValue();
 
 			dp.CellRaisedDataValueChanged = this;
 

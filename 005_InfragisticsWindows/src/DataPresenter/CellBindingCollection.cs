@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
@@ -10,9 +9,7 @@ namespace Infragistics.Windows.DataPresenter
 	/// </summary>
 	/// <remarks>
 	/// <p class="body">Each change (a binding added, removed, or one of its properties changed) is reported to the field,
-	/// which raises PropertyChanged for its CellBindings property. While that notification runs, <see cref="AddedBindings"/>
-	/// and <see cref="RemovedBindings"/> hold what changed, so the cell elements can apply and clear just those bindings;
-	/// the field then empties both lists.</p>
+	/// which raises PropertyChanged for its CellBindings property.</p>
 	/// </remarks>
 	/// <seealso cref="Field.CellBindings"/>
 	public class CellBindingCollection : ObservableCollection<CellBinding>
@@ -20,8 +17,6 @@ namespace Infragistics.Windows.DataPresenter
 		#region Private Members
 
 		private Field _field;
-		private List<CellBinding> _addedBindings = new List<CellBinding>();
-		private List<CellBinding> _removedBindings = new List<CellBinding>();
 
 		#endregion //Private Members
 
@@ -35,18 +30,6 @@ namespace Infragistics.Windows.DataPresenter
 		#endregion //Constructor
 
 		#region Properties
-
-		#region AddedBindings
-
-		/// <summary>
-		/// The bindings added (or changed) since the field last applied the changes.
-		/// </summary>
-		internal IList<CellBinding> AddedBindings
-		{
-			get { return _addedBindings; }
-		}
-
-		#endregion //AddedBindings
 
 		#region CvpBindingCount
 
@@ -71,18 +54,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //EditorBindingCount
-
-		#region RemovedBindings
-
-		/// <summary>
-		/// The bindings removed (or changed) since the field last applied the changes.
-		/// </summary>
-		internal IList<CellBinding> RemovedBindings
-		{
-			get { return _removedBindings; }
-		}
-
-		#endregion //RemovedBindings
 
 		#endregion //Properties
 
@@ -140,10 +111,11 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region ClearAddedAndRemovedLists
 
+		/// <summary>
+		/// Nothing to clear: the collection keeps no pending changes, each change is reported to the field as it happens.
+		/// </summary>
 		internal void ClearAddedAndRemovedLists()
 		{
-			_addedBindings.Clear();
-			_removedBindings.Clear();
 		}
 
 		#endregion //ClearAddedAndRemovedLists
@@ -167,12 +139,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		private void OnBindingPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			CellBinding binding = (CellBinding)sender;
-
-			// the old binding must be cleared from the elements and the new one applied
-			_removedBindings.Add(binding);
-			_addedBindings.Add(binding);
-
 			_field.OnCellBindingsChanged();
 		}
 
@@ -181,17 +147,11 @@ namespace Infragistics.Windows.DataPresenter
 			if (null != removed)
 			{
 				foreach (CellBinding binding in removed)
-				{
 					binding.PropertyChanged -= this.OnBindingPropertyChanged;
-					_removedBindings.Add(binding);
-				}
 			}
 
 			if (null != added)
-			{
 				added.PropertyChanged += this.OnBindingPropertyChanged;
-				_addedBindings.Add(added);
-			}
 
 			_field.OnCellBindingsChanged();
 		}

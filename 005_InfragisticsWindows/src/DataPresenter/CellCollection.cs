@@ -34,18 +34,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Properties
 
-		#region Count
-
-		/// <summary>
-		/// Returns the number of cells, which is the number of fields of the record's field layout.
-		/// </summary>
-		public int Count
-		{
-			get { return this.Fields.Count; }
-		}
-
-		#endregion //Count
-
 		#region Indexer (Field)
 
 		/// <summary>
@@ -78,38 +66,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //Indexer (Field)
 
-		#region Indexer (int)
-
-		/// <summary>
-		/// Returns the cell of the field at the index in the field layout's <see cref="FieldLayout.Fields"/>.
-		/// </summary>
-		public Cell this[int index]
-		{
-			get { return this[this.Fields[index]]; }
-		}
-
-		#endregion //Indexer (int)
-
-		#region Indexer (string)
-
-		/// <summary>
-		/// Returns the cell of the field with the name.
-		/// </summary>
-		public Cell this[string name]
-		{
-			get
-			{
-				int index = this.Fields.IndexOf(name);
-
-				if (index < 0)
-					throw new ArgumentException("The field layout has no field named '" + name + "'.", "name");
-
-				return this[index];
-			}
-		}
-
-		#endregion //Indexer (string)
-
 		#region Record
 
 		/// <summary>
@@ -121,15 +77,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //Record
-
-		#region Fields
-
-		private FieldCollection Fields
-		{
-			get { return this._record.FieldLayout.Fields; }
-		}
-
-		#endregion //Fields
 
 		#endregion //Properties
 
@@ -174,7 +121,7 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		public IEnumerator<Cell> GetEnumerator()
 		{
-			foreach (Field field in new List<Field>(this.Fields))
+			foreach (Field field in new List<Field>(this._record.FieldLayout.Fields))
 				yield return this[field];
 		}
 

@@ -165,16 +165,4 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //Methods
 	}
-
-	#region Field
-
-	public partial class Field
-	{
-		/// <summary>
-		/// The field's <see cref="CellTextConverterInfo"/>; cleared when a setting that changes the text of the values changes.
-		/// </summary>
-		internal CellTextConverterInfo _cachedCellTextConverterInfo;
-	}
-
-	#endregion //Field
 }

@@ -17,9 +17,9 @@ namespace Infragistics.Windows.DataPresenter
 	/// in the <see cref="DataRecord"/> it inherits as its data context.
 	/// </summary>
 	/// <remarks>
-	/// <p class="body">The element's content is the cell's display text (see <see cref="DataRecord.GetCellText"/>);
-	/// <see cref="Value"/> holds the cell's value. A template may host a <see cref="ValueEditor"/> instead, which is then
-	/// the <see cref="Editor"/> of the cell in edit mode.</p>
+	/// <p class="body">The element's content is the cell's display text (see <see cref="DataRecord.GetCellText"/>).
+	/// A template may host a <see cref="ValueEditor"/> instead, which is then the <see cref="Editor"/> of the cell in
+	/// edit mode.</p>
 	/// </remarks>
 	[TemplateVisualState(GroupName = "SelectionStates", Name = "Selected")]
 	[TemplateVisualState(GroupName = "SelectionStates", Name = "FieldSelected")]
@@ -78,19 +78,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //IsSelected
-
-		#region Value
-
-		private static readonly DependencyPropertyKey ValuePropertyKey =
-			DependencyProperty.RegisterReadOnly("Value", typeof(object), typeof(CellValuePresenter),
-				new FrameworkPropertyMetadata(null));
-
-		/// <summary>
-		/// Identifies the <see cref="Value"/> dependency property
-		/// </summary>
-		public static readonly DependencyProperty ValueProperty = ValuePropertyKey.DependencyProperty;
-
-		#endregion //Value
 
 		#endregion //Dependency Properties
 
@@ -278,18 +265,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //Record
-
-		#region Value
-
-		/// <summary>
-		/// Returns the value of the cell.
-		/// </summary>
-		public object Value
-		{
-			get { return this.GetValue(ValueProperty); }
-		}
-
-		#endregion //Value
 
 		#endregion //Public Properties
 
@@ -517,14 +492,9 @@ namespace Infragistics.Windows.DataPresenter
 		private void RefreshValue()
 		{
 			if (null == _cell)
-			{
-				this.ClearValue(ValuePropertyKey);
 				this.ClearValue(ContentProperty);
-				return;
-			}
-
-			this.SetValue(ValuePropertyKey, _cell.Value);
-			this.Content = this.GetDisplayText();
+			else
+				this.Content = this.GetDisplayText();
 		}
 
 		#endregion //RefreshValue

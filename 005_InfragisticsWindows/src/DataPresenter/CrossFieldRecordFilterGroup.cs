@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Linq;
 using Infragistics;
 using Infragistics.Windows.Controls;
 
@@ -10,8 +11,8 @@ using Infragistics.Windows.Controls;
 namespace Infragistics.Windows.DataPresenter
 {
 	/// <summary>
-	/// A group of <see cref="RecordFilter"/>s on several fields of a <see cref="FieldLayout"/>, combined with the group's
-	/// <see cref="LogicalOperator"/>; with Or a record passes when it meets any one of them.
+	/// A group of <see cref="RecordFilter"/>s on several fields of a <see cref="FieldLayout"/>; a record passes when it meets
+	/// all of them.
 	/// </summary>
 	/// <seealso cref="FieldLayout.CrossFieldRecordFilters"/>
 	public class CrossFieldRecordFilterGroup : PropertyChangeNotifier
@@ -21,7 +22,6 @@ namespace Infragistics.Windows.DataPresenter
 		private FieldLayout _fieldLayout;
 		private ObservableCollection<RecordFilter> _filters;
 		private List<RecordFilter> _hookedFilters = new List<RecordFilter>( );
-		private LogicalOperator _logicalOperator = LogicalOperator.And;
 		private int _version;
 
 		#endregion // Private Variables
@@ -61,28 +61,9 @@ namespace Infragistics.Windows.DataPresenter
 		}
 		#endregion //Filters
 
-		#region LogicalOperator
-		/// <summary>
-		/// Gets/sets how the filters are combined. And by default.
-		/// </summary>
-		public LogicalOperator LogicalOperator
-		{
-			get { return this._logicalOperator; }
-			set
-			{
-				if ( value != this._logicalOperator )
-				{
-					this._logicalOperator = value;
-					this.RaisePropertyChangedEvent( "LogicalOperator" );
-					this.BumpVersion( );
-				}
-			}
-		}
-		#endregion //LogicalOperator
-
 		#region Version
 		/// <summary>
-		/// Bumped each time the filters or the operator change.
+		/// Bumped each time the filters change.
 		/// </summary>
 		public int Version
 		{
@@ -96,13 +77,12 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Clone
 		/// <summary>
-		/// Returns a group with the same operator and filters.
+		/// Returns a group with the same filters.
 		/// </summary>
 		/// <param name="cloneFilters">True to copy the filters and their conditions; false to share the filter instances.</param>
 		public CrossFieldRecordFilterGroup Clone( bool cloneFilters )
 		{
 			CrossFieldRecordFilterGroup clone = new CrossFieldRecordFilterGroup( );
-			clone._logicalOperator = this._logicalOperator;
 			clone._fieldLayout = this._fieldLayout;
 
 			foreach ( RecordFilter filter in this._filters )
@@ -127,32 +107,17 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region MeetsCriteria
 		/// <summary>
-		/// Returns whether the record passes the filters that have conditions: all of them with And, otherwise one of
-		/// them. A group without such filters lets every record pass.
+		/// Returns whether the record passes all the filters that have conditions.
 		/// </summary>
 		internal bool MeetsCriteria( DataRecord record )
 		{
-			bool matchAll = LogicalOperator.And == this._logicalOperator;
-			bool hasActiveFilter = false;
-
-			foreach ( RecordFilter filter in this._filters )
-			{
-				if ( !filter.HasConditions )
-					continue;
-
-				hasActiveFilter = true;
-
-				if ( filter.MeetsCriteria( record ) != matchAll )
-					return !matchAll;
-			}
-
-			return matchAll || !hasActiveFilter;
+			return this._filters.All( filter => !filter.HasConditions || filter.MeetsCriteria( record ) );
 		}
 		#endregion //MeetsCriteria
 
 		#region ToString
 		/// <summary>
-		/// Describes the filters, joined by the operator.
+		/// Describes the filters, joined by And.
 		/// </summary>
 		public override string ToString()
 		{
@@ -161,7 +126,7 @@ namespace Infragistics.Windows.DataPresenter
 			foreach ( RecordFilter filter in this._filters )
 				items.Add( "(" + filter.ToString( ) + ")" );
 
-			return string.Join( " " + this._logicalOperator + " ", items );
+			return string.Join( " " + LogicalOperator.And + " ", items );
 		}
 		#endregion //ToString
 

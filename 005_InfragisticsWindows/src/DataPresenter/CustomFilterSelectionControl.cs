@@ -304,9 +304,9 @@ namespace Infragistics.Windows.DataPresenter
 				FrameworkElementFactory fieldSelector = new FrameworkElementFactory(typeof(ComboBox));
 				fieldSelector.SetValue(DockPanel.DockProperty, Dock.Top);
 				fieldSelector.SetValue(ItemsControl.DisplayMemberPathProperty, "Label");
-				fieldSelector.SetBinding(ItemsControl.ItemsSourceProperty, CreateTemplatedParentBinding("Fields", BindingMode.OneWay));
-				fieldSelector.SetBinding(Selector.SelectedItemProperty, CreateTemplatedParentBinding("Field", BindingMode.TwoWay));
-				fieldSelector.SetBinding(UIElement.VisibilityProperty, CreateTemplatedParentBinding("FieldSelectorVisibility", BindingMode.OneWay));
+				fieldSelector.SetBinding(ItemsControl.ItemsSourceProperty, GridUtilities.CreateTemplatedParentBinding("Fields", BindingMode.OneWay));
+				fieldSelector.SetBinding(Selector.SelectedItemProperty, GridUtilities.CreateTemplatedParentBinding("Field", BindingMode.TwoWay));
+				fieldSelector.SetBinding(UIElement.VisibilityProperty, GridUtilities.CreateTemplatedParentBinding("FieldSelectorVisibility", BindingMode.OneWay));
 
 				FrameworkElementFactory buttons = new FrameworkElementFactory(typeof(StackPanel));
 				buttons.SetValue(DockPanel.DockProperty, Dock.Bottom);
@@ -317,7 +317,7 @@ namespace Infragistics.Windows.DataPresenter
 				buttons.AppendChild(CreateButton("CustomFilterSelectionControl_Cancel", null, false, true));
 
 				FrameworkElementFactory conditions = new FrameworkElementFactory(typeof(ListBox), "PART_Conditions");
-				conditions.SetBinding(ItemsControl.ItemsSourceProperty, CreateTemplatedParentBinding("Conditions", BindingMode.OneWay));
+				conditions.SetBinding(ItemsControl.ItemsSourceProperty, GridUtilities.CreateTemplatedParentBinding("Conditions", BindingMode.OneWay));
 
 				FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
 				root.AppendChild(fieldSelector);
@@ -349,15 +349,6 @@ namespace Infragistics.Windows.DataPresenter
 				button.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(OnButtonClick));
 
 			return button;
-		}
-
-		private static Binding CreateTemplatedParentBinding(string path, BindingMode mode)
-		{
-			Binding binding = new Binding(path);
-			binding.RelativeSource = RelativeSource.TemplatedParent;
-			binding.Mode = mode;
-
-			return binding;
 		}
 
 		#endregion //GetDefaultTemplate

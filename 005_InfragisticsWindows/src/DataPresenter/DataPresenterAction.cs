@@ -9,6 +9,42 @@ namespace Infragistics.Windows.DataPresenter
 	/// </summary>
 	internal abstract class DataPresenterAction
 	{
+		#region Member Variables
+
+		private readonly List<Record> _records = new List<Record>();
+
+		#endregion //Member Variables
+
+		#region Constructors
+
+		internal DataPresenterAction()
+		{
+		}
+
+		/// <param name="records">The records the action refers to.</param>
+		internal DataPresenterAction(IEnumerable<Record> records)
+		{
+			_records.AddRange(records);
+		}
+
+		#endregion //Constructors
+
+		#region Properties
+
+		#region Records
+
+		/// <summary>
+		/// Returns the records the action refers to (none unless given to the constructor).
+		/// </summary>
+		internal List<Record> Records
+		{
+			get { return _records; }
+		}
+
+		#endregion //Records
+
+		#endregion //Properties
+
 		#region Methods
 
 		#region CanPerform
@@ -46,25 +82,20 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //Perform
 
-		#region Records
-
-		/// <summary>
-		/// Returns the records the action refers to (none by default).
-		/// </summary>
-		internal virtual IEnumerable<Record> Records
-		{
-			get { return new Record[0]; }
-		}
-
-		#endregion //Records
-
 		#region ReplaceRecords
 
 		/// <summary>
 		/// Makes the action refer to the records the map gives for the records it refers to (used when deleted records are restored as new records).
 		/// </summary>
-		internal virtual void ReplaceRecords(IDictionary<Record, Record> map)
+		internal void ReplaceRecords(IDictionary<Record, Record> map)
 		{
+			for (int i = 0; i < _records.Count; i++)
+			{
+				Record replacement;
+
+				if (null != _records[i] && map.TryGetValue(_records[i], out replacement))
+					_records[i] = replacement;
+			}
 		}
 
 		#endregion //ReplaceRecords
@@ -88,20 +119,6 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 			return true;
-		}
-
-		/// <summary>
-		/// Replaces in the list each record the map holds by the record it maps to.
-		/// </summary>
-		internal static void ReplaceRecords<T>(IList<T> records, IDictionary<Record, Record> map) where T : Record
-		{
-			for (int i = 0; i < records.Count; i++)
-			{
-				Record replacement;
-
-				if (null != records[i] && map.TryGetValue(records[i], out replacement) && replacement is T)
-					records[i] = (T)replacement;
-			}
 		}
 
 		#endregion //Static Helpers

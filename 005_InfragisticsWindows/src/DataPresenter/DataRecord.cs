@@ -42,7 +42,6 @@ namespace Infragistics.Windows.DataPresenter
 		private RecordCollection _childRecords;
 		private int _childRecordsFieldsVersion;
 		private FieldLayout.LayoutPropertyDescriptorProvider _propertyDescriptorProvider;
-		private Record _associatedRecord;
 
 		#endregion //Member Vars
 
@@ -103,17 +102,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //ChildRecordsInternal
 
-		#region CloneAssociatedRecordSettings
-
-		internal override void CloneAssociatedRecordSettings( Record associatedRecord, IExportOptions options )
-		{
-			this._associatedRecord = associatedRecord;
-
-			base.CloneAssociatedRecordSettings( associatedRecord, options );
-		}
-
-		#endregion //CloneAssociatedRecordSettings
-
 		#region CreateRecordPresenter
 
 		internal override RecordPresenter CreateRecordPresenter( )
@@ -126,11 +114,11 @@ namespace Infragistics.Windows.DataPresenter
 		#region GetAssociatedRecord
 
 		/// <summary>
-		/// Returns the record whose settings this record was cloned from (e.g. the source record of an exported record), or null.
+		/// Returns the record this one was cloned from: null, as no record is cloned (an export hands on no records).
 		/// </summary>
 		public override Record GetAssociatedRecord( )
 		{
-			return this._associatedRecord;
+			return null;
 		}
 
 		#endregion //GetAssociatedRecord

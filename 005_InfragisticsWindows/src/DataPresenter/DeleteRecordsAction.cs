@@ -12,7 +12,6 @@ namespace Infragistics.Windows.DataPresenter
 		#region Member Variables
 
 		private readonly DataPresenterBase _dataPresenter;
-		private readonly List<Record> _records;
 		private readonly bool _displayPromptMessage;
 
 		#endregion //Member Variables
@@ -23,9 +22,9 @@ namespace Infragistics.Windows.DataPresenter
 		/// <param name="records">The records to delete.</param>
 		/// <param name="displayPromptMessage">True to ask the user to confirm the deletion.</param>
 		internal DeleteRecordsAction(DataPresenterBase dataPresenter, IList<Record> records, bool displayPromptMessage)
+			: base(records)
 		{
 			_dataPresenter = dataPresenter;
-			_records = new List<Record>(records);
 			_displayPromptMessage = displayPromptMessage;
 		}
 
@@ -35,12 +34,12 @@ namespace Infragistics.Windows.DataPresenter
 
 		internal override bool CanPerform(DataPresenterBase dataPresenter)
 		{
-			return dataPresenter == _dataPresenter && _records.Exists(record => IsRecordValid(record, dataPresenter));
+			return dataPresenter == _dataPresenter && this.Records.Exists(record => IsRecordValid(record, dataPresenter));
 		}
 
 		internal override bool Perform(DataPresenterBase dataPresenter, out DataPresenterAction reverseAction)
 		{
-			List<Record> records = _records.FindAll(record => IsRecordValid(record, dataPresenter));
+			List<Record> records = this.Records.FindAll(record => IsRecordValid(record, dataPresenter));
 			UndeleteRecordsAction undeleteAction;
 			int deletionCount;
 
@@ -48,16 +47,6 @@ namespace Infragistics.Windows.DataPresenter
 
 			reverseAction = undeleteAction;
 			return result;
-		}
-
-		internal override IEnumerable<Record> Records
-		{
-			get { return _records; }
-		}
-
-		internal override void ReplaceRecords(IDictionary<Record, Record> map)
-		{
-			ReplaceRecords(_records, map);
 		}
 
 		#endregion //Base Class Overrides

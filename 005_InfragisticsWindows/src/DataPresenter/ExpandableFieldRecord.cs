@@ -19,7 +19,6 @@ namespace Infragistics.Windows.DataPresenter
 		private DataRecord _parentDataRecord;
 		private RecordManager _childRecordManager;
 		private IEnumerable _childDataSource;
-		private Record _associatedRecord;
 
 		#endregion //Member Vars
 
@@ -65,17 +64,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //ChildRecordsInternal
 
-		#region CloneAssociatedRecordSettings
-
-		internal override void CloneAssociatedRecordSettings( Record associatedRecord, IExportOptions options )
-		{
-			this._associatedRecord = associatedRecord;
-
-			base.CloneAssociatedRecordSettings( associatedRecord, options );
-		}
-
-		#endregion //CloneAssociatedRecordSettings
-
 		#region CreateRecordPresenter
 
 		internal override RecordPresenter CreateRecordPresenter( )
@@ -112,11 +100,11 @@ namespace Infragistics.Windows.DataPresenter
 		#region GetAssociatedRecord
 
 		/// <summary>
-		/// Returns the record whose settings this record was cloned from (e.g. the source record of an exported record), or null.
+		/// Returns the record this one was cloned from: null, as no record is cloned (an export hands on no records).
 		/// </summary>
 		public override Record GetAssociatedRecord( )
 		{
-			return this._associatedRecord;
+			return null;
 		}
 
 		#endregion //GetAssociatedRecord

@@ -336,6 +336,7 @@ namespace Infragistics.Windows.DataPresenter
 		// cached property values, null (or Default) until resolved again
 		private BindingType _cachedBindingType;
 		private CellContentAlignment? _cachedCellContentAlignmentResolved;
+		internal CellTextConverterInfo _cachedCellTextConverterInfo;
 		private Stack<CellValuePresenter> _cachedCellValuePresenters;
 		private Style _cachedCellValuePresenterStyle;
 		private Style _cachedMergedCellPresenterStyle;

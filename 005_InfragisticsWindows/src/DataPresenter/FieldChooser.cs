@@ -379,9 +379,9 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				FrameworkElementFactory selector = new FrameworkElementFactory(typeof(ComboBox));
 				selector.SetValue(DockPanel.DockProperty, Dock.Top);
-				selector.SetBinding(ItemsControl.ItemsSourceProperty, CreateTemplatedParentBinding("FieldGroups", BindingMode.OneWay));
-				selector.SetBinding(Selector.SelectedItemProperty, CreateTemplatedParentBinding("CurrentFieldGroup", BindingMode.TwoWay));
-				selector.SetBinding(UIElement.VisibilityProperty, CreateTemplatedParentBinding("FieldGroupSelectorVisibilityResolved", BindingMode.OneWay));
+				selector.SetBinding(ItemsControl.ItemsSourceProperty, GridUtilities.CreateTemplatedParentBinding("FieldGroups", BindingMode.OneWay));
+				selector.SetBinding(Selector.SelectedItemProperty, GridUtilities.CreateTemplatedParentBinding("CurrentFieldGroup", BindingMode.TwoWay));
+				selector.SetBinding(UIElement.VisibilityProperty, GridUtilities.CreateTemplatedParentBinding("FieldGroupSelectorVisibilityResolved", BindingMode.OneWay));
 
 				Binding isVisible = new Binding("Visibility");
 				isVisible.Mode = BindingMode.OneWay;
@@ -404,8 +404,8 @@ namespace Infragistics.Windows.DataPresenter
 				itemTemplate.Seal();
 
 				FrameworkElementFactory list = new FrameworkElementFactory(typeof(ListBox));
-				list.SetBinding(ItemsControl.ItemsSourceProperty, CreateTemplatedParentBinding("CurrentFields", BindingMode.OneWay));
-				list.SetBinding(Selector.SelectedItemProperty, CreateTemplatedParentBinding("SelectedField", BindingMode.TwoWay));
+				list.SetBinding(ItemsControl.ItemsSourceProperty, GridUtilities.CreateTemplatedParentBinding("CurrentFields", BindingMode.OneWay));
+				list.SetBinding(Selector.SelectedItemProperty, GridUtilities.CreateTemplatedParentBinding("SelectedField", BindingMode.TwoWay));
 				list.SetValue(ItemsControl.ItemTemplateProperty, itemTemplate);
 
 				FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
@@ -420,15 +420,6 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 			return s_DefaultTemplate;
-		}
-
-		private static Binding CreateTemplatedParentBinding(string path, BindingMode mode)
-		{
-			Binding binding = new Binding(path);
-			binding.RelativeSource = RelativeSource.TemplatedParent;
-			binding.Mode = mode;
-
-			return binding;
 		}
 
 		#endregion //GetDefaultTemplate

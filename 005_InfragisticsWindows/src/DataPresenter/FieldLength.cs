@@ -17,15 +17,6 @@ namespace Infragistics.Windows.DataPresenter
 		#region Constructor
 
 		/// <summary>
-		/// Initializes a new <see cref="FieldLength"/> of the given pixel length.
-		/// </summary>
-		/// <param name="pixels">The length in device-independent pixels.</param>
-		public FieldLength(double pixels)
-			: this(pixels, FieldLengthUnitType.Pixel)
-		{
-		}
-
-		/// <summary>
 		/// Initializes a new <see cref="FieldLength"/> of the given value and kind.
 		/// </summary>
 		/// <param name="value">The pixel length, or the weight of a star length; ignored for the other kinds.</param>

@@ -88,7 +88,7 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			get
 			{
-				RecordFilter filter = this.GetRecordFilter(false);
+				RecordFilter filter = this.GetRecordFilter();
 
 				return null != filter && filter.HasConditions;
 			}
@@ -123,7 +123,7 @@ namespace Infragistics.Windows.DataPresenter
 					return;
 			}
 
-			this.GetRecordFilter(false).Clear();
+			this.GetRecordFilter().Clear();
 			this.Value = null;
 
 			if (raiseEvents && null != dp)
@@ -134,7 +134,7 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region GetRecordFilter
 
-		private RecordFilter GetRecordFilter(bool create)
+		private RecordFilter GetRecordFilter()
 		{
 			FieldLayout fieldLayout = this.Record.FieldLayout;
 			RecordManager recordManager = this.Record.RecordManager;
@@ -142,7 +142,7 @@ namespace Infragistics.Windows.DataPresenter
 				? recordManager.RecordFiltersResolved.GetRecordFilters(fieldLayout)
 				: fieldLayout.RecordFilters;
 
-			return filters.GetItem(this.Field, create);
+			return filters.GetItem(this.Field, false);
 		}
 
 		#endregion //GetRecordFilter

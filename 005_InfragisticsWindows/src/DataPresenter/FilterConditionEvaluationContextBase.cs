@@ -11,17 +11,6 @@ namespace Infragistics.Windows.DataPresenter
 	/// </summary>
 	public abstract class FilterConditionEvaluationContextBase
 	{
-		#region Constructor
-
-		/// <summary>
-		/// Initializes a new <see cref="FilterConditionEvaluationContextBase"/>
-		/// </summary>
-		protected FilterConditionEvaluationContextBase()
-		{
-		}
-
-		#endregion // Constructor
-
 		#region FilterValueEntryBase
 
 		/// <summary>
@@ -29,13 +18,6 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		public abstract class FilterValueEntryBase
 		{
-			/// <summary>
-			/// Initializes a new <see cref="FilterValueEntryBase"/>
-			/// </summary>
-			protected FilterValueEntryBase()
-			{
-			}
-
 			#region GetCulture
 			/// <summary>
 			/// Returns the field's converter culture, or the current culture when it has none.

@@ -37,22 +37,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Properties
 
-		/// <summary>
-		/// Returns the number of data items.
-		/// </summary>
-		public int Count
-		{
-			get { return this.Items.Count; }
-		}
-
-		/// <summary>
-		/// Returns the data item at the index.
-		/// </summary>
-		public object this[int index]
-		{
-			get { return this.Items[index]; }
-		}
-
 		private List<object> Items
 		{
 			get

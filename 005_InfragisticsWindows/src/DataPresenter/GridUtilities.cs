@@ -2,10 +2,11 @@
  * Small shared helpers of the grid: argument checks, tolerant comparisons, device pixel snapping,
  * lookups from an element, record or selectable item to its field, field layout, view, record
  * manager or cell panel, the coercion of a field element's visibility through FieldVisibility,
- * and the factory of the field layout's grid bag layout managers. Three nested types go with it:
- * the parameterless MethodDelegate handed to the dispatcher, the arguments of a pending
- * asynchronous style invalidation, and the tree view filter manager, which walks the root records
- * in time slices so that filtered out ancestors of matching records stay visible and expanded.
+ * the factory of the field layout's grid bag layout managers and the templated parent bindings of
+ * the templates built in code. Three nested types go with it: the parameterless MethodDelegate
+ * handed to the dispatcher, the arguments of a pending asynchronous style invalidation, and the
+ * tree view filter manager, which walks the root records in time slices so that filtered out
+ * ancestors of matching records stay visible and expanded.
  */
 using System;
 using System.Collections;
@@ -13,6 +14,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Diagnostics;
 using System.Windows;
+using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Infragistics.Windows.Controls;
@@ -137,6 +139,22 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //CreateGridBagLayoutManager
+
+		#region CreateTemplatedParentBinding
+
+		/// <summary>
+		/// Returns a binding to the property path of the templated parent (for the templates the controls build in code).
+		/// </summary>
+		internal static Binding CreateTemplatedParentBinding( string path, BindingMode mode )
+		{
+			Binding binding = new Binding( path );
+			binding.RelativeSource = RelativeSource.TemplatedParent;
+			binding.Mode = mode;
+
+			return binding;
+		}
+
+		#endregion //CreateTemplatedParentBinding
 
 		#region Distance
 

@@ -1,9 +1,7 @@
 /*
  * Holds the settings of the GridView. The common grid settings come from GridViewSettingsBase;
- * this class adds the orientation, which FlipOrientation toggles. Reset and ShouldSerialize extend
- * the base pair with it.
+ * this class adds the orientation, which FlipOrientation toggles.
  */
-using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -24,39 +22,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //Constructor
-
-		#region Base class overrides
-
-		#region Reset
-
-		/// <summary>
-		/// Clears the base settings and the orientation.
-		/// </summary>
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		public override void Reset()
-		{
-			base.Reset();
-
-			this.ClearValue(GridViewSettings.OrientationProperty);
-		}
-
-		#endregion //Reset
-
-		#region ShouldSerialize
-
-		/// <summary>
-		/// Returns true if a base setting or the orientation differs from its default.
-		/// </summary>
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		public override bool ShouldSerialize()
-		{
-			return base.ShouldSerialize() ||
-				this.Orientation != (Orientation)GridViewSettings.OrientationProperty.DefaultMetadata.DefaultValue;
-		}
-
-		#endregion //ShouldSerialize
-
-		#endregion //Base class overrides
 
 		#region Properties
 

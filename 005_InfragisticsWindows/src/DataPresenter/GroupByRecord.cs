@@ -25,7 +25,6 @@ namespace Infragistics.Windows.DataPresenter
 		private string _descriptionWithSummaries;
 		private ReadOnlyCollection<SummaryResult> _summaryResults;
 		private int _summaryResultsVersion;
-		private Record _associatedRecord;
 
 		#endregion //Member Vars
 
@@ -78,17 +77,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //ChildRecordsInternal
-
-		#region CloneAssociatedRecordSettings
-
-		internal override void CloneAssociatedRecordSettings( Record associatedRecord, IExportOptions options )
-		{
-			this._associatedRecord = associatedRecord;
-
-			base.CloneAssociatedRecordSettings( associatedRecord, options );
-		}
-
-		#endregion //CloneAssociatedRecordSettings
 
 		#region CreateRecordPresenter
 
@@ -152,11 +140,11 @@ namespace Infragistics.Windows.DataPresenter
 		#region GetAssociatedRecord
 
 		/// <summary>
-		/// Returns the record whose settings this record was cloned from (e.g. the source record of an exported record), or null.
+		/// Returns the record this one was cloned from: null, as no record is cloned (an export hands on no records).
 		/// </summary>
 		public override Record GetAssociatedRecord( )
 		{
-			return this._associatedRecord;
+			return null;
 		}
 
 		#endregion //GetAssociatedRecord

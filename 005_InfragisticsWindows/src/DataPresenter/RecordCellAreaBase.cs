@@ -85,18 +85,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //FieldLayout
 
-		#region Record
-
-		/// <summary>
-		/// Returns the record (the data context), or null in a header.
-		/// </summary>
-		public Record Record
-		{
-			get { return this.DataContext as Record; }
-		}
-
-		#endregion //Record
-
 		#endregion //Properties
 
 		#region Methods

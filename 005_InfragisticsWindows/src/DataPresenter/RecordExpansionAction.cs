@@ -11,7 +11,6 @@ namespace Infragistics.Windows.DataPresenter
 	{
 		#region Member Variables
 
-		private readonly List<Record> _records;
 		private readonly bool _isExpanded;
 
 		#endregion //Member Variables
@@ -21,8 +20,8 @@ namespace Infragistics.Windows.DataPresenter
 		/// <param name="records">The records to expand or collapse.</param>
 		/// <param name="isExpanded">True to expand the records, false to collapse them.</param>
 		internal RecordExpansionAction(IList<Record> records, bool isExpanded)
+			: base(records)
 		{
-			_records = new List<Record>(records);
 			_isExpanded = isExpanded;
 		}
 
@@ -32,14 +31,14 @@ namespace Infragistics.Windows.DataPresenter
 
 		internal override bool CanPerform(DataPresenterBase dataPresenter)
 		{
-			return _records.Exists(record => IsRecordValid(record, dataPresenter) && record.IsExpanded != _isExpanded);
+			return this.Records.Exists(record => IsRecordValid(record, dataPresenter) && record.IsExpanded != _isExpanded);
 		}
 
 		internal override bool Perform(DataPresenterBase dataPresenter, out DataPresenterAction reverseAction)
 		{
 			List<Record> recordsChanged = new List<Record>();
 
-			foreach (Record record in _records)
+			foreach (Record record in this.Records)
 			{
 				if (IsRecordValid(record, dataPresenter) && record.IsExpanded != _isExpanded)
 					dataPresenter.OnRecordExpandStateChanged(record, _isExpanded, recordsChanged);
@@ -47,16 +46,6 @@ namespace Infragistics.Windows.DataPresenter
 
 			reverseAction = recordsChanged.Count > 0 ? new RecordExpansionAction(recordsChanged, !_isExpanded) : null;
 			return recordsChanged.Count > 0;
-		}
-
-		internal override IEnumerable<Record> Records
-		{
-			get { return _records; }
-		}
-
-		internal override void ReplaceRecords(IDictionary<Record, Record> map)
-		{
-			ReplaceRecords(_records, map);
 		}
 
 		#endregion //Base Class Overrides

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Linq;
 using Infragistics.Windows.Controls;
 
 
@@ -36,27 +37,6 @@ namespace Infragistics.Windows.DataPresenter
 		#endregion // Constructor
 
 		#region Properties
-
-		#region FieldLayout
-		/// <summary>
-		/// Returns the field layout whose fields the filters belong to.
-		/// </summary>
-		public FieldLayout FieldLayout
-		{
-			get { return this._fieldLayout; }
-		}
-		#endregion //FieldLayout
-
-		#region Indexer (Field)
-		/// <summary>
-		/// Returns the filter of the field, adding an empty one if the collection has none.
-		/// </summary>
-		/// <param name="field">A field of the <see cref="FieldLayout"/>.</param>
-		public RecordFilter this[Field field]
-		{
-			get { return this.GetItem( field, true ); }
-		}
-		#endregion //Indexer (Field)
 
 		#region Version
 		/// <summary>
@@ -177,16 +157,7 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		internal bool HasActiveFilters
 		{
-			get
-			{
-				foreach ( RecordFilter filter in this )
-				{
-					if ( filter.HasConditions )
-						return true;
-				}
-
-				return false;
-			}
+			get { return this.Any( filter => filter.HasConditions ); }
 		}
 		#endregion //HasActiveFilters
 
@@ -197,21 +168,10 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		internal bool MeetsCriteria( DataRecord record )
 		{
-			bool matchAll = LogicalOperator.And == this._fieldLayout.RecordFiltersLogicalOperatorResolved;
-			bool hasActiveFilter = false;
+			if ( LogicalOperator.And == this._fieldLayout.RecordFiltersLogicalOperatorResolved )
+				return this.All( filter => !filter.HasConditions || filter.MeetsCriteria( record ) );
 
-			foreach ( RecordFilter filter in this )
-			{
-				if ( !filter.HasConditions )
-					continue;
-
-				hasActiveFilter = true;
-
-				if ( filter.MeetsCriteria( record ) != matchAll )
-					return !matchAll;
-			}
-
-			return matchAll || !hasActiveFilter;
+			return !this.HasActiveFilters || this.Any( filter => filter.HasConditions && filter.MeetsCriteria( record ) );
 		}
 		#endregion //MeetsCriteria
 

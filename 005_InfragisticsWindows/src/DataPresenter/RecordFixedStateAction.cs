@@ -10,7 +10,6 @@ namespace Infragistics.Windows.DataPresenter
 	{
 		#region Member Variables
 
-		private readonly List<Record> _records;
 		private readonly FixedRecordLocation _fixedLocation;
 
 		#endregion //Member Variables
@@ -20,8 +19,8 @@ namespace Infragistics.Windows.DataPresenter
 		/// <param name="records">The records whose location is set.</param>
 		/// <param name="fixedLocation">The location the records get.</param>
 		internal RecordFixedStateAction(IList<Record> records, FixedRecordLocation fixedLocation)
+			: base(records)
 		{
-			_records = new List<Record>(records);
 			_fixedLocation = fixedLocation;
 		}
 
@@ -31,7 +30,7 @@ namespace Infragistics.Windows.DataPresenter
 
 		internal override bool CanPerform(DataPresenterBase dataPresenter)
 		{
-			return _records.Exists(record => this.CanChange(record, dataPresenter));
+			return this.Records.Exists(record => this.CanChange(record, dataPresenter));
 		}
 
 		internal override bool Perform(DataPresenterBase dataPresenter, out DataPresenterAction reverseAction)
@@ -39,7 +38,7 @@ namespace Infragistics.Windows.DataPresenter
 			List<Record> recordsChanged = new List<Record>();
 			FixedRecordLocation previousLocation = FixedRecordLocation.Scrollable;
 
-			foreach (Record record in _records)
+			foreach (Record record in this.Records)
 			{
 				if (!this.CanChange(record, dataPresenter))
 					continue;
@@ -54,16 +53,6 @@ namespace Infragistics.Windows.DataPresenter
 
 			reverseAction = recordsChanged.Count > 0 ? new RecordFixedStateAction(recordsChanged, previousLocation) : null;
 			return recordsChanged.Count > 0;
-		}
-
-		internal override IEnumerable<Record> Records
-		{
-			get { return _records; }
-		}
-
-		internal override void ReplaceRecords(IDictionary<Record, Record> map)
-		{
-			ReplaceRecords(_records, map);
 		}
 
 		#endregion //Base Class Overrides

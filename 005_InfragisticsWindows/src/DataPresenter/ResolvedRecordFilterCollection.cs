@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
@@ -147,16 +148,7 @@ namespace Infragistics.Windows.DataPresenter
 
 			CrossFieldRecordFilterGroup group = this.GetCrossFieldRecordFilters( fieldLayout );
 
-			if ( null != group )
-			{
-				foreach ( RecordFilter filter in group.Filters )
-				{
-					if ( filter.HasConditions )
-						return true;
-				}
-			}
-
-			return false;
+			return null != group && group.Filters.Any( filter => filter.HasConditions );
 		}
 		#endregion //HasActiveFilters
 

@@ -1,4 +1,3 @@
-using System;
 using Infragistics.Shared;
 
 namespace Infragistics.Windows.DataPresenter

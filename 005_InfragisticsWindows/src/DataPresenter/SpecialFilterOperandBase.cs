@@ -9,11 +9,5 @@ namespace Infragistics.Windows.DataPresenter
 	/// </summary>
 	public abstract class SpecialFilterOperandBase
 	{
-		/// <summary>
-		/// Initializes a new <see cref="SpecialFilterOperandBase"/>
-		/// </summary>
-		protected SpecialFilterOperandBase()
-		{
-		}
 	}
 }

@@ -15,24 +15,6 @@ namespace Infragistics.Windows.DataPresenter
 	/// </remarks>
 	public abstract class SummaryCalculator
 	{
-		#region Private Variables
-
-		private static SummaryCalculator _sum;
-		private static SummaryCalculator _minimum;
-
-		#endregion // Private Variables
-
-		#region Constructor
-
-		/// <summary>
-		/// Initializes a new <see cref="SummaryCalculator"/>
-		/// </summary>
-		protected SummaryCalculator()
-		{
-		}
-
-		#endregion // Constructor
-
 		#region Properties
 
 		#region Description
@@ -55,38 +37,6 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		public abstract string Name { get; }
 		#endregion //Name
-
-		#region Minimum
-		/// <summary>
-		/// Returns the shared instance of the calculator that finds the smallest value.
-		/// </summary>
-		public static SummaryCalculator Minimum
-		{
-			get
-			{
-				if ( null == _minimum )
-					_minimum = new MinimumSummaryCalculator( );
-
-				return _minimum;
-			}
-		}
-		#endregion //Minimum
-
-		#region Sum
-		/// <summary>
-		/// Returns the shared instance of the calculator that adds up the values.
-		/// </summary>
-		public static SummaryCalculator Sum
-		{
-			get
-			{
-				if ( null == _sum )
-					_sum = new SumSummaryCalculator( );
-
-				return _sum;
-			}
-		}
-		#endregion //Sum
 
 		#endregion //Properties
 

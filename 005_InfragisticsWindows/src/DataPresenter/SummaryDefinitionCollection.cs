@@ -46,18 +46,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //DataVersion
 
-		#region FieldLayout
-
-		/// <summary>
-		/// The field layout whose fields the summaries are calculated on.
-		/// </summary>
-		internal FieldLayout FieldLayout
-		{
-			get { return _owner; }
-		}
-
-		#endregion //FieldLayout
-
 		#region SummariesVersion
 
 		/// <summary>
@@ -75,6 +63,16 @@ namespace Infragistics.Windows.DataPresenter
 		#region Methods
 
 		#region Base Class Overrides
+
+		/// <summary>
+		/// Inserts a definition and points it at the field layout whose fields it summarizes.
+		/// </summary>
+		protected override void InsertItem(int index, SummaryDefinition item)
+		{
+			item.FieldLayout = _owner;
+
+			base.InsertItem(index, item);
+		}
 
 		/// <summary>
 		/// Bumps <see cref="SummariesVersion"/> before the listeners are notified.

@@ -36,18 +36,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion // Constructor
 
-		#region Properties
-
-		/// <summary>
-		/// Returns the summary definitions displayed in the area.
-		/// </summary>
-		internal IList<SummaryDefinition> SummaryDefinitions
-		{
-			get { return this._summaryDefinitions; }
-		}
-
-		#endregion //Properties
-
 		#region Base class overrides
 
 		/// <summary>

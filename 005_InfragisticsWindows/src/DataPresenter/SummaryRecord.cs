@@ -15,7 +15,6 @@ namespace Infragistics.Windows.DataPresenter
 		private SummaryDisplayAreaContext _summaryDisplayAreaContext;
 		private ReadOnlyCollection<SummaryResult> _summaryResults;
 		private int _summariesVersion;
-		private Record _associatedRecord;
 
 		#endregion //Member Vars
 
@@ -45,24 +44,17 @@ namespace Infragistics.Windows.DataPresenter
 			get { return null; }
 		}
 
-		internal override void CloneAssociatedRecordSettings( Record associatedRecord, IExportOptions options )
-		{
-			this._associatedRecord = associatedRecord;
-
-			base.CloneAssociatedRecordSettings( associatedRecord, options );
-		}
-
 		internal override RecordPresenter CreateRecordPresenter( )
 		{
 			return new SummaryRecordPresenter( );
 		}
 
 		/// <summary>
-		/// Returns the record whose settings this record was cloned from (e.g. the source record of an exported record), or null.
+		/// Returns the record this one was cloned from: null, as no record is cloned (an export hands on no records).
 		/// </summary>
 		public override Record GetAssociatedRecord( )
 		{
-			return this._associatedRecord;
+			return null;
 		}
 
 		internal override bool HasChildrenInternal
@@ -146,22 +138,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Methods
 
-		#region RefreshSummaryResults
-
-		/// <summary>
-		/// Marks the summary results for recalculation after the records or their values changed.
-		/// </summary>
-		internal void RefreshSummaryResults( )
-		{
-			if ( null == this._summaryResults )
-				return;
-
-			foreach ( SummaryResult result in this._summaryResults )
-				result.Refresh( );
-		}
-
-		#endregion //RefreshSummaryResults
-
 		#region VerifySummaryResults
 
 		private void VerifySummaryResults( )
@@ -175,7 +151,7 @@ namespace Infragistics.Windows.DataPresenter
 			bool hadResults = null != this._summaryResults;
 
 			this._summariesVersion = version;
-			this._summaryResults = GroupByRecord.CreateSummaryResults( definitions, this.EnumerateDataRecords( ) );
+			this._summaryResults = GroupByRecord.CreateSummaryResults( definitions, GroupByRecord.GetDescendantDataRecords( this.ParentCollection ) );
 
 			List<SummaryDefinition> shownDefinitions = new List<SummaryDefinition>( );
 
@@ -189,17 +165,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //VerifySummaryResults
-
-		#region EnumerateDataRecords
-
-		// reads the collection when enumerated, so the results follow the records added later
-		private IEnumerable<DataRecord> EnumerateDataRecords( )
-		{
-			foreach ( DataRecord record in GroupByRecord.GetDescendantDataRecords( this.ParentCollection ) )
-				yield return record;
-		}
-
-		#endregion //EnumerateDataRecords
 
 		#endregion //Methods
 	}

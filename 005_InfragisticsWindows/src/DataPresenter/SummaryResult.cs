@@ -8,10 +8,10 @@ using Infragistics;
 namespace Infragistics.Windows.DataPresenter
 {
 	/// <summary>
-	/// Holds the result of a <see cref="SummaryDefinition"/> over a set of records: its value and its display text.
+	/// Holds the result of a <see cref="SummaryDefinition"/> over a set of records, as its display text.
 	/// </summary>
 	/// <remarks>
-	/// <p class="body">The value is calculated when first read, and again when read after <see cref="Refresh"/> marked it
+	/// <p class="body">The result is calculated when first read, and again when read after <see cref="Refresh"/> marked it
 	/// dirty or after the DataVersion of the field layout's summary definitions changed.</p>
 	/// </remarks>
 	/// <seealso cref="SummaryDefinition"/>
@@ -28,7 +28,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		private SummaryDefinition _summaryDefinition;
 		private IEnumerable _records;
-		private object _value;
 		private string _displayText;
 		private bool _isDirty = true;
 		private int _calculatedDataVersion;
@@ -98,20 +97,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 		#endregion //SummaryDefinition
 
-		#region Value
-		/// <summary>
-		/// Returns the calculated value, or null when the definition has no calculator or source field.
-		/// </summary>
-		public object Value
-		{
-			get
-			{
-				this.VerifyCalculated( );
-				return this._value;
-			}
-		}
-		#endregion //Value
-
 		#endregion //Properties
 
 		#region Methods
@@ -122,7 +107,7 @@ namespace Infragistics.Windows.DataPresenter
 			SummaryCalculator calculator = this._summaryDefinition.Calculator;
 			Field field = this.SourceField;
 
-			this._value = null;
+			object value = null;
 
 			if ( null != calculator && null != field && null != this._records )
 			{
@@ -144,15 +129,15 @@ namespace Infragistics.Windows.DataPresenter
 					calculator.Aggregate( record.GetCellValue( field, CellValueType.Converted ), this, record );
 				}
 
-				this._value = calculator.EndCalculation( this );
+				value = calculator.EndCalculation( this );
 			}
 
-			this._displayText = this.FormatValue( calculator, field );
+			this._displayText = this.FormatValue( calculator, field, value );
 		}
 		#endregion //Calculate
 
 		#region FormatValue
-		private string FormatValue( SummaryCalculator calculator, Field field )
+		private string FormatValue( SummaryCalculator calculator, Field field, object value )
 		{
 			if ( null == calculator )
 				return null;
@@ -160,14 +145,14 @@ namespace Infragistics.Windows.DataPresenter
 			string format = null != field ? field.GetSummaryStringFormat( calculator.Name ) : null;
 			CultureInfo culture = null != field ? field.ConverterCultureResolved : null;
 
-			return string.Format( culture ?? CultureInfo.CurrentCulture, format ?? DefaultStringFormat, this._value, calculator.DisplayName );
+			return string.Format( culture ?? CultureInfo.CurrentCulture, format ?? DefaultStringFormat, value, calculator.DisplayName );
 		}
 		#endregion //FormatValue
 
 		#region Refresh
 		/// <summary>
 		/// Marks the result dirty so that it is calculated again the next time it is read, and notifies
-		/// listeners that <see cref="Value"/> and <see cref="DisplayText"/> may have changed.
+		/// listeners that <see cref="DisplayText"/> may have changed.
 		/// </summary>
 		internal void Refresh()
 		{
@@ -176,7 +161,6 @@ namespace Infragistics.Windows.DataPresenter
 
 			this._isDirty = true;
 
-			this.RaisePropertyChangedEvent( "Value" );
 			this.RaisePropertyChangedEvent( "DisplayText" );
 		}
 		#endregion //Refresh

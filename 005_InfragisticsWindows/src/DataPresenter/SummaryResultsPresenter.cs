@@ -20,23 +20,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //Private Members
 
-		#region Dependency Properties
-
-		#region SummaryResults
-
-		private static readonly DependencyPropertyKey SummaryResultsPropertyKey =
-			DependencyProperty.RegisterReadOnly("SummaryResults", typeof(IList<SummaryResult>), typeof(SummaryResultsPresenter),
-				new FrameworkPropertyMetadata(null));
-
-		/// <summary>
-		/// Identifies the <see cref="SummaryResults"/> dependency property
-		/// </summary>
-		public static readonly DependencyProperty SummaryResultsProperty = SummaryResultsPropertyKey.DependencyProperty;
-
-		#endregion //SummaryResults
-
-		#endregion //Dependency Properties
-
 		#region Constructor
 
 		static SummaryResultsPresenter()
@@ -83,22 +66,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //Base class overrides
 
-		#region Properties
-
-		#region SummaryResults
-
-		/// <summary>
-		/// Returns the results shown.
-		/// </summary>
-		public IList<SummaryResult> SummaryResults
-		{
-			get { return (IList<SummaryResult>)this.GetValue(SummaryResultsProperty); }
-		}
-
-		#endregion //SummaryResults
-
-		#endregion //Properties
-
 		#region Methods
 
 		#region InitializeSummaryResults
@@ -124,7 +91,6 @@ namespace Infragistics.Windows.DataPresenter
 				}
 			}
 
-			this.SetValue(SummaryResultsPropertyKey, _listenedResults.ToArray());
 			this.RefreshText();
 		}
 

@@ -129,14 +129,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		/// <summary>
-		/// Returns the <see cref="RecordManager"/> that owns the records.
-		/// </summary>
-		public RecordManager RecordManager
-		{
-			get { return _records.ParentRecordManager; }
-		}
-
-		/// <summary>
 		/// Returns the number of scroll positions the viewable records take up, their expanded descendants included.
 		/// </summary>
 		public int ScrollCount

@@ -38,14 +38,6 @@ namespace Infragistics.Windows.DataPresenter
 		#region Properties
 
 		/// <summary>
-		/// Returns the field layout of the records.
-		/// </summary>
-		public FieldLayout FieldLayout
-		{
-			get { return _fieldLayout; }
-		}
-
-		/// <summary>
 		/// Returns the fields whose cells are shown.
 		/// </summary>
 		public ReadOnlyCollection<Field> Fields

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text.RegularExpressions;
 
 namespace Infragistics.Windows.Controls
 {
@@ -26,12 +25,6 @@ namespace Infragistics.Windows.Controls
 		GreaterThan,
 		/// <summary>Greater than or equal to the operand.</summary>
 		GreaterThanOrEqual,
-		/// <summary>The text contains the operand.</summary>
-		Contains,
-		/// <summary>The text starts with the operand.</summary>
-		StartsWith,
-		/// <summary>The text matches the operand as a regular expression.</summary>
-		Match,
 		/// <summary>One of the operand's values.</summary>
 		In,
 		/// <summary>None of the operand's values.</summary>
@@ -56,12 +49,6 @@ namespace Infragistics.Windows.Controls
 		GreaterThan = 1 << (int)ComparisonOperator.GreaterThan,
 		/// <summary><see cref="ComparisonOperator.GreaterThanOrEqual"/></summary>
 		GreaterThanOrEqual = 1 << (int)ComparisonOperator.GreaterThanOrEqual,
-		/// <summary><see cref="ComparisonOperator.Contains"/></summary>
-		Contains = 1 << (int)ComparisonOperator.Contains,
-		/// <summary><see cref="ComparisonOperator.StartsWith"/></summary>
-		StartsWith = 1 << (int)ComparisonOperator.StartsWith,
-		/// <summary><see cref="ComparisonOperator.Match"/></summary>
-		Match = 1 << (int)ComparisonOperator.Match,
 		/// <summary><see cref="ComparisonOperator.In"/></summary>
 		In = 1 << (int)ComparisonOperator.In,
 		/// <summary><see cref="ComparisonOperator.NotIn"/></summary>
@@ -129,34 +116,22 @@ namespace Infragistics.Windows.Controls
 		}
 
 		/// <summary>
-		/// Returns the operators suited to values of the type and sets <paramref name="defaultOperator"/> to the one to
-		/// offer first: text gets the text operators (StartsWith first), numbers, dates and times the ordering ones,
-		/// bool only equality, other types equality and lists.
+		/// Returns the operators suited to values of the type and sets <paramref name="defaultOperator"/> to Equal:
+		/// bool gets only equality, text, numbers, dates and times (and an unknown type) the ordering ones and lists
+		/// too, other types equality and lists.
 		/// </summary>
 		public static ComparisonOperatorFlags GetCompatibleComparisonOperators( Type type, ref ComparisonOperator defaultOperator )
 		{
 			Type underlying = CoreUtilities.GetUnderlyingType( type );
+			defaultOperator = ComparisonOperator.Equal;
 
 			if ( underlying == typeof( bool ) )
-			{
-				defaultOperator = ComparisonOperator.Equal;
 				return Equality;
-			}
 
-			if ( underlying != null && ( Utilities.IsNumericType( underlying ) || underlying == typeof( DateTime ) || underlying == typeof( TimeSpan ) ) )
-			{
-				defaultOperator = ComparisonOperator.Equal;
+			if ( underlying == null || underlying == typeof( string ) || underlying == typeof( object ) || Utilities.IsNumericType( underlying )
+				|| underlying == typeof( DateTime ) || underlying == typeof( TimeSpan ) )
 				return Equality | Quantitative | List;
-			}
 
-			if ( underlying == null || underlying == typeof( string ) || underlying == typeof( object ) )
-			{
-				defaultOperator = ComparisonOperator.StartsWith;
-				return Equality | Quantitative | List
-					| ComparisonOperatorFlags.Contains | ComparisonOperatorFlags.StartsWith | ComparisonOperatorFlags.Match;
-			}
-
-			defaultOperator = ComparisonOperator.Equal;
 			return Equality | List;
 		}
 
@@ -185,26 +160,11 @@ namespace Infragistics.Windows.Controls
 
 		/// <summary>
 		/// Returns whether the value can be an operand of the operator; if not, <paramref name="error"/> says why.
-		/// A Match operand must be a valid regular expression and a quantitative operand must be comparable.
+		/// A quantitative operand must be comparable.
 		/// </summary>
 		public static bool IsCompareValueValid( ComparisonOperator comparisonOperator, object value, CultureInfo culture, string format, ref Exception error )
 		{
-			if ( value == null )
-				return true;
-
-			if ( comparisonOperator == ComparisonOperator.Match )
-			{
-				try
-				{
-					new Regex( Convert.ToString( value, culture ) );
-				}
-				catch ( ArgumentException ex )
-				{
-					error = ex;
-					return false;
-				}
-			}
-			else if ( IsQuantitativeComparison( comparisonOperator ) && !( value is IComparable ) )
+			if ( value != null && IsQuantitativeComparison( comparisonOperator ) && !( value is IComparable ) )
 			{
 				error = new ArgumentException( string.Format( "A value of type {0} cannot be compared with the {1} operator.", value.GetType().Name, comparisonOperator ) );
 				return false;

@@ -35,7 +35,10 @@ namespace Infragistics.Windows.Controls
 		public override Type PropertyType { get { return this.Column.DataType; } }
 
 		/// <summary>Returns false: a column value has no default to reset to.</summary>
-		public override bool CanResetValue( object component ) { return false; }
+		public override bool CanResetValue( object component )
+		{
+			return false;
+		}
 
 		/// <summary>Returns the row's value in the column.</summary>
 		public override object GetValue( object component )
@@ -44,7 +47,9 @@ namespace Infragistics.Windows.Controls
 		}
 
 		/// <summary>Does nothing: see <see cref="CanResetValue"/>.</summary>
-		public override void ResetValue( object component ) { }
+		public override void ResetValue( object component )
+		{
+		}
 
 		/// <summary>Sets the row's value in the column.</summary>
 		public override void SetValue( object component, object value )
@@ -54,7 +59,10 @@ namespace Infragistics.Windows.Controls
 		}
 
 		/// <summary>Returns false.</summary>
-		public override bool ShouldSerializeValue( object component ) { return false; }
+		public override bool ShouldSerializeValue( object component )
+		{
+			return false;
+		}
 	}
 
 	#endregion //DataColumnPropertyDescriptor

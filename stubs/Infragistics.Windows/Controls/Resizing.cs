@@ -1,5 +1,5 @@
 // Stand-in for the vendor's shared WPF library, namespace Infragistics.Windows.Controls (outside code): only the members part 005 calls.
-// The resize controller is a plain stand-in: it keeps its host and spacing and tracks no mouse itself.
+// The resize controller is a plain stand-in: it keeps the spacing and tracks no mouse itself.
 using System.Windows;
 using System.Windows.Input;
 using Infragistics.Windows.Resizing;
@@ -20,15 +20,7 @@ namespace Infragistics.Windows.Controls
 		public ResizeController( IResizeHost host, bool attachToHost )
 		{
 			CoreUtilities.ValidateNotNull( host, "host" );
-			this.Host = host;
-			this.AttachToHost = attachToHost;
 		}
-
-		/// <summary>The host whose items are resized.</summary>
-		public IResizeHost Host { get; private set; }
-
-		/// <summary>Whether the controller handles the host's mouse input.</summary>
-		public bool AttachToHost { get; private set; }
 
 		/// <summary>Horizontal space between items.</summary>
 		public double InterItemSpacingX { get; set; }
@@ -51,18 +43,9 @@ namespace Infragistics.Windows.Controls
 		/// </summary>
 		public ResizeConstraints( ResizeController controller, FrameworkElement resizeArea, bool resizeInXAxis )
 		{
-			this.Controller = controller;
-			this.ResizeArea = resizeArea;
 			this.ResizeInXAxis = resizeInXAxis;
 			this.MaxExtent = double.PositiveInfinity;
-			this.ResizeWhileDragging = true;
 		}
-
-		/// <summary>The controller performing the resize, or null.</summary>
-		public ResizeController Controller { get; private set; }
-
-		/// <summary>The area the resize happens in.</summary>
-		public FrameworkElement ResizeArea { get; private set; }
 
 		/// <summary>True to resize the width, false the height.</summary>
 		public bool ResizeInXAxis { get; private set; }
@@ -97,27 +80,7 @@ namespace Infragistics.Windows.Controls
 		/// </summary>
 		public AutoScrollInfo( UIElement element, bool canScrollDown, bool canScrollLeft, bool canScrollRight, bool canScrollUp )
 		{
-			this.Element = element;
-			this.CanScrollDown = canScrollDown;
-			this.CanScrollLeft = canScrollLeft;
-			this.CanScrollRight = canScrollRight;
-			this.CanScrollUp = canScrollUp;
 		}
-
-		/// <summary>The element that scrolls.</summary>
-		public UIElement Element { get; private set; }
-
-		/// <summary>Whether it can scroll down.</summary>
-		public bool CanScrollDown { get; private set; }
-
-		/// <summary>Whether it can scroll left.</summary>
-		public bool CanScrollLeft { get; private set; }
-
-		/// <summary>Whether it can scroll right.</summary>
-		public bool CanScrollRight { get; private set; }
-
-		/// <summary>Whether it can scroll up.</summary>
-		public bool CanScrollUp { get; private set; }
 
 		/// <summary>Optional callback that adjusts the direction and interval of each automatic scroll step.</summary>
 		public AdjustScrollInfoHandler AdjustScrollInfoCallback { get; set; }

@@ -219,32 +219,50 @@ namespace Infragistics
 			/// <summary>
 			/// Appends an item.
 			/// </summary>
-			public void Add( T item ) { _list.Add( item ); }
+			public void Add( T item )
+			{
+				_list.Add( item );
+			}
 
 			/// <summary>
 			/// Removes all items.
 			/// </summary>
-			public void Clear() { _list.Clear(); }
+			public void Clear()
+			{
+				_list.Clear();
+			}
 
 			/// <summary>
 			/// Returns whether the item is in the list.
 			/// </summary>
-			public bool Contains( T item ) { return _list.Contains( item ); }
+			public bool Contains( T item )
+			{
+				return _list.Contains( item );
+			}
 
 			/// <summary>
 			/// Copies the items to the array.
 			/// </summary>
-			public void CopyTo( T[] array, int arrayIndex ) { _list.CopyTo( array, arrayIndex ); }
+			public void CopyTo( T[] array, int arrayIndex )
+			{
+				_list.CopyTo( array, arrayIndex );
+			}
 
 			/// <summary>
 			/// Returns the index of the item or -1.
 			/// </summary>
-			public int IndexOf( T item ) { return _list.IndexOf( item ); }
+			public int IndexOf( T item )
+			{
+				return _list.IndexOf( item );
+			}
 
 			/// <summary>
 			/// Inserts an item at the index.
 			/// </summary>
-			public void Insert( int index, T item ) { _list.Insert( index, item ); }
+			public void Insert( int index, T item )
+			{
+				_list.Insert( index, item );
+			}
 
 			/// <summary>
 			/// Removes the item; returns false if it was not in the list.
@@ -262,7 +280,10 @@ namespace Infragistics
 			/// <summary>
 			/// Removes the item at the index.
 			/// </summary>
-			public void RemoveAt( int index ) { _list.RemoveAt( index ); }
+			public void RemoveAt( int index )
+			{
+				_list.RemoveAt( index );
+			}
 
 			/// <summary>
 			/// Enumerates the items.
@@ -273,7 +294,10 @@ namespace Infragistics
 					yield return (T)item;
 			}
 
-			IEnumerator IEnumerable.GetEnumerator() { return this.GetEnumerator(); }
+			IEnumerator IEnumerable.GetEnumerator()
+			{
+				return this.GetEnumerator();
+			}
 		}
 
 		#endregion //TypedList class

@@ -1,5 +1,5 @@
 // Stand-in for the vendor's Infragistics.Controls touch-scrolling library (outside code): only the members part 005 calls.
-// The helper is a plain stand-in: it keeps its element, scroll source and enabled state and does no panning itself.
+// The helper is a plain stand-in: it keeps its enabled state and does no panning itself.
 using System.Windows;
 using Infragistics.Windows.Helpers;
 
@@ -58,8 +58,6 @@ namespace Infragistics.Controls
 	/// </summary>
 	public class TouchScrollHelper
 	{
-		private bool _isEnabled = true;
-
 		/// <summary>
 		/// Creates a helper for the element and its scroll source.
 		/// </summary>
@@ -67,29 +65,12 @@ namespace Infragistics.Controls
 		{
 			CoreUtilities.ValidateNotNull( element, "element" );
 			CoreUtilities.ValidateNotNull( scrollInfo, "scrollInfo" );
-
-			this.Element = element;
-			this.ScrollInfo = scrollInfo;
 		}
-
-		/// <summary>
-		/// Returns the element that is panned.
-		/// </summary>
-		public UIElement Element { get; private set; }
-
-		/// <summary>
-		/// Returns the source of the scroll values.
-		/// </summary>
-		public ISupportScrollHelper ScrollInfo { get; private set; }
 
 		/// <summary>
 		/// Gets or sets whether touch panning scrolls the element.
 		/// </summary>
-		public bool IsEnabled
-		{
-			get { return _isEnabled; }
-			set { _isEnabled = value; }
-		}
+		public bool IsEnabled { get; set; } = true;
 	}
 
 	#endregion //TouchScrollHelper

@@ -52,20 +52,11 @@ namespace Infragistics.Windows.Internal
 	[AttributeUsage(AttributeTargets.Property)]
 	public sealed class CloneBehaviorAttribute : Attribute
 	{
-		private readonly CloneBehavior _behavior;
-
 		/// <summary>
 		/// Creates the attribute.
 		/// </summary>
 		public CloneBehaviorAttribute(CloneBehavior behavior)
 		{
-			_behavior = behavior;
-		}
-
-		/// <summary>How the value is carried over.</summary>
-		public CloneBehavior Behavior
-		{
-			get { return _behavior; }
 		}
 	}
 

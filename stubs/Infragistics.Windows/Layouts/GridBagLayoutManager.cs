@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Infragistics.Controls.Layouts.Primitives;
 
 namespace Infragistics.Controls.Layouts
 {
@@ -46,8 +45,6 @@ namespace Infragistics.Controls.Layouts.Primitives
 		#region Member Variables
 
 		private readonly LayoutItemsCollection _layoutItems;
-		private bool _expandToFitWidth;
-		private bool _expandToFitHeight;
 
 		// preferred extents and weights, cached until InvalidateLayout
 		private double[] _columnWidths;
@@ -82,20 +79,12 @@ namespace Infragistics.Controls.Layouts.Primitives
 		/// <summary>
 		/// Gets or sets whether extra width of the container is given to the columns.
 		/// </summary>
-		public bool ExpandToFitWidth
-		{
-			get { return _expandToFitWidth; }
-			set { _expandToFitWidth = value; }
-		}
+		public bool ExpandToFitWidth { get; set; }
 
 		/// <summary>
 		/// Gets or sets whether extra height of the container is given to the rows.
 		/// </summary>
-		public bool ExpandToFitHeight
-		{
-			get { return _expandToFitHeight; }
-			set { _expandToFitHeight = value; }
-		}
+		public bool ExpandToFitHeight { get; set; }
 
 		#endregion //Properties
 
@@ -196,8 +185,8 @@ namespace Infragistics.Controls.Layouts.Primitives
 		private void CalculateEdges( Rect bounds, out double[] columnEdges, out double[] rowEdges )
 		{
 			this.VerifyPreferredExtents();
-			columnEdges = ToEdges( bounds.X, Fit( _columnWidths, _columnWeights, bounds.Width, _expandToFitWidth ) );
-			rowEdges = ToEdges( bounds.Y, Fit( _rowHeights, _rowWeights, bounds.Height, _expandToFitHeight ) );
+			columnEdges = ToEdges( bounds.X, Fit( _columnWidths, _columnWeights, bounds.Width, this.ExpandToFitWidth ) );
+			rowEdges = ToEdges( bounds.Y, Fit( _rowHeights, _rowWeights, bounds.Height, this.ExpandToFitHeight ) );
 		}
 
 		// Distributes the difference between the available and the preferred total over the tracks.

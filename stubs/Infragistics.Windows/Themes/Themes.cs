@@ -227,12 +227,6 @@ namespace Infragistics.Windows.Themes
 		{
 			return _type.GetHashCode() ^ (_propertyName == null ? 0 : _propertyName.GetHashCode());
 		}
-
-		/// <summary>"Type.Name".</summary>
-		public override string ToString()
-		{
-			return _type.Name + "." + _propertyName;
-		}
 	}
 
 	#endregion //StaticPropertyResourceKey

@@ -270,12 +270,12 @@ namespace Infragistics.Windows
 
 		/// <summary>
 		/// Returns the value a setter of the style (or, when <paramref name="searchBasedOn"/>, of its BasedOn styles)
-		/// assigns to the property; trigger setters count too when <paramref name="includeTriggers"/>. Null if none does.
+		/// assigns to the property; trigger setters are not searched (the callers pass false). Null if none does.
 		/// </summary>
 		public static object GetPropertyValueFromStyle( Style style, DependencyProperty property, bool searchBasedOn, bool includeTriggers )
 		{
 			object value;
-			return FindSetterValue( style, property, searchBasedOn, includeTriggers, out value ) ? value : null;
+			return FindSetterValue( style, property, searchBasedOn, out value ) ? value : null;
 		}
 
 		/// <summary>
@@ -286,7 +286,7 @@ namespace Infragistics.Windows
 			DependencyProperty sourceProperty, bool searchBasedOn )
 		{
 			object value;
-			if ( !FindSetterValue( style, sourceProperty, searchBasedOn, false, out value ) )
+			if ( !FindSetterValue( style, sourceProperty, searchBasedOn, out value ) )
 				return false;
 
 			BindingBase binding = value as BindingBase;
@@ -311,37 +311,18 @@ namespace Infragistics.Windows
 				throw new ArgumentException( string.Format( "The TargetType of the style ({0}) is not compatible with {1}.", style.TargetType.Name, type.Name ), propertyName );
 		}
 
-		private static bool FindSetterValue( Style style, DependencyProperty property, bool searchBasedOn, bool includeTriggers, out object value )
+		private static bool FindSetterValue( Style style, DependencyProperty property, bool searchBasedOn, out object value )
 		{
 			for ( ; style != null; style = searchBasedOn ? style.BasedOn : null )
 			{
-				if ( FindSetterValue( style.Setters, property, out value ) )
-					return true;
-
-				if ( includeTriggers )
+				foreach ( SetterBase setterBase in style.Setters )
 				{
-					foreach ( TriggerBase trigger in style.Triggers )
+					Setter setter = setterBase as Setter;
+					if ( setter != null && setter.Property == property && setter.TargetName == null )
 					{
-						Trigger propertyTrigger = trigger as Trigger;
-						if ( propertyTrigger != null && FindSetterValue( propertyTrigger.Setters, property, out value ) )
-							return true;
+						value = setter.Value;
+						return true;
 					}
-				}
-			}
-
-			value = null;
-			return false;
-		}
-
-		private static bool FindSetterValue( SetterBaseCollection setters, DependencyProperty property, out object value )
-		{
-			foreach ( SetterBase setterBase in setters )
-			{
-				Setter setter = setterBase as Setter;
-				if ( setter != null && setter.Property == property && setter.TargetName == null )
-				{
-					value = setter.Value;
-					return true;
 				}
 			}
 

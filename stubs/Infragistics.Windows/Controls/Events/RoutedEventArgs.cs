@@ -23,15 +23,7 @@ namespace Infragistics.Windows.Controls.Events
 		/// </summary>
 		public ExecutingCommandEventArgs( RoutedCommand command, object parameter )
 		{
-			this.Command = command;
-			this.Parameter = parameter;
 		}
-
-		/// <summary>The command about to execute.</summary>
-		public RoutedCommand Command { get; private set; }
-
-		/// <summary>The command parameter.</summary>
-		public object Parameter { get; private set; }
 
 		/// <summary>Set to true to let the key that triggered a cancelled command keep routing.</summary>
 		public bool ContinueKeyRouting { get; set; }
@@ -47,14 +39,6 @@ namespace Infragistics.Windows.Controls.Events
 		/// </summary>
 		public ExecutedCommandEventArgs( RoutedCommand command, object parameter )
 		{
-			this.Command = command;
-			this.Parameter = parameter;
 		}
-
-		/// <summary>The command that executed.</summary>
-		public RoutedCommand Command { get; private set; }
-
-		/// <summary>The command parameter.</summary>
-		public object Parameter { get; private set; }
 	}
 }

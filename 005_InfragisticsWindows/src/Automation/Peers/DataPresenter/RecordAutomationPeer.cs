@@ -41,18 +41,6 @@ namespace Infragistics.Windows.Automation.Peers.DataPresenter
 
 		#region Properties
 
-		#region Record
-
-		/// <summary>
-		/// Returns the record the peer exposes.
-		/// </summary>
-		public Record Record
-		{
-			get { return _record; }
-		}
-
-		#endregion //Record
-
 		#region WrapperPeer
 
 		/// <summary>
