@@ -29,7 +29,7 @@ namespace Infragistics.Windows.Editors
 			if (value == null || value is DBNull || dataType == null)
 				return true;
 
-			Type type = Nullable.GetUnderlyingType(dataType) ?? dataType;
+			Type type = CoreUtilities.GetUnderlyingType(dataType);
 
 			if (type.IsInstanceOfType(value))
 				return true;
@@ -112,10 +112,9 @@ namespace Infragistics.Windows.Editors
 		/// </summary>
 		public static Type GetDefaultEditorForType(Type type)
 		{
-			if (type == null)
-				throw new ArgumentNullException("type");
+			CoreUtilities.ValidateNotNull(type, "type");
 
-			Type t = Nullable.GetUnderlyingType(type) ?? type;
+			Type t = CoreUtilities.GetUnderlyingType(type);
 
 			if (t == typeof(bool))
 				return typeof(XamCheckEditor);
@@ -126,7 +125,7 @@ namespace Infragistics.Windows.Editors
 			if (typeof(ImageSource).IsAssignableFrom(t))
 				return typeof(ImageEditor);
 
-			if (!t.IsEnum && Utilities.IsNumericType(t))
+			if (Utilities.IsNumericType(t))
 				return typeof(XamNumericEditor);
 
 			return typeof(XamTextEditor);

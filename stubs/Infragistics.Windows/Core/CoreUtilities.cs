@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 
 namespace Infragistics
 {
@@ -38,18 +39,7 @@ namespace Infragistics
 			if ( x == y )
 				return true;
 
-			if ( x == null || y == null || x.Count != y.Count )
-				return false;
-
-			EqualityComparer<T> comparer = EqualityComparer<T>.Default;
-
-			for ( int i = 0; i < x.Count; i++ )
-			{
-				if ( !comparer.Equals( x[i], y[i] ) )
-					return false;
-			}
-
-			return true;
+			return x != null && y != null && x.SequenceEqual( y );
 		}
 
 		#endregion //AreEqual
@@ -61,7 +51,6 @@ namespace Infragistics
 		/// </summary>
 		public static IComparer<T> CreateComparer<T>( Comparison<T> comparison )
 		{
-			ValidateNotNull( comparison, "comparison" );
 			return Comparer<T>.Create( comparison );
 		}
 

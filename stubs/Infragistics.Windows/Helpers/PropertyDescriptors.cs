@@ -142,8 +142,7 @@ namespace Infragistics.Windows.Helpers
 		/// </summary>
 		public XmlNodePropertyDescriptorProvider(XmlNode node)
 		{
-			if (node == null)
-				throw new ArgumentNullException("node");
+			CoreUtilities.ValidateNotNull(node, "node");
 
 			_node = node;
 		}

@@ -30,8 +30,7 @@ namespace Infragistics.Windows.Helpers
 		/// </summary>
 		public static void AddListener(IBindingList source, IWeakEventListener listener)
 		{
-			if (source == null)
-				throw new ArgumentNullException("source");
+			CoreUtilities.ValidateNotNull(source, "source");
 
 			CurrentManager.ProtectedAddListener(source, listener);
 		}
@@ -41,8 +40,7 @@ namespace Infragistics.Windows.Helpers
 		/// </summary>
 		public static void RemoveListener(IBindingList source, IWeakEventListener listener)
 		{
-			if (source == null)
-				throw new ArgumentNullException("source");
+			CoreUtilities.ValidateNotNull(source, "source");
 
 			CurrentManager.ProtectedRemoveListener(source, listener);
 		}
@@ -120,16 +118,13 @@ namespace Infragistics.Windows.Helpers
 		/// </summary>
 		public DynamicResourceTracker(DynamicResourceString resourceString, RaisePropertyValueChanged callback, string propertyName)
 		{
-			if (callback == null)
-				throw new ArgumentNullException("callback");
+			CoreUtilities.ValidateNotNull(callback, "callback");
 
 			_callback = callback;
 			_propertyName = propertyName;
 
-			INotifyPropertyChanged notifier = (object)resourceString as INotifyPropertyChanged;
-
-			if (notifier != null)
-				PropertyChangedEventManager.AddListener(notifier, this, string.Empty);
+			if (resourceString != null)
+				PropertyChangedEventManager.AddListener(resourceString, this, string.Empty);
 		}
 
 		bool IWeakEventListener.ReceiveWeakEvent(Type managerType, object sender, EventArgs e)

@@ -226,8 +226,7 @@ namespace Infragistics.Windows.Internal
 
 		private PropertyValueTracker(object source, PropertyPath path, PropertyValueChangedHandler handler, bool callAsynchronously)
 		{
-			if (handler == null)
-				throw new ArgumentNullException("handler");
+			CoreUtilities.ValidateNotNull(handler, "handler");
 
 			_handler = handler;
 			_callAsynchronously = callAsynchronously;

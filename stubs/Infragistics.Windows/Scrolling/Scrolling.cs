@@ -42,8 +42,7 @@ namespace Infragistics.Windows.Scrolling
 		/// </summary>
 		public static void RegisterDeferredScrollHost(Type hostType)
 		{
-			if (hostType == null)
-				throw new ArgumentNullException("hostType");
+			CoreUtilities.ValidateNotNull(hostType, "hostType");
 
 			if (!typeof(IDeferredScrollHost).IsAssignableFrom(hostType))
 				throw new ArgumentException("The type does not implement IDeferredScrollHost.", "hostType");

@@ -283,8 +283,7 @@ namespace Infragistics.Windows.Selection
 		/// </summary>
 		public EqualityComparerWrapper(IEqualityComparer comparer)
 		{
-			if (comparer == null)
-				throw new ArgumentNullException("comparer");
+			CoreUtilities.ValidateNotNull(comparer, "comparer");
 
 			_comparer = comparer;
 		}

@@ -35,8 +35,7 @@ namespace Infragistics.Windows.Themes
 		/// </summary>
 		public static void RegisterGroupings(Type controlType, string[] groupings)
 		{
-			if (controlType == null)
-				throw new ArgumentNullException("controlType");
+			CoreUtilities.ValidateNotNull(controlType, "controlType");
 
 			lock (_groupings)
 				_groupings[controlType] = groupings ?? new string[0];
@@ -201,8 +200,7 @@ namespace Infragistics.Windows.Themes
 		/// </summary>
 		public StaticPropertyResourceKey(Type type, string propertyName)
 		{
-			if (type == null)
-				throw new ArgumentNullException("type");
+			CoreUtilities.ValidateNotNull(type, "type");
 
 			_type = type;
 			_propertyName = propertyName;

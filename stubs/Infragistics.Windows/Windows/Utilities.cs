@@ -401,10 +401,14 @@ namespace Infragistics.Windows
 		}
 
 		/// <summary>
-		/// Returns whether the type is one of the built-in numeric types.
+		/// Returns whether the type is one of the built-in numeric types (an enum is not, though its type code is that of
+		/// its underlying type).
 		/// </summary>
 		public static bool IsNumericType( Type type )
 		{
+			if ( type == null || type.IsEnum )
+				return false;
+
 			switch ( Type.GetTypeCode( type ) )
 			{
 				case TypeCode.SByte:
