@@ -4,7 +4,7 @@
  * the records in view or the viewable records, keeps the data presenter's counters of such layouts
  * in step, and on changes of the records, labels or settings queues the layout with the data
  * presenter. The data presenter then processes the queue in three steps: the viewable records of
- * each queued layout are gathered, measured, and finally the records in view are measured and each
+ * each queued layout are taken, measured, and finally the records in view are measured and each
  * field's content extent is stored as its auto mode size.
  */
 using System.Collections.Generic;
@@ -26,8 +26,8 @@ namespace Infragistics.Windows.DataPresenter
 		private bool _hasViewableRecordFields;
 		private bool _isPending;
 
-		// filled by WalkAllRecordItems, measured by TransferViewableRecords
-		private List<Record> _viewableRecords;
+		// taken by WalkAllRecordItems, measured by TransferViewableRecords
+		private IEnumerable<Record> _viewableRecords;
 		private AutoSizeFieldHelper _helper;
 
 		#endregion //Member Variables
@@ -158,7 +158,7 @@ namespace Infragistics.Windows.DataPresenter
 		#region WalkAllRecordItems
 
 		/// <summary>
-		/// First step: gathers the viewable records of each queued layout with fields measuring them.
+		/// First step: takes the viewable records of the data presenter for each queued layout with fields measuring them.
 		/// </summary>
 		internal static void WalkAllRecordItems( List<FieldLayout> fieldLayouts )
 		{
@@ -166,13 +166,7 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				DataPresenterBase dp = info._fieldLayout.DataPresenter;
 
-				info._viewableRecords = null;
-
-				if ( !info._hasViewableRecordFields || dp == null )
-					continue;
-
-				info._viewableRecords = new List<Record>();
-				CollectViewableRecords( dp.ViewableRecords, info._fieldLayout, AutoSizeFieldHelper.GetNestingDepth( info._fieldLayout ), info._viewableRecords );
+				info._viewableRecords = info._hasViewableRecordFields && dp != null ? dp.ViewableRecords : null;
 			}
 		}
 
@@ -181,7 +175,7 @@ namespace Infragistics.Windows.DataPresenter
 		#region TransferViewableRecords
 
 		/// <summary>
-		/// Second step: measures the gathered viewable records into each queued layout's extents.
+		/// Second step: measures the viewable records of each queued layout, down to its nesting depth, into its extents.
 		/// </summary>
 		internal static void TransferViewableRecords( List<FieldLayout> fieldLayouts )
 		{
@@ -191,7 +185,7 @@ namespace Infragistics.Windows.DataPresenter
 
 				if ( info._viewableRecords != null )
 				{
-					info._helper.Calculate( info._viewableRecords, int.MaxValue, AutoSizeCalculationFlags.RecalculateRecords, null );
+					info._helper.Calculate( info._viewableRecords, AutoSizeFieldHelper.GetNestingDepth( info._fieldLayout ), AutoSizeCalculationFlags.RecalculateRecords, null );
 					info._viewableRecords = null;
 				}
 			}
@@ -246,24 +240,6 @@ namespace Infragistics.Windows.DataPresenter
 		#endregion //ProcessPendingOperations
 
 		#region Private Methods
-
-		private static void CollectViewableRecords( IEnumerable<Record> records, FieldLayout fieldLayout, int maxDepth, List<Record> result )
-		{
-			if ( records == null )
-				return;
-
-			foreach ( Record record in records )
-			{
-				if ( record.RecordManagerNestingDepth > maxDepth || record.VisibilityResolved == System.Windows.Visibility.Collapsed )
-					continue;
-
-				if ( record.FieldLayout == fieldLayout )
-					result.Add( record );
-
-				if ( record.IsExpanded )
-					CollectViewableRecords( record.ViewableChildRecords, fieldLayout, maxDepth, result );
-			}
-		}
 
 		// the fields of the layout whose extent along the records is an auto length and which have auto-size options
 		private IEnumerable<Field> GetAutoSizedFields()

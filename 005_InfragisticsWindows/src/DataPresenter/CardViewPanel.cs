@@ -106,18 +106,20 @@ namespace Infragistics.Windows.DataPresenter
 			int lineStart = 0;
 			int cardsInFirstLine = 0;
 			UIElementCollection children = this.InternalChildren;
+			double cardWidth = settings.CardWidth, cardHeight = settings.CardHeight;
+			Size cardConstraint = new Size(
+				double.IsNaN(cardWidth) ? double.PositiveInfinity : cardWidth,
+				double.IsNaN(cardHeight) ? double.PositiveInfinity : cardHeight);
 
 			for (int i = 0; i < children.Count; i++)
 			{
 				UIElement child = children[i];
 
-				child.Measure(new Size(
-					double.IsNaN(settings.CardWidth) ? double.PositiveInfinity : settings.CardWidth,
-					double.IsNaN(settings.CardHeight) ? double.PositiveInfinity : settings.CardHeight));
+				child.Measure(cardConstraint);
 
 				Size size = new Size(
-					double.IsNaN(settings.CardWidth) ? child.DesiredSize.Width : settings.CardWidth,
-					double.IsNaN(settings.CardHeight) ? child.DesiredSize.Height : settings.CardHeight);
+					double.IsNaN(cardWidth) ? child.DesiredSize.Width : cardWidth,
+					double.IsNaN(cardHeight) ? child.DesiredSize.Height : cardHeight);
 				double sizeAlong = rows ? size.Width : size.Height;
 				double sizeAcross = rows ? size.Height : size.Width;
 
@@ -192,12 +194,12 @@ namespace Infragistics.Windows.DataPresenter
 			if (scrollPosition < 0 || scrollPosition >= rects.Count)
 				return;
 
-			Thickness padding = this.ViewSettings.Padding;
+			CardViewSettings settings = this.ViewSettings;
 
-			if (this.ViewSettings.Orientation == Orientation.Horizontal)
-				this.SetVerticalOffset(rects[scrollPosition].Top - padding.Top);
+			if (settings.Orientation == Orientation.Horizontal)
+				this.SetVerticalOffset(rects[scrollPosition].Top - settings.Padding.Top);
 			else
-				this.SetHorizontalOffset(rects[scrollPosition].Left - padding.Left);
+				this.SetHorizontalOffset(rects[scrollPosition].Left - settings.Padding.Left);
 		}
 
 		#endregion //SetScrollPosition

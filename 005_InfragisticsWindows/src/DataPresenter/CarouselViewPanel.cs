@@ -139,10 +139,9 @@ namespace Infragistics.Windows.DataPresenter
 				double.IsInfinity(availableSize.Width) ? 3 * _maxItemSize.Width : availableSize.Width,
 				double.IsInfinity(availableSize.Height) ? 2 * _maxItemSize.Height : availableSize.Height);
 
+			// the cards are placed round the ellipse at arrange, for the final size and the current turn
 			for (int i = 0; i < children.Count; i++)
 				itemRects.Add(Rect.Empty);
-
-			this.PlaceItems(size);
 
 			return new Size(size.Width + Math.Max(0, children.Count - 1) * ItemSpacing, size.Height);
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
@@ -50,9 +51,11 @@ namespace Infragistics.Windows.DataPresenter
 			if (null != activeCell && activeCell.IsInEditMode)
 				return false;
 
-			List<Cell> cells = this.GetTargetCells();
+			// enumerated lazily: only as far as the first cell, and the first editable one, are needed
+			IEnumerable<Cell> cells = this.GetTargetCells();
+			Cell firstCell = cells.FirstOrDefault();
 
-			if (cells.Count == 0 || !IsAllowed(cells[0].Record.FieldLayout, operation))
+			if (null == firstCell || !IsAllowed(firstCell.Record.FieldLayout, operation))
 				return false;
 
 			if (ClipboardOperation.Copy == operation)
@@ -61,7 +64,7 @@ namespace Infragistics.Windows.DataPresenter
 			if (ClipboardOperation.Paste == operation && !Clipboard.ContainsText())
 				return false;
 
-			return cells.Exists(cell => cell.IsEditingAllowed);
+			return cells.Any(cell => cell.IsEditingAllowed);
 		}
 
 		#endregion //CanPerformOperation
@@ -121,7 +124,7 @@ namespace Infragistics.Windows.DataPresenter
 			if (!this.CanPerformOperation(operation))
 				return false;
 
-			List<Cell> cells = this.GetTargetCells();
+			List<Cell> cells = this.GetTargetCells().ToList();
 
 			try
 			{
@@ -307,17 +310,8 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		private static void GetRecordsAndFields(List<Cell> cells, out List<DataRecord> records, out List<Field> fields)
 		{
-			records = new List<DataRecord>();
-			fields = new List<Field>();
-
-			foreach (Cell cell in cells)
-			{
-				if (!records.Contains(cell.Record))
-					records.Add(cell.Record);
-
-				if (!fields.Contains(cell.Field))
-					fields.Add(cell.Field);
-			}
+			records = cells.Select(cell => cell.Record).Distinct().ToList();
+			fields = cells.Select(cell => cell.Field).Distinct().ToList();
 
 			records.Sort((x, y) => x.OverallSelectionPosition.CompareTo(y.OverallSelectionPosition));
 			fields.Sort(CompareGridPositions);
@@ -347,15 +341,16 @@ namespace Infragistics.Windows.DataPresenter
 
 		/// <summary>
 		/// Returns the selected cells; else the cells of the visible fields of the selected data records; else the active cell.
+		/// The cells are produced as they are enumerated.
 		/// </summary>
-		private List<Cell> GetTargetCells()
+		private IEnumerable<Cell> GetTargetCells()
 		{
-			List<Cell> cells = new List<Cell>();
 			DataPresenterBase.SelectedItemHolder selected = this._dp.SelectedItems;
 
 			if (selected.HasCells && selected.Cells.Count > 0)
 			{
-				cells.AddRange(selected.Cells);
+				foreach (Cell cell in selected.Cells)
+					yield return cell;
 			}
 			else if (selected.HasRecords && selected.Records.Count > 0)
 			{
@@ -366,16 +361,14 @@ namespace Infragistics.Windows.DataPresenter
 					if (null != dataRecord && !dataRecord.IsSpecialRecord)
 					{
 						foreach (Field field in GetVisibleFields(dataRecord.FieldLayout))
-							cells.Add(dataRecord.Cells[field]);
+							yield return dataRecord.Cells[field];
 					}
 				}
 			}
 			else if (null != this._dp.ActiveCell && !(this._dp.ActiveCell is FilterCell))
 			{
-				cells.Add(this._dp.ActiveCell);
+				yield return this._dp.ActiveCell;
 			}
-
-			return cells;
 		}
 
 		#endregion //GetTargetCells

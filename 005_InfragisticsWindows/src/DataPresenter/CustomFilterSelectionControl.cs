@@ -60,10 +60,7 @@ namespace Infragistics.Windows.DataPresenter
 			_recordManager = recordManager;
 			_isFieldSelectable = true;
 
-			List<Field> fields = new List<Field>();
-
-			foreach (Field field in fieldLayout.Fields)
-				fields.Add(field);
+			List<Field> fields = new List<Field>(fieldLayout.Fields);
 
 			this.SetValue(FieldsPropertyKey, fields);
 			this.Field = fields.Count > 0 ? fields[0] : null;

@@ -1610,7 +1610,7 @@ namespace Infragistics.Windows.DataPresenter
 			if ( null == type || null == value || value is DBNull || type.IsInstanceOfType( value ) )
 				return value;
 
-			Type underlyingType = Nullable.GetUnderlyingType( type ) ?? type;
+			Type underlyingType = CoreUtilities.GetUnderlyingType( type );
 
 			if ( underlyingType.IsInstanceOfType( value ) )
 				return value;

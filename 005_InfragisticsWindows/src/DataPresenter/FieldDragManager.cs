@@ -189,11 +189,11 @@ namespace Infragistics.Windows.DataPresenter
 		private void Drop(MouseEventArgs e)
 		{
 			// dropped on a field chooser: hide the field
-			if (!_isInFieldChooser)
+			if (!_isInFieldChooser && null != _dataPresenter._registeredFieldChoosers)
 			{
-				foreach (FieldChooser fc in GetFieldChoosers(_dataPresenter))
+				foreach (FieldChooser fc in _dataPresenter._registeredFieldChoosers)
 				{
-					if (null == fc || !fc.IsVisible || !new Rect(fc.RenderSize).Contains(e.GetPosition(fc)))
+					if (!fc.IsVisible || !new Rect(fc.RenderSize).Contains(e.GetPosition(fc)))
 						continue;
 
 					if (_dragField.Visibility == Visibility.Visible && AllowFieldHiding.Never != _dragField.AllowHidingResolved)
@@ -231,23 +231,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //Drop
-
-		#region GetFieldChoosers
-
-		private static FieldChooser[] GetFieldChoosers(DataPresenterBase dp)
-		{
-			if (null == dp._registeredFieldChoosers)
-				return new FieldChooser[0];
-
-			FieldChooser[] choosers = new FieldChooser[dp._registeredFieldChoosers.Count];
-
-			for (int i = 0; i < choosers.Length; i++)
-				choosers[i] = dp._registeredFieldChoosers[i];
-
-			return choosers;
-		}
-
-		#endregion //GetFieldChoosers
 
 		#region Drag element events
 

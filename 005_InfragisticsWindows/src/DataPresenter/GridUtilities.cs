@@ -598,8 +598,7 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		internal static void ValidateNotNull( object value, string paramName )
 		{
-			if ( value == null )
-				throw new ArgumentNullException( paramName );
+			CoreUtilities.ValidateNotNull( value, paramName );
 		}
 
 		#endregion //ValidateNotNull

@@ -390,17 +390,8 @@ namespace Infragistics.Windows.DataPresenter
 			if ( record.FieldLayout != this._groupByField.Owner )
 				return false;
 
-			object recordValue;
-			IGroupByEvaluator evaluator = this._groupByField.GroupByEvaluatorResolved;
-
-			if ( null != evaluator )
-				recordValue = evaluator.GetGroupByValue( this, record );
-			else if ( FieldGroupByMode.Text == this._groupByField.GroupByModeResolved )
-				recordValue = record.GetCellText( this._groupByField );
-			else
-				recordValue = record.GetCellValue( this._groupByField, CellValueType.Raw );
-
-			return AreGroupValuesEqual( recordValue, this.Value );
+			// the resolved evaluator is never null: without one set, the field's group-by mode gives one
+			return AreGroupValuesEqual( this._groupByField.GroupByEvaluatorResolved.GetGroupByValue( this, record ), this.Value );
 		}
 
 		#endregion //DoesRecordMatchGroup

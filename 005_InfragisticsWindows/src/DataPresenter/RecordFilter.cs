@@ -188,31 +188,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 		#endregion //CloneConditions
 
-		#region IsMatch
-		/// <summary>
-		/// Returns whether the value matches the group: with And every condition must match, otherwise one is enough.
-		/// An empty group matches everything.
-		/// </summary>
-		internal static bool IsMatch( ConditionGroup conditions, object value, CultureInfo culture )
-		{
-			if ( conditions.Count == 0 )
-				return true;
-
-			bool matchAll = LogicalOperator.And == conditions.LogicalOperator;
-
-			foreach ( ICondition condition in conditions )
-			{
-				ConditionGroup nested = condition as ConditionGroup;
-				bool isMatch = null != nested ? IsMatch( nested, value, culture ) : condition.IsMatch( value, culture );
-
-				if ( isMatch != matchAll )
-					return isMatch;
-			}
-
-			return matchAll;
-		}
-		#endregion //IsMatch
-
 		#region MeetsCriteria
 		/// <summary>
 		/// Returns true if the record's value of the field matches the conditions, or if there are no conditions.
@@ -225,7 +200,7 @@ namespace Infragistics.Windows.DataPresenter
 
 			object value = record.GetCellValue( this._field, CellValueType.EditAsType );
 
-			return IsMatch( this._conditions, value, FilterConditionEvaluationContextBase.FilterValueEntryBase.GetCulture( this._field ) );
+			return this._conditions.IsMatch( value, FilterConditionEvaluationContextBase.FilterValueEntryBase.GetCulture( this._field ) );
 		}
 		#endregion //MeetsCriteria
 

@@ -803,7 +803,6 @@ namespace Infragistics.Windows.DataPresenter
 					this.SetValue(ExpansionIndicatorVisibilityProperty, KnownBoxes.VisibilityCollapsedBox);
 				else
 					this.SetBinding(ExpansionIndicatorVisibilityProperty, Utilities.CreateBindingObject("ExpansionIndicatorVisibility", BindingMode.OneWay, newRecord));
-				this.SetValue(ShouldDisplayRecordContentPropertyKey, KnownBoxes.FromValue(newRecord.RecordType != RecordType.HeaderRecord));
 			}
 
 			this.SynchronizeIsExpanded();

@@ -1,5 +1,5 @@
 using System;
-using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using Infragistics;
@@ -27,7 +27,7 @@ namespace Infragistics.Windows.DataPresenter
 		internal const string DefaultStringFormat = "{1} = {0}";
 
 		private SummaryDefinition _summaryDefinition;
-		private IEnumerable _records;
+		private IEnumerable<DataRecord> _records;
 		private string _displayText;
 		private bool _isDirty = true;
 		private int _calculatedDataVersion;
@@ -37,11 +37,11 @@ namespace Infragistics.Windows.DataPresenter
 		#region Constructor
 
 		/// <summary>
-		/// Creates a result of the definition over the given records; only the data records among them are summarized.
+		/// Creates a result of the definition over the given data records (add records left out by the caller).
 		/// </summary>
 		/// <param name="summaryDefinition">The summary definition.</param>
 		/// <param name="records">The records to summarize.</param>
-		internal SummaryResult( SummaryDefinition summaryDefinition, IEnumerable records )
+		internal SummaryResult( SummaryDefinition summaryDefinition, IEnumerable<DataRecord> records )
 		{
 			CoreUtilities.ValidateNotNull( summaryDefinition, "summaryDefinition" );
 
@@ -116,13 +116,8 @@ namespace Infragistics.Windows.DataPresenter
 
 				calculator.BeginCalculation( this );
 
-				foreach ( object item in this._records )
+				foreach ( DataRecord record in this._records )
 				{
-					DataRecord record = item as DataRecord;
-
-					if ( null == record || record.IsAddRecord )
-						continue;
-
 					if ( skipFilteredOut && record.InternalIsFilteredOut_Verify )
 						continue;
 

@@ -213,10 +213,7 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		protected virtual void BringRecordPresenterIntoView(RecordPresenter recordPresenter)
 		{
-			Rect rect = recordPresenter.TransformToAncestor(this).TransformBounds(new Rect(recordPresenter.RenderSize));
-
-			rect.Offset(_offset.X, _offset.Y);
-			this.ScrollRectIntoView(rect);
+			this.MakeVisible(recordPresenter, new Rect(recordPresenter.RenderSize));
 		}
 
 		#endregion //BringRecordPresenterIntoView
