@@ -8,6 +8,7 @@ namespace Infragistics.Controls.Description
     public class DescriptionSerializer
     {
         private bool _transformMemberPaths;
+        private static readonly System.Text.Json.JsonSerializerOptions CamelCaseJson = new System.Text.Json.JsonSerializerOptions { PropertyNamingPolicy = System.Text.Json.JsonNamingPolicy.CamelCase };
 
         public DescriptionSerializer()
         {
@@ -389,7 +390,7 @@ namespace Infragistics.Controls.Description
                 case TypeDescriptionWellKnownType.Point:
                 case TypeDescriptionWellKnownType.Size:
                 case TypeDescriptionWellKnownType.Rect:
-                    builder.Append(System.Text.Json.JsonSerializer.Serialize(value, new System.Text.Json.JsonSerializerOptions { PropertyNamingPolicy = System.Text.Json.JsonNamingPolicy.CamelCase }));
+                    builder.Append(System.Text.Json.JsonSerializer.Serialize(value, CamelCaseJson));
                     break;
             }
         }

@@ -1,6 +1,7 @@
 // Stand-in for Aspose.Cells (internal helper of the stand-in): copies NPOI cells between sheets,
 // also between an .xls and an .xlsx workbook, for Range.Copy, Worksheet.Copy and Workbook.Save.
 using NPOI.SS.UserModel;
+using NPOI.SS.Util;
 
 namespace Aspose.Cells
 {
@@ -25,8 +26,7 @@ namespace Aspose.Cells
                 {
                     lastColumn = row.LastCellNum;
                 }
-                var targetRow = target.GetRow(r) ?? target.CreateRow(r);
-                targetRow.Height = row.Height;
+                CellUtil.GetRow(r, target).Height = row.Height;
             }
             for (int c = 0; c < lastColumn; c++)
             {
@@ -41,7 +41,7 @@ namespace Aspose.Cells
         /// <summary>Copies one cell's value or formula and look (a null source empties the target).</summary>
         internal static void CopyCell(ICell from, ISheet target, int row, int column)
         {
-            var targetRow = target.GetRow(row) ?? target.CreateRow(row);
+            var targetRow = CellUtil.GetRow(row, target);
             var to = targetRow.GetCell(column);
             if (from == null)
             {

@@ -137,7 +137,7 @@ namespace Aspose.Cells
 
         private ICell FindOrCreate()
         {
-            return Find() ?? (sheet.GetRow(row) ?? sheet.CreateRow(row)).CreateCell(column);
+            return CellUtil.GetCell(CellUtil.GetRow(row, sheet), column);
         }
     }
 
@@ -174,7 +174,6 @@ namespace Aspose.Cells
         /// <summary>Width of the range's columns, in characters.</summary>
         public double ColumnWidth
         {
-            get { return sheet.GetColumnWidth(address.FirstColumn) / 256.0; }
             set
             {
                 for (int c = address.FirstColumn; c <= address.LastColumn; c++)
@@ -187,12 +186,11 @@ namespace Aspose.Cells
         /// <summary>Height of the range's rows, in points.</summary>
         public double RowHeight
         {
-            get { return (sheet.GetRow(address.FirstRow) ?? sheet.CreateRow(address.FirstRow)).HeightInPoints; }
             set
             {
                 for (int r = address.FirstRow; r <= address.LastRow; r++)
                 {
-                    (sheet.GetRow(r) ?? sheet.CreateRow(r)).HeightInPoints = (float)value;
+                    CellUtil.GetRow(r, sheet).HeightInPoints = (float)value;
                 }
             }
         }

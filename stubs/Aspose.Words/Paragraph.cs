@@ -60,15 +60,6 @@ namespace Aspose.Words
 
         public ParagraphAlignment Alignment
         {
-            get
-            {
-                var value = paragraph.ParagraphProperties?.Justification?.Val?.Value;
-                if (value == W.JustificationValues.Center)
-                {
-                    return ParagraphAlignment.Center;
-                }
-                return value == W.JustificationValues.Right || value == W.JustificationValues.End ? ParagraphAlignment.Right : ParagraphAlignment.Left;
-            }
             set
             {
                 paragraph.ParagraphProperties ??= new W.ParagraphProperties();
@@ -155,7 +146,6 @@ namespace Aspose.Words
 
         public string Name
         {
-            get { return run.RunProperties?.RunFonts?.Ascii?.Value; }
             set { Properties.RunFonts = new W.RunFonts { Ascii = value, HighAnsi = value, ComplexScript = value, EastAsia = value }; }
         }
 
@@ -164,7 +154,6 @@ namespace Aspose.Words
         /// </summary>
         public double Size
         {
-            get { return run.RunProperties?.FontSize == null ? 0 : double.Parse(run.RunProperties.FontSize.Val.Value, CultureInfo.InvariantCulture) / 2; }
             set
             {
                 var halfPoints = ((int)Math.Round(value * 2)).ToString(CultureInfo.InvariantCulture);
@@ -175,17 +164,11 @@ namespace Aspose.Words
 
         public System.Drawing.Color Color
         {
-            get
-            {
-                var value = run.RunProperties?.Color?.Val?.Value;
-                return value == null || value == "auto" ? System.Drawing.Color.Empty : System.Drawing.Color.FromArgb(255, System.Drawing.Color.FromArgb(int.Parse(value, NumberStyles.HexNumber)));
-            }
             set { Properties.Color = new W.Color { Val = value.R.ToString("X2") + value.G.ToString("X2") + value.B.ToString("X2") }; }
         }
 
         public bool Bold
         {
-            get { return run.RunProperties?.Bold != null && (run.RunProperties.Bold.Val == null || run.RunProperties.Bold.Val.Value); }
             set
             {
                 Properties.Bold = new W.Bold { Val = value };

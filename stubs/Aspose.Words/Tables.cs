@@ -2,7 +2,6 @@
 // The nodes wrap w:tbl, w:tr and w:tc of DocumentFormat.OpenXml; row height goes to w:trHeight and cell shading to w:shd.
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using W = DocumentFormat.OpenXml.Wordprocessing;
 
@@ -163,11 +162,6 @@ namespace Aspose.Words.Tables
         /// </summary>
         public double Height
         {
-            get
-            {
-                var height = row.TableRowProperties?.GetFirstChild<W.TableRowHeight>();
-                return height?.Val == null ? 0 : height.Val.Value / 20.0;
-            }
             set
             {
                 row.TableRowProperties ??= new W.TableRowProperties();
@@ -212,11 +206,6 @@ namespace Aspose.Words
 
         public System.Drawing.Color BackgroundPatternColor
         {
-            get
-            {
-                var fill = cell.TableCellProperties?.Shading?.Fill?.Value;
-                return fill == null || fill == "auto" ? System.Drawing.Color.Empty : System.Drawing.Color.FromArgb(255, System.Drawing.Color.FromArgb(int.Parse(fill, NumberStyles.HexNumber)));
-            }
             set
             {
                 cell.TableCellProperties ??= new W.TableCellProperties();

@@ -14,15 +14,8 @@ namespace ValriNex.Tests
     /// <summary>
     /// Part 001 jobs that only use temp folders and the shipped data files.
     /// </summary>
-    public class Part001Tests : IDisposable
+    public class Part001Tests : TempFolderTests
     {
-        private readonly string temp = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "part001_" + Guid.NewGuid().ToString("N"))).FullName;
-
-        public void Dispose()
-        {
-            Directory.Delete(temp, true);
-        }
-
         [Fact]
         public void Job1_ProjectFiles_CreateListReadWrite_FileNameRules_SkipUnreadable()
         {
@@ -169,9 +162,8 @@ namespace ValriNex.Tests
     /// Part 001 jobs that change the per-user folder (process environment) or the bin-folder Link.xml.
     /// </summary>
     [Collection("Part001 environment")]
-    public class Part001EnvironmentTests : IDisposable
+    public class Part001EnvironmentTests : TempFolderTests
     {
-        private readonly string temp = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "part001_" + Guid.NewGuid().ToString("N"))).FullName;
         private readonly string oldXdg = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
 
         public Part001EnvironmentTests()
@@ -180,10 +172,10 @@ namespace ValriNex.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(temp, "local"));
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", oldXdg);
-            Directory.Delete(temp, true);
+            base.Dispose();
         }
 
         [Fact]

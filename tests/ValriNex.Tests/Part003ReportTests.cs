@@ -19,26 +19,19 @@ namespace ValriNex.Tests
     /// <summary>
     /// Part 003, report side: ReportController on the shipped template Report/en/ReportTemplate.docx.
     /// </summary>
-    public class Part003ReportTests : IDisposable
+    public class Part003ReportTests : TempFolderTests
     {
         private const ReportOutputType AllSections = (ReportOutputType)0xFFFE;
 
         // A 1x1 PNG, different from the template's placeholder pictures.
         private static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
 
-        private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Part003Report_" + Guid.NewGuid().ToString("N"))).FullName;
-
-        public void Dispose()
-        {
-            Directory.Delete(dir, true);
-        }
-
         #region Jobs
 
         [Fact]
         public void BuildReport_SavedDocxHoldsWhatWasWritten()
         {
-            var appendix = Path.Combine(dir, "appendix.docx");
+            var appendix = Path.Combine(temp, "appendix.docx");
             using (var doc = WordprocessingDocument.Create(appendix, WordprocessingDocumentType.Document))
             {
                 doc.AddMainDocumentPart().Document = new W.Document(new W.Body(new W.Paragraph(new W.Run(new W.Text("Appendix text"))), new W.SectionProperties()));
@@ -61,7 +54,7 @@ namespace ValriNex.Tests
             report.DeleteText("Remark");
             report.WordMerge(appendix);
             report.DeleteSection(AllSections);
-            var saved = Path.Combine(dir, "report.docx");
+            var saved = Path.Combine(temp, "report.docx");
             report.Save(saved);
 
             using (var doc = WordprocessingDocument.Open(saved, false))
@@ -110,8 +103,8 @@ namespace ValriNex.Tests
             var report = Report();
 
             report.DeleteSection(ReportOutputType.Section1 | ReportOutputType.Section3);
-            var docx = Path.Combine(dir, "report.docx");
-            var pdf = Path.Combine(dir, "report.pdf");
+            var docx = Path.Combine(temp, "report.docx");
+            var pdf = Path.Combine(temp, "report.pdf");
             report.Save(docx);
             report.Save(pdf);
 
@@ -131,13 +124,13 @@ namespace ValriNex.Tests
         [Fact]
         public void PdfMerge_AppendsEveryPageOfEachPdf()
         {
-            var first = Path.Combine(dir, "first.pdf");
-            var second = Path.Combine(dir, "second.pdf");
+            var first = Path.Combine(temp, "first.pdf");
+            var second = Path.Combine(temp, "second.pdf");
             MakePdf(first, 1);
             MakePdf(second, 2);
             var report = Report();
             report.DeleteSection(ReportOutputType.Section1);
-            var merged = Path.Combine(dir, "merged.pdf");
+            var merged = Path.Combine(temp, "merged.pdf");
             var tempFiles = Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp");
 
             try
@@ -162,11 +155,11 @@ namespace ValriNex.Tests
         {
             var report = Report();
 
-            report.Image(1, dir);
+            report.Image(1, temp);
 
-            Assert.Equal(new byte[] { 0xFF, 0xD8 }, File.ReadAllBytes(Path.Combine(dir, "0_Preview.jpeg")).Take(2));
-            Assert.True(File.Exists(Path.Combine(dir, "1_Preview.jpeg")));
-            Assert.False(File.Exists(Path.Combine(dir, "2_Preview.jpeg")));
+            Assert.Equal(new byte[] { 0xFF, 0xD8 }, File.ReadAllBytes(Path.Combine(temp, "0_Preview.jpeg")).Take(2));
+            Assert.True(File.Exists(Path.Combine(temp, "1_Preview.jpeg")));
+            Assert.False(File.Exists(Path.Combine(temp, "2_Preview.jpeg")));
         }
 
         [Fact]
@@ -311,7 +304,7 @@ namespace ValriNex.Tests
 
         private WordprocessingDocument Save(ReportController report)
         {
-            var path = Path.Combine(dir, Guid.NewGuid().ToString("N") + ".docx");
+            var path = Path.Combine(temp, Guid.NewGuid().ToString("N") + ".docx");
             report.DeleteSection(AllSections);
             report.Save(path);
             return WordprocessingDocument.Open(path, false);

@@ -17,15 +17,8 @@ namespace ValriNex.Tests
     /// Part 004 jobs: settings, unit catalogue, unit costs, operation hours, water curves, running costs, other fuels.
     /// The unit list is the shipped Data/UnitList.xml beside the test assembly; weather is synthetic.
     /// </summary>
-    public class Part004Tests : IDisposable
+    public class Part004Tests : TempFolderTests
     {
-        private readonly string temp = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "part004_" + Guid.NewGuid().ToString("N"))).FullName;
-
-        public void Dispose()
-        {
-            Directory.Delete(temp, true);
-        }
-
         #region helpers
 
         private const string CostCsv =
