@@ -141,7 +141,7 @@ namespace Infragistics.Controls.Description
 			{
 				if(v is string)
 				{
-					sb.Append(v == null ? "null" : "\"" + v.ToString() + "\"");
+					sb.AppendString((string)v);
 				}
 				else if(v is int)
 				{
@@ -281,7 +281,7 @@ namespace Infragistics.Controls.Description
 				switch(schema.PropertyTypes[i])
 				{
 					case DataSourceSchemaPropertyType.StringValue:
-						sb.Append(v == null ? "null" : "\"" + v.ToString() + "\"");
+						sb.AppendString(v == null ? null : v.ToString());
 						break;
 					case DataSourceSchemaPropertyType.BooleanValue:
 						sb.Append(v == null ? "null" : "\"" + v.ToString() + "\"");

@@ -400,19 +400,7 @@ namespace Infragistics.Controls.Description
             switch (t.ToLower())
             {
                 case "string":
-                    if (v == null)
-                    {
-                        builder.Append("null");
-                    }
-                    else
-                    {
-                        builder.Append("\"");
-                        foreach (char c in (string)v)
-                        {
-                            builder.Append(c == '"' || c == '\\' ? "\\" + c : c < ' ' ? "\\u" + ((int)c).ToString("x4") : c.ToString());
-                        }
-                        builder.Append("\"");
-                    }
+                    builder.AppendString((string)v);
                     break;
                 case "double":
                 case "number":

@@ -29,6 +29,22 @@ namespace Infragistics.Controls.Description
             _newLine = true;
         }
 
+        public void AppendString(string val)
+        {
+            if (val == null)
+            {
+                Append("null");
+                return;
+            }
+
+            Append("\"");
+            foreach (char c in val)
+            {
+                _sb.Append(c == '"' || c == '\\' ? "\\" + c : c < ' ' ? "\\u" + ((int)c).ToString("x4") : c.ToString());
+            }
+            _sb.Append("\"");
+        }
+
         private void AppendTabs()
         {
             if (_newLine)

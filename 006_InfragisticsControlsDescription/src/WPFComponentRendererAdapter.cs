@@ -329,7 +329,13 @@ namespace Infragistics.Controls.Description
 			{
 				return;
 			}
-			if (index >= list.Count)
+			if (IsArray(metadata))
+			{
+				ArrayList items = new ArrayList(list);
+				items.Insert(Math.Min(index, items.Count), item);
+				this.SetArray(target, propertyName, list, items);
+			}
+			else if (index >= list.Count)
 			{
 				list.Add(item);
 			}
@@ -342,7 +348,13 @@ namespace Infragistics.Controls.Description
 		public void RemoveItemFromCollection(string propertyName, TypeDescriptionMetadata metadata, object target, int index)
 		{
 			IList list = this.GetPropertyValue(target, propertyName) as IList;
-			if (list != null && index < list.Count)
+			if (list != null && index < list.Count && IsArray(metadata))
+			{
+				ArrayList items = new ArrayList(list);
+				items.RemoveAt(index);
+				this.SetArray(target, propertyName, list, items);
+			}
+			else if (list != null && index < list.Count)
 			{
 				list.RemoveAt(index);
 			}
@@ -351,10 +363,33 @@ namespace Infragistics.Controls.Description
 		public void ReplaceItemInCollection(string propertyName, TypeDescriptionMetadata metadata, object target, int index, object item)
 		{
 			IList list = this.GetPropertyValue(target, propertyName) as IList;
-			if (list != null && index < list.Count)
+			if (list != null && index < list.Count && IsArray(metadata))
+			{
+				ArrayList items = new ArrayList(list);
+				items[index] = item;
+				this.SetArray(target, propertyName, list, items);
+			}
+			else if (list != null && index < list.Count)
 			{
 				list[index] = item;
 			}
+		}
+
+		private static bool IsArray(TypeDescriptionMetadata metadata)
+		{
+			return metadata != null && metadata.KnownType == TypeDescriptionWellKnownType.Array;
+		}
+
+		// an array has a fixed size: the property gets a new array of the same element type holding the items
+		private void SetArray(object target, string propertyName, IList oldArray, ArrayList items)
+		{
+			Type elementType = oldArray.GetType().GetElementType() ?? typeof(object);
+			Array array = Array.CreateInstance(elementType, items.Count);
+			for (int i = 0; i < items.Count; i++)
+			{
+				array.SetValue(CoerceValue(items[i], elementType), i);
+			}
+			this.SetPropertyValue(target, propertyName, array, oldArray);
 		}
 
 		public void ClearCollection(object target, string propertyName, TypeDescriptionMetadata metadata)
