@@ -900,6 +900,10 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 			this.OnDataItemRemoved( );
+
+			// a list without change notifications keeps the record until the record manager reads the list again
+			if ( null != rm )
+				rm.OnDataSourceChangedByPresenter( );
 		}
 
 		#endregion //DeleteHelper

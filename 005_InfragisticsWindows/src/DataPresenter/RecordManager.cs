@@ -750,6 +750,21 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //IsFieldUsedinFilterCriteria
 
+		#region OnDataSourceChangedByPresenter
+
+		/// <summary>
+		/// The data presenter itself removed a data item from the data source or put one back (deleting or undeleting records).
+		/// A source that sends no change notifications (e.g. a List&lt;T&gt;) told the records nothing: they are read again
+		/// from it, the records of the items still there kept.
+		/// </summary>
+		internal void OnDataSourceChangedByPresenter()
+		{
+			if (!(_dataSource is INotifyCollectionChanged) && !(_dataSource is IBindingList))
+				this.Reset(true);
+		}
+
+		#endregion //OnDataSourceChangedByPresenter
+
 		#region OnGroupyByRecordDisposed
 
 		/// <summary>

@@ -158,6 +158,10 @@ namespace Infragistics.Windows.DataPresenter
 			/// </summary>
 			internal DataRecord FindRestoredRecord(DataPresenterBase dataPresenter, object dataItem)
 			{
+				// a list without change notifications gives the item a record only when it is read again
+				if (null != _recordManager)
+					_recordManager.OnDataSourceChangedByPresenter();
+
 				DataRecord record = null != _recordManager ? _recordManager.GetDataRecordFromDataItem(dataItem) : null;
 
 				if (null == record || record.DataPresenter != dataPresenter)
