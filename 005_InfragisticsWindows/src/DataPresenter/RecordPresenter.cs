@@ -789,7 +789,11 @@ namespace Infragistics.Windows.DataPresenter
 			if (null == fl)
 				this.ClearValue(FieldLayoutPropertyKey);
 			else
+			{
+				// a change of view resets the layout: it gets the new view's generator before the templates are picked
+				fl.EnsureStyleGeneratorInitialized();
 				this.SetValue(FieldLayoutPropertyKey, fl);
+			}
 
 			if (null == newRecord)
 			{
