@@ -1,7 +1,8 @@
 /*
  * The view of the XamDataCarousel: each record a card of stacked label/value cells, the cards
  * placed around an ellipse by a CarouselViewPanel with the current one in front. The cards have
- * no logical orientation, so record navigation uses Next and Previous as they come.
+ * no logical orientation, so record navigation uses Next and Previous as they come. An expanded
+ * record shows its child records in a carousel nested in its card, under breadcrumbs leading back.
  */
 using System;
 using System.ComponentModel;
@@ -113,6 +114,18 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //IsLogicalFieldWidthResizingAllowed
+
+		#region IsNestedPanelsSupported
+
+		/// <summary>
+		/// Returns true: the child records of an expanded record are shown in a carousel within its card.
+		/// </summary>
+		protected internal override bool IsNestedPanelsSupported
+		{
+			get { return true; }
+		}
+
+		#endregion //IsNestedPanelsSupported
 
 		#region ItemsPanelType
 

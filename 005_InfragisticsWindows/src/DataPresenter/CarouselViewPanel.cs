@@ -2,7 +2,8 @@
  * The panel of the carousel view: the cards stand around an ellipse that fills the panel, the
  * current card in front at the bottom, the others smaller and further back the further round they
  * are. Scrolling horizontally turns the carousel, one card per ItemSpacing pixels; bringing a
- * record into view turns it to the front.
+ * record into view turns it to the front. A panel showing the child records of an expanded record
+ * puts a row of CarouselBreadcrumbs above the ellipse, one per record entered on the way down.
  */
 using System;
 using System.Collections.Generic;
@@ -27,6 +28,9 @@ namespace Infragistics.Windows.DataPresenter
 
 		private Size _maxItemSize;
 
+		// the breadcrumbs of a panel showing child records, else null
+		private StackPanel _breadcrumbs;
+
 		#endregion //Member Variables
 
 		#region Constructor
@@ -50,8 +54,12 @@ namespace Infragistics.Windows.DataPresenter
 		protected override void ArrangeItems(Size finalSize)
 		{
 			UIElementCollection children = this.InternalChildren;
+			double top = null != _breadcrumbs ? _breadcrumbs.DesiredSize.Height : 0;
 
-			this.PlaceItems(finalSize);
+			if (null != _breadcrumbs)
+				_breadcrumbs.Arrange(new Rect(0, 0, finalSize.Width, top));
+
+			this.PlaceItems(new Size(finalSize.Width, Math.Max(0, finalSize.Height - top)), top);
 
 			for (int i = 0, count = Math.Min(children.Count, this.ItemRects.Count); i < count; i++)
 			{
@@ -103,6 +111,18 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //GetNavigationStep
 
+		#region GetVisualChild
+
+		/// <summary>
+		/// Returns the cards, then the breadcrumbs.
+		/// </summary>
+		protected override Visual GetVisualChild(int index)
+		{
+			return null != _breadcrumbs && index == base.VisualChildrenCount ? _breadcrumbs : base.GetVisualChild(index);
+		}
+
+		#endregion //GetVisualChild
+
 		#region LayoutStyle
 
 		/// <summary>
@@ -124,6 +144,7 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			UIElementCollection children = this.InternalChildren;
 			Size infinite = new Size(double.PositiveInfinity, double.PositiveInfinity);
+			double top = this.MeasureBreadcrumbs(availableSize);
 
 			_maxItemSize = new Size();
 
@@ -134,10 +155,10 @@ namespace Infragistics.Windows.DataPresenter
 				_maxItemSize.Height = Math.Max(_maxItemSize.Height, child.DesiredSize.Height);
 			}
 
-			// without a limit the ellipse is three cards wide and two high
+			// without a limit the ellipse is three cards wide and two high, below the breadcrumbs
 			Size size = new Size(
 				double.IsInfinity(availableSize.Width) ? 3 * _maxItemSize.Width : availableSize.Width,
-				double.IsInfinity(availableSize.Height) ? 2 * _maxItemSize.Height : availableSize.Height);
+				double.IsInfinity(availableSize.Height) ? top + 2 * _maxItemSize.Height : availableSize.Height);
 
 			// the cards are placed round the ellipse at arrange, for the final size and the current turn
 			for (int i = 0; i < children.Count; i++)
@@ -147,6 +168,18 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //MeasureItems
+
+		#region VisualChildrenCount
+
+		/// <summary>
+		/// Returns the number of cards, and one for the breadcrumbs.
+		/// </summary>
+		protected override int VisualChildrenCount
+		{
+			get { return base.VisualChildrenCount + (null != _breadcrumbs ? 1 : 0); }
+		}
+
+		#endregion //VisualChildrenCount
 
 		#endregion //Base Class Overrides
 
@@ -172,10 +205,46 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //GetDepth
 
+		#region MeasureBreadcrumbs
+
+		// Creates the breadcrumbs once the panel shows the child records of a record (one for that record and one for
+		// each of its ancestors, the topmost first) and measures them; returns their height.
+		private double MeasureBreadcrumbs(Size availableSize)
+		{
+			if (null == _breadcrumbs)
+			{
+				RecordListControl rlc = ItemsControl.GetItemsOwner(this) as RecordListControl;
+				ViewableRecordCollection records = null != rlc ? rlc.ItemsSource as ViewableRecordCollection : null;
+				Record parent = null != records && null != records.RecordCollection ? records.RecordCollection.ParentRecord : null;
+
+				if (null == parent)
+					return 0;
+
+				_breadcrumbs = new StackPanel();
+				_breadcrumbs.Orientation = Orientation.Horizontal;
+
+				for (Record record = parent; null != record; record = record.ParentRecord)
+				{
+					if (_breadcrumbs.Children.Count > 0)
+						_breadcrumbs.Children.Insert(0, new TextBlock { Text = " \u203A " });
+
+					_breadcrumbs.Children.Insert(0, new CarouselBreadcrumb(record));
+				}
+
+				this.AddVisualChild(_breadcrumbs);
+			}
+
+			_breadcrumbs.Measure(new Size(availableSize.Width, double.PositiveInfinity));
+
+			return _breadcrumbs.DesiredSize.Height;
+		}
+
+		#endregion //MeasureBreadcrumbs
+
 		#region PlaceItems
 
-		// Sets the rectangle of each card on the ellipse for the current turn, unscrolled.
-		private void PlaceItems(Size size)
+		// Sets the rectangle of each card on the ellipse for the current turn, unscrolled, below the top.
+		private void PlaceItems(Size size, double top)
 		{
 			UIElementCollection children = this.InternalChildren;
 			IList<Rect> rects = this.ItemRects;
@@ -188,7 +257,7 @@ namespace Infragistics.Windows.DataPresenter
 				Size desired = children[i].DesiredSize;
 				double angle = this.GetAngle(i, count);
 				double x = size.Width / 2 + radiusX * Math.Sin(angle) - desired.Width / 2;
-				double y = size.Height / 2 + radiusY * Math.Cos(angle) - desired.Height / 2;
+				double y = top + size.Height / 2 + radiusY * Math.Cos(angle) - desired.Height / 2;
 
 				rects[i] = new Rect(x + this.HorizontalOffset, y, desired.Width, desired.Height);
 			}
