@@ -1,7 +1,7 @@
 /*
  * The keys under which a theme supplies the brushes and pens of the data presenter's elements. A
  * key is found in the resources like any other; when no resource has it, the element keeps its
- * default (e.g. the tree report panel draws no lines unless the view settings give a pen).
+ * default (e.g. the tree report panel's plain gray tree-line pen, unless the view settings give one).
  */
 using System.Windows;
 using Infragistics.Windows.Themes;

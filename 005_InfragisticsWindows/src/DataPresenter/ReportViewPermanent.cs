@@ -229,10 +229,18 @@ namespace Infragistics.Windows.DataPresenter
 		#region ConnectorLinePen
 
 		/// <summary>
-		/// Defaults to null, so without the theme resource or a settings pen the renderer receives
-		/// a null pen.
+		/// Defaults to a plain gray pen, which the renderer receives when neither a resource under
+		/// DataPresenterBrushKeys.TreeLinePen nor the view settings give one.
 		/// </summary>
-		internal static readonly DependencyProperty ConnectorLinePenProperty = DependencyProperty.Register("ConnectorLinePen", typeof(System.Windows.Media.Pen), typeof(TreeReportViewPanel), new FrameworkPropertyMetadata(null, null, new CoerceValueCallback(CoerceConnectorLinePen)));
+		internal static readonly DependencyProperty ConnectorLinePenProperty = DependencyProperty.Register("ConnectorLinePen", typeof(System.Windows.Media.Pen), typeof(TreeReportViewPanel), new FrameworkPropertyMetadata(CreateDefaultConnectorLinePen(), null, new CoerceValueCallback(CoerceConnectorLinePen)));
+
+		private static System.Windows.Media.Pen CreateDefaultConnectorLinePen()
+		{
+			System.Windows.Media.Pen pen = new System.Windows.Media.Pen(System.Windows.Media.Brushes.Gray, 1);
+			pen.Freeze();
+
+			return pen;
+		}
 
 		internal System.Windows.Media.Pen ConnectorLinePen
 		{
