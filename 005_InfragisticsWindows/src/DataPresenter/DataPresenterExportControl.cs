@@ -1,6 +1,7 @@
 /*
  * The copy of a data presenter its records are exported from: a data presenter made from the
- * source (see DataPresenterExportControlBase) that shows the source's data with the source's view.
+ * source (see DataPresenterExportControlBase) that shows the source's data with a copy of the
+ * source's view marked as used for export (so that, e.g., no filter record is among the records).
  */
 using System.ComponentModel;
 
@@ -21,7 +22,11 @@ namespace Infragistics.Windows.DataPresenter
 		public DataPresenterExportControl(DataPresenterBase sourceDataPresenter)
 			: base(sourceDataPresenter)
 		{
-			this.CurrentViewInternal = sourceDataPresenter.CurrentViewInternal;
+			ViewBase view = (ViewBase)CloneHelper(sourceDataPresenter.CurrentViewInternal, true);
+
+			view.IsForExport = true;
+
+			this.CurrentViewInternal = view;
 		}
 
 		#endregion //Constructor

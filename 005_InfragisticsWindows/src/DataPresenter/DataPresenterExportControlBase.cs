@@ -1,10 +1,13 @@
 /*
  * Base of the data presenters made from another one to export or print its records: the control
  * copies the source's field settings, field layout settings and field layouts (each field cloned
- * with its settings, the arrangement the user dragged the fields into and the primary field) and
- * shows the source's data source. While a field layout is cloned, FieldLayoutBeingCloned holds the
- * source layout, so that the field layout code skips its field synchronization and copies what it
- * would otherwise share. GetClonedField maps a field of the source to its copy.
+ * with its settings, the arrangement the user dragged the fields into, the primary field, the
+ * sorted and grouped fields and the record filters) and shows the source's data source. While a
+ * field layout is cloned, FieldLayoutBeingCloned holds the source layout, so that the field layout
+ * code skips its field synchronization and copies what it would otherwise share. GetClonedField
+ * maps a field of the source to its copy. GetRecordsInDisplayOrder has each record take the
+ * expanded, visibility and filter state of the source's record it stands for
+ * (Record.GetAssociatedRecord), as the export options say, before it returns it.
  */
 using System;
 using System.Collections.Generic;
@@ -68,6 +71,15 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //IsExportControl
+
+		#region IsSynchronousControl
+
+		internal override bool IsSynchronousControl
+		{
+			get { return true; }
+		}
+
+		#endregion //IsSynchronousControl
 
 		#region IsTreeView
 
@@ -158,6 +170,62 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //GetClonedField
 
+		#region GetRecordsInDisplayOrder
+
+		/// <summary>
+		/// Returns the viewable records, each followed by the records below it while it is expanded. Before a collection's
+		/// records are returned, each takes the settings of the source's record it stands for, as the options say.
+		/// </summary>
+		internal IEnumerable<Record> GetRecordsInDisplayOrder(ViewableRecordCollection records, IExportOptions options)
+		{
+			foreach (Record record in records.RecordCollection)
+			{
+				Record associatedRecord = record.GetAssociatedRecord();
+
+				if (null != associatedRecord)
+					record.CloneAssociatedRecordSettings(associatedRecord, options);
+			}
+
+			foreach (Record record in records)
+			{
+				yield return record;
+
+				ViewableRecordCollection childRecords = record.IsExpanded ? record.ViewableChildRecords : null;
+
+				if (null != childRecords)
+				{
+					foreach (Record childRecord in this.GetRecordsInDisplayOrder(childRecords, options))
+						yield return childRecord;
+				}
+			}
+		}
+
+		#endregion //GetRecordsInDisplayOrder
+
+		#region GetSourceSiblingRecords
+
+		/// <summary>
+		/// Returns the source's records among which the source's record for the record is: the child records of the source's
+		/// record for the record's parent, or the source's top records. Null if the record is not one of an export control.
+		/// </summary>
+		internal static RecordCollectionBase GetSourceSiblingRecords(Record record)
+		{
+			DataPresenterExportControlBase exportControl = record.DataPresenter as DataPresenterExportControlBase;
+			Record parentRecord = record.ParentRecord;
+
+			if (null == exportControl)
+				return null;
+
+			if (null == parentRecord)
+				return exportControl.SourceDataPresenter.RecordManager.Current;
+
+			Record associatedParentRecord = parentRecord.GetAssociatedRecord();
+
+			return null != associatedParentRecord ? associatedParentRecord.ChildRecordsInternal : null;
+		}
+
+		#endregion //GetSourceSiblingRecords
+
 		#region CloneFieldLayout
 
 		// A field layout of the same key with copies of the source's settings and fields.
@@ -191,6 +259,21 @@ namespace Infragistics.Windows.DataPresenter
 				source.CloneDragFieldLayoutInfo(clone);
 				source.SynchronizePrimaryFieldInfoOnClone(clone);
 				clone.OnClonedForExport(source);
+
+				if (source.HasSortedFields)
+				{
+					foreach (FieldSortDescription sortDescription in source.SortedFields)
+						clone.SortedFields.Add(new FieldSortDescription(sortDescription.FieldName, sortDescription.Direction, sortDescription.IsGroupBy));
+				}
+
+				if (source.HasRecordFilters)
+				{
+					foreach (RecordFilter filter in source.RecordFilters)
+						clone.RecordFilters.Add(filter.Clone());
+				}
+
+				// the setter copies the group of a layout being cloned
+				clone.CrossFieldRecordFilters = source.CrossFieldRecordFilters;
 
 				return clone;
 			}

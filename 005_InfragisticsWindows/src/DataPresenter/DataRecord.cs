@@ -114,11 +114,14 @@ namespace Infragistics.Windows.DataPresenter
 		#region GetAssociatedRecord
 
 		/// <summary>
-		/// Returns the record this one was cloned from: null, as no record is cloned (an export hands on no records).
+		/// For a record of an export or report control, returns the record of the same data item in the data presenter
+		/// the control was made from; otherwise null.
 		/// </summary>
 		public override Record GetAssociatedRecord( )
 		{
-			return null;
+			RecordCollectionBase sourceRecords = DataPresenterExportControlBase.GetSourceSiblingRecords( this );
+
+			return null != sourceRecords && null != this._dataItem ? sourceRecords.ParentRecordManager.GetDataRecordFromDataItem( this._dataItem ) : null;
 		}
 
 		#endregion //GetAssociatedRecord

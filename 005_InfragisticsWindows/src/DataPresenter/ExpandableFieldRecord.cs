@@ -100,10 +100,24 @@ namespace Infragistics.Windows.DataPresenter
 		#region GetAssociatedRecord
 
 		/// <summary>
-		/// Returns the record this one was cloned from: null, as no record is cloned (an export hands on no records).
+		/// For a record of an export or report control, returns the record of the same field below the source's record
+		/// for the parent data record; otherwise null.
 		/// </summary>
 		public override Record GetAssociatedRecord( )
 		{
+			RecordCollectionBase sourceRecords = DataPresenterExportControlBase.GetSourceSiblingRecords( this );
+
+			if ( null != sourceRecords )
+			{
+				foreach ( Record record in sourceRecords )
+				{
+					ExpandableFieldRecord sourceRecord = record as ExpandableFieldRecord;
+
+					if ( null != sourceRecord && sourceRecord.Field.Name == this._field.Name )
+						return sourceRecord;
+				}
+			}
+
 			return null;
 		}
 

@@ -1,22 +1,27 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Windows.Threading;
+using Infragistics.Windows.DataPresenter.Internal;
 
 namespace Infragistics.Windows.DataPresenter
 {
 	/// <summary>
-	/// Runs the exports of a <see cref="DataPresenterBase"/>, one at a time: keeps its <see cref="DataPresenterBase.ExportStatus"/>
-	/// while an export runs, shows the <see cref="RecordExportStatusControl"/> during an asynchronous export if asked, and cancels it.
+	/// Runs the exports of a <see cref="DataPresenterBase"/>, one at a time: copies the presenter into a <see cref="DataPresenterExportControl"/>,
+	/// hands the copy's records to the exporter in display order (all at once, or for an asynchronous export in slices on a timer,
+	/// showing the <see cref="RecordExportStatusControl"/> if asked), keeps the <see cref="DataPresenterBase.ExportStatus"/> while an
+	/// export runs, and cancels it.
 	/// </summary>
-	/// <remarks>
-	/// <p class="body">The exporter interfaces declare no members, so an export has nothing to hand the records to: it starts,
-	/// and ends (at once, or for an asynchronous export after the interval, unless it is canceled first).</p>
-	/// </remarks>
 	internal class ExportHelper
 	{
 		#region Member Variables
 
 		private readonly DataPresenterBase _dataPresenter;
-		private IDataPresenterExporterAsync _asyncExporter;
+		private IDataPresenterExporter _exporter;
+		private IEnumerator<Record> _records;
+		private Dictionary<FieldLayout, ExportLayoutInformation> _layoutInformations;
+		private int _recordsExported;
+		private TimeSpan _duration;
 		private DispatcherTimer _asyncTimer;
 		private RecordExportStatusControl _statusControl;
 
@@ -57,10 +62,10 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		internal bool CancelExport(object exporterOrPresenter)
 		{
-			if (null == _asyncExporter || (exporterOrPresenter != _asyncExporter && exporterOrPresenter != _dataPresenter))
+			if (null == _asyncTimer || (exporterOrPresenter != _exporter && exporterOrPresenter != _dataPresenter))
 				return false;
 
-			this.EndExport();
+			this.EndExport(true);
 			return true;
 		}
 
@@ -73,8 +78,9 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		internal void Export(IDataPresenterExporter exporter, IExportOptions options)
 		{
-			this.BeginExport(exporter);
-			this.EndExport();
+			this.BeginExport(exporter, options);
+			this.ExportRecords(TimeSpan.MaxValue);
+			this.EndExport(false);
 		}
 
 		#endregion //Export
@@ -90,18 +96,19 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		/// <summary>
-		/// Exports asynchronously in steps of at most <paramref name="duration"/>, <paramref name="interval"/> apart (see the remarks
-		/// of the class: the first step ends the export).
+		/// Exports asynchronously in steps of at most <paramref name="duration"/> (a step ends after the record during which
+		/// the time ran out), <paramref name="interval"/> apart.
 		/// </summary>
 		internal void ExportAsync(IDataPresenterExporterAsync exporter, IExportOptions options, bool showExportStatus, TimeSpan duration, TimeSpan interval)
 		{
-			this.BeginExport(exporter);
+			this.BeginExport(exporter, options);
 
-			_asyncExporter = exporter;
+			_duration = duration;
 
 			if (showExportStatus)
 			{
 				_statusControl = new RecordExportStatusControl();
+				_statusControl.SetRecordsExported(0);
 				_dataPresenter.AddStatusControl(_statusControl);
 			}
 
@@ -113,7 +120,7 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Private Methods
 
-		private void BeginExport(IDataPresenterExporter exporter)
+		private void BeginExport(IDataPresenterExporter exporter, IExportOptions options)
 		{
 			if (null == exporter)
 				throw new ArgumentNullException("exporter");
@@ -121,10 +128,19 @@ namespace Infragistics.Windows.DataPresenter
 			if (_dataPresenter.IsExporting)
 				throw new InvalidOperationException("An export of this control is already in progress.");
 
+			DataPresenterExportControl exportControl = new DataPresenterExportControl(_dataPresenter);
+
 			_dataPresenter.ExportStatus = RecordExportStatus.Exporting;
+			_exporter = exporter;
+			_layoutInformations = new Dictionary<FieldLayout, ExportLayoutInformation>();
+			_recordsExported = 0;
+
+			exporter.BeginExport(exportControl, options);
+
+			_records = exportControl.GetRecordsInDisplayOrder(exportControl.Records.ViewableRecords, options).GetEnumerator();
 		}
 
-		private void EndExport()
+		private void EndExport(bool canceled)
 		{
 			if (null != _asyncTimer)
 			{
@@ -138,14 +154,49 @@ namespace Infragistics.Windows.DataPresenter
 				_statusControl = null;
 			}
 
-			_asyncExporter = null;
+			IDataPresenterExporter exporter = _exporter;
+
+			_exporter = null;
+			_records = null;
+			_layoutInformations = null;
 			_dataPresenter.ExportStatus = RecordExportStatus.NotExporting;
+
+			exporter.EndExport(canceled);
+		}
+
+		// Hands the next records to the exporter, each with the layout information of its field layout, until the
+		// duration is over (returns false) or no record is left (returns true).
+		private bool ExportRecords(TimeSpan duration)
+		{
+			Stopwatch stopwatch = Stopwatch.StartNew();
+
+			while (_records.MoveNext())
+			{
+				Record record = _records.Current;
+				ExportLayoutInformation layoutInformation;
+
+				if (!_layoutInformations.TryGetValue(record.FieldLayout, out layoutInformation))
+				{
+					layoutInformation = new ExportLayoutInformation(record.FieldLayout, false);
+					_layoutInformations[record.FieldLayout] = layoutInformation;
+				}
+
+				_exporter.ProcessRecord(record, layoutInformation);
+				_recordsExported++;
+
+				if (stopwatch.Elapsed >= duration)
+					return false;
+			}
+
+			return true;
 		}
 
 		private void OnAsyncTimerTick(object sender, EventArgs e)
 		{
-			// nothing is left to hand to the exporter
-			this.EndExport();
+			if (this.ExportRecords(_duration))
+				this.EndExport(false);
+			else if (null != _statusControl)
+				_statusControl.SetRecordsExported(_recordsExported);
 		}
 
 		#endregion //Private Methods

@@ -140,10 +140,25 @@ namespace Infragistics.Windows.DataPresenter
 		#region GetAssociatedRecord
 
 		/// <summary>
-		/// Returns the record this one was cloned from: null, as no record is cloned (an export hands on no records).
+		/// For a record of an export or report control, returns the source's group of the same field layout, field and
+		/// value among the source's records for this record's siblings; otherwise null.
 		/// </summary>
 		public override Record GetAssociatedRecord( )
 		{
+			RecordCollectionBase sourceRecords = DataPresenterExportControlBase.GetSourceSiblingRecords( this );
+
+			if ( null != sourceRecords )
+			{
+				foreach ( Record record in sourceRecords )
+				{
+					GroupByRecord sourceRecord = record as GroupByRecord;
+
+					if ( null != sourceRecord && object.Equals( sourceRecord.FieldLayout.Key, this.FieldLayout.Key )
+						&& sourceRecord._groupByField?.Name == this._groupByField?.Name && object.Equals( sourceRecord.Value, this.Value ) )
+						return sourceRecord;
+				}
+			}
+
 			return null;
 		}
 

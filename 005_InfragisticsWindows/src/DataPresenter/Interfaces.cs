@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using Infragistics.Windows.Controls;
+using Infragistics.Windows.DataPresenter.Internal;
 using Infragistics.Windows.Selection;
 
 namespace Infragistics.Windows.DataPresenter
@@ -35,8 +36,31 @@ namespace Infragistics.Windows.DataPresenter
 	/// <summary>
 	/// An object that exports the contents of a <see cref="DataPresenterBase"/>.
 	/// </summary>
+	/// <remarks>
+	/// <p class="body">An export copies the data presenter into an export control (see <see cref="DataPresenterExportControl"/>) and
+	/// hands the exporter the copy's records in display order, between <see cref="BeginExport"/> and <see cref="EndExport"/>.</p>
+	/// </remarks>
 	public interface IDataPresenterExporter
 	{
+		/// <summary>
+		/// Called before the first record.
+		/// </summary>
+		/// <param name="dataPresenter">The export control the records come from (its <see cref="DataPresenterExportControlBase.SourceDataPresenter"/> is the data presenter being exported).</param>
+		/// <param name="options">The options the export was started with.</param>
+		void BeginExport(DataPresenterBase dataPresenter, IExportOptions options);
+
+		/// <summary>
+		/// Called for each record, in display order: the records of a collection, each followed by the records below it while it is expanded.
+		/// </summary>
+		/// <param name="record">The record of the export control.</param>
+		/// <param name="layoutInformation">The cell positions, column widths and row heights of the record's field layout.</param>
+		void ProcessRecord(Record record, ExportLayoutInformation layoutInformation);
+
+		/// <summary>
+		/// Called once when the export ended: after the last record, or when it was canceled.
+		/// </summary>
+		/// <param name="canceled">True if the export was canceled before all the records were handed on.</param>
+		void EndExport(bool canceled);
 	}
 
 	#endregion //IDataPresenterExporter

@@ -50,7 +50,7 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		/// <summary>
-		/// Returns the record this one was cloned from: null, as no record is cloned (an export hands on no records).
+		/// Returns null: an export or report control takes no settings from the source's summary records.
 		/// </summary>
 		public override Record GetAssociatedRecord( )
 		{
