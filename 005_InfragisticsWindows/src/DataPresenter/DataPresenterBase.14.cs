@@ -502,7 +502,7 @@ namespace Infragistics.Windows.DataPresenter
 
 			int viewableRecordCount = this.ViewableRecords != null ? this.RecordManager.ViewableRecords.Count : 0;
 
-			if ( !this.IsExportControl )
+			if ( !this.IsExportControl || this.IsReportControl )
 			{
 				this.VerifyInternalRecords();
 				rlc.SetBinding( ItemsControl.ItemsSourceProperty, Utilities.CreateBindingObject( InternalRecordsProperty, BindingMode.OneWay, this ) );

@@ -7,6 +7,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows;
+using System.Windows.Controls;
 
 namespace Infragistics.Windows.DataPresenter
 {
@@ -53,6 +54,26 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //IsNestedPanelsSupported
+
+		#region HorizontalScrollBarVisibility / VerticalScrollBarVisibility
+
+		/// <summary>
+		/// Returns Hidden: a printed page shows no scroll bar.
+		/// </summary>
+		protected internal override ScrollBarVisibility HorizontalScrollBarVisibility
+		{
+			get { return ScrollBarVisibility.Hidden; }
+		}
+
+		/// <summary>
+		/// Returns Hidden: a printed page shows no scroll bar (the pages move through the records).
+		/// </summary>
+		protected internal override ScrollBarVisibility VerticalScrollBarVisibility
+		{
+			get { return ScrollBarVisibility.Hidden; }
+		}
+
+		#endregion //HorizontalScrollBarVisibility / VerticalScrollBarVisibility
 
 		#endregion //Base Class Overrides
 
