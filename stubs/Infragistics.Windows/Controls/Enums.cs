@@ -83,6 +83,10 @@ namespace Infragistics.Windows.Controls
 	{
 		/// <summary>Not set: the owner's setting applies.</summary>
 		Default,
+		/// <summary>Nothing is selected.</summary>
+		None,
+		/// <summary>One item at a time.</summary>
+		Single,
 		/// <summary>Several items, with shift and ctrl.</summary>
 		Extended,
 	}

@@ -160,22 +160,216 @@ namespace Infragistics.Windows.Selection
 		}
 
 		/// <summary>
-		/// Selects the item the keyboard moved to and returns true when the selection or the
-		/// active item changed.
+		/// Activates the item the keyboard moved to and selects it as the strategy says; returns
+		/// true when the selection or the active item changed.
 		/// </summary>
-		public abstract bool SelectItemViaKeyboard(ISelectableItem item, bool shiftKeyDown, bool ctlKeyDown, bool forceToggle);
+		public bool SelectItemViaKeyboard(ISelectableItem item, bool shiftKeyDown, bool ctlKeyDown, bool forceToggle)
+		{
+			if (item == null || !_selectionHost.ActivateItem(item, false))
+				return false;
+
+			return !item.IsSelectable || this.SelectActiveItem(item, shiftKeyDown, ctlKeyDown, forceToggle);
+		}
 
 		/// <summary>
-		/// Returns the strategy for the selection type, keeping the old one when it already is of
-		/// that kind. Default selects like Extended.
+		/// Selects the item that was just activated: shift selects the range from the pivot, ctrl
+		/// keeps the rest of the selection and forceToggle toggles the item. Returns true when the
+		/// selection changed.
+		/// </summary>
+		protected abstract bool SelectActiveItem(ISelectableItem item, bool shiftKeyDown, bool ctlKeyDown, bool forceToggle);
+
+		/// <summary>
+		/// Returns the strategy for the selection type (None selects nothing, Single one item,
+		/// Extended and Default several), keeping the old one when it already is of that kind.
 		/// </summary>
 		public static SelectionStrategyBase GetSelectionStrategy(SelectionType selectionType, ISelectionHost selectionHost, SelectionStrategyBase oldStrategy)
 		{
-			if (oldStrategy is ExtendedSelectionStrategy && oldStrategy._selectionHost == selectionHost)
+			Type strategyType = selectionType == SelectionType.None ? typeof(SelectionStrategyNone)
+				: selectionType == SelectionType.Single ? typeof(SingleSelectionStrategy)
+				: typeof(ExtendedSelectionStrategy);
+
+			if (oldStrategy != null && oldStrategy.GetType() == strategyType && oldStrategy._selectionHost == selectionHost)
 				return oldStrategy;
+
+			if (strategyType == typeof(SelectionStrategyNone))
+				return new SelectionStrategyNone(selectionHost);
+
+			if (strategyType == typeof(SingleSelectionStrategy))
+				return new SingleSelectionStrategy(selectionHost);
 
 			return new ExtendedSelectionStrategy(selectionHost);
 		}
+
+		#region Mouse
+
+		/// <summary>
+		/// Handles a left button press that reached the host's root element unhandled: the item of
+		/// the selectable element pressed (as the host translates it) is activated and selected by
+		/// the host's strategy for it, the element takes the keyboard focus when the focus is in the
+		/// root, and the root captures the mouse so that a drag extends the selection until the
+		/// button is released. Returns true when a strategy took the press.
+		/// </summary>
+		public static bool ProcessMouseLeftButtonDown(ISelectionHost selectionHost, MouseButtonEventArgs e)
+		{
+			FrameworkElement root = selectionHost.RootElement;
+			DependencyObject source = e.OriginalSource as DependencyObject;
+			ISelectableElement element = source as ISelectableElement
+				?? Utilities.GetAncestorFromType(source, typeof(ISelectableElement), true, root) as ISelectableElement;
+			ISelectableItem item = null != element && null != element.SelectableItem ? selectionHost.TranslateItem(element.SelectableItem) : null;
+			SelectionStrategyBase strategy = null != item ? selectionHost.GetSelectionStrategyForItem(item) : null;
+
+			if (null == strategy || !strategy.OnMouseLeftButtonDown(item, e))
+				return false;
+
+			UIElement elementToFocus = element as UIElement;
+
+			if (null != elementToFocus && elementToFocus.Focusable && root.IsKeyboardFocusWithin && !elementToFocus.IsKeyboardFocusWithin)
+				elementToFocus.Focus();
+
+			return true;
+		}
+
+		private ISelectableItem _pressedItem;
+		private ISelectableItem _lastItemUnderMouse;
+		private Point _pressedPoint;
+		private bool _ctlKeyDownOnPress;
+		private bool _isDragging;
+		private bool _isDraggingItem;
+
+		/// <summary>
+		/// Activates the pressed item (its scrolling into view waits for the release) and selects it
+		/// like the keyboard does, ctrl toggling it; a ctrl press keeps a snapshot of the selection
+		/// so that a drag adds its range to it.
+		/// </summary>
+		private bool OnMouseLeftButtonDown(ISelectableItem item, MouseButtonEventArgs e)
+		{
+			ISelectionHost host = _selectionHost;
+			FrameworkElement root = host.RootElement;
+			bool shiftKeyDown = (Keyboard.Modifiers & ModifierKeys.Shift) != 0;
+
+			_ctlKeyDownOnPress = (Keyboard.Modifiers & ModifierKeys.Control) != 0;
+
+			if (!host.ActivateItem(item, true))
+				return false;
+
+			if (item.IsSelectable)
+			{
+				host.ClearSnapshot();
+
+				if (_ctlKeyDownOnPress)
+					host.SnapshotSelection(item);
+
+				this.SelectActiveItem(item, shiftKeyDown, _ctlKeyDownOnPress, _ctlKeyDownOnPress);
+			}
+
+			_pressedItem = item;
+			_lastItemUnderMouse = item;
+			_pressedPoint = e.GetPosition(root);
+			_isDragging = false;
+			_isDraggingItem = false;
+
+			if (root.CaptureMouse())
+			{
+				root.AddHandler(UIElement.MouseMoveEvent, new MouseEventHandler(this.OnRootMouseMove), true);
+				root.AddHandler(UIElement.MouseLeftButtonUpEvent, new MouseButtonEventHandler(this.OnRootMouseLeftButtonUp), true);
+				root.AddHandler(Mouse.LostMouseCaptureEvent, new MouseEventHandler(this.OnRootLostMouseCapture), true);
+			}
+
+			return true;
+		}
+
+		/// <summary>
+		/// Once the mouse moved past the drag distance: a draggable item the host agrees to drag is
+		/// handed to the host's drag; otherwise the item under the mouse compatible with the pressed
+		/// one is activated and the selection extended to it (a range for a multi-select strategy).
+		/// </summary>
+		private void OnRootMouseMove(object sender, MouseEventArgs e)
+		{
+			ISelectionHost host = _selectionHost;
+
+			if (!_isDragging)
+			{
+				Vector distance = e.GetPosition(host.RootElement) - _pressedPoint;
+
+				if (Math.Abs(distance.X) < SystemParameters.MinimumHorizontalDragDistance
+					&& Math.Abs(distance.Y) < SystemParameters.MinimumVerticalDragDistance)
+					return;
+
+				_isDragging = true;
+				_isDraggingItem = _pressedItem.IsDraggable && host.OnDragStart(_pressedItem, e);
+			}
+
+			if (_isDraggingItem)
+			{
+				host.OnDragMove(e);
+				return;
+			}
+
+			ISelectableItem item = host.GetNearestCompatibleItem(_pressedItem, e);
+
+			if (null == item || item == _lastItemUnderMouse)
+				return;
+
+			_lastItemUnderMouse = item;
+
+			if (host.ActivateItem(item, true) && item.IsSelectable)
+				this.SelectActiveItem(item, this.IsMultiSelect, _ctlKeyDownOnPress, false);
+		}
+
+		private void OnRootMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+		{
+			this.EndMouseTracking(e, false);
+		}
+
+		private void OnRootLostMouseCapture(object sender, MouseEventArgs e)
+		{
+			if (!this.IsReleasingMouseCapture)
+				this.EndMouseTracking(e, true);
+		}
+
+		/// <summary>
+		/// Stops following the mouse and releases the capture; ends an item drag, drops the
+		/// snapshot and, when the button was released, lets the host scroll the item it activated
+		/// into view.
+		/// </summary>
+		private void EndMouseTracking(MouseEventArgs e, bool canceled)
+		{
+			ISelectionHost host = _selectionHost;
+			FrameworkElement root = host.RootElement;
+
+			root.RemoveHandler(UIElement.MouseMoveEvent, new MouseEventHandler(this.OnRootMouseMove));
+			root.RemoveHandler(UIElement.MouseLeftButtonUpEvent, new MouseButtonEventHandler(this.OnRootMouseLeftButtonUp));
+			root.RemoveHandler(Mouse.LostMouseCaptureEvent, new MouseEventHandler(this.OnRootLostMouseCapture));
+
+			if (root.IsMouseCaptured)
+			{
+				this.IsReleasingMouseCapture = true;
+
+				try
+				{
+					root.ReleaseMouseCapture();
+				}
+				finally
+				{
+					this.IsReleasingMouseCapture = false;
+				}
+			}
+
+			if (_isDraggingItem)
+				host.OnDragEnd(canceled);
+
+			_pressedItem = null;
+			_lastItemUnderMouse = null;
+			_isDragging = false;
+			_isDraggingItem = false;
+
+			host.ClearSnapshot();
+
+			if (!canceled)
+				host.OnMouseUp(e, false);
+		}
+
+		#endregion //Mouse
 
 		#region ExtendedSelectionStrategy
 
@@ -184,7 +378,7 @@ namespace Infragistics.Windows.Selection
 		/// pivot, ctrl moves without selecting, and forceToggle toggles the item (keeping the
 		/// rest of the selection with ctrl).
 		/// </summary>
-		private sealed class ExtendedSelectionStrategy : SelectionStrategyBase
+		private class ExtendedSelectionStrategy : SelectionStrategyBase
 		{
 			internal ExtendedSelectionStrategy(ISelectionHost selectionHost) : base(selectionHost)
 			{
@@ -200,23 +394,17 @@ namespace Infragistics.Windows.Selection
 				get { return false; }
 			}
 
-			public override bool SelectItemViaKeyboard(ISelectableItem item, bool shiftKeyDown, bool ctlKeyDown, bool forceToggle)
+			protected override bool SelectActiveItem(ISelectableItem item, bool shiftKeyDown, bool ctlKeyDown, bool forceToggle)
 			{
 				ISelectionHost host = this.SelectionHost;
 
-				if (item == null || !host.ActivateItem(item, false))
-					return false;
-
-				if (!item.IsSelectable)
-					return true;
-
-				if (shiftKeyDown)
+				if (shiftKeyDown && this.IsMultiSelect)
 					return host.SelectRange(item, !ctlKeyDown);
 
 				if (forceToggle)
 				{
 					host.SetPivotItem(item, false);
-					return item.IsSelected ? host.DeselectItem(item) : host.SelectItem(item, !ctlKeyDown);
+					return item.IsSelected ? host.DeselectItem(item) : host.SelectItem(item, !ctlKeyDown || !this.IsMultiSelect);
 				}
 
 				if (ctlKeyDown)
@@ -228,6 +416,31 @@ namespace Infragistics.Windows.Selection
 		}
 
 		#endregion //ExtendedSelectionStrategy
+
+		#region SingleSelectionStrategy
+
+		/// <summary>
+		/// Single select: selects as Extended does, except that shift has no range to extend and
+		/// ctrl keeps no other item selected.
+		/// </summary>
+		private sealed class SingleSelectionStrategy : ExtendedSelectionStrategy
+		{
+			internal SingleSelectionStrategy(ISelectionHost selectionHost) : base(selectionHost)
+			{
+			}
+
+			public override bool IsMultiSelect
+			{
+				get { return false; }
+			}
+
+			public override bool IsSingleSelect
+			{
+				get { return true; }
+			}
+		}
+
+		#endregion //SingleSelectionStrategy
 	}
 
 	#endregion //SelectionStrategyBase
@@ -235,7 +448,7 @@ namespace Infragistics.Windows.Selection
 	#region SelectionStrategyNone
 
 	/// <summary>
-	/// Selects nothing: the keyboard only moves the active item.
+	/// Selects nothing: the keyboard and the mouse only move the active item.
 	/// </summary>
 	public class SelectionStrategyNone : SelectionStrategyBase
 	{
@@ -259,11 +472,11 @@ namespace Infragistics.Windows.Selection
 		}
 
 		/// <summary>
-		/// Activates the item and selects nothing.
+		/// Selects nothing; the activation was the change.
 		/// </summary>
-		public override bool SelectItemViaKeyboard(ISelectableItem item, bool shiftKeyDown, bool ctlKeyDown, bool forceToggle)
+		protected override bool SelectActiveItem(ISelectableItem item, bool shiftKeyDown, bool ctlKeyDown, bool forceToggle)
 		{
-			return item != null && this.SelectionHost.ActivateItem(item, false);
+			return true;
 		}
 	}
 
