@@ -1,12 +1,14 @@
 // Stand-in for the vendor's Infragistics.Windows.Editors library (outside code): only the members part 005 calls.
-// The editors are plain controls (no templates ship with the stand-in) carrying the dependency properties the
-// grid copies its field settings to.
+// The editors are plain controls carrying the dependency properties the grid copies its field settings to; the
+// text, check and combo editors build a one-element template in code (a text box, check box or combo box bound
+// to the editor's Text or Value), the image and template editors have none.
 using System;
 using System.Collections;
 using System.ComponentModel;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
@@ -26,6 +28,19 @@ namespace Infragistics.Windows.Editors
 		/// </summary>
 		public bool Validate(object value, Type dataType, ValueConstraintFlags flags, IFormatProvider formatProvider, string format, ref string errorMessage)
 		{
+			object convertedValue;
+
+			return TryConvert(value, dataType, formatProvider, format, out convertedValue, ref errorMessage);
+		}
+
+		/// <summary>
+		/// Converts the value to the data type as <see cref="Validate"/> reads it; false (with
+		/// errorMessage saying why) when it can't.
+		/// </summary>
+		internal static bool TryConvert(object value, Type dataType, IFormatProvider formatProvider, string format, out object convertedValue, ref string errorMessage)
+		{
+			convertedValue = value;
+
 			if (value == null || value is DBNull || dataType == null)
 				return true;
 
@@ -39,11 +54,11 @@ namespace Infragistics.Windows.Editors
 				string text = value as string;
 
 				if (text != null && type == typeof(DateTime) && !string.IsNullOrEmpty(format))
-					DateTime.ParseExact(text, format, formatProvider);
+					convertedValue = DateTime.ParseExact(text, format, formatProvider);
 				else if (value is IConvertible && typeof(IConvertible).IsAssignableFrom(type) && !type.IsEnum)
-					Convert.ChangeType(value, type, formatProvider);
+					convertedValue = Convert.ChangeType(value, type, formatProvider);
 				else
-					TypeDescriptor.GetConverter(type).ConvertFrom(null, formatProvider as System.Globalization.CultureInfo, value);
+					convertedValue = TypeDescriptor.GetConverter(type).ConvertFrom(null, formatProvider as System.Globalization.CultureInfo, value);
 
 				return true;
 			}
@@ -97,6 +112,174 @@ namespace Infragistics.Windows.Editors
 		public static readonly DependencyProperty ValueToTextConverterProperty = DependencyProperty.Register("ValueToTextConverter",
 			typeof(IValueConverter), typeof(ValueEditor), new FrameworkPropertyMetadata(null));
 
+		/// <summary>Identifies the Text property (string): the value as the user reads and types it.</summary>
+		public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text",
+			typeof(string), typeof(ValueEditor), new FrameworkPropertyMetadata(string.Empty, OnTextChanged));
+
+		/// <summary>Identifies the Value property (object), a value of the ValueType.</summary>
+		public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value",
+			typeof(object), typeof(ValueEditor), new FrameworkPropertyMetadata(null, OnValueChanged));
+
+		/// <summary>Identifies the ValueType property (Type): the type typed text is converted to.</summary>
+		public static readonly DependencyProperty ValueTypeProperty = DependencyProperty.Register("ValueType",
+			typeof(Type), typeof(ValueEditor), new FrameworkPropertyMetadata(typeof(object)));
+
+		private static readonly System.Collections.Generic.Dictionary<Type, ControlTemplate> s_defaultTemplates = new System.Collections.Generic.Dictionary<Type, ControlTemplate>();
+
+		private bool _isSynchronizingText;
+		private string _invalidValueMessage;
+
+		/// <summary>
+		/// The element of the template that takes the keyboard focus and the input: the text box of
+		/// a text editor, the check box, the combo box.
+		/// </summary>
+		protected const string FocusSitePartName = "PART_FocusSite";
+
+		/// <summary>The value as text; setting it converts it to the <see cref="Value"/>.</summary>
+		public string Text
+		{
+			get { return (string)this.GetValue(TextProperty); }
+			set { this.SetValue(TextProperty, value); }
+		}
+
+		/// <summary>The edited value, of the <see cref="ValueType"/> (the last valid one while the text is invalid).</summary>
+		public object Value
+		{
+			get { return this.GetValue(ValueProperty); }
+			set { this.SetValue(ValueProperty, value); }
+		}
+
+		/// <summary>The type of the <see cref="Value"/>.</summary>
+		public Type ValueType
+		{
+			get { return (Type)this.GetValue(ValueTypeProperty); }
+			set { this.SetValue(ValueTypeProperty, value); }
+		}
+
+		/// <summary>True unless the <see cref="Text"/> typed can't be taken as a value (see <see cref="InvalidValueMessage"/>).</summary>
+		public bool IsValueValid
+		{
+			get { return null == _invalidValueMessage; }
+		}
+
+		/// <summary>Why the <see cref="Text"/> can't be taken as a value, or null.</summary>
+		public string InvalidValueMessage
+		{
+			get { return _invalidValueMessage; }
+		}
+
+		private static void OnValueChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
+		{
+			ValueEditor editor = (ValueEditor)target;
+
+			if (editor._isSynchronizingText)
+				return;
+
+			editor._invalidValueMessage = null;
+			editor._isSynchronizingText = true;
+
+			try
+			{
+				IFormattable formattable = e.NewValue as IFormattable;
+				IFormatProvider formatProvider = (IFormatProvider)editor.GetValue(FormatProviderProperty);
+				string format = (string)editor.GetValue(FormatProperty);
+
+				editor.Text = null != formattable && !string.IsNullOrEmpty(format)
+					? formattable.ToString(format, formatProvider)
+					: Convert.ToString(e.NewValue, formatProvider);
+			}
+			finally
+			{
+				editor._isSynchronizingText = false;
+			}
+		}
+
+		// Converts the typed text to the value type (empty text is null where the type allows it)
+		// and checks it with the value constraint; text that fails leaves the value as it is.
+		private static void OnTextChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
+		{
+			ValueEditor editor = (ValueEditor)target;
+
+			if (editor._isSynchronizingText)
+				return;
+
+			string text = (string)e.NewValue;
+			Type valueType = editor.ValueType;
+			IFormatProvider formatProvider = (IFormatProvider)editor.GetValue(FormatProviderProperty);
+			string format = (string)editor.GetValue(FormatProperty);
+			ValueConstraint constraint = (ValueConstraint)editor.GetValue(ValueConstraintProperty);
+			string errorMessage = null;
+			object value = null;
+			bool isNullable = null != valueType && !valueType.IsAssignableFrom(typeof(string))
+				&& (!valueType.IsValueType || null != Nullable.GetUnderlyingType(valueType));
+
+			bool isValid = (string.IsNullOrEmpty(text) && isNullable)
+				|| ValueConstraint.TryConvert(text, valueType, formatProvider, format, out value, ref errorMessage);
+
+			if (isValid && null != constraint)
+				isValid = constraint.Validate(value, valueType, ValueConstraintFlags.All, formatProvider, format, ref errorMessage);
+
+			editor._invalidValueMessage = isValid ? null : errorMessage ?? string.Empty;
+
+			if (!isValid)
+				return;
+
+			editor._isSynchronizingText = true;
+
+			try
+			{
+				editor.Value = value;
+			}
+			finally
+			{
+				editor._isSynchronizingText = false;
+			}
+		}
+
+		/// <summary>
+		/// Passes the keyboard focus the editor gets on to the focus site of its template, with the
+		/// text of a text box selected, so that typing replaces it.
+		/// </summary>
+		protected override void OnGotKeyboardFocus(System.Windows.Input.KeyboardFocusChangedEventArgs e)
+		{
+			base.OnGotKeyboardFocus(e);
+
+			UIElement focusSite = e.NewFocus == this ? this.GetTemplateChild(FocusSitePartName) as UIElement : null;
+
+			if (null != focusSite && focusSite.Focus() && focusSite is TextBox)
+				((TextBox)focusSite).SelectAll();
+		}
+
+		/// <summary>
+		/// Gives the editor its built-in template (one per element type): the element as the focus site, its property bound
+		/// two-way to the editor's property and each further pair of properties (the element's, the editor's) bound one-way.
+		/// </summary>
+		protected void SetDefaultTemplate(Type elementType, DependencyProperty elementProperty, DependencyProperty editorProperty, params DependencyProperty[] boundPropertyPairs)
+		{
+			ControlTemplate template;
+
+			if (!s_defaultTemplates.TryGetValue(elementType, out template))
+			{
+				Binding binding = new Binding();
+				binding.Path = new PropertyPath(editorProperty);
+				binding.RelativeSource = RelativeSource.TemplatedParent;
+				binding.Mode = BindingMode.TwoWay;
+				binding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
+
+				FrameworkElementFactory focusSite = new FrameworkElementFactory(elementType, FocusSitePartName);
+				focusSite.SetBinding(elementProperty, binding);
+
+				for (int i = 0; i + 1 < boundPropertyPairs.Length; i += 2)
+					focusSite.SetValue(boundPropertyPairs[i], new TemplateBindingExtension(boundPropertyPairs[i + 1]));
+
+				template = new ControlTemplate(typeof(ValueEditor));
+				template.VisualTree = focusSite;
+				s_defaultTemplates[elementType] = template;
+			}
+
+			this.SetCurrentValue(TemplateProperty, template);
+		}
+
 		/// <summary>
 		/// True when the editor's extent along the orientation depends on its value; false here.
 		/// </summary>
@@ -148,6 +331,14 @@ namespace Infragistics.Windows.Editors
 		/// <summary>Identifies the ValueToDisplayTextConverter property (IValueConverter).</summary>
 		public static readonly DependencyProperty ValueToDisplayTextConverterProperty = DependencyProperty.Register("ValueToDisplayTextConverter",
 			typeof(IValueConverter), typeof(TextEditorBase), new FrameworkPropertyMetadata(null));
+
+		/// <summary>
+		/// Creates the editor with its built-in template: a text box editing the <see cref="ValueEditor.Text"/>.
+		/// </summary>
+		protected TextEditorBase()
+		{
+			this.SetDefaultTemplate(typeof(TextBox), TextBox.TextProperty, TextProperty, TextBoxBase.IsReadOnlyProperty, IsReadOnlyProperty);
+		}
 
 		/// <summary>
 		/// True: the text, and so the extent, follows the value.
@@ -314,6 +505,14 @@ namespace Infragistics.Windows.Editors
 		/// <summary>Identifies the IsThreeState property (bool).</summary>
 		public static readonly DependencyProperty IsThreeStateProperty = DependencyProperty.Register("IsThreeState",
 			typeof(bool), typeof(XamCheckEditor), new FrameworkPropertyMetadata(false));
+
+		/// <summary>
+		/// Creates the editor with its built-in template: a check box checked by the <see cref="ValueEditor.Value"/>.
+		/// </summary>
+		public XamCheckEditor()
+		{
+			this.SetDefaultTemplate(typeof(CheckBox), ToggleButton.IsCheckedProperty, ValueProperty, ToggleButton.IsThreeStateProperty, IsThreeStateProperty);
+		}
 	}
 
 	#endregion //XamCheckEditor
@@ -403,6 +602,17 @@ namespace Infragistics.Windows.Editors
 
 		/// <summary>Identifies the ValuePath property (string).</summary>
 		public static readonly DependencyProperty ValuePathProperty = ComboBoxItemsProvider.ValuePathProperty.AddOwner(typeof(XamComboEditor));
+
+		/// <summary>
+		/// Creates the editor with its built-in template: a combo box of the items whose selected value (at the
+		/// ValuePath) is the <see cref="ValueEditor.Value"/>.
+		/// </summary>
+		public XamComboEditor()
+		{
+			this.SetDefaultTemplate(typeof(ComboBox), Selector.SelectedValueProperty, ValueProperty,
+				ItemsControl.ItemsSourceProperty, ItemsSourceProperty, ItemsControl.DisplayMemberPathProperty, DisplayMemberPathProperty,
+				Selector.SelectedValuePathProperty, ValuePathProperty, ComboBox.IsEditableProperty, IsEditableProperty);
+		}
 
 		/// <summary>True when text can be typed as well as picked from the list.</summary>
 		public bool IsEditable

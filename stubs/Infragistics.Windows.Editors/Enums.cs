@@ -24,9 +24,13 @@ namespace Infragistics.Windows.Editors
 	{
 	}
 
-	/// <summary>What an editor does with a value it cannot accept.</summary>
+	/// <summary>What an editor does with a value it cannot accept when its edit mode ends.</summary>
 	public enum InvalidValueBehavior
 	{
+		/// <summary>Not set: the editor keeps the value and stays in edit mode.</summary>
+		Default,
+		/// <summary>The editor goes back to the value it started with and leaves edit mode.</summary>
+		RevertValue
 	}
 
 	/// <summary>Tab key behaviour between the sections of a masked editor.</summary>

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Data;
+using System.Windows.Input;
 using Infragistics.Windows.Automation.Peers.DataPresenter;
 using Infragistics.Windows.Controls;
 using Infragistics.Windows.Editors;
@@ -17,9 +18,8 @@ namespace Infragistics.Windows.DataPresenter
 	/// in the <see cref="DataRecord"/> it inherits as its data context.
 	/// </summary>
 	/// <remarks>
-	/// <p class="body">The element's content is the cell's display text (see <see cref="DataRecord.GetCellText"/>).
-	/// A template may host a <see cref="ValueEditor"/> instead, which is then the <see cref="Editor"/> of the cell in
-	/// edit mode.</p>
+	/// <p class="body">The element's content is the cell's display text (see <see cref="DataRecord.GetCellText"/>); in
+	/// edit mode it is the <see cref="Editor"/> the field resolves. A template may host a <see cref="ValueEditor"/> too.</p>
 	/// </remarks>
 	[TemplateVisualState(GroupName = "SelectionStates", Name = "Selected")]
 	[TemplateVisualState(GroupName = "SelectionStates", Name = "FieldSelected")]
@@ -191,11 +191,11 @@ namespace Infragistics.Windows.DataPresenter
 		#region Editor
 
 		/// <summary>
-		/// Returns the <see cref="ValueEditor"/> the template hosts, or null.
+		/// Returns the <see cref="ValueEditor"/> hosted in edit mode or else the one the template hosts, or null.
 		/// </summary>
 		public ValueEditor Editor
 		{
-			get { return Utilities.GetDescendantFromType(this, typeof(ValueEditor), true) as ValueEditor; }
+			get { return _hostedEditor ?? Utilities.GetDescendantFromType(this, typeof(ValueEditor), true) as ValueEditor; }
 		}
 
 		#endregion //Editor
@@ -491,6 +491,9 @@ namespace Infragistics.Windows.DataPresenter
 
 		private void RefreshValue()
 		{
+			if (null != _hostedEditor)
+				return;
+
 			if (null == _cell)
 				this.ClearValue(ContentProperty);
 			else
@@ -521,6 +524,72 @@ namespace Infragistics.Windows.DataPresenter
 		#endregion //Private Methods
 
 		#endregion //Methods
+
+		#region Editor hosting
+
+		private ValueEditor _hostedEditor;
+
+		/// <summary>
+		/// Shows the editor the field resolves (<see cref="Field.EditorTypeResolved"/>; a text editor when that is no editor
+		/// type) in place of the cell's text until <see cref="RemoveEditor"/>: with the field's editor style and settings and the
+		/// cell's value as a value of the type the cell is edited as.
+		/// </summary>
+		internal ValueEditor HostEditor()
+		{
+			Field field = this.Field;
+			Type editorType = field.EditorTypeResolved;
+			ValueEditor editor = null != editorType && typeof(ValueEditor).IsAssignableFrom(editorType) && !editorType.IsAbstract
+				? (ValueEditor)Activator.CreateInstance(editorType)
+				: new XamTextEditor();
+			Style style = field.EditorStyleResolved;
+
+			if (null != style && (null == style.TargetType || style.TargetType.IsInstanceOfType(editor)))
+				editor.Style = style;
+
+			field.SynchronizeEditorProperty(null, editor, this is FilterCellValuePresenter);
+			editor.ValueType = _cell.EditAsTypeResolved;
+			editor.Value = _cell is FilterCell ? _cell.Value : _record.GetCellValue(field, CellValueType.EditAsType);
+
+			_hostedEditor = editor;
+			this.Content = editor;
+
+			// the editor gets its template and joins the tree now, so that it can take the focus at once
+			this.UpdateLayout();
+
+			return editor;
+		}
+
+		/// <summary>
+		/// Takes the hosted editor out, moving the keyboard focus from it to the element, and shows the cell's text again.
+		/// </summary>
+		internal void RemoveEditor()
+		{
+			ValueEditor editor = _hostedEditor;
+
+			if (null == editor)
+				return;
+
+			if (editor.IsKeyboardFocusWithin)
+				this.Focus();
+
+			_hostedEditor = null;
+			this.RefreshValue();
+		}
+
+		/// <summary>
+		/// A double click on the active cell, outside an editor, starts its edit mode as F2 does.
+		/// </summary>
+		protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
+		{
+			base.OnMouseDoubleClick(e);
+
+			DataPresenterBase dp = this.DataPresenter;
+
+			if (!e.Handled && e.ChangedButton == MouseButton.Left && null == _hostedEditor && null != dp && null != _cell && _cell.IsActive)
+				e.Handled = dp.ExecuteCommand(DataPresenterCommands.StartEditMode);
+		}
+
+		#endregion //Editor hosting
 
 		#region CellStyleSelectorHelper
 

@@ -413,6 +413,7 @@ namespace Infragistics.Windows.DataPresenter
 		protected override void OnPreviewTextInput(TextCompositionEventArgs e)
 		{
 			this.CheckAutoEnterEditMode();
+			this.EditHelper.ForwardTextInput(e);
 			
 			base.OnPreviewTextInput(e);
 		}

@@ -106,6 +106,23 @@ namespace Infragistics.Windows.DataPresenter.Events
 	/// </summary>
 	public class CellUpdatingEventArgs : CancelableRoutedEventArgs
 	{
+		private Cell _cell;
+
+		/// <summary>
+		/// Initializes a new <see cref="CellUpdatingEventArgs"/> for the cell whose value is about to be updated.
+		/// </summary>
+		public CellUpdatingEventArgs(Cell cell)
+		{
+			this._cell = cell;
+		}
+
+		/// <summary>
+		/// Returns the cell whose value is about to be updated.
+		/// </summary>
+		public Cell Cell
+		{
+			get { return this._cell; }
+		}
 	}
 
 	#endregion //CellUpdatingEventArgs
@@ -117,6 +134,23 @@ namespace Infragistics.Windows.DataPresenter.Events
 	/// </summary>
 	public class CellUpdatedEventArgs : RoutedEventArgs
 	{
+		private Cell _cell;
+
+		/// <summary>
+		/// Initializes a new <see cref="CellUpdatedEventArgs"/> for the cell whose value was updated.
+		/// </summary>
+		public CellUpdatedEventArgs(Cell cell)
+		{
+			this._cell = cell;
+		}
+
+		/// <summary>
+		/// Returns the cell whose value was updated.
+		/// </summary>
+		public Cell Cell
+		{
+			get { return this._cell; }
+		}
 	}
 
 	#endregion //CellUpdatedEventArgs
@@ -150,6 +184,24 @@ namespace Infragistics.Windows.DataPresenter.Events
 	/// </summary>
 	public class EditModeStartingEventArgs : RoutedEventArgs
 	{
+		private Cell _cell;
+
+		/// <summary>
+		/// Initializes a new <see cref="EditModeStartingEventArgs"/> for the cell about to enter edit mode.
+		/// </summary>
+		public EditModeStartingEventArgs(Cell cell)
+		{
+			this._cell = cell;
+		}
+
+		/// <summary>
+		/// Returns the cell about to enter edit mode.
+		/// </summary>
+		public Cell Cell
+		{
+			get { return this._cell; }
+		}
+
 		/// <summary>
 		/// Gets or sets whether the cell is kept from entering edit mode.
 		/// </summary>
@@ -165,6 +217,23 @@ namespace Infragistics.Windows.DataPresenter.Events
 	/// </summary>
 	public class EditModeStartedEventArgs : RoutedEventArgs
 	{
+		private Cell _cell;
+
+		/// <summary>
+		/// Initializes a new <see cref="EditModeStartedEventArgs"/> for the cell that entered edit mode.
+		/// </summary>
+		public EditModeStartedEventArgs(Cell cell)
+		{
+			this._cell = cell;
+		}
+
+		/// <summary>
+		/// Returns the cell that entered edit mode.
+		/// </summary>
+		public Cell Cell
+		{
+			get { return this._cell; }
+		}
 	}
 
 	#endregion //EditModeStartedEventArgs
@@ -176,6 +245,23 @@ namespace Infragistics.Windows.DataPresenter.Events
 	/// </summary>
 	public class EditModeEndingEventArgs : RoutedEventArgs
 	{
+		private Cell _cell;
+
+		/// <summary>
+		/// Initializes a new <see cref="EditModeEndingEventArgs"/> for the cell about to leave edit mode.
+		/// </summary>
+		public EditModeEndingEventArgs(Cell cell)
+		{
+			this._cell = cell;
+		}
+
+		/// <summary>
+		/// Returns the cell about to leave edit mode.
+		/// </summary>
+		public Cell Cell
+		{
+			get { return this._cell; }
+		}
 	}
 
 	#endregion //EditModeEndingEventArgs
@@ -187,6 +273,23 @@ namespace Infragistics.Windows.DataPresenter.Events
 	/// </summary>
 	public class EditModeEndedEventArgs : RoutedEventArgs
 	{
+		private Cell _cell;
+
+		/// <summary>
+		/// Initializes a new <see cref="EditModeEndedEventArgs"/> for the cell that left edit mode.
+		/// </summary>
+		public EditModeEndedEventArgs(Cell cell)
+		{
+			this._cell = cell;
+		}
+
+		/// <summary>
+		/// Returns the cell that left edit mode.
+		/// </summary>
+		public Cell Cell
+		{
+			get { return this._cell; }
+		}
 	}
 
 	#endregion //EditModeEndedEventArgs
