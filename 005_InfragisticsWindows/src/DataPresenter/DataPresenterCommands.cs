@@ -4,10 +4,12 @@
  * rule it out. The static constructor passes the command wrappers to Initialize: they map the keys
  * the presenter hands to ProcessKeyboardInput (arrows, Tab, Home/End, PageUp/PageDown, F2, Escape,
  * Enter, Space, Delete and the clipboard and undo shortcuts) to commands, each key applying only in
- * the States given with it. Commands that act on their parameter (a field, a record, a filter cell)
+ * the States given with it; every command is in the table, so Initialize binds them all to the
+ * presenter's class for buttons. Commands that act on their parameter (a field, a record, a filter cell)
  * need no state, since their target need not be active.
  */
 using System.Collections.Generic;
+using System.Reflection;
 using System.Windows.Input;
 using Infragistics.Windows.Commands;
 using Infragistics.Windows.Controls;
@@ -386,6 +388,11 @@ namespace Infragistics.Windows.DataPresenter
 			wrappers.Add(Wrap(Paste, 0, States.IsInEditMode, Key.V, ModifierKeys.Control));
 			wrappers.Add(Wrap(Undo, 0, States.IsInEditMode, Key.Z, ModifierKeys.Control));
 			wrappers.Add(Wrap(Redo, 0, States.IsInEditMode, Key.Y, ModifierKeys.Control));
+
+			// Every command, with a key or without, once more without a key: Initialize binds the
+			// commands of the table to the presenter's class, so that buttons can run them all.
+			foreach (FieldInfo field in typeof(DataPresenterCommands).GetFields(BindingFlags.Public | BindingFlags.Static))
+				wrappers.Add(new CommandWrapper((RoutedCommand)field.GetValue(null), 0, 0, null));
 
 			return wrappers.ToArray();
 		}

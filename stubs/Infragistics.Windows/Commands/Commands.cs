@@ -1,5 +1,6 @@
 // Stand-in for the vendor's shared WPF library, namespace Infragistics.Windows.Commands (outside code): only the members part 005 calls.
 using System;
+using System.Collections.Generic;
 using System.Windows.Input;
 using Infragistics.Windows.Helpers;
 
@@ -134,18 +135,55 @@ namespace Infragistics.Windows.Commands
 	#region Commands<T>
 
 	/// <summary>
-	/// The commands of a control type T: the command wrappers registered through <see cref="Initialize"/> map keys to commands.
+	/// The commands of a control type T: the command wrappers registered through <see cref="Initialize"/> map keys to commands,
+	/// and their commands are bound to T so that command sources (buttons, menu items) in or targeting a T run them.
 	/// </summary>
 	public abstract class Commands<T> : CommandsBase
 	{
 		private static CommandWrapper[] s_commandWrappers = new CommandWrapper[0];
 
 		/// <summary>
-		/// Registers the command wrappers of T.
+		/// Registers the command wrappers of T and binds each of their commands to T's class: the command can run when the
+		/// <see cref="ICommandHost"/> is in the states it needs and says it can, and runs through the host.
 		/// </summary>
 		protected static void Initialize( CommandWrapper[] commandWrappers )
 		{
 			s_commandWrappers = commandWrappers ?? new CommandWrapper[0];
+
+			HashSet<RoutedCommand> boundCommands = new HashSet<RoutedCommand>();
+
+			foreach ( CommandWrapper wrapper in s_commandWrappers )
+			{
+				if ( boundCommands.Add( wrapper.Command ) )
+					CommandManager.RegisterClassCommandBinding( typeof( T ), new CommandBinding( wrapper.Command, OnExecuted, OnCanExecute ) );
+			}
+		}
+
+		private static void OnCanExecute( object sender, CanExecuteRoutedEventArgs e )
+		{
+			ICommandHost host = sender as ICommandHost;
+			RoutedCommand command = e.Command as RoutedCommand;
+
+			if ( host == null || command == null )
+				return;
+
+			e.CanExecute = IsMinimumStatePresentForCommand( host, command )
+				&& host.CanExecute( new ExecuteCommandInfo( command, e.Parameter, e.OriginalSource ) );
+			e.Handled = true;
+		}
+
+		private static void OnExecuted( object sender, ExecutedRoutedEventArgs e )
+		{
+			ICommandHost host = sender as ICommandHost;
+			RoutedCommand command = e.Command as RoutedCommand;
+
+			if ( host == null || command == null )
+				return;
+
+			ExecuteCommandInfo info = new ExecuteCommandInfo( command, e.Parameter, e.OriginalSource );
+
+			if ( host.Execute( info ) )
+				e.Handled = !info.ContinueRouting;
 		}
 
 		/// <summary>
