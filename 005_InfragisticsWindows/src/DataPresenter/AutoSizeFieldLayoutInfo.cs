@@ -100,7 +100,7 @@ namespace Infragistics.Windows.DataPresenter
 		#region On... notifications
 
 		/// <summary>
-		/// The auto-size options or scope of a field changed.
+		/// The auto-size options, scope, width or height of a field changed.
 		/// </summary>
 		internal void OnAutoSizeSettingsChanged()
 		{

@@ -121,6 +121,9 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			base.OnApplyTemplate();
 
+			// the resize controller follows the mouse over the edges of the labels, cells and cards
+			ResizeController resizeController = ((Infragistics.Windows.Resizing.IResizeHost)this).Controller;
+
 			this.VerifyContentSiteGrid();
 		}
 		#endregion //OnApplyTemplate

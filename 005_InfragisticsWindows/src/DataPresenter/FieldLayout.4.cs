@@ -1181,6 +1181,9 @@ namespace Infragistics.Windows.DataPresenter
 			_hasStarFieldsX = _hasStarFieldsY = null;
 
 			this.BumpLayoutManagerVersion();
+
+			// a field whose width (or height) became an auto length is sized to its content
+			this.AutoSizeInfo.OnAutoSizeSettingsChanged();
 		}
 
 		#endregion //OnFieldWidthHeightChanged

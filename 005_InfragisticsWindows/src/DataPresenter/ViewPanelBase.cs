@@ -10,6 +10,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -37,6 +38,9 @@ namespace Infragistics.Windows.DataPresenter
 		private Size _viewport;
 		private Vector _offset;
 
+		// the records in the viewport when the panel last told the data presenter
+		private List<Record> _recordsInView = new List<Record>();
+
 		#endregion //Member Variables
 
 		#region Constructor
@@ -61,6 +65,7 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			this.UpdateScrollInfo(_extent, finalSize);
 			this.ArrangeItems(finalSize);
+			this.VerifyRecordsInView();
 
 			return finalSize;
 		}
@@ -387,6 +392,34 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //UpdateScrollInfo
+
+		#region VerifyRecordsInView
+
+		// Tells the data presenter when other records are in the viewport (scrolled, resized, sorted, expanded): it
+		// raises RecordsInViewChanged and CellsInViewChanged and measures the fields that size to the records in view.
+		private void VerifyRecordsInView()
+		{
+			Rect viewport = new Rect(new Point(_offset.X, _offset.Y), _viewport);
+			List<Record> records = new List<Record>();
+
+			for (int i = 0, count = Math.Min(this.InternalChildren.Count, _itemRects.Count); i < count; i++)
+			{
+				Record record = this.GetRecord(i);
+
+				if (record != null && _itemRects[i].IntersectsWith(viewport))
+					records.Add(record);
+			}
+
+			IViewPanelInfo info = this.DataPresenter;
+
+			if (info == null || records.SequenceEqual(_recordsInView))
+				return;
+
+			_recordsInView = records;
+			info.OnRecordsInViewChanged();
+		}
+
+		#endregion //VerifyRecordsInView
 
 		#endregion //Methods
 
