@@ -24,6 +24,8 @@ namespace Infragistics.Windows.DataPresenter
 	{
 		#region Private Members
 
+		private static ControlTemplate s_DefaultTemplate;
+
 		private LabelStyleSelectorHelper _styleSelectorHelper;
 		private bool _mouseClickedOnLabel;
 		private Point _lastLeftButtonDownPoint;
@@ -128,6 +130,9 @@ namespace Infragistics.Windows.DataPresenter
 			ContentControl.ContentTemplateSelectorProperty.OverrideMetadata(typeof(LabelPresenter),
 				new FrameworkPropertyMetadata(LPContentTemplateSelector.Instance));
 
+			// the whole label takes the mouse (a click, a drag, its edge resizing the field), not only its text
+			Control.BackgroundProperty.OverrideMetadata(typeof(LabelPresenter), new FrameworkPropertyMetadata(Brushes.Transparent));
+
 			// a label of the scrollable area doesn't show over the fixed fields
 			UIElement.ClipProperty.OverrideMetadata(typeof(LabelPresenter), new FrameworkPropertyMetadata(null, new CoerceValueCallback(VirtualizingDataRecordCellPanel.CoerceCellClip)));
 		}
@@ -138,6 +143,11 @@ namespace Infragistics.Windows.DataPresenter
 		public LabelPresenter()
 		{
 			_styleSelectorHelper = new LabelStyleSelectorHelper(this);
+
+			// without a template from a style the built-in one shows the label and its buttons
+			this.SetCurrentValue(TemplateProperty, GetDefaultTemplate());
+
+			this.InitializeFixedButtonVisibility();
 		}
 
 		#endregion //Constructor
@@ -378,6 +388,35 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Methods
 
+		#region GetDefaultTemplate
+
+		/// <summary>
+		/// The built-in template: the label's content, with its fix button before it.
+		/// </summary>
+		private static ControlTemplate GetDefaultTemplate()
+		{
+			if (null == s_DefaultTemplate)
+			{
+				FrameworkElementFactory content = new FrameworkElementFactory(typeof(ContentPresenter));
+				content.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
+
+				FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
+				root.SetValue(Panel.BackgroundProperty, new TemplateBindingExtension(BackgroundProperty));
+				root.AppendChild(CreateFixedButtonFactory());
+				root.AppendChild(content);
+
+				ControlTemplate template = new ControlTemplate(typeof(LabelPresenter));
+				template.VisualTree = root;
+				template.Seal();
+
+				s_DefaultTemplate = template;
+			}
+
+			return s_DefaultTemplate;
+		}
+
+		#endregion //GetDefaultTemplate
+
 		#region StartDragHelper
 
 		/// <summary>
@@ -518,6 +557,45 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //ISelectableElement Members
+
+		#region FixedButton
+
+		// The field's FixedButtonVisibility (bound in InitializeFixedButtonVisibility), passed on to the label's own.
+		private static readonly DependencyProperty FieldFixedButtonVisibilityProperty = DependencyProperty.Register("FieldFixedButtonVisibility",
+			typeof(Visibility), typeof(LabelPresenter), new FrameworkPropertyMetadata(KnownBoxes.VisibilityCollapsedBox, new PropertyChangedCallback(OnFieldFixedButtonVisibilityChanged)));
+
+		private static void OnFieldFixedButtonVisibilityChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
+		{
+			LabelPresenter lp = (LabelPresenter)target;
+
+			// the labels in the group-by area and the field chooser don't fix their field
+			lp.SetValue(FixedButtonVisibilityPropertyKey, lp.IsInGroupByArea || lp.IsInFieldChooser ? KnownBoxes.VisibilityCollapsedBox : e.NewValue);
+		}
+
+		/// <summary>
+		/// The label's fix button: shown while <see cref="FixedButtonVisibility"/> is visible, it fixes and unfixes the field.
+		/// </summary>
+		private static FrameworkElementFactory CreateFixedButtonFactory()
+		{
+			FrameworkElementFactory button = new FrameworkElementFactory(typeof(FixedFieldButton));
+			button.SetValue(DockPanel.DockProperty, Dock.Left);
+			button.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
+			button.SetValue(UIElement.VisibilityProperty, new TemplateBindingExtension(FixedButtonVisibilityProperty));
+
+			return button;
+		}
+
+		// The field (whichever the label shows) decides whether the fix button shows (FieldItem.VerifyFixedState).
+		private void InitializeFixedButtonVisibility()
+		{
+			Binding binding = new Binding();
+			binding.Path = new PropertyPath("(0).(1)", FieldProperty, FieldItem.FixedButtonVisibilityProperty);
+			binding.RelativeSource = RelativeSource.Self;
+
+			this.SetBinding(FieldFixedButtonVisibilityProperty, binding);
+		}
+
+		#endregion //FixedButton
 
 		#region IResizableElement Members
 

@@ -47,6 +47,9 @@ namespace Infragistics.Windows.DataPresenter
 		private double _nearFixedExtent;
 		private double _farFixedStart;
 
+		// the splitters after the fields fixed to the near edge [0] and before those fixed to the far edge [1]
+		private readonly FixedFieldSplitter[] _splitters = new FixedFieldSplitter[2];
+
 		#endregion //Member Variables
 
 		#region Constructor
@@ -82,6 +85,7 @@ namespace Infragistics.Windows.DataPresenter
 
 			lm.LayoutContainer(this, null);
 
+			this.ArrangeSplitters(finalSize);
 			this.CoerceClips();
 
 			return finalSize;
@@ -101,6 +105,7 @@ namespace Infragistics.Windows.DataPresenter
 			FieldGridBagLayoutManager lm = null != _fieldLayout ? this.GetResizeLayoutManager() : null;
 
 			this.VerifyElements(lm);
+			this.VerifySplitters();
 
 			if (null == lm)
 				return new Size();
@@ -452,6 +457,30 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Private Methods
 
+		#region ArrangeSplitters
+
+		// Places the splitters at the edges of the fixed areas, moved along with the fixed fields.
+		private void ArrangeSplitters(Size finalSize)
+		{
+			bool vertical = this.IsFixedAreaVertical;
+
+			for (int i = 0; i < _splitters.Length; i++)
+			{
+				FixedFieldSplitter splitter = _splitters[i];
+
+				if (null == splitter || splitter.Visibility != Visibility.Visible || null == _fixedFieldInfo)
+					continue;
+
+				double thickness = vertical ? splitter.DesiredSize.Height : splitter.DesiredSize.Width;
+				double position = 0 == i ? _nearFixedExtent : _farFixedStart - thickness;
+
+				splitter.Arrange(vertical ? new Rect(0, position, finalSize.Width, thickness) : new Rect(position, 0, thickness, finalSize.Height));
+				splitter.RenderTransform = _fixedFieldInfo.GetTransform(0 == i ? FixedFieldLocation.FixedToNearEdge : FixedFieldLocation.FixedToFarEdge, vertical);
+			}
+		}
+
+		#endregion //ArrangeSplitters
+
 		#region CoerceClips
 
 		private void CoerceClips()
@@ -614,6 +643,39 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //VerifyElements
+
+		#region VerifySplitters
+
+		// Shows the splitters the field layout's fixed field info shows (FixedFieldUIType, fixable or fixed fields) and
+		// measures them; the record must be one whose fields scroll across.
+		private void VerifySplitters()
+		{
+			Internal.FixedFieldLayoutInfo info = null != _fieldLayout && null != _fixedFieldInfo ? _fieldLayout.GetFixedFieldInfo(false) : null;
+
+			for (int i = 0; i < _splitters.Length; i++)
+			{
+				Visibility visibility = null == info ? Visibility.Collapsed : 0 == i ? info.NearSplitterVisibility : info.FarSplitterVisibility;
+
+				// the elements are dropped when the panel shows another field layout
+				if (null != _splitters[i] && VisualTreeHelper.GetParent(_splitters[i]) != this)
+					_splitters[i] = null;
+
+				if (null == _splitters[i] && visibility == Visibility.Visible)
+				{
+					_splitters[i] = new FixedFieldSplitter();
+					Panel.SetZIndex(_splitters[i], 1);
+					this.InternalChildren.Add(_splitters[i]);
+				}
+
+				if (null != _splitters[i])
+				{
+					_splitters[i].Visibility = visibility;
+					_splitters[i].Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+				}
+			}
+		}
+
+		#endregion //VerifySplitters
 
 		#region VerifyOwner
 
