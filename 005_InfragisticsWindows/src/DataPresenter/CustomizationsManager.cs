@@ -2,9 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Windows;
+using System.Windows.Markup;
 using System.Xml.Linq;
 using Infragistics.Windows.DataPresenter.Calculations;
+using Infragistics.Windows.Helpers;
 
 namespace Infragistics.Windows.DataPresenter
 {
@@ -13,8 +16,12 @@ namespace Infragistics.Windows.DataPresenter
 	/// </summary>
 	/// <remarks>
 	/// <p class="body">The customizations are kept as XML: per field layout (matched by its key, or else by its index) the sorted
-	/// and group-by fields (<see cref="CustomizationType.FieldSortDirection"/>), the fixed location and visibility of each field
-	/// (<see cref="CustomizationType.FieldPositionsAndFixedLocations"/>) and its formula (<see cref="CustomizationType.FieldDescriptions"/>).
+	/// and group-by fields (<see cref="CustomizationType.FieldSortDirection"/>), the fixed location, visibility and position of each
+	/// field (<see cref="CustomizationType.FieldPositionsAndFixedLocations"/>), the widths and heights the user gave it
+	/// (<see cref="CustomizationType.FieldExtent"/>) and its formula (<see cref="CustomizationType.FieldDescriptions"/>), the
+	/// conditions of the record filters (<see cref="CustomizationType.FilterConditions"/>) and of the cross-field record filters
+	/// (<see cref="CustomizationType.CrossFieldRecordFilters"/>) as XAML, and the summary definitions as XAML
+	/// (<see cref="CustomizationType.GroupBySummaryDefinitions"/>).
 	/// Loaded customizations of a field layout that doesn't exist yet, or whose fields aren't there yet, are kept until
 	/// <see cref="ApplyCustomizations"/> finds it.</p>
 	/// </remarks>
@@ -26,6 +33,12 @@ namespace Infragistics.Windows.DataPresenter
 		private const string FieldLayoutElement = "fieldLayout";
 		private const string SortedFieldElement = "sortedField";
 		private const string FieldElement = "field";
+		private const string RecordFilterElement = "recordFilter";
+		private const string CrossFieldRecordFilterElement = "crossFieldRecordFilter";
+		private const string SummaryDefinitionElement = "summaryDefinition";
+
+		// the attributes of the user's extents of a field, in the order of the label (false, true) and width (false, true) flags
+		private static readonly string[] ExtentAttributes = { "cellHeight", "cellWidth", "labelHeight", "labelWidth" };
 
 		#endregion //Constants
 
@@ -59,7 +72,7 @@ namespace Infragistics.Windows.DataPresenter
 				PendingCustomizations pending = _pending[i];
 				FieldLayout fieldLayout = this.FindFieldLayout(pending);
 
-				if (null != fieldLayout && this.Apply(fieldLayout, pending))
+				if (null != fieldLayout && this.ApplyHelper(fieldLayout, pending))
 					_pending.RemoveAt(i--);
 			}
 		}
@@ -191,6 +204,9 @@ namespace Infragistics.Windows.DataPresenter
 				}
 			}
 
+			// the positions of the layout's items, with the saved ones
+			LayoutInfo positions = null;
+
 			foreach (XElement element in pending.Element.Descendants(FieldElement))
 			{
 				int index = fields.IndexOf((string)element.Attribute("name"));
@@ -215,6 +231,24 @@ namespace Infragistics.Windows.DataPresenter
 
 					if (null != visibility)
 						field.Visibility = ParseEnum(visibility, Visibility.Visible);
+
+					if (null != element.Attribute("column"))
+					{
+						if (null == positions)
+							positions = LayoutInfo.Create(fieldLayout);
+
+						positions.Add(field, ItemLayoutInfo.Create(field, new FieldPosition((int)element.Attribute("column"), (int)element.Attribute("row"),
+							(int)element.Attribute("columnSpan"), (int)element.Attribute("rowSpan"))));
+					}
+				}
+
+				for (int i = 0; i < ExtentAttributes.Length && 0 == (pending.Excluded & CustomizationType.FieldExtent); i++)
+				{
+					XAttribute extent = element.Attribute(ExtentAttributes[i]);
+
+					if (null != extent)
+						field.ExplicitResizeInfo.SetSize(i >= 2, 1 == i % 2,
+							new FieldSize((double)extent, ParseEnum((string)element.Attribute(ExtentAttributes[i] + "Type"), ItemSizeType.Explicit)));
 				}
 
 				string formula = (string)element.Attribute("formula");
@@ -228,10 +262,69 @@ namespace Infragistics.Windows.DataPresenter
 				}
 			}
 
+			if (null != positions)
+				fieldLayout.SetFieldLayoutInfo(positions, false, false);
+
+			if (0 == (pending.Excluded & CustomizationType.FilterConditions))
+			{
+				foreach (RecordFilter filter in fieldLayout.RecordFilters)
+					filter.Clear();
+
+				foreach (RecordFilter filter in LoadFilters(pending.Element, RecordFilterElement, fieldLayout))
+					fieldLayout.RecordFilters.GetItem(filter.Field, true).SetConditions(filter.Conditions);
+			}
+
+			if (0 == (pending.Excluded & CustomizationType.CrossFieldRecordFilters))
+			{
+				CrossFieldRecordFilterGroup crossFieldFilters = new CrossFieldRecordFilterGroup();
+
+				foreach (RecordFilter filter in LoadFilters(pending.Element, CrossFieldRecordFilterElement, fieldLayout))
+					crossFieldFilters.Filters.Add(filter);
+
+				fieldLayout.CrossFieldRecordFilters = crossFieldFilters.Filters.Count > 0 ? crossFieldFilters : null;
+			}
+
+			if (0 == (pending.Excluded & CustomizationType.GroupBySummaryDefinitions))
+			{
+				fieldLayout.SummaryDefinitions.Clear();
+
+				foreach (XElement element in pending.Element.Elements(SummaryDefinitionElement))
+				{
+					SummaryDefinition summary = (SummaryDefinition)XamlReader.Parse(element.Value);
+
+					// the formula is a field description
+					if (0 != (pending.Excluded & CustomizationType.FieldDescriptions))
+						summary.CalculationSettings = null;
+
+					fieldLayout.SummaryDefinitions.Add(summary);
+				}
+			}
+
 			return true;
 		}
 
 		#endregion //Apply
+
+		#region ApplyHelper
+
+		// applies the customizations as the data presenter's load of customizations, between its Before and After calls
+		private bool ApplyHelper(FieldLayout fieldLayout, PendingCustomizations pending)
+		{
+			_dataPresenter.OnBeforeApplyCustomizations();
+			_dataPresenter.IsApplyingCustomizations = true;
+
+			try
+			{
+				return this.Apply(fieldLayout, pending);
+			}
+			finally
+			{
+				_dataPresenter.IsApplyingCustomizations = false;
+				_dataPresenter.OnAfterApplyCustomizations();
+			}
+		}
+
+		#endregion //ApplyHelper
 
 		#region FindFieldLayout
 
@@ -275,6 +368,30 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //Load
 
+		#region LoadFilters
+
+		// the filters saved under the element name for fields of the layout, with their conditions
+		private static List<RecordFilter> LoadFilters(XElement layoutElement, string elementName, FieldLayout fieldLayout)
+		{
+			List<RecordFilter> filters = new List<RecordFilter>();
+
+			foreach (XElement element in layoutElement.Elements(elementName))
+			{
+				int index = fieldLayout.Fields.IndexOf((string)element.Attribute("name"));
+
+				if (index < 0)
+					continue;
+
+				RecordFilter filter = new RecordFilter(fieldLayout.Fields[index]);
+				filter.SetConditions((ConditionGroup)XamlReader.Parse(element.Value));
+				filters.Add(filter);
+			}
+
+			return filters;
+		}
+
+		#endregion //LoadFilters
+
 		#region ParseEnum
 
 		private static T ParseEnum<T>(string value, T defaultValue) where T : struct
@@ -312,15 +429,34 @@ namespace Infragistics.Windows.DataPresenter
 					}
 				}
 
+				LayoutInfo positions = fieldLayout.GetFieldLayoutInfo(saveFieldPositionInfoAlways, saveFieldPositionInfoAlways);
+
 				foreach (Field field in fieldLayout.Fields)
 				{
 					XElement fieldElement = new XElement(FieldElement, new XAttribute("name", field.Name));
+					ItemLayoutInfo position;
+					Field.FieldResizeInfo resizeInfo = field.ExplicitResizeInfoIfAllocated;
 
 					if (saveFieldPositionInfoAlways || field.FixedLocation != FixedFieldLocation.Scrollable)
 						fieldElement.Add(new XAttribute("fixedLocation", field.FixedLocation));
 
 					if (saveFieldPositionInfoAlways || field.Visibility != Visibility.Visible)
 						fieldElement.Add(new XAttribute("visibility", field.Visibility));
+
+					// the position the user (or the code) gave the field
+					if (null != positions && positions.TryGetValue(field, out position))
+					{
+						fieldElement.Add(new XAttribute("column", position.Column), new XAttribute("row", position.Row),
+							new XAttribute("columnSpan", position.ColumnSpan), new XAttribute("rowSpan", position.RowSpan));
+					}
+
+					for (int j = 0; j < ExtentAttributes.Length && null != resizeInfo; j++)
+					{
+						FieldSize size = resizeInfo.GetSize(j >= 2, 1 == j % 2);
+
+						if (size.HasExplicitSize)
+							fieldElement.Add(new XAttribute(ExtentAttributes[j], size.Value), new XAttribute(ExtentAttributes[j] + "Type", size.Type));
+					}
 
 					if (null != field.CalculationSettings && field.CalculationSettings.HasFormula)
 						fieldElement.Add(new XAttribute("formula", field.CalculationSettings.Formula));
@@ -330,6 +466,22 @@ namespace Infragistics.Windows.DataPresenter
 						layoutElement.Add(fieldElement);
 				}
 
+				if (fieldLayout.HasRecordFilters)
+					layoutElement.Add(SaveFilters(RecordFilterElement, fieldLayout.RecordFilters));
+
+				if (null != fieldLayout.CrossFieldRecordFilters)
+					layoutElement.Add(SaveFilters(CrossFieldRecordFilterElement, fieldLayout.CrossFieldRecordFilters.Filters));
+
+				if (null != fieldLayout.SummaryDefinitionsIfAllocated)
+				{
+					foreach (SummaryDefinition summary in fieldLayout.SummaryDefinitionsIfAllocated)
+					{
+						layoutElement.Add(new XElement(SummaryDefinitionElement,
+							string.IsNullOrEmpty(summary.SourceFieldName) ? null : new XAttribute("name", summary.SourceFieldName),
+							XamlWriter.Save(summary)));
+					}
+				}
+
 				root.Add(layoutElement);
 			}
 
@@ -337,6 +489,18 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //Save
+
+		#region SaveFilters
+
+		// the filters with conditions: the name of the field and the conditions as XAML
+		private static IEnumerable<XElement> SaveFilters(string elementName, IEnumerable<RecordFilter> filters)
+		{
+			return filters.Where(filter => filter.HasConditions)
+				.Select(filter => new XElement(elementName, new XAttribute("name", filter.FieldName), XamlWriter.Save(filter.Conditions)))
+				.ToList();
+		}
+
+		#endregion //SaveFilters
 
 		#endregion //Private Methods
 
