@@ -7,6 +7,7 @@
  */
 using System.ComponentModel;
 using System.Windows;
+using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
@@ -91,6 +92,18 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //IsItemItsOwnContainerOverride
+
+		#region OnCreateAutomationPeer
+
+		/// <summary>
+		/// Returns the peer that lists the records through their own peers.
+		/// </summary>
+		protected override AutomationPeer OnCreateAutomationPeer()
+		{
+			return new Infragistics.Windows.Automation.Peers.DataPresenter.RecordListControlAutomationPeer(this);
+		}
+
+		#endregion //OnCreateAutomationPeer
 
 		#region OnItemsSourceChanged
 

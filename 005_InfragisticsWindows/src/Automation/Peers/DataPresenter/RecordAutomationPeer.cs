@@ -35,6 +35,12 @@ namespace Infragistics.Windows.Automation.Peers.DataPresenter
 		{
 			_record = record;
 			record.InitializeAutomationPeer(this);
+
+			// the element displaying the record raises its events through this peer (a later one is handed it by the record)
+			AutomationPeer wrapper = this.WrapperPeer;
+
+			if (null != wrapper)
+				wrapper.EventsSource = this;
 		}
 
 		#endregion //Constructor
@@ -150,10 +156,10 @@ namespace Infragistics.Windows.Automation.Peers.DataPresenter
 				{
 					foreach (AutomationPeer peer in elementPeers)
 					{
-						// nested records are listed through their own record peers below
+						// nested records (and the lists holding them) are listed through their own record peers below
 						UIElementAutomationPeer elementPeer = peer as UIElementAutomationPeer;
 
-						if (null == elementPeer || !(elementPeer.Owner is RecordPresenter))
+						if (null == elementPeer || !(elementPeer.Owner is RecordPresenter || elementPeer.Owner is RecordListControl))
 							children.Add(peer);
 					}
 				}
