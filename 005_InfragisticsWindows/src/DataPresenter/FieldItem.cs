@@ -2946,7 +2946,7 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 			if (val == null)
-				val = FieldLength.Empty;
+				val = new FieldLength(1, FieldLengthUnitType.InitialAuto);
 
 			if (width)
 				_cachedWidth = val;
