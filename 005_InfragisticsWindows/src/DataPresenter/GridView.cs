@@ -39,6 +39,10 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		protected internal override FieldLayoutTemplateGenerator GetFieldLayoutTemplateGenerator(FieldLayout fieldLayout)
 		{
+			// records as rows get one header of labels above them; records as columns show the labels in their cells
+			if (this.LogicalOrientation == Orientation.Vertical)
+				return new HeaderedGridViewFieldLayoutTemplateGenerator(fieldLayout, this.LogicalOrientation);
+
 			return new GridViewFieldLayoutTemplateGenerator(fieldLayout, this.LogicalOrientation);
 		}
 
