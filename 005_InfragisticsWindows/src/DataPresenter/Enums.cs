@@ -1477,7 +1477,9 @@ namespace Infragistics.Windows.DataPresenter
 		/// <summary>Not set; the next level of settings decides.</summary>
 		Default,
 		/// <summary>No number.</summary>
-		None
+		None,
+		/// <summary>The record's position in its collection, counted from the layout's RecordSelectorNumberStart.</summary>
+		RecordIndex
 	}
 
 	#endregion //RecordSelectorNumberType

@@ -5,8 +5,9 @@
  * first), and fields collapsed in the cell area are left out of the layout. It then tells the
  * layout its row and column counts and whether it has a separate header, builds the template grid
  * whose row and column definitions the record cache reads, and the data templates of the header
- * area (a HeaderLabelArea holding a panel named HeaderItemGrid) and of the record content area (a
- * DataRecordCellArea holding a panel named ContentItemGrid): a VirtualizingDataRecordCellPanel that
+ * area (a HeaderPrefixArea beside a HeaderLabelArea holding a panel named HeaderItemGrid) and of
+ * the record content area (a DataRecordCellArea holding a panel named ContentItemGrid): a
+ * VirtualizingDataRecordCellPanel that
  * creates the labels or cells, or, for the template record the layout measures its fields with, a
  * Grid the record cache fills with placeholders. Invalidating marks all of
  * it stale; it is built again on the next GenerateTemplates. The derived generators give the
@@ -369,7 +370,7 @@ namespace Infragistics.Windows.DataPresenter
 
 				if (_headerTemplate == null)
 				{
-					_headerTemplate = CreateTemplate(typeof(HeaderLabelArea), typeof(VirtualizingDataRecordCellPanel), "HeaderItemGrid");
+					_headerTemplate = CreateTemplate(typeof(HeaderLabelArea), typeof(VirtualizingDataRecordCellPanel), "HeaderItemGrid", typeof(HeaderPrefixArea));
 					_templateRecordHeaderTemplate = CreateTemplate(typeof(HeaderLabelArea), typeof(Grid), "HeaderItemGrid");
 					_virtualRecordContentAreaTemplate = CreateTemplate(typeof(DataRecordCellArea), typeof(VirtualizingDataRecordCellPanel), "ContentItemGrid");
 					_templateRecordContentAreaTemplate = CreateTemplate(typeof(DataRecordCellArea), typeof(Grid), "ContentItemGrid");
@@ -559,11 +560,20 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region CreateTemplate
 
-		// An area (a content control) whose content is the named panel.
-		private static DataTemplate CreateTemplate(System.Type areaType, System.Type panelType, string panelName)
+		// An area (a content control) whose content is the named panel; with a prefix area type, the prefix area (which
+		// places itself like the record selectors) beside it.
+		private static DataTemplate CreateTemplate(System.Type areaType, System.Type panelType, string panelName, System.Type prefixAreaType = null)
 		{
 			FrameworkElementFactory area = new FrameworkElementFactory(areaType);
 			area.AppendChild(new FrameworkElementFactory(panelType, panelName));
+
+			if (prefixAreaType != null)
+			{
+				FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
+				root.AppendChild(new FrameworkElementFactory(prefixAreaType));
+				root.AppendChild(area);
+				area = root;
+			}
 
 			DataTemplate template = new DataTemplate();
 			template.VisualTree = area;

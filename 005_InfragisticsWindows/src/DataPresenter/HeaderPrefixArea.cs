@@ -14,6 +14,10 @@ using System.Windows;
 using System.ComponentModel;
 using Infragistics.Windows.Helpers;
 using System.Text;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Input;
 
 namespace Infragistics.Windows.DataPresenter
 {
@@ -175,6 +179,8 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		public HeaderPrefixArea()
 		{
+			// without a template from a style the built-in one shows the buttons
+			this.SetCurrentValue(TemplateProperty, GetDefaultTemplate());
 		}
 
 		#endregion // Constructor
@@ -369,6 +375,115 @@ namespace Infragistics.Windows.DataPresenter
 		#region Methods
 
 		#region Private Methods		
+
+		#region Default Template
+
+		private static ControlTemplate s_DefaultTemplate;
+
+		/// <summary>
+		/// The built-in template, by the layout's <see cref="Infragistics.Windows.DataPresenter.FieldLayout.HeaderPrefixAreaDisplayModeResolved"/>:
+		/// a button showing the field chooser (FieldChooserButton), or a menu button (Menu, MenuAndFilterUIWhenActive)
+		/// whose tooltip is the <see cref="ActiveFiltersDescription"/> and which opens the buttons the Visibility properties
+		/// show; each button runs its command and has its prompt as tooltip.
+		/// </summary>
+		private static ControlTemplate GetDefaultTemplate()
+		{
+			if (null == s_DefaultTemplate)
+			{
+				FrameworkElementFactory items = new FrameworkElementFactory(typeof(StackPanel));
+				items.SetValue(Panel.BackgroundProperty, SystemColors.ControlBrush);
+				items.AppendChild(CreateButton(DataPresenterCommands.ShowFieldChooser, "\u2261", ShowFieldChooserPromptProperty, ShowFieldChooserVisibilityProperty));
+				items.AppendChild(CreateButton(DataPresenterCommands.ShowCrossFieldRecordFilters, "\u2026", ShowCrossFieldRecordFiltersPromptProperty, ShowCrossFieldRecordFiltersVisibilityProperty));
+
+				// there is nothing to clear without active filters
+				FrameworkElementFactory clear = CreateButton(DataPresenterCommands.ClearCrossFieldRecordFilters, "\u00D7", ClearCrossFieldRecordFiltersPromptProperty, ClearCrossFieldRecordFiltersVisibilityProperty);
+				clear.SetBinding(UIElement.IsEnabledProperty, GridUtilities.CreateTemplatedParentBinding("HasActiveFilters", BindingMode.OneWay));
+				items.AppendChild(clear);
+
+				Binding isOpen = new Binding("IsChecked");
+				isOpen.ElementName = "Menu";
+				isOpen.Mode = BindingMode.TwoWay;
+
+				FrameworkElementFactory popup = new FrameworkElementFactory(typeof(Popup));
+				popup.SetValue(Popup.StaysOpenProperty, false);
+				popup.SetBinding(Popup.IsOpenProperty, isOpen);
+				popup.AppendChild(items);
+
+				FrameworkElementFactory menu = new FrameworkElementFactory(typeof(ToggleButton), "Menu");
+				menu.SetValue(ContentControl.ContentProperty, "\u25BE");
+				menu.SetValue(UIElement.VisibilityProperty, Visibility.Collapsed);
+				menu.SetBinding(FrameworkElement.ToolTipProperty, GridUtilities.CreateTemplatedParentBinding("ActiveFiltersDescription", BindingMode.OneWay));
+
+				FrameworkElementFactory fieldChooser = CreateButton(DataPresenterCommands.ShowFieldChooser, "\u2261", ShowFieldChooserPromptProperty, null);
+				fieldChooser.Name = "FieldChooser";
+				fieldChooser.SetValue(UIElement.VisibilityProperty, Visibility.Collapsed);
+
+				FrameworkElementFactory root = new FrameworkElementFactory(typeof(Grid));
+				root.AppendChild(fieldChooser);
+				root.AppendChild(menu);
+				root.AppendChild(popup);
+
+				s_DefaultTemplate = CreateDefaultTemplate(typeof(HeaderPrefixArea), root,
+					CreateDisplayModeTrigger(HeaderPrefixAreaDisplayMode.FieldChooserButton, "FieldChooser"),
+					CreateDisplayModeTrigger(HeaderPrefixAreaDisplayMode.Menu, "Menu"),
+					CreateDisplayModeTrigger(HeaderPrefixAreaDisplayMode.MenuAndFilterUIWhenActive, "Menu"));
+			}
+
+			return s_DefaultTemplate;
+		}
+
+		// A button running the command, with the prompt as tooltip, shown as the visibility property says (when given).
+		private static FrameworkElementFactory CreateButton(RoutedCommand command, string glyph, DependencyProperty promptProperty, DependencyProperty visibilityProperty)
+		{
+			FrameworkElementFactory button = new FrameworkElementFactory(typeof(Button));
+			button.SetValue(ContentControl.ContentProperty, glyph);
+			button.SetValue(FrameworkElement.TagProperty, command);
+			button.SetBinding(FrameworkElement.ToolTipProperty, GridUtilities.CreateTemplatedParentBinding(promptProperty.Name, BindingMode.OneWay));
+			button.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(OnButtonClick));
+
+			if (null != visibilityProperty)
+				button.SetBinding(UIElement.VisibilityProperty, GridUtilities.CreateTemplatedParentBinding(visibilityProperty.Name, BindingMode.OneWay));
+
+			return button;
+		}
+
+		// Shows the named element of the template while the layout resolves the display mode.
+		private static DataTrigger CreateDisplayModeTrigger(HeaderPrefixAreaDisplayMode displayMode, string elementName)
+		{
+			DataTrigger trigger = new DataTrigger();
+			trigger.Binding = GridUtilities.CreateTemplatedParentBinding("FieldLayout.HeaderPrefixAreaDisplayModeResolved", BindingMode.OneWay);
+			trigger.Value = displayMode;
+			trigger.Setters.Add(new Setter(UIElement.VisibilityProperty, Visibility.Visible, elementName));
+
+			return trigger;
+		}
+
+		// Closes the menu and runs the button's command: the field chooser for the area's field layout, the cross-field
+		// filter commands for the records the header is shown with (as InitializeProperties finds them).
+		private static void OnButtonClick(object sender, RoutedEventArgs e)
+		{
+			FrameworkElement button = (FrameworkElement)sender;
+			HeaderPrefixArea area = button.TemplatedParent as HeaderPrefixArea;
+			FieldLayout fl = null != area ? area.FieldLayout : null;
+			DataPresenterBase dp = null != fl ? fl.DataPresenter : null;
+
+			if (null == dp)
+				return;
+
+			ToggleButton menu = area.GetTemplateChild("Menu") as ToggleButton;
+
+			if (null != menu)
+				menu.IsChecked = false;
+
+			RoutedCommand command = (RoutedCommand)button.Tag;
+			HeaderPresenter hp = Utilities.GetAncestorFromType(area, typeof(HeaderPresenter), true) as HeaderPresenter;
+			object parameter = command != DataPresenterCommands.ShowFieldChooser && null != hp && hp.DataContext is Record ? hp.DataContext : fl;
+
+			dp.ExecuteCommand(command, parameter);
+			e.Handled = true;
+		}
+
+		#endregion // Default Template
 
 		#region InitializeProperties
 

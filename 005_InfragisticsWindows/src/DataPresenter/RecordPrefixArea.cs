@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using Infragistics.Windows.Helpers;
 
 namespace Infragistics.Windows.DataPresenter
@@ -35,12 +36,35 @@ namespace Infragistics.Windows.DataPresenter
 		private static void OnFieldLayoutChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
 		{
 			RecordPrefixArea area = (RecordPrefixArea)target;
+			FieldLayout fl = e.NewValue as FieldLayout;
 
-			area.OnFieldLayoutChanged(e.NewValue as FieldLayout, e.OldValue as FieldLayout);
+			area.OnFieldLayoutChanged(fl, e.OldValue as FieldLayout);
 			area.InvalidateStyle();
+
+			if (null == fl)
+				BindingOperations.ClearBinding(area, RecordSelectorNumberSizeVersionProperty);
+			else
+				area.SetBinding(RecordSelectorNumberSizeVersionProperty, Utilities.CreateBindingObject(FieldLayout.RecordSelectorNumberSizeVersionProperty, BindingMode.OneWay, fl));
+
+			area.InitializePlacement();
 		}
 
 		#endregion //FieldLayout
+
+		#region RecordSelectorNumberSizeVersion
+
+		/// <summary>
+		/// Bound to the field layout's version of the record selector number sizes: a wider number widens the selectors.
+		/// </summary>
+		private static readonly DependencyProperty RecordSelectorNumberSizeVersionProperty = DependencyProperty.Register("RecordSelectorNumberSizeVersion",
+			typeof(int), typeof(RecordPrefixArea), new FrameworkPropertyMetadata(0, new PropertyChangedCallback(OnRecordSelectorNumberSizeVersionChanged)));
+
+		private static void OnRecordSelectorNumberSizeVersionChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
+		{
+			((RecordPrefixArea)target).InitializePlacement();
+		}
+
+		#endregion //RecordSelectorNumberSizeVersion
 
 		#endregion //Dependency Properties
 
@@ -72,6 +96,9 @@ namespace Infragistics.Windows.DataPresenter
 				area.SetValue(FieldLayoutProperty, fl);
 
 			area.InvalidateStyle();
+
+			// the number, and so the extent, may differ from level to level
+			area.InitializePlacement();
 		}
 
 		#endregion //Constructor
@@ -107,6 +134,32 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Methods
 
+		#region CreateDefaultTemplate
+
+		/// <summary>
+		/// Returns a built-in template: the content in a border shaded like a header.
+		/// </summary>
+		internal static ControlTemplate CreateDefaultTemplate(System.Type targetType, FrameworkElementFactory content, params TriggerBase[] triggers)
+		{
+			FrameworkElementFactory border = new FrameworkElementFactory(typeof(Border));
+			border.SetValue(Border.BackgroundProperty, SystemColors.ControlBrush);
+			border.SetValue(Border.BorderBrushProperty, SystemColors.ControlDarkBrush);
+			border.SetValue(Border.BorderThicknessProperty, new Thickness(0, 0, 1, 1));
+			border.AppendChild(content);
+
+			ControlTemplate template = new ControlTemplate(targetType);
+			template.VisualTree = border;
+
+			foreach (TriggerBase trigger in triggers)
+				template.Triggers.Add(trigger);
+
+			template.Seal();
+
+			return template;
+		}
+
+		#endregion //CreateDefaultTemplate
+
 		#region CreateStyleSelectorHelper
 
 		/// <summary>
@@ -118,6 +171,41 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //CreateStyleSelectorHelper
+
+		#region InitializePlacement
+
+		/// <summary>
+		/// Places the element, a child of a DockPanel in the record's template or the header's, where the layout's
+		/// <see cref="Infragistics.Windows.DataPresenter.FieldLayout.RecordSelectorLocationResolved"/> puts the record
+		/// selectors, as wide (above or below the cells: as high) as the record selector extent, so that the header's
+		/// prefix area lines up with the records' selectors; collapsed when the location is None.
+		/// </summary>
+		internal void InitializePlacement()
+		{
+			FieldLayout fl = this.FieldLayout;
+
+			if (null == fl)
+				return;
+
+			RecordSelectorLocation location = fl.RecordSelectorLocationResolved;
+			bool isAcrossCells = location == RecordSelectorLocation.AboveCellArea || location == RecordSelectorLocation.BelowCellArea;
+			double extent = fl.GetRecordSelectorExtent(this.Record);
+			Dock dock = Dock.Left;
+
+			if (location == RecordSelectorLocation.RightOfCellArea || location == RecordSelectorLocation.RightAligned)
+				dock = Dock.Right;
+			else if (location == RecordSelectorLocation.AboveCellArea)
+				dock = Dock.Top;
+			else if (location == RecordSelectorLocation.BelowCellArea)
+				dock = Dock.Bottom;
+
+			DockPanel.SetDock(this, dock);
+			this.Visibility = location == RecordSelectorLocation.None ? Visibility.Collapsed : Visibility.Visible;
+			this.Width = isAcrossCells ? double.NaN : extent;
+			this.Height = isAcrossCells ? extent : double.NaN;
+		}
+
+		#endregion //InitializePlacement
 
 		#region InvalidateStyle
 

@@ -1217,11 +1217,27 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Private Methods
 
+		#region CreateRecordSelectorSite
+
+		/// <summary>
+		/// The record selector of the built-in template; it places itself where the layout resolves the record selectors
+		/// (see RecordPrefixArea.InitializePlacement).
+		/// </summary>
+		private static FrameworkElementFactory CreateRecordSelectorSite()
+		{
+			FrameworkElementFactory selector = new FrameworkElementFactory(typeof(RecordSelector));
+			selector.SetBinding(FrameworkElement.DataContextProperty, CreateTemplatedParentBinding(RecordProperty, null));
+
+			return selector;
+		}
+
+		#endregion //CreateRecordSelectorSite
+
 		#region GetDefaultTemplate
 
 		/// <summary>
-		/// The built-in template: the header on top, the nested records at the bottom and, between them, the expansion
-		/// indicator and the record's content.
+		/// The built-in template: the header on top, the nested records at the bottom and, between them, the record
+		/// selector, the expansion indicator and the record's content.
 		/// </summary>
 		private static ControlTemplate GetDefaultTemplate()
 		{
@@ -1252,6 +1268,7 @@ namespace Infragistics.Windows.DataPresenter
 				content.SetBinding(ContentPresenter.ContentTemplateProperty, CreateTemplatedParentBinding(RecordContentAreaTemplateProperty, null));
 
 				FrameworkElementFactory recordArea = new FrameworkElementFactory(typeof(DockPanel));
+				recordArea.AppendChild(CreateRecordSelectorSite());
 				recordArea.AppendChild(indicator);
 				recordArea.AppendChild(content);
 

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Data;
 using Infragistics.Windows.Helpers;
 using Infragistics.Windows.Resizing;
@@ -26,7 +27,12 @@ namespace Infragistics.Windows.DataPresenter
 
 		private static void OnInternalVersionChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
 		{
-			((RecordSelector)target).InvalidateStyle();
+			RecordSelector rs = (RecordSelector)target;
+
+			rs.InvalidateStyle();
+
+			// the layout's record selector location or extent may have changed
+			rs.InitializePlacement();
 		}
 
 		#endregion //InternalVersion
@@ -45,6 +51,8 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		public RecordSelector()
 		{
+			// without a template from a style the built-in one shows the record's number
+			this.SetCurrentValue(TemplateProperty, GetDefaultTemplate());
 		}
 
 		#endregion //Constructor
@@ -81,6 +89,29 @@ namespace Infragistics.Windows.DataPresenter
 		#endregion //InternalVersion
 
 		#endregion //Properties
+
+		#region GetDefaultTemplate
+
+		private static ControlTemplate s_DefaultTemplate;
+
+		/// <summary>
+		/// The built-in template: the <see cref="RecordSelectorNumber"/>, centered.
+		/// </summary>
+		private static ControlTemplate GetDefaultTemplate()
+		{
+			if (null == s_DefaultTemplate)
+			{
+				FrameworkElementFactory number = new FrameworkElementFactory(typeof(RecordSelectorNumber));
+				number.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
+				number.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
+
+				s_DefaultTemplate = CreateDefaultTemplate(typeof(RecordSelector), number);
+			}
+
+			return s_DefaultTemplate;
+		}
+
+		#endregion //GetDefaultTemplate
 
 		#region RecordSelectorStyleSelectorHelper
 

@@ -171,9 +171,38 @@ namespace Infragistics.Windows.DataPresenter
         public RecordSelectorNumber()
         {
             _styleSelectorHelper = new StyleSelectorHelper(this);
+
+            // without a template from a style the built-in one shows the record number
+            this.SetCurrentValue( TemplateProperty, GetDefaultTemplate( ) );
         }
 
         #endregion // Constructor
+
+        #region GetDefaultTemplate
+
+        private static ControlTemplate s_DefaultTemplate;
+
+        /// <summary>
+        /// The built-in template: the <see cref="RecordNumber"/> as text.
+        /// </summary>
+        private static ControlTemplate GetDefaultTemplate( )
+        {
+            if ( null == s_DefaultTemplate )
+            {
+                FrameworkElementFactory text = new FrameworkElementFactory( typeof( TextBlock ) );
+                text.SetBinding( TextBlock.TextProperty, GridUtilities.CreateTemplatedParentBinding( "RecordNumber", System.Windows.Data.BindingMode.OneWay ) );
+
+                ControlTemplate template = new ControlTemplate( typeof( RecordSelectorNumber ) );
+                template.VisualTree = text;
+                template.Seal( );
+
+                s_DefaultTemplate = template;
+            }
+
+            return s_DefaultTemplate;
+        }
+
+        #endregion // GetDefaultTemplate
 
         #region MeasureOverride
 		
