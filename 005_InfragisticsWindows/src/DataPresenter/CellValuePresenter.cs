@@ -2,7 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Automation.Peers;
+using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Media;
 using Infragistics.Windows.Automation.Peers.DataPresenter;
 using Infragistics.Windows.Controls;
 using Infragistics.Windows.Editors;
@@ -36,6 +38,8 @@ namespace Infragistics.Windows.DataPresenter
 		private Cell _cell;
 		private CellStyleSelectorHelper _styleSelectorHelper;
 		private bool _hasVisualStateGroups;
+
+		private static ControlTemplate s_DefaultTemplate;
 
 		#endregion //Private Members
 
@@ -85,6 +89,7 @@ namespace Infragistics.Windows.DataPresenter
 
 		static CellValuePresenter()
 		{
+			FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(CellValuePresenter), new FrameworkPropertyMetadata(typeof(CellValuePresenter)));
 			FrameworkElement.DataContextProperty.OverrideMetadata(typeof(CellValuePresenter),
 				new FrameworkPropertyMetadata(new PropertyChangedCallback(OnDataContextChanged)));
 
@@ -98,6 +103,9 @@ namespace Infragistics.Windows.DataPresenter
 		public CellValuePresenter()
 		{
 			_styleSelectorHelper = new CellStyleSelectorHelper(this);
+
+			// without a template from a style the built-in one shows the value
+			this.SetCurrentValue(TemplateProperty, GetDefaultTemplate());
 		}
 
 		private static void OnDataContextChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
@@ -121,6 +129,7 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			base.OnApplyTemplate();
 
+			this.AddDefaultVisualStates();
 			_hasVisualStateGroups = VisualStateUtilities.GetHasVisualStateGroups(this);
 			this.UpdateVisualStates(false);
 		}
@@ -437,6 +446,53 @@ namespace Infragistics.Windows.DataPresenter
 		#endregion //Internal Methods
 
 		#region Private Methods
+
+		#region AddDefaultVisualStates
+
+		/// <summary>
+		/// Gives a template without visual states (e.g. the built-in one) the looks of the states UpdateVisualStates
+		/// goes to: a selected cell (or a cell of a selected field) is highlighted, the active cell is framed.
+		/// </summary>
+		private void AddDefaultVisualStates()
+		{
+			FrameworkElement root = VisualTreeHelper.GetChildrenCount(this) > 0 ? VisualTreeHelper.GetChild(this, 0) as FrameworkElement : null;
+
+			if (null == root || VisualStateManager.GetVisualStateGroups(root).Count > 0)
+				return;
+
+			GridUtilities.AddVisualStateGroup(root, "SelectionStates", "Selected", "Unselected", this,
+				BackgroundProperty, SystemColors.HighlightBrush, ForegroundProperty, SystemColors.HighlightTextBrush);
+			GridUtilities.AddVisualStateGroup(root, "ActiveStates", "Active", "Inactive", this, BorderBrushProperty, SystemColors.ControlTextBrush);
+		}
+
+		#endregion //AddDefaultVisualStates
+
+		#region GetDefaultTemplate
+
+		/// <summary>
+		/// The built-in template: the cell's text in a border showing the element's Background and BorderBrush.
+		/// </summary>
+		private static ControlTemplate GetDefaultTemplate()
+		{
+			if (null == s_DefaultTemplate)
+			{
+				FrameworkElementFactory content = new FrameworkElementFactory(typeof(ContentPresenter));
+				content.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
+
+				FrameworkElementFactory border = GridUtilities.CreateTemplatedBorder();
+				border.AppendChild(content);
+
+				ControlTemplate template = new ControlTemplate(typeof(CellValuePresenter));
+				template.VisualTree = border;
+				template.Seal();
+
+				s_DefaultTemplate = template;
+			}
+
+			return s_DefaultTemplate;
+		}
+
+		#endregion //GetDefaultTemplate
 
 		#region InitializeCell
 

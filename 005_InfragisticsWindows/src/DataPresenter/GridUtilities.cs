@@ -14,8 +14,10 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Diagnostics;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
+using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using Infragistics.Windows.Controls;
 using Infragistics.Windows.Selection;
@@ -85,6 +87,36 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Methods
 
+		#region AddVisualStateGroup
+
+		/// <summary>
+		/// Adds to the root of an element's template a group of two visual states: while the first is current the
+		/// element's properties have the given values (property, value, property, value, ...), the second leaves them as
+		/// they are.
+		/// </summary>
+		internal static void AddVisualStateGroup( FrameworkElement root, string groupName, string stateName, string otherStateName,
+			DependencyObject element, params object[] propertiesAndValues )
+		{
+			Storyboard storyboard = new Storyboard();
+
+			for ( int i = 0; i < propertiesAndValues.Length; i += 2 )
+			{
+				ObjectAnimationUsingKeyFrames animation = new ObjectAnimationUsingKeyFrames();
+				animation.KeyFrames.Add( new DiscreteObjectKeyFrame( propertiesAndValues[i + 1], KeyTime.FromTimeSpan( TimeSpan.Zero ) ) );
+				Storyboard.SetTarget( animation, element );
+				Storyboard.SetTargetProperty( animation, new PropertyPath( propertiesAndValues[i] ) );
+				storyboard.Children.Add( animation );
+			}
+
+			VisualStateGroup group = new VisualStateGroup { Name = groupName };
+			group.States.Add( new VisualState { Name = stateName, Storyboard = storyboard } );
+			group.States.Add( new VisualState { Name = otherStateName, Storyboard = new Storyboard() } );
+
+			VisualStateManager.GetVisualStateGroups( root ).Add( group );
+		}
+
+		#endregion //AddVisualStateGroup
+
 		#region AdjustPoint
 
 		/// <summary>
@@ -139,6 +171,24 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //CreateGridBagLayoutManager
+
+		#region CreateTemplatedBorder
+
+		/// <summary>
+		/// Returns a border (for the templates the controls build in code) drawing the templated parent's Background and,
+		/// one pixel wide, its BorderBrush, which the visual states of the element may set.
+		/// </summary>
+		internal static FrameworkElementFactory CreateTemplatedBorder()
+		{
+			FrameworkElementFactory border = new FrameworkElementFactory( typeof( Border ) );
+			border.SetValue( Border.BorderThicknessProperty, new Thickness( 1 ) );
+			border.SetBinding( Border.BackgroundProperty, CreateTemplatedParentBinding( "Background", BindingMode.OneWay ) );
+			border.SetBinding( Border.BorderBrushProperty, CreateTemplatedParentBinding( "BorderBrush", BindingMode.OneWay ) );
+
+			return border;
+		}
+
+		#endregion //CreateTemplatedBorder
 
 		#region CreateTemplatedParentBinding
 

@@ -28,6 +28,8 @@ namespace Infragistics.Windows.DataPresenter
 		private bool _mouseClickedOnLabel;
 		private Point _lastLeftButtonDownPoint;
 
+		private static ControlTemplate s_DefaultTemplate;
+
 		#endregion //Private Members
 
 		#region Dependency Properties
@@ -124,6 +126,7 @@ namespace Infragistics.Windows.DataPresenter
 
 		static LabelPresenter()
 		{
+			FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(LabelPresenter), new FrameworkPropertyMetadata(typeof(LabelPresenter)));
 			UIElement.FocusableProperty.OverrideMetadata(typeof(LabelPresenter), new FrameworkPropertyMetadata(KnownBoxes.FalseBox));
 			ContentControl.ContentTemplateSelectorProperty.OverrideMetadata(typeof(LabelPresenter),
 				new FrameworkPropertyMetadata(LPContentTemplateSelector.Instance));
@@ -138,6 +141,9 @@ namespace Infragistics.Windows.DataPresenter
 		public LabelPresenter()
 		{
 			_styleSelectorHelper = new LabelStyleSelectorHelper(this);
+
+			// without a template from a style the built-in one shows the label
+			this.SetCurrentValue(TemplateProperty, GetDefaultTemplate());
 		}
 
 		#endregion //Constructor
@@ -377,6 +383,68 @@ namespace Infragistics.Windows.DataPresenter
 		#endregion //Properties
 
 		#region Methods
+
+		#region AddSortIndicator
+
+		/// <summary>
+		/// Adds to the label template's panel an arrow, right of the label, showing the <see cref="Field.SortStatus"/> of
+		/// the field: up while it is sorted ascending, down while descending, nothing otherwise.
+		/// </summary>
+		private static void AddSortIndicator(ControlTemplate template, FrameworkElementFactory panel)
+		{
+			FrameworkElementFactory arrow = new FrameworkElementFactory(typeof(TextBlock), "SortIndicator");
+			arrow.SetValue(DockPanel.DockProperty, Dock.Right);
+			arrow.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
+			arrow.SetValue(FrameworkElement.MarginProperty, new Thickness(4, 0, 0, 0));
+			arrow.SetValue(TextBlock.FontSizeProperty, 8d);
+			arrow.SetValue(UIElement.VisibilityProperty, Visibility.Collapsed);
+			panel.AppendChild(arrow);
+
+			foreach (SortStatus status in new SortStatus[] { SortStatus.Ascending, SortStatus.Descending })
+			{
+				DataTrigger sorted = new DataTrigger();
+				sorted.Binding = GridUtilities.CreateTemplatedParentBinding("Field.SortStatus", BindingMode.OneWay);
+				sorted.Value = status;
+				sorted.Setters.Add(new Setter(UIElement.VisibilityProperty, Visibility.Visible, "SortIndicator"));
+				sorted.Setters.Add(new Setter(TextBlock.TextProperty, status == SortStatus.Ascending ? "\u25B2" : "\u25BC", "SortIndicator"));
+				template.Triggers.Add(sorted);
+			}
+		}
+
+		#endregion //AddSortIndicator
+
+		#region GetDefaultTemplate
+
+		/// <summary>
+		/// The built-in template: the label in a border showing the element's Background and BorderBrush, with the sort
+		/// indicator beside it.
+		/// </summary>
+		private static ControlTemplate GetDefaultTemplate()
+		{
+			if (null == s_DefaultTemplate)
+			{
+				ControlTemplate template = new ControlTemplate(typeof(LabelPresenter));
+
+				FrameworkElementFactory panel = new FrameworkElementFactory(typeof(DockPanel));
+				AddSortIndicator(template, panel);
+
+				FrameworkElementFactory content = new FrameworkElementFactory(typeof(ContentPresenter));
+				content.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
+				panel.AppendChild(content);
+
+				FrameworkElementFactory border = GridUtilities.CreateTemplatedBorder();
+				border.AppendChild(panel);
+
+				template.VisualTree = border;
+				template.Seal();
+
+				s_DefaultTemplate = template;
+			}
+
+			return s_DefaultTemplate;
+		}
+
+		#endregion //GetDefaultTemplate
 
 		#region StartDragHelper
 

@@ -338,6 +338,7 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			base.OnApplyTemplate();
 
+			this.AddDefaultVisualStates();
 			_hasVisualStateGroups = VisualStateUtilities.GetHasVisualStateGroups(this);
 			this.UpdateVisualStates(false);
 		}
@@ -1217,6 +1218,25 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Private Methods
 
+		#region AddDefaultVisualStates
+
+		/// <summary>
+		/// Gives a template without visual states (e.g. the built-in one) the looks of the states SetVisualState goes
+		/// to: a selected record is shaded, the active record is framed (see CreateVisualStateSite).
+		/// </summary>
+		private void AddDefaultVisualStates()
+		{
+			FrameworkElement root = VisualTreeHelper.GetChildrenCount(this) > 0 ? VisualTreeHelper.GetChild(this, 0) as FrameworkElement : null;
+
+			if (null == root || VisualStateManager.GetVisualStateGroups(root).Count > 0)
+				return;
+
+			GridUtilities.AddVisualStateGroup(root, "SelectionStates", "Selected", "Unselected", this, BackgroundProperty, SystemColors.InactiveSelectionHighlightBrush);
+			GridUtilities.AddVisualStateGroup(root, "ActiveStates", "Active", "Inactive", this, BorderBrushProperty, SystemColors.HighlightBrush);
+		}
+
+		#endregion //AddDefaultVisualStates
+
 		#region CreateRecordSelectorSite
 
 		/// <summary>
@@ -1232,6 +1252,29 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //CreateRecordSelectorSite
+
+		#region CreateVisualStateSite
+
+		/// <summary>
+		/// Puts the record's own area of the built-in template on the element's Background and under a frame of its
+		/// BorderBrush (which the visual states set); the frame takes no room, so the cells stay under the labels.
+		/// </summary>
+		private static FrameworkElementFactory CreateVisualStateSite(FrameworkElementFactory recordArea)
+		{
+			FrameworkElementFactory frame = new FrameworkElementFactory(typeof(Border));
+			frame.SetValue(Border.BorderThicknessProperty, new Thickness(1));
+			frame.SetValue(UIElement.IsHitTestVisibleProperty, false);
+			frame.SetBinding(Border.BorderBrushProperty, CreateTemplatedParentBinding(BorderBrushProperty, null));
+
+			FrameworkElementFactory site = new FrameworkElementFactory(typeof(Grid));
+			site.SetBinding(Panel.BackgroundProperty, CreateTemplatedParentBinding(BackgroundProperty, null));
+			site.AppendChild(recordArea);
+			site.AppendChild(frame);
+
+			return site;
+		}
+
+		#endregion //CreateVisualStateSite
 
 		#region GetDefaultTemplate
 
@@ -1275,7 +1318,7 @@ namespace Infragistics.Windows.DataPresenter
 				FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
 				root.AppendChild(header);
 				root.AppendChild(nested);
-				root.AppendChild(recordArea);
+				root.AppendChild(CreateVisualStateSite(recordArea));
 
 				ControlTemplate template = new ControlTemplate(typeof(RecordPresenter));
 				template.VisualTree = root;

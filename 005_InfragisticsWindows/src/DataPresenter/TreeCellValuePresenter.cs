@@ -82,7 +82,7 @@ namespace Infragistics.Windows.DataPresenter
 		#region GetDefaultTemplate
 
 		/// <summary>
-		/// The built-in template: the record's expansion indicator and the cell's text.
+		/// The built-in template: the record's expansion indicator and the cell's text, in a border.
 		/// </summary>
 		private static ControlTemplate GetDefaultTemplate()
 		{
@@ -111,8 +111,12 @@ namespace Infragistics.Windows.DataPresenter
 				root.AppendChild(indicator);
 				root.AppendChild(content);
 
+				// the border shows the looks of the cell's visual states
+				FrameworkElementFactory border = GridUtilities.CreateTemplatedBorder();
+				border.AppendChild(root);
+
 				ControlTemplate template = new ControlTemplate(typeof(TreeCellValuePresenter));
-				template.VisualTree = root;
+				template.VisualTree = border;
 				template.Seal();
 
 				s_DefaultTemplate = template;
