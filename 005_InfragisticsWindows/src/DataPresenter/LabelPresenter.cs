@@ -126,6 +126,7 @@ namespace Infragistics.Windows.DataPresenter
 
 		static LabelPresenter()
 		{
+			FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(LabelPresenter), new FrameworkPropertyMetadata(typeof(LabelPresenter)));
 			UIElement.FocusableProperty.OverrideMetadata(typeof(LabelPresenter), new FrameworkPropertyMetadata(KnownBoxes.FalseBox));
 			ContentControl.ContentTemplateSelectorProperty.OverrideMetadata(typeof(LabelPresenter),
 				new FrameworkPropertyMetadata(LPContentTemplateSelector.Instance));
@@ -388,25 +389,59 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Methods
 
+		#region AddSortIndicator
+
+		/// <summary>
+		/// Adds to the label template's panel an arrow, right of the label, showing the <see cref="Field.SortStatus"/> of
+		/// the field: up while it is sorted ascending, down while descending, nothing otherwise.
+		/// </summary>
+		private static void AddSortIndicator(ControlTemplate template, FrameworkElementFactory panel)
+		{
+			FrameworkElementFactory arrow = new FrameworkElementFactory(typeof(TextBlock), "SortIndicator");
+			arrow.SetValue(DockPanel.DockProperty, Dock.Right);
+			arrow.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
+			arrow.SetValue(FrameworkElement.MarginProperty, new Thickness(4, 0, 0, 0));
+			arrow.SetValue(TextBlock.FontSizeProperty, 8d);
+			arrow.SetValue(UIElement.VisibilityProperty, Visibility.Collapsed);
+			panel.AppendChild(arrow);
+
+			foreach (SortStatus status in new SortStatus[] { SortStatus.Ascending, SortStatus.Descending })
+			{
+				DataTrigger sorted = new DataTrigger();
+				sorted.Binding = GridUtilities.CreateTemplatedParentBinding("Field.SortStatus", BindingMode.OneWay);
+				sorted.Value = status;
+				sorted.Setters.Add(new Setter(UIElement.VisibilityProperty, Visibility.Visible, "SortIndicator"));
+				sorted.Setters.Add(new Setter(TextBlock.TextProperty, status == SortStatus.Ascending ? "\u25B2" : "\u25BC", "SortIndicator"));
+				template.Triggers.Add(sorted);
+			}
+		}
+
+		#endregion //AddSortIndicator
+
 		#region GetDefaultTemplate
 
 		/// <summary>
-		/// The built-in template: the label's content, with its fix button before it.
+		/// The built-in template: the label in a border showing the element's Background and BorderBrush, with its fix
+		/// button before it and the sort indicator beside it.
 		/// </summary>
 		private static ControlTemplate GetDefaultTemplate()
 		{
 			if (null == s_DefaultTemplate)
 			{
+				ControlTemplate template = new ControlTemplate(typeof(LabelPresenter));
+
+				FrameworkElementFactory panel = new FrameworkElementFactory(typeof(DockPanel));
+				AddSortIndicator(template, panel);
+				panel.AppendChild(CreateFixedButtonFactory());
+
 				FrameworkElementFactory content = new FrameworkElementFactory(typeof(ContentPresenter));
 				content.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
+				panel.AppendChild(content);
 
-				FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
-				root.SetValue(Panel.BackgroundProperty, new TemplateBindingExtension(BackgroundProperty));
-				root.AppendChild(CreateFixedButtonFactory());
-				root.AppendChild(content);
+				FrameworkElementFactory border = GridUtilities.CreateTemplatedBorder();
+				border.AppendChild(panel);
 
-				ControlTemplate template = new ControlTemplate(typeof(LabelPresenter));
-				template.VisualTree = root;
+				template.VisualTree = border;
 				template.Seal();
 
 				s_DefaultTemplate = template;

@@ -338,6 +338,7 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			base.OnApplyTemplate();
 
+			this.AddDefaultVisualStates();
 			_hasVisualStateGroups = VisualStateUtilities.GetHasVisualStateGroups(this);
 			this.UpdateVisualStates(false);
 		}
@@ -1221,11 +1222,69 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Private Methods
 
+		#region AddDefaultVisualStates
+
+		/// <summary>
+		/// Gives a template without visual states (e.g. the built-in one) the looks of the states SetVisualState goes
+		/// to: a selected record is shaded, the active record is framed (see CreateVisualStateSite).
+		/// </summary>
+		private void AddDefaultVisualStates()
+		{
+			FrameworkElement root = VisualTreeHelper.GetChildrenCount(this) > 0 ? VisualTreeHelper.GetChild(this, 0) as FrameworkElement : null;
+
+			if (null == root || VisualStateManager.GetVisualStateGroups(root).Count > 0)
+				return;
+
+			GridUtilities.AddVisualStateGroup(root, "SelectionStates", "Selected", "Unselected", this, BackgroundProperty, SystemColors.InactiveSelectionHighlightBrush);
+			GridUtilities.AddVisualStateGroup(root, "ActiveStates", "Active", "Inactive", this, BorderBrushProperty, SystemColors.HighlightBrush);
+		}
+
+		#endregion //AddDefaultVisualStates
+
+		#region CreateRecordSelectorSite
+
+		/// <summary>
+		/// The record selector of the built-in template; it places itself where the layout resolves the record selectors
+		/// (see RecordPrefixArea.InitializePlacement).
+		/// </summary>
+		private static FrameworkElementFactory CreateRecordSelectorSite()
+		{
+			FrameworkElementFactory selector = new FrameworkElementFactory(typeof(RecordSelector));
+			selector.SetBinding(FrameworkElement.DataContextProperty, CreateTemplatedParentBinding(RecordProperty, null));
+
+			return selector;
+		}
+
+		#endregion //CreateRecordSelectorSite
+
+		#region CreateVisualStateSite
+
+		/// <summary>
+		/// Puts the record's own area of the built-in template on the element's Background and under a frame of its
+		/// BorderBrush (which the visual states set); the frame takes no room, so the cells stay under the labels.
+		/// </summary>
+		private static FrameworkElementFactory CreateVisualStateSite(FrameworkElementFactory recordArea)
+		{
+			FrameworkElementFactory frame = new FrameworkElementFactory(typeof(Border));
+			frame.SetValue(Border.BorderThicknessProperty, new Thickness(1));
+			frame.SetValue(UIElement.IsHitTestVisibleProperty, false);
+			frame.SetBinding(Border.BorderBrushProperty, CreateTemplatedParentBinding(BorderBrushProperty, null));
+
+			FrameworkElementFactory site = new FrameworkElementFactory(typeof(Grid));
+			site.SetBinding(Panel.BackgroundProperty, CreateTemplatedParentBinding(BackgroundProperty, null));
+			site.AppendChild(recordArea);
+			site.AppendChild(frame);
+
+			return site;
+		}
+
+		#endregion //CreateVisualStateSite
+
 		#region GetDefaultTemplate
 
 		/// <summary>
-		/// The built-in template: the header on top, the nested records at the bottom and, between them, the expansion
-		/// indicator and the record's content.
+		/// The built-in template: the header on top, the nested records at the bottom and, between them, the record
+		/// selector, the expansion indicator and the record's content.
 		/// </summary>
 		private static ControlTemplate GetDefaultTemplate()
 		{
@@ -1256,13 +1315,14 @@ namespace Infragistics.Windows.DataPresenter
 				content.SetBinding(ContentPresenter.ContentTemplateProperty, CreateTemplatedParentBinding(RecordContentAreaTemplateProperty, null));
 
 				FrameworkElementFactory recordArea = new FrameworkElementFactory(typeof(DockPanel));
+				recordArea.AppendChild(CreateRecordSelectorSite());
 				recordArea.AppendChild(indicator);
 				recordArea.AppendChild(content);
 
 				FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
 				root.AppendChild(header);
 				root.AppendChild(nested);
-				root.AppendChild(recordArea);
+				root.AppendChild(CreateVisualStateSite(recordArea));
 
 				ControlTemplate template = new ControlTemplate(typeof(RecordPresenter));
 				template.VisualTree = root;
