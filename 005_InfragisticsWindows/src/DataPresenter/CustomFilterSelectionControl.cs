@@ -1,7 +1,9 @@
 /*
  * The dialog content that edits the conditions of a field's record filter (FieldLayout opens it in a
- * tool window). It works on a copy of the conditions: the selected condition can be removed (the
- * Delete key or the remove button), OK writes the copy to the filter, raising the presenter's
+ * tool window). It works on a copy of the conditions: an operator and an operand entered above the
+ * list are added as a new condition or replace the selected one (selecting a condition shows its
+ * operator and operand there), the selected condition can be removed (the Delete key or the remove
+ * button), OK writes the copy to the filter, raising the presenter's
  * RecordFilterChanging (cancelable) and RecordFilterChanged, and closes the window; Cancel closes it
  * and drops the edits. Opened for a field layout instead of a filter, it lets the user pick the
  * field first. The filters are those of the record manager, or of the field layout.
@@ -147,6 +149,9 @@ namespace Infragistics.Windows.DataPresenter
 
 			control.SetValue(ConditionsPropertyKey, null != filter && filter.HasConditions ? RecordFilter.CloneConditions(filter.Conditions) : new ConditionGroup());
 			control.SetValue(IsDirtyPropertyKey, KnownBoxes.FalseBox);
+			control.SetValue(OperatorsPropertyKey, null != field ? ComparisonCondition.GetComparisonOperators(field.FilterOperatorDropDownItemsResolved) : null);
+			control.SetValue(OperatorProperty, null != field ? field.FilterOperatorDefaultValueResolved : ComparisonOperator.Equal);
+			control.ClearValue(OperandProperty);
 			control.SetValue(TitleDescriptionPropertyKey, null != field ? DataPresenterBase.GetString("CustomFilterSelectionControl_Title", field.Label ?? field.Name) : null);
 		}
 
@@ -232,6 +237,65 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //IsDirty
 
+		#region Operand
+
+		/// <summary>
+		/// Identifies the <see cref="Operand"/> dependency property
+		/// </summary>
+		public static readonly DependencyProperty OperandProperty = DependencyProperty.Register("Operand",
+			typeof(string), typeof(CustomFilterSelectionControl), new FrameworkPropertyMetadata(null));
+
+		/// <summary>
+		/// Gets/sets the operand of the condition being entered (see <see cref="Operator"/>).
+		/// </summary>
+		public string Operand
+		{
+			get { return (string)this.GetValue(OperandProperty); }
+			set { this.SetValue(OperandProperty, value); }
+		}
+
+		#endregion //Operand
+
+		#region Operator
+
+		/// <summary>
+		/// Identifies the <see cref="Operator"/> dependency property
+		/// </summary>
+		public static readonly DependencyProperty OperatorProperty = DependencyProperty.Register("Operator",
+			typeof(ComparisonOperator), typeof(CustomFilterSelectionControl), new FrameworkPropertyMetadata(ComparisonOperator.Equal));
+
+		/// <summary>
+		/// Gets/sets the operator of the condition being entered, which is added to the conditions or replaces the selected one.
+		/// </summary>
+		public ComparisonOperator Operator
+		{
+			get { return (ComparisonOperator)this.GetValue(OperatorProperty); }
+			set { this.SetValue(OperatorProperty, value); }
+		}
+
+		#endregion //Operator
+
+		#region Operators
+
+		private static readonly DependencyPropertyKey OperatorsPropertyKey =
+			DependencyProperty.RegisterReadOnly("Operators", typeof(IList<ComparisonOperator>), typeof(CustomFilterSelectionControl),
+				new FrameworkPropertyMetadata(null));
+
+		/// <summary>
+		/// Identifies the <see cref="Operators"/> dependency property
+		/// </summary>
+		public static readonly DependencyProperty OperatorsProperty = OperatorsPropertyKey.DependencyProperty;
+
+		/// <summary>
+		/// Returns the operators the field offers for its filter conditions.
+		/// </summary>
+		public IList<ComparisonOperator> Operators
+		{
+			get { return (IList<ComparisonOperator>)this.GetValue(OperatorsProperty); }
+		}
+
+		#endregion //Operators
+
 		#region TitleDescription
 
 		private static readonly DependencyPropertyKey TitleDescriptionPropertyKey =
@@ -271,29 +335,19 @@ namespace Infragistics.Windows.DataPresenter
 
 			DataPresenterBase dp = null != _fieldLayout ? _fieldLayout.DataPresenter : null;
 
-			if (null != dp)
+			return RecordFilter.ChangeFilters(dp, true, delegate
 			{
-				RecordFilterChangingEventArgs args = new RecordFilterChangingEventArgs();
-				dp.RaiseRecordFilterChanging(args);
-
-				if (args.Cancel)
-					return false;
-			}
-
-			this.GetRecordFilter(field, true).SetConditions(this.Conditions);
-			this.SetValue(IsDirtyPropertyKey, KnownBoxes.FalseBox);
-
-			if (null != dp)
-				dp.RaiseRecordFilterChanged(new RecordFilterChangedEventArgs());
-
-			return true;
+				this.GetRecordFilter(field, true).SetConditions(this.Conditions);
+				this.SetValue(IsDirtyPropertyKey, KnownBoxes.FalseBox);
+			});
 		}
 
 		#endregion //Commit
 
 		#region GetDefaultTemplate
 
-		// The field selector on top, the conditions below it and the remove, OK and Cancel buttons at the bottom.
+		// The field selector on top, below it the operator and operand of a condition with the add and change buttons, then
+		// the conditions and the remove, OK and Cancel buttons at the bottom.
 		private static ControlTemplate GetDefaultTemplate()
 		{
 			if (null == s_DefaultTemplate)
@@ -305,6 +359,30 @@ namespace Infragistics.Windows.DataPresenter
 				fieldSelector.SetBinding(Selector.SelectedItemProperty, GridUtilities.CreateTemplatedParentBinding("Field", BindingMode.TwoWay));
 				fieldSelector.SetBinding(UIElement.VisibilityProperty, GridUtilities.CreateTemplatedParentBinding("FieldSelectorVisibility", BindingMode.OneWay));
 
+				FrameworkElementFactory operators = new FrameworkElementFactory(typeof(ComboBox));
+				operators.SetValue(DockPanel.DockProperty, Dock.Left);
+				operators.SetBinding(ItemsControl.ItemsSourceProperty, GridUtilities.CreateTemplatedParentBinding("Operators", BindingMode.OneWay));
+				operators.SetBinding(Selector.SelectedItemProperty, GridUtilities.CreateTemplatedParentBinding("Operator", BindingMode.TwoWay));
+
+				Binding operandBinding = GridUtilities.CreateTemplatedParentBinding("Operand", BindingMode.TwoWay);
+				operandBinding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
+
+				FrameworkElementFactory operand = new FrameworkElementFactory(typeof(TextBox));
+				operand.SetBinding(TextBox.TextProperty, operandBinding);
+
+				FrameworkElementFactory addButton = CreateButton("CustomFilterSelectionControl_Add", null, false, false, OnAddClick);
+				addButton.SetValue(DockPanel.DockProperty, Dock.Right);
+
+				FrameworkElementFactory changeButton = CreateButton("CustomFilterSelectionControl_Change", null, false, false, OnChangeClick);
+				changeButton.SetValue(DockPanel.DockProperty, Dock.Right);
+
+				FrameworkElementFactory conditionEditor = new FrameworkElementFactory(typeof(DockPanel));
+				conditionEditor.SetValue(DockPanel.DockProperty, Dock.Top);
+				conditionEditor.AppendChild(changeButton);
+				conditionEditor.AppendChild(addButton);
+				conditionEditor.AppendChild(operators);
+				conditionEditor.AppendChild(operand);
+
 				FrameworkElementFactory buttons = new FrameworkElementFactory(typeof(StackPanel));
 				buttons.SetValue(DockPanel.DockProperty, Dock.Bottom);
 				buttons.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
@@ -315,9 +393,11 @@ namespace Infragistics.Windows.DataPresenter
 
 				FrameworkElementFactory conditions = new FrameworkElementFactory(typeof(ListBox), "PART_Conditions");
 				conditions.SetBinding(ItemsControl.ItemsSourceProperty, GridUtilities.CreateTemplatedParentBinding("Conditions", BindingMode.OneWay));
+				conditions.AddHandler(Selector.SelectionChangedEvent, new SelectionChangedEventHandler(OnConditionSelectionChanged));
 
 				FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
 				root.AppendChild(fieldSelector);
+				root.AppendChild(conditionEditor);
 				root.AppendChild(buttons);
 				root.AppendChild(conditions);
 
@@ -331,7 +411,7 @@ namespace Infragistics.Windows.DataPresenter
 			return s_DefaultTemplate;
 		}
 
-		private static FrameworkElementFactory CreateButton(string captionResource, ICommand command, bool isDefault, bool isCancel)
+		private static FrameworkElementFactory CreateButton(string captionResource, ICommand command, bool isDefault, bool isCancel, RoutedEventHandler click = null)
 		{
 			FrameworkElementFactory button = new FrameworkElementFactory(typeof(Button));
 			button.SetValue(ContentControl.ContentProperty, DataPresenterBase.GetString(captionResource));
@@ -343,7 +423,7 @@ namespace Infragistics.Windows.DataPresenter
 			if (null != command)
 				button.SetValue(ButtonBase.CommandProperty, command);
 			else
-				button.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(OnButtonClick));
+				button.AddHandler(ButtonBase.ClickEvent, click ?? new RoutedEventHandler(OnButtonClick));
 
 			return button;
 		}
@@ -394,6 +474,66 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //OnButtonClick
+
+		#region OnAddClick / OnChangeClick / OnConditionSelectionChanged
+
+		// Adds the condition entered to the conditions.
+		private static void OnAddClick(object sender, RoutedEventArgs e)
+		{
+			SetCondition(sender, e, false);
+		}
+
+		// Replaces the selected condition with the one entered.
+		private static void OnChangeClick(object sender, RoutedEventArgs e)
+		{
+			SetCondition(sender, e, true);
+		}
+
+		// Makes a condition of the operator and operand entered, unless the field doesn't accept the operand for the
+		// operator (see Field.IsFilterCellEntryValid), and adds it or puts it in the place of the selected condition.
+		private static void SetCondition(object sender, RoutedEventArgs e, bool replaceSelected)
+		{
+			CustomFilterSelectionControl control = ((FrameworkElement)sender).TemplatedParent as CustomFilterSelectionControl;
+			Field field = null != control ? control.Field : null;
+			Exception error;
+
+			e.Handled = true;
+
+			if (null == field || string.IsNullOrEmpty(control.Operand) || !field.IsFilterCellEntryValid(control.Operand, control.Operator, out error))
+				return;
+
+			ComparisonCondition condition = new ComparisonCondition(control.Operator, control.Operand);
+
+			if (!replaceSelected)
+				control.Conditions.Add(condition);
+			else
+			{
+				int index = control.Conditions.IndexOf(GetSelectedCondition(control));
+
+				if (index < 0)
+					return;
+
+				control.Conditions[index] = condition;
+			}
+
+			control.SetValue(IsDirtyPropertyKey, KnownBoxes.TrueBox);
+		}
+
+		// Shows the operator and operand of the condition selected, to be changed.
+		private static void OnConditionSelectionChanged(object sender, SelectionChangedEventArgs e)
+		{
+			ListBox list = (ListBox)sender;
+			CustomFilterSelectionControl control = list.TemplatedParent as CustomFilterSelectionControl;
+			ComparisonCondition condition = list.SelectedItem as ComparisonCondition;
+
+			if (null == control || null == condition)
+				return;
+
+			control.Operator = condition.Operator;
+			control.Operand = Convert.ToString(condition.Value, System.Globalization.CultureInfo.CurrentCulture);
+		}
+
+		#endregion //OnAddClick / OnChangeClick / OnConditionSelectionChanged
 
 		#region OnDeleteCanExecute / OnDeleteExecuted
 

@@ -9,6 +9,8 @@
  *   column, overlapped fields moving aside), and a field dragged from a field chooser is shown;
  * - anywhere else over the presenter, a field dragged from a field chooser is shown.
  * Each change raises the presenter's FieldPositionChanging (cancelable) and FieldPositionChanged.
+ * A label dropped on the group-by area groups the records by its field, a label of the group-by
+ * area dropped anywhere else stops grouping them by it (see GroupByAreaBase.ChangeGroupBy).
  */
 using System;
 using System.Windows;
@@ -205,6 +207,9 @@ namespace Infragistics.Windows.DataPresenter
 
 			Point point = e.GetPosition(_dataPresenter);
 
+			if (this.DropGroupBy(point))
+				return;
+
 			if (!new Rect(_dataPresenter.RenderSize).Contains(point))
 				return;
 
@@ -231,6 +236,29 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //Drop
+
+		#region DropGroupBy
+
+		// A field's label dropped on the group-by area groups the records by the field; a label of the group-by area
+		// dropped anywhere else ungroups them. Returns true if the drop was one of these.
+		private bool DropGroupBy(Point point)
+		{
+			Field field = _dragField as Field;
+			LabelPresenter lp = _dragElement as LabelPresenter;
+			bool fromGroupByArea = null != lp && lp.IsInGroupByArea;
+			DependencyObject over = new Rect(_dataPresenter.RenderSize).Contains(point) ? _dataPresenter.InputHitTest(point) as DependencyObject : null;
+			bool onGroupByArea = null != over && null != Utilities.GetAncestorFromType(over, typeof(GroupByAreaBase), true, _dataPresenter);
+
+			if (null == field || _isInFieldChooser || (!fromGroupByArea && !onGroupByArea))
+				return false;
+
+			if (fromGroupByArea != onGroupByArea)
+				GroupByAreaBase.ChangeGroupBy(field, onGroupByArea);
+
+			return true;
+		}
+
+		#endregion //DropGroupBy
 
 		#region Drag element events
 

@@ -116,7 +116,7 @@ namespace Infragistics.Windows.DataPresenter
         /// the presenter's holds X, so the method returns X. If neither differs,
         /// defaultResolvedValue is returned.
         /// </summary>
-        private T GetResolvedValue<T>(DependencyProperty property, T defaultValue, T defaultResolvedValue)
+        internal T GetResolvedValue<T>(DependencyProperty property, T defaultValue, T defaultResolvedValue)
         {
             T value;
 

@@ -1531,6 +1531,43 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //SortEvaluationMode
 
+		#region SpecialRecordOrder
+
+		/// <summary>
+		/// Identifies the <see cref="SpecialRecordOrder"/> dependency property.
+		/// </summary>
+		public static readonly DependencyProperty SpecialRecordOrderProperty = DependencyProperty.Register("SpecialRecordOrder",
+			typeof(SpecialRecordOrder), typeof(FieldLayoutSettings), new FrameworkPropertyMetadata(null, new PropertyChangedCallback(OnSpecialRecordOrderChanged)));
+
+		// A change of the order's positions is raised as a change of this property.
+		private static void OnSpecialRecordOrderChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
+		{
+			FieldLayoutSettings settings = (FieldLayoutSettings)target;
+
+			if (null != e.OldValue)
+				((SpecialRecordOrder)e.OldValue).PropertyChanged -= settings.OnSpecialRecordOrderPropertyChanged;
+
+			if (null != e.NewValue)
+				((SpecialRecordOrder)e.NewValue).PropertyChanged += settings.OnSpecialRecordOrderPropertyChanged;
+		}
+
+		private void OnSpecialRecordOrderPropertyChanged(object sender, PropertyChangedEventArgs e)
+		{
+			this.RaisePropertyChangedEvent("SpecialRecordOrder");
+		}
+
+		/// <summary>
+		/// Returns/sets the order of the filter, add and summary records shown together on top or at the bottom (null
+		/// leaves it to the next level).
+		/// </summary>
+		public SpecialRecordOrder SpecialRecordOrder
+		{
+			get { return (SpecialRecordOrder)this.GetValue(FieldLayoutSettings.SpecialRecordOrderProperty); }
+			set { this.SetValue(FieldLayoutSettings.SpecialRecordOrderProperty, value); }
+		}
+
+		#endregion //SpecialRecordOrder
+
 		#region SummaryDescriptionVisibility
 
 		/// <summary>

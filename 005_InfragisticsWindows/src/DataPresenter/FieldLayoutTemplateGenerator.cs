@@ -36,6 +36,7 @@ namespace Infragistics.Windows.DataPresenter
 		private DataTemplate _templateRecordHeaderTemplate;
 		private DataTemplate _virtualRecordContentAreaTemplate;
 		private DataTemplate _templateRecordContentAreaTemplate;
+		private DataTemplate _summaryRecordContentAreaTemplate;
 		private bool _areTemplatesValid;
 		private bool _isGeneratingTemplates;
 		private bool _invalidatedWhileGenerating;
@@ -259,6 +260,25 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //SupportsLabelHeaders
+
+		#region SummaryRecordContentAreaTemplate
+
+		/// <summary>
+		/// The template of the content area of a summary record: a <see cref="SummaryRecordCellArea"/> holding a
+		/// <see cref="VirtualizingDataRecordCellPanel"/> named ContentItemGrid that places the summary results under the fields.
+		/// </summary>
+		internal DataTemplate SummaryRecordContentAreaTemplate
+		{
+			get
+			{
+				if (null == _summaryRecordContentAreaTemplate)
+					_summaryRecordContentAreaTemplate = CreateTemplate(typeof(SummaryRecordCellArea), typeof(VirtualizingDataRecordCellPanel), "ContentItemGrid");
+
+				return _summaryRecordContentAreaTemplate;
+			}
+		}
+
+		#endregion //SummaryRecordContentAreaTemplate
 
 		#region TemplateDataRecordContentAreaTemplate
 

@@ -1,5 +1,7 @@
 using System;
+using Infragistics.Windows.Controls;
 using Infragistics.Windows.DataPresenter.Events;
+using Infragistics.Windows.Helpers;
 
 namespace Infragistics.Windows.DataPresenter
 {
@@ -7,8 +9,9 @@ namespace Infragistics.Windows.DataPresenter
 	/// The cell of a <see cref="Field"/> in a <see cref="FilterRecord"/>, where the user enters the field's filter.
 	/// </summary>
 	/// <remarks>
-	/// <p class="body">The <see cref="Value"/> is the operand being entered and is held by the cell; the filter itself is the
-	/// field's <see cref="RecordFilter"/> in the filters used for the record's record manager.</p>
+	/// <p class="body">The <see cref="Value"/> is the operand being entered and is held by the cell with the <see cref="Operator"/>;
+	/// the filter itself is the field's <see cref="RecordFilter"/> in the filters used for the record's record manager.
+	/// Each change of either makes them the filter's condition.</p>
 	/// </remarks>
 	/// <seealso cref="FilterRecord"/>
 	/// <seealso cref="FieldLayout.RecordFilters"/>
@@ -17,6 +20,7 @@ namespace Infragistics.Windows.DataPresenter
 		#region Member Vars
 
 		private object _value;
+		private ComparisonOperator? _operator;
 
 		#endregion //Member Vars
 
@@ -69,6 +73,7 @@ namespace Infragistics.Windows.DataPresenter
 				{
 					this._value = value;
 					this.RaisePropertyChangedEvent("Value");
+					this.ApplyFilter();
 				}
 			}
 		}
@@ -88,13 +93,35 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			get
 			{
-				RecordFilter filter = this.GetRecordFilter();
+				RecordFilter filter = this.GetRecordFilter(false);
 
 				return null != filter && filter.HasConditions;
 			}
 		}
 
 		#endregion //HasActiveFilters
+
+		#region Operator
+
+		/// <summary>
+		/// Gets or sets the operator the records' values are compared with the operand by; until it is set, the field's
+		/// <see cref="Infragistics.Windows.DataPresenter.Field.FilterOperatorDefaultValueResolved"/>.
+		/// </summary>
+		public ComparisonOperator Operator
+		{
+			get { return this._operator ?? this.Field.FilterOperatorDefaultValueResolved; }
+			set
+			{
+				if (value != this.Operator)
+				{
+					this._operator = value;
+					this.RaisePropertyChangedEvent("Operator");
+					this.ApplyFilter();
+				}
+			}
+		}
+
+		#endregion //Operator
 
 		#endregion //Properties
 
@@ -112,29 +139,45 @@ namespace Infragistics.Windows.DataPresenter
 			if (!this.HasActiveFilters)
 				return;
 
-			DataPresenterBase dp = this.DataPresenter;
-
-			if (raiseEvents && null != dp)
+			RecordFilter.ChangeFilters(this.DataPresenter, raiseEvents, delegate
 			{
-				RecordFilterChangingEventArgs args = new RecordFilterChangingEventArgs();
-				dp.RaiseRecordFilterChanging(args);
-
-				if (args.Cancel)
-					return;
-			}
-
-			this.GetRecordFilter().Clear();
-			this.Value = null;
-
-			if (raiseEvents && null != dp)
-				dp.RaiseRecordFilterChanged(new RecordFilterChangedEventArgs());
+				this.GetRecordFilter(false).Clear();
+				this._value = null;
+				this.RaisePropertyChangedEvent("Value");
+			});
 		}
 
 		#endregion //ClearActiveFilters
 
+		#region ApplyFilter
+
+		/// <summary>
+		/// Makes the operator and the operand the condition of the field's filter (no operand: no condition), raising the
+		/// presenter's RecordFilterChanging (which can cancel) and RecordFilterChanged. An operand the field doesn't accept
+		/// for the operator (see Field.IsFilterCellEntryValid) changes nothing.
+		/// </summary>
+		private void ApplyFilter()
+		{
+			object operand = GridUtilities.IsNullOrEmpty(this._value) ? null : this._value;
+			ComparisonOperator comparisonOperator = this.Operator;
+			Exception error;
+
+			if (!this.Field.IsFilterCellEntryValid(operand, comparisonOperator, out error))
+				return;
+
+			ConditionGroup conditions = new ConditionGroup();
+
+			if (null != operand)
+				conditions.Add(new ComparisonCondition(comparisonOperator, operand));
+
+			RecordFilter.ChangeFilters(this.DataPresenter, true, delegate { this.GetRecordFilter(true).SetConditions(conditions); });
+		}
+
+		#endregion //ApplyFilter
+
 		#region GetRecordFilter
 
-		private RecordFilter GetRecordFilter()
+		private RecordFilter GetRecordFilter(bool create)
 		{
 			FieldLayout fieldLayout = this.Record.FieldLayout;
 			RecordManager recordManager = this.Record.RecordManager;
@@ -142,7 +185,7 @@ namespace Infragistics.Windows.DataPresenter
 				? recordManager.RecordFiltersResolved.GetRecordFilters(fieldLayout)
 				: fieldLayout.RecordFilters;
 
-			return filters.GetItem(this.Field, false);
+			return filters.GetItem(this.Field, create);
 		}
 
 		#endregion //GetRecordFilter

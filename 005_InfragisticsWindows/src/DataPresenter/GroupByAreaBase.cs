@@ -4,6 +4,8 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
+using Infragistics.Windows.DataPresenter.Events;
 
 namespace Infragistics.Windows.DataPresenter
 {
@@ -13,7 +15,9 @@ namespace Infragistics.Windows.DataPresenter
 	/// <remarks>
 	/// <p class="body">A click on a label in the area changes the sort direction of the group (see
 	/// <see cref="Field.LabelClickActionResolved"/>). The labels are <see cref="GroupByAreaFieldLabel"/>s styled with the
-	/// data presenter's <see cref="DataPresenterBase.GroupByAreaFieldLabelStyle"/>.</p>
+	/// data presenter's <see cref="DataPresenterBase.GroupByAreaFieldLabelStyle"/>, each with a button that ungroups the
+	/// records. A field label dropped on the area groups the records by the field, a label of the area dropped elsewhere
+	/// ungroups them (see FieldDragManager); without grouped fields the area shows a prompt to drop one.</p>
 	/// </remarks>
 	[DesignTimeVisible(false)]
 	public abstract class GroupByAreaBase : ContentControl, IWeakEventListener
@@ -97,6 +101,61 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Methods
 
+		#region ChangeGroupBy
+
+		/// <summary>
+		/// Groups the records by the field (after the fields they are grouped by already, in the field's sort direction),
+		/// if the field allows it, or stops grouping them by the field, between the presenter's Grouping (which can cancel)
+		/// and Grouped.
+		/// </summary>
+		internal static void ChangeGroupBy(Field field, bool groupBy)
+		{
+			FieldLayout fl = field.Owner;
+			DataPresenterBase dp = null != fl ? fl.DataPresenter : null;
+
+			if (null == dp || (groupBy && !field.AllowGroupByResolved))
+				return;
+
+			FieldSortDescriptionCollection sortedFields = fl.SortedFields;
+			int index = -1;
+
+			for (int i = 0; i < sortedFields.Count && index < 0; i++)
+			{
+				if (sortedFields[i].FieldName == field.Name)
+					index = i;
+			}
+
+			if (groupBy == (index >= 0 && sortedFields[index].IsGroupBy))
+				return;
+
+			GroupingEventArgs args = new GroupingEventArgs();
+			dp.RaiseGrouping(args);
+
+			if (args.Cancel)
+				return;
+
+			ListSortDirection direction = index >= 0 ? sortedFields[index].Direction : ListSortDirection.Ascending;
+
+			sortedFields.BeginUpdate();
+
+			try
+			{
+				if (index >= 0)
+					sortedFields.RemoveAt(index);
+
+				if (groupBy)
+					sortedFields.Add(new FieldSortDescription(field.Name, direction, true));
+			}
+			finally
+			{
+				sortedFields.EndUpdate();
+			}
+
+			dp.RaiseGrouped(new GroupedEventArgs());
+		}
+
+		#endregion //ChangeGroupBy
+
 		#region GetFieldLayouts
 
 		/// <summary>
@@ -149,6 +208,9 @@ namespace Infragistics.Windows.DataPresenter
 			DataPresenterBase dp = this.DataPresenter;
 			StackPanel rows = new StackPanel();
 
+			// the whole area takes a dropped label, not only its labels
+			rows.Background = Brushes.Transparent;
+
 			if (null != dp)
 			{
 				foreach (FieldLayout fl in this.GetFieldLayouts(dp))
@@ -173,10 +235,20 @@ namespace Infragistics.Windows.DataPresenter
 				}
 			}
 
+			if (0 == rows.Children.Count)
+			{
+				TextBlock prompt = new TextBlock();
+				prompt.Text = DataPresenterBase.GetString("GroupByArea_Prompt");
+				prompt.Margin = new Thickness(4);
+				prompt.Foreground = SystemColors.GrayTextBrush;
+				rows.Children.Add(prompt);
+			}
+
 			this.Content = rows;
 		}
 
-		private GroupByAreaFieldLabel CreateLabel(DataPresenterBase dp, Field field)
+		// The label of the field, followed by the button that ungroups the records.
+		private UIElement CreateLabel(DataPresenterBase dp, Field field)
 		{
 			GroupByAreaFieldLabel label = new GroupByAreaFieldLabel();
 			label.Field = field;
@@ -190,7 +262,19 @@ namespace Infragistics.Windows.DataPresenter
 			if (null != style)
 				label.Style = style;
 
-			return label;
+			Button remove = new Button();
+			remove.Content = "\u00D7";
+			remove.Focusable = false;
+			remove.VerticalAlignment = VerticalAlignment.Center;
+			remove.Click += delegate { ChangeGroupBy(field, false); };
+
+			StackPanel item = new StackPanel();
+			item.Orientation = Orientation.Horizontal;
+			item.Margin = new Thickness(2);
+			item.Children.Add(label);
+			item.Children.Add(remove);
+
+			return item;
 		}
 
 		#endregion //RefreshGroupedFields

@@ -91,7 +91,7 @@ namespace Infragistics.Windows.DataPresenter
 
 		/// <summary>
 		/// The description of the group: the explicitly set text or else, e.g., "Country: USA (12)" — the group-by 
-		/// field's label, the common value and the number of data records in the group.
+		/// field's label, the common value and the number of data records in the group that are not filtered out.
 		/// </summary>
 		public override string Description
 		{
@@ -520,8 +520,12 @@ namespace Infragistics.Windows.DataPresenter
 
 				int count = 0;
 
+				// the records filtered out are not counted
 				foreach ( DataRecord record in GetDescendantDataRecords( this._childRecords ) )
-					count++;
+				{
+					if ( !record.InternalIsFilteredOut_Verify )
+						count++;
+				}
 
 				return count;
 			}

@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using Infragistics.Windows.Controls;
+using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.Helpers;
 using Infragistics.Windows.Resizing;
 using Infragistics.Windows.Selection;
@@ -27,6 +30,8 @@ namespace Infragistics.Windows.DataPresenter
 		private LabelStyleSelectorHelper _styleSelectorHelper;
 		private bool _mouseClickedOnLabel;
 		private Point _lastLeftButtonDownPoint;
+
+		private static ControlTemplate s_DefaultTemplate;
 
 		#endregion //Private Members
 
@@ -138,6 +143,9 @@ namespace Infragistics.Windows.DataPresenter
 		public LabelPresenter()
 		{
 			_styleSelectorHelper = new LabelStyleSelectorHelper(this);
+
+			// without a template from a style the built-in one shows the label and its filter icon
+			this.SetCurrentValue(TemplateProperty, GetDefaultTemplate());
 		}
 
 		#endregion //Constructor
@@ -165,6 +173,8 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 			_styleSelectorHelper.InvalidateStyle();
+
+			this.InitializeFilterIcon(oldField, newField);
 		}
 
 		#endregion //OnFieldChanged
@@ -378,6 +388,36 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Methods
 
+		#region GetDefaultTemplate
+
+		/// <summary>
+		/// The built-in template: the label's content, with its filter icon after it.
+		/// </summary>
+		private static ControlTemplate GetDefaultTemplate()
+		{
+			if (null == s_DefaultTemplate)
+			{
+				ControlTemplate template = new ControlTemplate(typeof(LabelPresenter));
+
+				FrameworkElementFactory content = new FrameworkElementFactory(typeof(ContentPresenter));
+				content.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
+
+				FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
+				root.SetValue(Panel.BackgroundProperty, new TemplateBindingExtension(BackgroundProperty));
+				root.AppendChild(CreateFilterIconFactory(template));
+				root.AppendChild(content);
+
+				template.VisualTree = root;
+				template.Seal();
+
+				s_DefaultTemplate = template;
+			}
+
+			return s_DefaultTemplate;
+		}
+
+		#endregion //GetDefaultTemplate
+
 		#region StartDragHelper
 
 		/// <summary>
@@ -414,7 +454,8 @@ namespace Infragistics.Windows.DataPresenter
 			if (null == dp || null == dragElement)
 				return false;
 
-			if (!isInFieldChooser && AllowFieldMoving.No == fl.AllowFieldMovingResolved)
+			// a label of the group-by area is dragged out of it to ungroup, whether fields can be moved or not
+			if (!isInFieldChooser && AllowFieldMoving.No == fl.AllowFieldMovingResolved && !(dragElement is GroupByAreaFieldLabel))
 				return false;
 
 			FieldDragManager manager = new FieldDragManager(dp, fieldItem, dragElement, isInFieldChooser, onDragEnded);
@@ -518,6 +559,140 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //ISelectableElement Members
+
+		#region FilterIcon
+
+		// Visible while the field layout filters through label icons and the field allows filtering.
+		private static readonly DependencyProperty FilterIconVisibilityProperty = DependencyProperty.Register("FilterIconVisibility",
+			typeof(Visibility), typeof(LabelPresenter), new FrameworkPropertyMetadata(KnownBoxes.VisibilityCollapsedBox));
+
+		/// <summary>
+		/// The label's filter icon: a button, shown as <see cref="FilterIconVisibilityProperty"/> says (never in the group-by
+		/// area or the field chooser), whose drop-down lists (All), (Custom) and the values of the field.
+		/// </summary>
+		private static FrameworkElementFactory CreateFilterIconFactory(ControlTemplate template)
+		{
+			FrameworkElementFactory funnel = new FrameworkElementFactory(typeof(System.Windows.Shapes.Path));
+			funnel.SetValue(System.Windows.Shapes.Path.DataProperty, Geometry.Parse("M0,0 L8,0 L5,4 L5,8 L3,8 L3,4 Z"));
+			funnel.SetValue(System.Windows.Shapes.Shape.FillProperty, new TemplateBindingExtension(ForegroundProperty));
+
+			FrameworkElementFactory icon = new FrameworkElementFactory(typeof(Button), "FilterIcon");
+			icon.SetValue(DockPanel.DockProperty, Dock.Right);
+			icon.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
+			icon.SetValue(FrameworkElement.MarginProperty, new Thickness(4, 0, 0, 0));
+			icon.SetValue(UIElement.FocusableProperty, KnownBoxes.FalseBox);
+			icon.SetValue(UIElement.VisibilityProperty, new TemplateBindingExtension(FilterIconVisibilityProperty));
+			icon.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(OnFilterIconClick));
+			icon.AppendChild(funnel);
+
+			foreach (DependencyProperty elsewhere in new DependencyProperty[] { IsInGroupByAreaProperty, IsInFieldChooserProperty })
+			{
+				Trigger trigger = new Trigger { Property = elsewhere, Value = KnownBoxes.TrueBox };
+				trigger.Setters.Add(new Setter(UIElement.VisibilityProperty, Visibility.Collapsed, "FilterIcon"));
+				template.Triggers.Add(trigger);
+			}
+
+			return icon;
+		}
+
+		// Follows the settings of the field deciding whether the icon shows.
+		private void InitializeFilterIcon(Field oldField, Field newField)
+		{
+			if (null != oldField)
+				PropertyChangedEventManager.RemoveHandler(oldField, this.OnFieldAllowRecordFilteringChanged, "AllowRecordFilteringResolved");
+
+			if (null != newField)
+				PropertyChangedEventManager.AddHandler(newField, this.OnFieldAllowRecordFilteringChanged, "AllowRecordFilteringResolved");
+
+			this.OnFieldAllowRecordFilteringChanged(null, null);
+		}
+
+		// Raised by the field for a change of its AllowRecordFiltering or of the layout's FilterUIType.
+		private void OnFieldAllowRecordFilteringChanged(object sender, PropertyChangedEventArgs e)
+		{
+			Field field = this.Field;
+			bool visible = null != field && null != field.Owner && FilterUIType.LabelIcons == field.Owner.FilterUITypeResolved && field.AllowRecordFilteringResolved;
+
+			this.SetValue(FilterIconVisibilityProperty, visible ? KnownBoxes.VisibilityVisibleBox : KnownBoxes.VisibilityCollapsedBox);
+		}
+
+		/// <summary>
+		/// Opens the drop-down of the filter icon: (All) clears the field's filter, (Custom) opens the
+		/// <see cref="CustomFilterSelectionControl"/> on it, a value filters the records to those having it. The filter is
+		/// the field's in the filters of the record manager whose records the label heads.
+		/// </summary>
+		private static void OnFilterIconClick(object sender, RoutedEventArgs e)
+		{
+			Button icon = (Button)sender;
+			LabelPresenter lp = icon.TemplatedParent as LabelPresenter;
+			Field field = null != lp ? lp.Field : null;
+			DataPresenterBase dp = null != field ? field.DataPresenter : null;
+
+			e.Handled = true;
+
+			if (null == dp || FilterLabelIconDropDownType.SingleSelect != field.FilterLabelIconDropDownTypeResolved)
+				return;
+
+			RecordPresenter rp = Utilities.GetAncestorFromType(lp, typeof(RecordPresenter), true) as RecordPresenter;
+			RecordManager rm = null != rp && null != rp.Record && null != rp.Record.RecordManager ? rp.Record.RecordManager : dp.RecordManager;
+			RecordFilter filter = rm.RecordFiltersResolved.GetRecordFilters(field.Owner).GetItem(field, true);
+			ComparisonCondition selected = filter.Conditions.Count == 1 ? filter.Conditions[0] as ComparisonCondition : null;
+
+			dp.RaiseRecordFilterDropDownOpening(new RecordFilterDropDownOpeningEventArgs());
+
+			ContextMenu menu = new ContextMenu();
+			menu.PlacementTarget = icon;
+			menu.Placement = System.Windows.Controls.Primitives.PlacementMode.Bottom;
+
+			dp.RaiseRecordFilterDropDownPopulating(new RecordFilterDropDownPopulatingEventArgs());
+
+			AddFilterIconMenuItem(menu, DataPresenterBase.GetString("RecordFilterDropDown_All"), !filter.HasConditions, delegate
+			{
+				RecordFilter.ChangeFilters(dp, true, filter.Clear);
+			});
+
+			AddFilterIconMenuItem(menu, DataPresenterBase.GetString("RecordFilterDropDown_Custom"), false, delegate
+			{
+				field.Owner.ShowCustomFilterSelectionControl(filter, rm);
+			});
+
+			// the values of the field among the records, each once, in order
+			SortedDictionary<string, object> values = new SortedDictionary<string, object>(StringComparer.CurrentCultureIgnoreCase);
+
+			foreach (DataRecord record in rm.Unsorted)
+			{
+				if (record.FieldLayout == field.Owner)
+					values[record.GetCellText(field)] = record.GetCellValue(field, CellValueType.EditAsType);
+			}
+
+			foreach (KeyValuePair<string, object> value in values)
+			{
+				ComparisonCondition condition = new ComparisonCondition(ComparisonOperator.Equal, value.Value);
+				ConditionGroup conditions = new ConditionGroup();
+				conditions.Add(condition);
+
+				AddFilterIconMenuItem(menu, value.Key, condition.Equals(selected), delegate
+				{
+					RecordFilter.ChangeFilters(dp, true, delegate { filter.SetConditions(conditions); });
+				});
+			}
+
+			dp.RaiseRecordFilterDropDownPopulated(new RecordFilterDropDownPopulatedEventArgs());
+
+			menu.IsOpen = true;
+		}
+
+		private static void AddFilterIconMenuItem(ContextMenu menu, string header, bool isChecked, Action onClick)
+		{
+			MenuItem item = new MenuItem();
+			item.Header = header;
+			item.IsChecked = isChecked;
+			item.Click += delegate { onClick(); };
+
+			menu.Items.Add(item);
+		}
+
+		#endregion //FilterIcon
 
 		#region IResizableElement Members
 

@@ -4,6 +4,7 @@ using System.Collections.Specialized;
 using System.Globalization;
 using Infragistics;
 using Infragistics.Windows.Controls;
+using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.Helpers;
 
 
@@ -150,6 +151,31 @@ namespace Infragistics.Windows.DataPresenter
 		#endregion //Public
 
 		#region Internal
+
+		#region ChangeFilters
+		/// <summary>
+		/// Makes a change of record filters between the presenter's RecordFilterChanging (which can cancel it) and
+		/// RecordFilterChanged; without <paramref name="raiseEvents"/> the change is made silently.
+		/// </summary>
+		internal static bool ChangeFilters( DataPresenterBase dp, bool raiseEvents, Action change )
+		{
+			if ( raiseEvents && null != dp )
+			{
+				RecordFilterChangingEventArgs args = new RecordFilterChangingEventArgs( );
+				dp.RaiseRecordFilterChanging( args );
+
+				if ( args.Cancel )
+					return false;
+			}
+
+			change( );
+
+			if ( raiseEvents && null != dp )
+				dp.RaiseRecordFilterChanged( new RecordFilterChangedEventArgs( ) );
+
+			return true;
+		}
+		#endregion //ChangeFilters
 
 		#region Clone
 		/// <summary>

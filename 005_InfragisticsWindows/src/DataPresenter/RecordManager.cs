@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using Infragistics.Windows.DataPresenter.Events;
@@ -51,6 +52,17 @@ namespace Infragistics.Windows.DataPresenter
 		private ResolvedRecordFilterCollection _recordFiltersResolved;
 		private PropertyValueTracker _recordFiltersTracker;
 		private FilteredDataItemsCollection _filteredInDataItems;
+
+		// The special records shown with the records of Current (see VerifySpecialRecords), and the field layout whose
+		// SpecialRecordsVersion is tracked to build them again.
+		private FilterRecord _filterRecord;
+		private DataRecord _templateAddRecord;
+		private SummaryRecord _summaryRecord;
+		private List<Record> _specialRecordsOnTop = new List<Record>();
+		private List<Record> _specialRecordsOnBottom = new List<Record>();
+		private FieldLayout _specialRecordsLayout;
+		private PropertyValueTracker _specialRecordsTracker;
+		private ViewBase _specialRecordsView;
 
 		// Set while the sort and group-by fields are pushed into a collection view data source (see GroupsSynchronizer).
 		internal SortedFieldsToCollectionViewSynchronizer _sortedFieldsToCollectionViewSynchronizer;
@@ -355,6 +367,15 @@ namespace Infragistics.Windows.DataPresenter
 			get { return _sorted; }
 		}
 
+		/// <summary>
+		/// The add record standing ready for a new data item (IsAddRecord true, no data item until it is edited), or null
+		/// while the field layout allows no adding. <see cref="CreateTemplateAddRecord"/> puts a new one in its place.
+		/// </summary>
+		internal DataRecord TemplateAddRecord
+		{
+			get { return _templateAddRecord; }
+		}
+
 		#endregion //Internal Properties
 
 		#region Private Properties
@@ -450,11 +471,28 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //ClearCachedRecordsAndReset
 
+		#region CreateTemplateAddRecord
+
+		/// <summary>
+		/// Puts a new template add record in the place of the current one (e.g. once that one became an ordinary record)
+		/// and returns it; null while the field layout allows no adding.
+		/// </summary>
+		internal DataRecord CreateTemplateAddRecord()
+		{
+			_templateAddRecord = null;
+			this.VerifySpecialRecords();
+
+			return _templateAddRecord;
+		}
+
+		#endregion //CreateTemplateAddRecord
+
 		#region DirtySummaryResults
 
 		/// <summary>
 		/// The values summarized over the records changed (a record changed, moved to another collection or changed its
-		/// visibility): the group-by records above them refresh the summaries in their descriptions.
+		/// visibility): the group-by records above them refresh the summaries in their descriptions, the summary record its
+		/// results.
 		/// </summary>
 		/// <param name="record">The record that changed, or null.</param>
 		/// <param name="field">The field whose values changed, or null for all.</param>
@@ -472,6 +510,12 @@ namespace Infragistics.Windows.DataPresenter
 				if (null != group)
 					group.DirtyDescriptionWithSummaries();
 			}
+
+			// the summary record summarizes all the records of its record manager
+			RecordManager rm = null != records ? records.ParentRecordManager : null;
+
+			if (null != rm && null != rm._summaryRecord)
+				rm._summaryRecord.RefreshSummaryResults();
 		}
 
 		#endregion //DirtySummaryResults
@@ -511,6 +555,27 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //GetChildRecordManagers
+
+		#region GetSpecialRecords
+
+		/// <summary>
+		/// Adds the special records shown with the records of the collection (those of <see cref="Current"/>) to the
+		/// records shown on top and to those shown at the bottom, in display order.
+		/// </summary>
+		internal void GetSpecialRecords(RecordCollectionBase records, List<Record> onTop, List<Record> onBottom)
+		{
+			if (records != _current)
+				return;
+
+			// the first view is set without a bump of the special records version
+			if (_specialRecordsView != _dataPresenter.CurrentViewInternal)
+				this.VerifySpecialRecords();
+
+			onTop.AddRange(_specialRecordsOnTop);
+			onBottom.AddRange(_specialRecordsOnBottom);
+		}
+
+		#endregion //GetSpecialRecords
 
 		#region GetCrossLevelRecordsInRange
 
@@ -1081,6 +1146,8 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 			this.SetCurrent(current);
+			this.VerifySpecialRecords();
+			this.RefreshSummaries();
 
 			if (null != _filteredInDataItems)
 				_filteredInDataItems.Dirty();
@@ -1487,6 +1554,7 @@ namespace Infragistics.Windows.DataPresenter
 				_sorted.RaiseChangeEvents(false);
 
 			this.RaiseChangeEventsRecursive(_current);
+			this.RefreshSummaries();
 
 			if (null != _filteredInDataItems)
 				_filteredInDataItems.Dirty();
@@ -1945,6 +2013,152 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //SortRecords / GetSortKey / CompareKeys
+
+		#region VerifySpecialRecords
+
+		/// <summary>
+		/// Creates the special records the field layout and the view ask for and drops the others: the filter record (a
+		/// filter record UI with a field that allows filtering) on top, the template add record (AllowAddNew) where
+		/// AddNewRecordLocation says, the summary record (visible summary definitions) at the bottom; on each side in the
+		/// order of the SpecialRecordOrder. They are built again whenever the layout's SpecialRecordsVersion changes.
+		/// </summary>
+		private void VerifySpecialRecords()
+		{
+			FieldLayout fl = _fieldLayout;
+			ViewBase view = _dataPresenter.CurrentViewInternal;
+
+			_specialRecordsView = view;
+
+			if (fl != _specialRecordsLayout)
+			{
+				_specialRecordsLayout = fl;
+				_specialRecordsTracker = null != fl ? new PropertyValueTracker(fl, FieldLayout.SpecialRecordsVersionProperty, this.OnSpecialRecordsVersionChanged) : null;
+			}
+
+			bool hasFilterRecord = null != fl && _dataPresenter.IsFilterRecordSupportedResolved && FilterUIType.FilterRecord == fl.FilterUITypeResolved;
+			bool hasSummaryRecord = false;
+
+			if (hasFilterRecord)
+			{
+				hasFilterRecord = false;
+
+				foreach (Field field in fl.Fields)
+					hasFilterRecord |= field.AllowRecordFilteringResolved;
+			}
+
+			if (null != fl && null != view && view.IsSummaryRecordSupported && null != fl.SummaryDefinitionsIfAllocated)
+			{
+				foreach (SummaryDefinition definition in fl.SummaryDefinitionsIfAllocated)
+					hasSummaryRecord |= definition.IsVisible;
+			}
+
+			if (!hasFilterRecord || (null != _filterRecord && _filterRecord.FieldLayout != fl))
+				_filterRecord = null;
+
+			if (!hasSummaryRecord || (null != _summaryRecord && _summaryRecord.FieldLayout != fl))
+				_summaryRecord = null;
+
+			if (null == fl || !fl.AllowAddNewResolved || (null != _templateAddRecord && _templateAddRecord.FieldLayout != fl))
+				_templateAddRecord = null;
+
+			if (hasFilterRecord && null == _filterRecord)
+				_filterRecord = new FilterRecord(fl, _current);
+
+			if (hasSummaryRecord && null == _summaryRecord)
+				_summaryRecord = new SummaryRecord(fl, _current);
+
+			bool isAddRecordNew = null != fl && fl.AllowAddNewResolved && null == _templateAddRecord;
+
+			if (isAddRecordNew)
+				_templateAddRecord = new DataRecord(fl, _current, null, true);
+
+			// filter, add, summary: the order of records of equal position
+			Record[] records = { _filterRecord, _templateAddRecord, _summaryRecord };
+			SpecialRecordOrder order = null != fl ? fl.GetResolvedValue<SpecialRecordOrder>(FieldLayoutSettings.SpecialRecordOrderProperty, null, null) : null;
+			int[] positions = null != order ? new int[] { order.FilterRecord, order.AddRecord, order.SummaryRecord } : new int[3];
+			List<Record> onTop = new List<Record>();
+			List<Record> onBottom = new List<Record>();
+
+			if (null != _templateAddRecord)
+				_templateAddRecord.FixedRecordLocationOverride = AddNewRecordLocation.OnBottom == fl.AddNewRecordLocationResolved
+					? FixedRecordLocationInternal.Bottom
+					: FixedRecordLocationInternal.Top;
+
+			if (null != _filterRecord)
+				_filterRecord.FixedRecordLocationOverride = FixedRecordLocationInternal.Top;
+
+			if (null != _summaryRecord)
+				_summaryRecord.FixedRecordLocationOverride = FixedRecordLocationInternal.Bottom;
+
+			// -1 (or a position past the others) puts a record after the others of its side
+			foreach (int i in new int[] { 0, 1, 2 }.OrderBy(i => positions[i] < 0 ? int.MaxValue : positions[i]))
+			{
+				Record record = records[i];
+
+				if (null == record)
+					continue;
+
+				record.InitializeParentCollection(_current);
+				(record.IsOnTopWhenFixed ? onTop : onBottom).Add(record);
+			}
+
+			bool changed = !onTop.SequenceEqual(_specialRecordsOnTop) || !onBottom.SequenceEqual(_specialRecordsOnBottom);
+
+			_specialRecordsOnTop = onTop;
+			_specialRecordsOnBottom = onBottom;
+
+			if (isAddRecordNew)
+				_dataPresenter.RaiseInitializeTemplateAddRecord(_templateAddRecord);
+
+			if (changed && null != _current.ViewableRecordsIfAllocated)
+				_current.ViewableRecordsIfAllocated.Dirty();
+		}
+
+		/// <summary>
+		/// The field layout's special records changed (e.g. filtering was allowed, a summary defined, the add location
+		/// set): they are built again, and the summaries of the records refreshed.
+		/// </summary>
+		private void OnSpecialRecordsVersionChanged()
+		{
+			this.VerifySpecialRecords();
+			this.RefreshSummaries();
+		}
+
+		#endregion //VerifySpecialRecords
+
+		#region RefreshSummaries
+
+		/// <summary>
+		/// The summaries shown changed (definitions added or removed, records filtered): the summary record and every
+		/// group-by record (whose description counts and summarizes its records) calculate them again.
+		/// </summary>
+		private void RefreshSummaries()
+		{
+			if (null != _summaryRecord)
+				_summaryRecord.RefreshSummaryResults();
+
+			if (null != _groups)
+				DirtyGroupSummaries(_groups);
+		}
+
+		private static void DirtyGroupSummaries(RecordCollectionBase records)
+		{
+			foreach (Record record in records)
+			{
+				GroupByRecord group = record as GroupByRecord;
+
+				if (null == group)
+					continue;
+
+				group.DirtyDescriptionWithSummaries();
+
+				// the child records of a collection view group are not loaded until it is expanded
+				if (null != group.ChildRecordsIfNeeded)
+					DirtyGroupSummaries(group.ChildRecordsIfNeeded);
+			}
+		}
+
+		#endregion //RefreshSummaries
 
 		#region VerifyCollectionViewSynchronizer
 

@@ -102,6 +102,10 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			_summariesVersion++;
 			this.OnPropertyChanged(new PropertyChangedEventArgs("SummariesVersion"));
+
+			// the summary record is shown while a summary is defined; the records show the summaries anew
+			if (null != _owner)
+				_owner.BumpSpecialRecordsVersion();
 		}
 
 		#endregion //BumpSummariesVersion

@@ -138,6 +138,21 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Methods
 
+		#region RefreshSummaryResults
+
+		/// <summary>
+		/// The summarized values or the summary definitions changed: the results are calculated again when next read.
+		/// </summary>
+		internal void RefreshSummaryResults( )
+		{
+			this.VerifySummaryResults( );
+
+			foreach ( SummaryResult result in this._summaryResults )
+				result.Refresh( );
+		}
+
+		#endregion //RefreshSummaryResults
+
 		#region VerifySummaryResults
 
 		private void VerifySummaryResults( )

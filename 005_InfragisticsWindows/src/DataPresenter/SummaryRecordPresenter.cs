@@ -8,8 +8,8 @@ namespace Infragistics.Windows.DataPresenter
 	/// A <see cref="RecordPresenter"/> for <see cref="SummaryRecord"/>s: shows the summary results of the records above it.
 	/// </summary>
 	/// <remarks>
-	/// <p class="body">The template may hold a <see cref="SummaryRecordCellArea"/> placing the results under their fields;
-	/// otherwise the element's <see cref="RecordPresenter.Description"/> lists them.</p>
+	/// <p class="body">The record's content is a <see cref="SummaryRecordCellArea"/> placing the results under their fields;
+	/// the element's <see cref="RecordPresenter.Description"/> lists them too.</p>
 	/// </remarks>
 	[DesignTimeVisible(false)]
 	public class SummaryRecordPresenter : RecordPresenter
@@ -31,6 +31,19 @@ namespace Infragistics.Windows.DataPresenter
 		#endregion //Constructor
 
 		#region Base class overrides
+
+		#region GetRecordContentAreaTemplate
+
+		/// <summary>
+		/// Returns the template showing each summary result under its field: a <see cref="SummaryRecordCellArea"/> holding
+		/// the panel that lays out the fields.
+		/// </summary>
+		internal override DataTemplate GetRecordContentAreaTemplate(FieldLayoutTemplateGenerator generator)
+		{
+			return generator.SummaryRecordContentAreaTemplate;
+		}
+
+		#endregion //GetRecordContentAreaTemplate
 
 		#region GetRecordDescription
 

@@ -455,6 +455,10 @@ namespace Infragistics.Windows.DataPresenter
 
 			try
 			{
+				// the filter, add and summary records the record manager shows with these records
+				if (null != _records.ParentRecordManager)
+					_records.ParentRecordManager.GetSpecialRecords(_records, specialOnTop, specialOnBottom);
+
 				foreach (Record record in _records)
 				{
 					if (null == record || record.VisibilityResolved == Visibility.Collapsed)

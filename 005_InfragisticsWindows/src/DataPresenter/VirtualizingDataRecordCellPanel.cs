@@ -35,6 +35,8 @@ namespace Infragistics.Windows.DataPresenter
 
 		private FieldLayout _fieldLayout;
 		private bool _isLabelPanel;
+		private bool _isSummaryPanel;
+		private bool _isFilterRecordPanel;
 		private FixedFieldInfo _fixedFieldInfo;
 
 		// the elements of the cells [0] and of the labels [1], by field
@@ -482,8 +484,16 @@ namespace Infragistics.Windows.DataPresenter
 			if (null == dataField)
 				return null;
 
+			// a summary record shows the results of the summaries under their fields
+			if (_isSummaryPanel)
+				return _fieldLayout.UseCellPresenters ? (Control)new SummaryCellPresenter { Field = dataField } : new SummaryResultsPresenter { Field = dataField };
+
 			if (_fieldLayout.UseCellPresenters)
 				return new CellPresenter { Field = dataField };
+
+			// the cells of a filter record take the operator and operand of the field's filter
+			if (_isFilterRecordPanel)
+				return new FilterCellValuePresenter { Field = dataField };
 
 			// the field gives a tree cell (with the expansion indicator) for the tree view's expander field
 			CellValuePresenter cvp = dataField.GetCellValuePresenter();
@@ -628,9 +638,9 @@ namespace Infragistics.Windows.DataPresenter
 				: null != record ? record.FieldLayout
 				: this.DataContext as FieldLayout;
 
-			if (fl != _fieldLayout)
+			if (fl != _fieldLayout || _isFilterRecordPanel != record is FilterRecord)
 			{
-				// the elements belong to the fields of the former layout
+				// the elements belong to the fields of the former layout (or are cells of another kind)
 				foreach (Dictionary<FieldItem, Control> elements in _elements)
 					elements.Clear();
 
@@ -639,6 +649,8 @@ namespace Infragistics.Windows.DataPresenter
 
 			_fieldLayout = fl;
 			_isLabelPanel = area is HeaderLabelArea;
+			_isSummaryPanel = area is SummaryRecordCellArea;
+			_isFilterRecordPanel = record is FilterRecord;
 
 			DataRecordPresenter drp = rp as DataRecordPresenter;
 

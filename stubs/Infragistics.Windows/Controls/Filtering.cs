@@ -1,6 +1,9 @@
 // Stand-in for the vendor's shared WPF library, namespace Infragistics.Windows.Controls (outside code): only the members part 005 calls.
 // The filter operators are a small set; each has the flag of the same position in ComparisonOperatorFlags.
+// A comparison condition compares a value with its operand: text ignoring case, an operand of another type
+// converted to the value's type first, null only equal to null.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -80,9 +83,10 @@ namespace Infragistics.Windows.Controls
 	#region ComparisonCondition
 
 	/// <summary>
-	/// Helpers about comparison operators: their flags, the operators suited to a data type and operand validation.
+	/// A condition that compares a value with an operand by an operator (e.g. greater than 30), and the helpers about
+	/// comparison operators: their flags, the operators suited to a data type and operand validation.
 	/// </summary>
-	public static class ComparisonCondition
+	public class ComparisonCondition : ICondition
 	{
 		private const ComparisonOperatorFlags Quantitative = ComparisonOperatorFlags.LessThan | ComparisonOperatorFlags.LessThanOrEqual
 			| ComparisonOperatorFlags.GreaterThan | ComparisonOperatorFlags.GreaterThanOrEqual;
@@ -90,6 +94,145 @@ namespace Infragistics.Windows.Controls
 		private const ComparisonOperatorFlags Equality = ComparisonOperatorFlags.Equal | ComparisonOperatorFlags.NotEqual;
 
 		private const ComparisonOperatorFlags List = ComparisonOperatorFlags.In | ComparisonOperatorFlags.NotIn;
+
+		private readonly ComparisonOperator _operator;
+		private readonly object _value;
+
+		/// <summary>
+		/// Creates a condition that compares a value with the operand by the operator; the operand of In and NotIn is a
+		/// list of values.
+		/// </summary>
+		public ComparisonCondition( ComparisonOperator comparisonOperator, object value )
+		{
+			_operator = comparisonOperator;
+			_value = value;
+		}
+
+		/// <summary>The operator the value is compared by.</summary>
+		public ComparisonOperator Operator
+		{
+			get { return _operator; }
+		}
+
+		/// <summary>The operand the value is compared with.</summary>
+		public object Value
+		{
+			get { return _value; }
+		}
+
+		/// <summary>
+		/// Returns whether the value compares with the operand as the operator says; In and NotIn look for the value
+		/// among the operand's values. A null value is only equal to a null operand and is neither less nor greater.
+		/// </summary>
+		public bool IsMatch( object value, CultureInfo culture )
+		{
+			if ( _operator == ComparisonOperator.In || _operator == ComparisonOperator.NotIn )
+			{
+				foreach ( object operand in this.GetOperands() )
+				{
+					if ( 0 == Compare( value, operand, culture ) )
+						return _operator == ComparisonOperator.In;
+				}
+
+				return _operator == ComparisonOperator.NotIn;
+			}
+
+			int? result = Compare( value, _value, culture );
+
+			switch ( _operator )
+			{
+				case ComparisonOperator.Equal:
+					return 0 == result;
+				case ComparisonOperator.NotEqual:
+					return 0 != result;
+				case ComparisonOperator.LessThan:
+					return result < 0;
+				case ComparisonOperator.LessThanOrEqual:
+					return result <= 0;
+				case ComparisonOperator.GreaterThan:
+					return result > 0;
+				default:
+					return result >= 0;
+			}
+		}
+
+		/// <summary>
+		/// Returns the operator's sign followed by the operand, e.g. "&gt; 30".
+		/// </summary>
+		public override string ToString()
+		{
+			string[] signs = { "=", "<>", "<", "<=", ">", ">=", "In", "Not In" };
+			List<string> texts = new List<string>();
+
+			foreach ( object operand in this.GetOperands() )
+				texts.Add( Convert.ToString( operand, CultureInfo.CurrentCulture ) );
+
+			return signs[(int)_operator] + " " + string.Join( ", ", texts );
+		}
+
+		/// <summary>
+		/// Returns true for a comparison condition with the same operator and operand.
+		/// </summary>
+		public override bool Equals( object obj )
+		{
+			ComparisonCondition other = obj as ComparisonCondition;
+
+			return null != other && other._operator == _operator && object.Equals( other._value, _value );
+		}
+
+		/// <summary>
+		/// Returns a hash code of the operator and the operand.
+		/// </summary>
+		public override int GetHashCode()
+		{
+			return (int)_operator ^ ( null != _value ? _value.GetHashCode() : 0 );
+		}
+
+		// The operand's values: those of a list (not of a text), else the operand itself.
+		private IEnumerable GetOperands()
+		{
+			IEnumerable operands = _value as IEnumerable;
+
+			return null != operands && !( _value is string ) ? operands : new object[] { _value };
+		}
+
+		// Compares the value with the operand (converted to the value's type if it can be): negative when the value is
+		// less; null when either is null (0 when both are) or they can't be ordered.
+		private static int? Compare( object value, object operand, CultureInfo culture )
+		{
+			if ( value is DBNull )
+				value = null;
+
+			if ( operand is DBNull )
+				operand = null;
+
+			if ( null == value || null == operand )
+				return null == value && null == operand ? 0 : (int?)null;
+
+			culture = culture ?? CultureInfo.CurrentCulture;
+
+			if ( value.GetType() != operand.GetType() && !( value is string ) && operand is IConvertible )
+			{
+				try
+				{
+					operand = Convert.ChangeType( operand, CoreUtilities.GetUnderlyingType( value.GetType() ), culture );
+				}
+				catch ( Exception )
+				{
+					// an operand that doesn't convert is compared as text
+				}
+			}
+
+			if ( value is string || operand is string || value.GetType() != operand.GetType() || !( value is IComparable ) )
+			{
+				if ( !( value is string ) && !( operand is string ) && !( value is IComparable ) )
+					return object.Equals( value, operand ) ? 0 : (int?)null;
+
+				return string.Compare( Convert.ToString( value, culture ), Convert.ToString( operand, culture ), culture, CompareOptions.IgnoreCase );
+			}
+
+			return ( (IComparable)value ).CompareTo( operand );
+		}
 
 		/// <summary>
 		/// Returns the flag of the operator.
