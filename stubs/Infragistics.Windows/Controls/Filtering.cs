@@ -95,8 +95,15 @@ namespace Infragistics.Windows.Controls
 
 		private const ComparisonOperatorFlags List = ComparisonOperatorFlags.In | ComparisonOperatorFlags.NotIn;
 
-		private readonly ComparisonOperator _operator;
-		private readonly object _value;
+		private ComparisonOperator _operator;
+		private object _value;
+
+		/// <summary>
+		/// Creates an Equal condition with a null operand; a saved condition is loaded (XAML) through it and its setters.
+		/// </summary>
+		public ComparisonCondition()
+		{
+		}
 
 		/// <summary>
 		/// Creates a condition that compares a value with the operand by the operator; the operand of In and NotIn is a
@@ -112,12 +119,14 @@ namespace Infragistics.Windows.Controls
 		public ComparisonOperator Operator
 		{
 			get { return _operator; }
+			set { _operator = value; }
 		}
 
 		/// <summary>The operand the value is compared with.</summary>
 		public object Value
 		{
 			get { return _value; }
+			set { _value = value; }
 		}
 
 		/// <summary>
