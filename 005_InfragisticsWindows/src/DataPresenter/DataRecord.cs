@@ -820,9 +820,13 @@ namespace Infragistics.Windows.DataPresenter
 
 			if ( wasAddRecord )
 			{
-				// the committed item is an ordinary record from now on
+				// the committed item is an ordinary record from now on, among the records, and a new template add record 
+				// stands in its place
 				this._isAddRecord = false;
 				this.RaisePropertyChangedEvent( "IsAddRecord" );
+
+				if ( null != this.RecordManager )
+					this.RecordManager.CreateTemplateAddRecord( );
 			}
 			else
 				this.RefreshSortPosition( );
@@ -1223,6 +1227,10 @@ namespace Infragistics.Windows.DataPresenter
 				cancelAddNew.CancelNew( index );
 			else if ( !list.IsReadOnly && !list.IsFixedSize )
 				list.RemoveAt( index );
+
+			// a list without change notifications is read again, so the record leaves the records
+			if ( null != rm )
+				rm.OnDataSourceChangedByPresenter( );
 		}
 
 		#endregion //CancelAddNew
@@ -1294,6 +1302,10 @@ namespace Infragistics.Windows.DataPresenter
 			if ( null != dp )
 				dp.RaiseRecordAdding( new RecordAddingEventArgs( ) );
 
+			// the record manager takes this record as the record of the item the source announces meanwhile
+			if ( null != rm )
+				rm._isCreatingAddRecordDataItem = true;
+
 			try
 			{
 				IEditableCollectionView ecv = source as IEditableCollectionView;
@@ -1314,6 +1326,10 @@ namespace Infragistics.Windows.DataPresenter
 						list.Add( newItem );
 					}
 				}
+
+				// a list without change notifications is read again, so the record manager finds the item
+				if ( null != newItem && null != rm )
+					rm.OnDataSourceChangedByPresenter( );
 			}
 			catch ( Exception error )
 			{
@@ -1321,6 +1337,11 @@ namespace Infragistics.Windows.DataPresenter
 					dp.RaiseDataError( this, null, error, DataErrorOperation.RecordAdd, error.Message );
 
 				return false;
+			}
+			finally
+			{
+				if ( null != rm )
+					rm._isCreatingAddRecordDataItem = false;
 			}
 
 			if ( null == newItem )

@@ -67,6 +67,9 @@ namespace Infragistics.Windows.DataPresenter
 		// Set while the sort and group-by fields are pushed into a collection view data source (see GroupsSynchronizer).
 		internal SortedFieldsToCollectionViewSynchronizer _sortedFieldsToCollectionViewSynchronizer;
 
+		// Set while the template add record creates its data item through the data source (see GetRecordForNewItem).
+		internal bool _isCreatingAddRecordDataItem;
+
 		#endregion //Member Variables
 
 		#region Constructor
@@ -474,13 +477,33 @@ namespace Infragistics.Windows.DataPresenter
 		#region CreateTemplateAddRecord
 
 		/// <summary>
-		/// Puts a new template add record in the place of the current one (e.g. once that one became an ordinary record)
-		/// and returns it; null while the field layout allows no adding.
+		/// Puts a new template add record in the place of the current one once that one became an ordinary record (its new
+		/// item committed): that record takes its place among the records, filtered, sorted and grouped with them. Returns
+		/// the new template add record; null while the field layout allows no adding.
 		/// </summary>
 		internal DataRecord CreateTemplateAddRecord()
 		{
+			DataRecord committed = _templateAddRecord;
+
 			_templateAddRecord = null;
-			this.VerifySpecialRecords();
+			this.BeginBatch();
+
+			try
+			{
+				if (null != committed)
+				{
+					committed.FixedRecordLocationOverride = FixedRecordLocationInternal.Default;
+					committed.InvalidateExpansionIndicatorVisibility();
+					this.ApplyFilters(new DataRecord[] { committed });
+				}
+
+				// builds the special records again, with a new template add record
+				this.ApplySortAndGroups();
+			}
+			finally
+			{
+				this.EndBatch();
+			}
 
 			return _templateAddRecord;
 		}
@@ -1120,7 +1143,9 @@ namespace Infragistics.Windows.DataPresenter
 			this.VerifyCollectionViewSynchronizer();
 
 			FieldLayout fieldLayout = _fieldLayout;
-			List<DataRecord> records = this.SortRecords(this.GetRecords());
+
+			// an add record whose new item is not committed yet stays in the add record's place
+			List<DataRecord> records = this.SortRecords(this.GetRecords().FindAll(r => !r.IsAddRecord));
 
 			_sorted.SetRecords(records);
 			_sortVersion = null != fieldLayout ? fieldLayout.SortVersion : -1;
@@ -1584,6 +1609,10 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		private void OnRecordRemoved(DataRecord record)
 		{
+			// the add record whose new item was canceled stands ready again as the template (CancelUpdate clears its item)
+			if (record == _templateAddRecord)
+				return;
+
 			record.OnDataItemRemoved();
 
 			Record active = _dataPresenter.ActiveRecord;
@@ -1799,13 +1828,21 @@ namespace Infragistics.Windows.DataPresenter
 		#region GetRecordForNewItem
 
 		/// <summary>
-		/// Returns the record for an item that entered the data source: the one a collection view group created for it
-		/// already, or a new one (added to <paramref name="created"/>).
+		/// Returns the record for an item that entered the data source: the template add record while it creates its item,
+		/// the one a collection view group created for it already, or a new one (added to <paramref name="created"/>).
 		/// </summary>
 		private DataRecord GetRecordForNewItem(object dataItem, List<DataRecord> created)
 		{
 			object key = DataBindingUtilities.GetObjectForComparison(dataItem);
-			DataRecord record;
+			DataRecord record = _templateAddRecord;
+
+			// the item the source announces (or a list without notifications shows when read again) while the template add
+			// record creates it is that record's, so it gets no record of its own
+			if (_isCreatingAddRecordDataItem && null != record && null == record.DataItem)
+			{
+				record.InitializeDataItem(dataItem);
+				return record;
+			}
 
 			if (null != key && null != _recordsCreatedForGroups && _recordsCreatedForGroups.TryGetValue(key, out record))
 			{
