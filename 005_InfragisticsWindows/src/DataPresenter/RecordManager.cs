@@ -56,6 +56,7 @@ namespace Infragistics.Windows.DataPresenter
 		// The special records shown with the records of Current (see VerifySpecialRecords), and the field layout whose
 		// SpecialRecordsVersion is tracked to build them again.
 		private FilterRecord _filterRecord;
+		private HeaderRecord _headerRecord;
 		private DataRecord _templateAddRecord;
 		private SummaryRecord _summaryRecord;
 		private List<Record> _specialRecordsOnTop = new List<Record>();
@@ -2072,7 +2073,9 @@ namespace Infragistics.Windows.DataPresenter
 		/// Creates the special records the field layout and the view ask for and drops the others: the filter record (a
 		/// filter record UI with a field that allows filtering) on top, the template add record (AllowAddNew) where
 		/// AddNewRecordLocation says, the summary record (visible summary definitions) at the bottom; on each side in the
-		/// order of the SpecialRecordOrder. They are built again whenever the layout's SpecialRecordsVersion changes.
+		/// order of the SpecialRecordOrder. Above them the header record, when the top-level records are group-by records
+		/// under a separate header placed on top only. They are built again whenever the layout's SpecialRecordsVersion
+		/// changes.
 		/// </summary>
 		private void VerifySpecialRecords()
 		{
@@ -2113,6 +2116,18 @@ namespace Infragistics.Windows.DataPresenter
 			if (null == fl || !fl.AllowAddNewResolved || (null != _templateAddRecord && _templateAddRecord.FieldLayout != fl))
 				_templateAddRecord = null;
 
+			// a group-by record can't carry the labels of the data records (the first record of a list carries the header,
+			// see RecordPresenter.VerifyHeaderContent), so a header record heads top-level group-by records
+			bool hasHeaderRecord = null != fl && null == _parentRecord && _current == _groups
+				&& LabelLocation.SeparateHeader == fl.LabelLocationResolved
+				&& HeaderPlacementInGroupBy.OnTopOnly == fl.HeaderPlacementInGroupByResolved;
+
+			if (!hasHeaderRecord || (null != _headerRecord && _headerRecord.FieldLayout != fl))
+				_headerRecord = null;
+
+			if (hasHeaderRecord && null == _headerRecord)
+				_headerRecord = new HeaderRecord(fl, _current);
+
 			if (hasFilterRecord && null == _filterRecord)
 				_filterRecord = new FilterRecord(fl, _current);
 
@@ -2152,6 +2167,15 @@ namespace Infragistics.Windows.DataPresenter
 
 				record.InitializeParentCollection(_current);
 				(record.IsOnTopWhenFixed ? onTop : onBottom).Add(record);
+			}
+
+			// the header above the others, placed and sized like the first data record, whose cells its labels head
+			if (null != _headerRecord)
+			{
+				_headerRecord.FixedRecordLocationOverride = FixedRecordLocationInternal.Top;
+				_headerRecord.AttachedToRecord = _sorted.Count > 0 ? _sorted[0] : null;
+				_headerRecord.InitializeParentCollection(_current);
+				onTop.Insert(0, _headerRecord);
 			}
 
 			bool changed = !onTop.SequenceEqual(_specialRecordsOnTop) || !onBottom.SequenceEqual(_specialRecordsOnBottom);

@@ -1319,10 +1319,14 @@ namespace Infragistics.Windows.DataPresenter
 				recordArea.AppendChild(indicator);
 				recordArea.AppendChild(content);
 
+				// a header record shows its header only
+				FrameworkElementFactory site = CreateVisualStateSite(recordArea);
+				site.SetBinding(UIElement.VisibilityProperty, CreateTemplatedParentBinding(ShouldDisplayRecordContentProperty, boolToVisibility));
+
 				FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
 				root.AppendChild(header);
 				root.AppendChild(nested);
-				root.AppendChild(CreateVisualStateSite(recordArea));
+				root.AppendChild(site);
 
 				ControlTemplate template = new ControlTemplate(typeof(RecordPresenter));
 				template.VisualTree = root;
