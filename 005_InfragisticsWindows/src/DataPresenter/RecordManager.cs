@@ -56,6 +56,7 @@ namespace Infragistics.Windows.DataPresenter
 		// The special records shown with the records of Current (see VerifySpecialRecords), and the field layout whose
 		// SpecialRecordsVersion is tracked to build them again.
 		private FilterRecord _filterRecord;
+		private HeaderRecord _headerRecord;
 		private DataRecord _templateAddRecord;
 		private SummaryRecord _summaryRecord;
 		private List<Record> _specialRecordsOnTop = new List<Record>();
@@ -66,6 +67,9 @@ namespace Infragistics.Windows.DataPresenter
 
 		// Set while the sort and group-by fields are pushed into a collection view data source (see GroupsSynchronizer).
 		internal SortedFieldsToCollectionViewSynchronizer _sortedFieldsToCollectionViewSynchronizer;
+
+		// Set while the template add record creates its data item through the data source (see GetRecordForNewItem).
+		internal bool _isCreatingAddRecordDataItem;
 
 		#endregion //Member Variables
 
@@ -474,13 +478,33 @@ namespace Infragistics.Windows.DataPresenter
 		#region CreateTemplateAddRecord
 
 		/// <summary>
-		/// Puts a new template add record in the place of the current one (e.g. once that one became an ordinary record)
-		/// and returns it; null while the field layout allows no adding.
+		/// Puts a new template add record in the place of the current one once that one became an ordinary record (its new
+		/// item committed): that record takes its place among the records, filtered, sorted and grouped with them. Returns
+		/// the new template add record; null while the field layout allows no adding.
 		/// </summary>
 		internal DataRecord CreateTemplateAddRecord()
 		{
+			DataRecord committed = _templateAddRecord;
+
 			_templateAddRecord = null;
-			this.VerifySpecialRecords();
+			this.BeginBatch();
+
+			try
+			{
+				if (null != committed)
+				{
+					committed.FixedRecordLocationOverride = FixedRecordLocationInternal.Default;
+					committed.InvalidateExpansionIndicatorVisibility();
+					this.ApplyFilters(new DataRecord[] { committed });
+				}
+
+				// builds the special records again, with a new template add record
+				this.ApplySortAndGroups();
+			}
+			finally
+			{
+				this.EndBatch();
+			}
 
 			return _templateAddRecord;
 		}
@@ -1120,7 +1144,9 @@ namespace Infragistics.Windows.DataPresenter
 			this.VerifyCollectionViewSynchronizer();
 
 			FieldLayout fieldLayout = _fieldLayout;
-			List<DataRecord> records = this.SortRecords(this.GetRecords());
+
+			// an add record whose new item is not committed yet stays in the add record's place
+			List<DataRecord> records = this.SortRecords(this.GetRecords().FindAll(r => !r.IsAddRecord));
 
 			_sorted.SetRecords(records);
 			_sortVersion = null != fieldLayout ? fieldLayout.SortVersion : -1;
@@ -1584,6 +1610,10 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		private void OnRecordRemoved(DataRecord record)
 		{
+			// the add record whose new item was canceled stands ready again as the template (CancelUpdate clears its item)
+			if (record == _templateAddRecord)
+				return;
+
 			record.OnDataItemRemoved();
 
 			Record active = _dataPresenter.ActiveRecord;
@@ -1799,13 +1829,21 @@ namespace Infragistics.Windows.DataPresenter
 		#region GetRecordForNewItem
 
 		/// <summary>
-		/// Returns the record for an item that entered the data source: the one a collection view group created for it
-		/// already, or a new one (added to <paramref name="created"/>).
+		/// Returns the record for an item that entered the data source: the template add record while it creates its item,
+		/// the one a collection view group created for it already, or a new one (added to <paramref name="created"/>).
 		/// </summary>
 		private DataRecord GetRecordForNewItem(object dataItem, List<DataRecord> created)
 		{
 			object key = DataBindingUtilities.GetObjectForComparison(dataItem);
-			DataRecord record;
+			DataRecord record = _templateAddRecord;
+
+			// the item the source announces (or a list without notifications shows when read again) while the template add
+			// record creates it is that record's, so it gets no record of its own
+			if (_isCreatingAddRecordDataItem && null != record && null == record.DataItem)
+			{
+				record.InitializeDataItem(dataItem);
+				return record;
+			}
 
 			if (null != key && null != _recordsCreatedForGroups && _recordsCreatedForGroups.TryGetValue(key, out record))
 			{
@@ -2035,7 +2073,9 @@ namespace Infragistics.Windows.DataPresenter
 		/// Creates the special records the field layout and the view ask for and drops the others: the filter record (a
 		/// filter record UI with a field that allows filtering) on top, the template add record (AllowAddNew) where
 		/// AddNewRecordLocation says, the summary record (visible summary definitions) at the bottom; on each side in the
-		/// order of the SpecialRecordOrder. They are built again whenever the layout's SpecialRecordsVersion changes.
+		/// order of the SpecialRecordOrder. Above them the header record, when the top-level records are group-by records
+		/// under a separate header placed on top only. They are built again whenever the layout's SpecialRecordsVersion
+		/// changes.
 		/// </summary>
 		private void VerifySpecialRecords()
 		{
@@ -2076,6 +2116,18 @@ namespace Infragistics.Windows.DataPresenter
 			if (null == fl || !fl.AllowAddNewResolved || (null != _templateAddRecord && _templateAddRecord.FieldLayout != fl))
 				_templateAddRecord = null;
 
+			// a group-by record can't carry the labels of the data records (the first record of a list carries the header,
+			// see RecordPresenter.VerifyHeaderContent), so a header record heads top-level group-by records
+			bool hasHeaderRecord = null != fl && null == _parentRecord && _current == _groups
+				&& LabelLocation.SeparateHeader == fl.LabelLocationResolved
+				&& HeaderPlacementInGroupBy.OnTopOnly == fl.HeaderPlacementInGroupByResolved;
+
+			if (!hasHeaderRecord || (null != _headerRecord && _headerRecord.FieldLayout != fl))
+				_headerRecord = null;
+
+			if (hasHeaderRecord && null == _headerRecord)
+				_headerRecord = new HeaderRecord(fl, _current);
+
 			if (hasFilterRecord && null == _filterRecord)
 				_filterRecord = new FilterRecord(fl, _current);
 
@@ -2115,6 +2167,15 @@ namespace Infragistics.Windows.DataPresenter
 
 				record.InitializeParentCollection(_current);
 				(record.IsOnTopWhenFixed ? onTop : onBottom).Add(record);
+			}
+
+			// the header above the others, placed and sized like the first data record, whose cells its labels head
+			if (null != _headerRecord)
+			{
+				_headerRecord.FixedRecordLocationOverride = FixedRecordLocationInternal.Top;
+				_headerRecord.AttachedToRecord = _sorted.Count > 0 ? _sorted[0] : null;
+				_headerRecord.InitializeParentCollection(_current);
+				onTop.Insert(0, _headerRecord);
 			}
 
 			bool changed = !onTop.SequenceEqual(_specialRecordsOnTop) || !onBottom.SequenceEqual(_specialRecordsOnBottom);
