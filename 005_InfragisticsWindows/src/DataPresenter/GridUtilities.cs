@@ -193,13 +193,15 @@ namespace Infragistics.Windows.DataPresenter
 		#region CreateTemplatedParentBinding
 
 		/// <summary>
-		/// Returns a binding to the property path of the templated parent (for the templates the controls build in code).
+		/// Returns a binding to the property path of the templated parent (for the templates the controls build in code),
+		/// through the converter when one is given.
 		/// </summary>
-		internal static Binding CreateTemplatedParentBinding( string path, BindingMode mode )
+		internal static Binding CreateTemplatedParentBinding( string path, BindingMode mode, IValueConverter converter = null )
 		{
 			Binding binding = new Binding( path );
 			binding.RelativeSource = RelativeSource.TemplatedParent;
 			binding.Mode = mode;
+			binding.Converter = converter;
 
 			return binding;
 		}

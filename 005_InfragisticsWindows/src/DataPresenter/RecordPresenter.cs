@@ -1250,7 +1250,7 @@ namespace Infragistics.Windows.DataPresenter
 		private static FrameworkElementFactory CreateRecordSelectorSite()
 		{
 			FrameworkElementFactory selector = new FrameworkElementFactory(typeof(RecordSelector));
-			selector.SetBinding(FrameworkElement.DataContextProperty, CreateTemplatedParentBinding(RecordProperty, null));
+			selector.SetBinding(FrameworkElement.DataContextProperty, GridUtilities.CreateTemplatedParentBinding(RecordProperty.Name, BindingMode.OneWay));
 
 			return selector;
 		}
@@ -1268,10 +1268,10 @@ namespace Infragistics.Windows.DataPresenter
 			FrameworkElementFactory frame = new FrameworkElementFactory(typeof(Border));
 			frame.SetValue(Border.BorderThicknessProperty, new Thickness(1));
 			frame.SetValue(UIElement.IsHitTestVisibleProperty, false);
-			frame.SetBinding(Border.BorderBrushProperty, CreateTemplatedParentBinding(BorderBrushProperty, null));
+			frame.SetBinding(Border.BorderBrushProperty, GridUtilities.CreateTemplatedParentBinding(BorderBrushProperty.Name, BindingMode.OneWay));
 
 			FrameworkElementFactory site = new FrameworkElementFactory(typeof(Grid));
-			site.SetBinding(Panel.BackgroundProperty, CreateTemplatedParentBinding(BackgroundProperty, null));
+			site.SetBinding(Panel.BackgroundProperty, GridUtilities.CreateTemplatedParentBinding(BackgroundProperty.Name, BindingMode.OneWay));
 			site.AppendChild(recordArea);
 			site.AppendChild(frame);
 
@@ -1294,25 +1294,23 @@ namespace Infragistics.Windows.DataPresenter
 
 				FrameworkElementFactory header = new FrameworkElementFactory(typeof(ContentPresenter), "PART_HeaderContentSite");
 				header.SetValue(DockPanel.DockProperty, Dock.Top);
-				header.SetBinding(ContentPresenter.ContentProperty, CreateTemplatedParentBinding(HeaderContentProperty, null));
-				header.SetBinding(UIElement.VisibilityProperty, CreateTemplatedParentBinding(HasHeaderContentProperty, boolToVisibility));
+				header.SetBinding(ContentPresenter.ContentProperty, GridUtilities.CreateTemplatedParentBinding(HeaderContentProperty.Name, BindingMode.OneWay));
+				header.SetBinding(UIElement.VisibilityProperty, GridUtilities.CreateTemplatedParentBinding(HasHeaderContentProperty.Name, BindingMode.OneWay, boolToVisibility));
 
 				FrameworkElementFactory nested = new FrameworkElementFactory(typeof(ContentPresenter), "PART_NestedContentSite");
 				nested.SetValue(DockPanel.DockProperty, Dock.Bottom);
-				nested.SetBinding(ContentPresenter.ContentProperty, CreateTemplatedParentBinding(NestedContentProperty, null));
-				nested.SetBinding(UIElement.VisibilityProperty, CreateTemplatedParentBinding(IsExpandedProperty, boolToVisibility));
+				nested.SetBinding(ContentPresenter.ContentProperty, GridUtilities.CreateTemplatedParentBinding(NestedContentProperty.Name, BindingMode.OneWay));
+				nested.SetBinding(UIElement.VisibilityProperty, GridUtilities.CreateTemplatedParentBinding(IsExpandedProperty.Name, BindingMode.OneWay, boolToVisibility));
 
 				FrameworkElementFactory indicator = new FrameworkElementFactory(typeof(ExpansionIndicator));
 				indicator.SetValue(DockPanel.DockProperty, Dock.Left);
 				indicator.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
-				indicator.SetBinding(UIElement.VisibilityProperty, CreateTemplatedParentBinding(ExpansionIndicatorVisibilityProperty, null));
-				Binding isChecked = CreateTemplatedParentBinding(IsExpandedProperty, null);
-				isChecked.Mode = BindingMode.TwoWay;
-				indicator.SetBinding(System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty, isChecked);
+				indicator.SetBinding(UIElement.VisibilityProperty, GridUtilities.CreateTemplatedParentBinding(ExpansionIndicatorVisibilityProperty.Name, BindingMode.OneWay));
+				indicator.SetBinding(System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty, GridUtilities.CreateTemplatedParentBinding(IsExpandedProperty.Name, BindingMode.TwoWay));
 
 				FrameworkElementFactory content = new FrameworkElementFactory(typeof(ContentPresenter), "PART_RecordContentSite");
-				content.SetBinding(ContentPresenter.ContentProperty, CreateTemplatedParentBinding(RecordProperty, null));
-				content.SetBinding(ContentPresenter.ContentTemplateProperty, CreateTemplatedParentBinding(RecordContentAreaTemplateProperty, null));
+				content.SetBinding(ContentPresenter.ContentProperty, GridUtilities.CreateTemplatedParentBinding(RecordProperty.Name, BindingMode.OneWay));
+				content.SetBinding(ContentPresenter.ContentTemplateProperty, GridUtilities.CreateTemplatedParentBinding(RecordContentAreaTemplateProperty.Name, BindingMode.OneWay));
 
 				FrameworkElementFactory recordArea = new FrameworkElementFactory(typeof(DockPanel));
 				recordArea.AppendChild(CreateRecordSelectorSite());
@@ -1321,7 +1319,7 @@ namespace Infragistics.Windows.DataPresenter
 
 				// a header record shows its header only
 				FrameworkElementFactory site = CreateVisualStateSite(recordArea);
-				site.SetBinding(UIElement.VisibilityProperty, CreateTemplatedParentBinding(ShouldDisplayRecordContentProperty, boolToVisibility));
+				site.SetBinding(UIElement.VisibilityProperty, GridUtilities.CreateTemplatedParentBinding(ShouldDisplayRecordContentProperty.Name, BindingMode.OneWay, boolToVisibility));
 
 				FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
 				root.AppendChild(header);
@@ -1336,16 +1334,6 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 			return s_DefaultTemplate;
-		}
-
-		private static Binding CreateTemplatedParentBinding(DependencyProperty property, IValueConverter converter)
-		{
-			Binding binding = new Binding();
-			binding.Path = new PropertyPath(property);
-			binding.RelativeSource = RelativeSource.TemplatedParent;
-			binding.Converter = converter;
-
-			return binding;
 		}
 
 		#endregion //GetDefaultTemplate
