@@ -706,14 +706,13 @@ namespace Infragistics.Windows.DataPresenter
 			LabelPresenter lp = icon.TemplatedParent as LabelPresenter;
 			Field field = null != lp ? lp.Field : null;
 			DataPresenterBase dp = null != field ? field.DataPresenter : null;
+			RecordManager rm = GridUtilities.GetFieldRecordManager(lp, field, false);
 
 			e.Handled = true;
 
-			if (null == dp || FilterLabelIconDropDownType.SingleSelect != field.FilterLabelIconDropDownTypeResolved)
+			if (null == dp || null == rm || FilterLabelIconDropDownType.SingleSelect != field.FilterLabelIconDropDownTypeResolved)
 				return;
 
-			RecordPresenter rp = Utilities.GetAncestorFromType(lp, typeof(RecordPresenter), true) as RecordPresenter;
-			RecordManager rm = null != rp && null != rp.Record && null != rp.Record.RecordManager ? rp.Record.RecordManager : dp.RecordManager;
 			RecordFilter filter = rm.RecordFiltersResolved.GetRecordFilters(field.Owner).GetItem(field, true);
 			ComparisonCondition selected = filter.Conditions.Count == 1 ? filter.Conditions[0] as ComparisonCondition : null;
 
