@@ -508,12 +508,12 @@ namespace Infragistics.Windows.DataPresenter
 			if (record != _listenedRecord)
 			{
 				if (null != _listenedRecord)
-					PropertyChangedEventManager.RemoveListener(_listenedRecord, this, string.Empty);
+					PropertyChangedEventManager.RemoveListener(_listenedRecord, this, "IsSelected");
 
 				_listenedRecord = record;
 
 				if (null != record)
-					PropertyChangedEventManager.AddListener(record, this, string.Empty);
+					PropertyChangedEventManager.AddListener(record, this, "IsSelected");
 			}
 
 			if (cell != _cell)
