@@ -8,7 +8,7 @@ using System.Linq;
 namespace Infragistics
 {
 	/// <summary>
-	/// General purpose helpers: comparisons, validation, weak references and a stable merge sort.
+	/// General purpose helpers: comparisons, validation, weak references and a stable sort.
 	/// </summary>
 	public static class CoreUtilities
 	{
@@ -96,7 +96,7 @@ namespace Infragistics
 		#region SortMerge / SortMergeGeneric
 
 		/// <summary>
-		/// Sorts the array in place with a stable merge sort: items the comparer rates equal keep their order.
+		/// Sorts the array in place with a stable sort: items the comparer rates equal keep their order.
 		/// </summary>
 		public static void SortMerge<T>( T[] items, IComparer comparer )
 		{
@@ -105,39 +105,15 @@ namespace Infragistics
 		}
 
 		/// <summary>
-		/// Sorts the array in place with a stable merge sort: items the comparer rates equal keep their order.
+		/// Sorts the array in place with a stable sort: items the comparer rates equal keep their order.
 		/// </summary>
 		public static void SortMergeGeneric<T>( T[] items, IComparer<T> comparer )
 		{
 			ValidateNotNull( items, "items" );
 			ValidateNotNull( comparer, "comparer" );
 
-			if ( items.Length < 2 )
-				return;
-
-			T[] buffer = new T[items.Length];
-
-			for ( int width = 1; width < items.Length; width *= 2 )
-			{
-				for ( int start = 0; start < items.Length; start += 2 * width )
-				{
-					int mid = Math.Min( start + width, items.Length );
-					int end = Math.Min( start + 2 * width, items.Length );
-					int left = start, right = mid, k = start;
-
-					// Taking from the left run on ties keeps the sort stable.
-					while ( left < mid && right < end )
-						buffer[k++] = comparer.Compare( items[right], items[left] ) < 0 ? items[right++] : items[left++];
-
-					while ( left < mid )
-						buffer[k++] = items[left++];
-
-					while ( right < end )
-						buffer[k++] = items[right++];
-				}
-
-				Array.Copy( buffer, items, items.Length );
-			}
+			// OrderBy is a stable sort
+			Array.Copy( items.OrderBy( item => item, comparer ).ToArray(), items, items.Length );
 		}
 
 		#endregion //SortMerge / SortMergeGeneric
