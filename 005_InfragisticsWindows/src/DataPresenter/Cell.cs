@@ -370,7 +370,7 @@ namespace Infragistics.Windows.DataPresenter
 				otherSpan = otherPosition.ColumnSpan;
 			}
 
-			return start < otherStart + Math.Max(1, otherSpan) && otherStart < start + Math.Max(1, span);
+			return LayoutInfo.Intersects(start, Math.Max(1, span), otherStart, Math.Max(1, otherSpan));
 		}
 
 		#endregion //IsOnSameTier
