@@ -354,13 +354,23 @@ namespace Infragistics.Windows.DataPresenter
 			}
 			else if (selected.HasRecords && selected.Records.Count > 0)
 			{
+				// the visible fields are sorted once per field layout, not for each record
+				FieldLayout fieldLayout = null;
+				List<Field> fields = null;
+
 				foreach (Record record in selected.Records)
 				{
 					DataRecord dataRecord = record as DataRecord;
 
 					if (null != dataRecord && !dataRecord.IsSpecialRecord)
 					{
-						foreach (Field field in GetVisibleFields(dataRecord.FieldLayout))
+						if (dataRecord.FieldLayout != fieldLayout)
+						{
+							fieldLayout = dataRecord.FieldLayout;
+							fields = GetVisibleFields(fieldLayout);
+						}
+
+						foreach (Field field in fields)
 							yield return dataRecord.Cells[field];
 					}
 				}
