@@ -331,9 +331,7 @@ namespace Infragistics.Controls.Description
 			}
 			if (IsArray(metadata))
 			{
-				ArrayList items = new ArrayList(list);
-				items.Insert(Math.Min(index, items.Count), item);
-				this.SetArray(target, propertyName, list, items);
+				this.SetArray(target, propertyName, list, items => items.Insert(Math.Min(index, items.Count), item));
 			}
 			else if (index >= list.Count)
 			{
@@ -348,30 +346,32 @@ namespace Infragistics.Controls.Description
 		public void RemoveItemFromCollection(string propertyName, TypeDescriptionMetadata metadata, object target, int index)
 		{
 			IList list = this.GetPropertyValue(target, propertyName) as IList;
-			if (list != null && index < list.Count && IsArray(metadata))
+			if (list != null && index < list.Count)
 			{
-				ArrayList items = new ArrayList(list);
-				items.RemoveAt(index);
-				this.SetArray(target, propertyName, list, items);
-			}
-			else if (list != null && index < list.Count)
-			{
-				list.RemoveAt(index);
+				if (IsArray(metadata))
+				{
+					this.SetArray(target, propertyName, list, items => items.RemoveAt(index));
+				}
+				else
+				{
+					list.RemoveAt(index);
+				}
 			}
 		}
 
 		public void ReplaceItemInCollection(string propertyName, TypeDescriptionMetadata metadata, object target, int index, object item)
 		{
 			IList list = this.GetPropertyValue(target, propertyName) as IList;
-			if (list != null && index < list.Count && IsArray(metadata))
+			if (list != null && index < list.Count)
 			{
-				ArrayList items = new ArrayList(list);
-				items[index] = item;
-				this.SetArray(target, propertyName, list, items);
-			}
-			else if (list != null && index < list.Count)
-			{
-				list[index] = item;
+				if (IsArray(metadata))
+				{
+					this.SetArray(target, propertyName, list, items => items[index] = item);
+				}
+				else
+				{
+					list[index] = item;
+				}
 			}
 		}
 
@@ -380,9 +380,11 @@ namespace Infragistics.Controls.Description
 			return metadata != null && metadata.KnownType == TypeDescriptionWellKnownType.Array;
 		}
 
-		// an array has a fixed size: the property gets a new array of the same element type holding the items
-		private void SetArray(object target, string propertyName, IList oldArray, ArrayList items)
+		// an array has a fixed size: the property gets a new array of the same element type holding the items as changed
+		private void SetArray(object target, string propertyName, IList oldArray, Action<ArrayList> change)
 		{
+			ArrayList items = new ArrayList(oldArray);
+			change(items);
 			Type elementType = oldArray.GetType().GetElementType() ?? typeof(object);
 			Array array = Array.CreateInstance(elementType, items.Count);
 			for (int i = 0; i < items.Count; i++)
