@@ -206,11 +206,13 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 			Point point = e.GetPosition(_dataPresenter);
+			bool isOverPresenter = new Rect(_dataPresenter.RenderSize).Contains(point);
+			DependencyObject over = isOverPresenter ? _dataPresenter.InputHitTest(point) as DependencyObject : null;
 
-			if (this.DropGroupBy(point))
+			if (this.DropGroupBy(over))
 				return;
 
-			if (!new Rect(_dataPresenter.RenderSize).Contains(point))
+			if (!isOverPresenter)
 				return;
 
 			// a field dragged from a field chooser is shown
@@ -218,7 +220,6 @@ namespace Infragistics.Windows.DataPresenter
 				this.ChangeField(FieldPositionChangeReason.Displayed, delegate { _dragField.Visibility = Visibility.Visible; });
 
 			// dropped on the label of another field of the layout: take its place
-			DependencyObject over = _dataPresenter.InputHitTest(point) as DependencyObject;
 			LabelPresenter target = null != over ? Utilities.GetAncestorFromType(over, typeof(LabelPresenter), true, _dataPresenter) as LabelPresenter : null;
 			FieldItem targetField = null != target ? target.Field : null;
 
@@ -240,13 +241,13 @@ namespace Infragistics.Windows.DataPresenter
 		#region DropGroupBy
 
 		// A field's label dropped on the group-by area groups the records by the field; a label of the group-by area
-		// dropped anywhere else ungroups them. Returns true if the drop was one of these.
-		private bool DropGroupBy(Point point)
+		// dropped anywhere else ungroups them. Returns true if the drop was one of these. over is the element of the
+		// presenter under the mouse, null outside the presenter.
+		private bool DropGroupBy(DependencyObject over)
 		{
 			Field field = _dragField as Field;
 			LabelPresenter lp = _dragElement as LabelPresenter;
 			bool fromGroupByArea = null != lp && lp.IsInGroupByArea;
-			DependencyObject over = new Rect(_dataPresenter.RenderSize).Contains(point) ? _dataPresenter.InputHitTest(point) as DependencyObject : null;
 			bool onGroupByArea = null != over && null != Utilities.GetAncestorFromType(over, typeof(GroupByAreaBase), true, _dataPresenter);
 
 			if (null == field || _isInFieldChooser || (!fromGroupByArea && !onGroupByArea))
