@@ -198,8 +198,8 @@ namespace Infragistics.Windows.DataPresenter
 					if (!fc.IsVisible || !new Rect(fc.RenderSize).Contains(e.GetPosition(fc)))
 						continue;
 
-					if (_dragField.Visibility == Visibility.Visible && AllowFieldHiding.Never != _dragField.AllowHidingResolved)
-						this.ChangeField(FieldPositionChangeReason.Hidden, delegate { _dragField.Visibility = Visibility.Collapsed; });
+					if (_dragField.Visibility == Visibility.Visible)
+						fc.ToggleVisibility(_dragField);
 
 					return;
 				}
