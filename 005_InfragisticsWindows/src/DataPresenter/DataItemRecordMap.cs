@@ -58,7 +58,7 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		internal void TryMap(DataRecord record)
 		{
-			object item = DataBindingUtilities.GetObjectForComparison(record.DataItem);
+			object item = record.DataItemForComparison;
 			DataRecord mapped;
 
 			if (null != item && _map.TryGetValue(item, out mapped) && null == mapped)

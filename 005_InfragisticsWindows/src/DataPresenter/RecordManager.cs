@@ -634,19 +634,7 @@ namespace Infragistics.Windows.DataPresenter
 				return null;
 
 			if (null == _dataItemMap)
-			{
-				Dictionary<object, DataRecord> map = new Dictionary<object, DataRecord>(this.DataItemComparer);
-
-				foreach (DataRecord record in _unsorted)
-				{
-					object recordKey = DataBindingUtilities.GetObjectForComparison(record.DataItem);
-
-					if (null != recordKey && !map.ContainsKey(recordKey))
-						map[recordKey] = record;
-				}
-
-				_dataItemMap = map;
-			}
+				_dataItemMap = this.CreateDataItemMap();
 
 			DataRecord match;
 			_dataItemMap.TryGetValue(key, out match);
@@ -1342,6 +1330,29 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //CreateDataRecord
 
+		#region CreateDataItemMap
+
+		/// <summary>
+		/// Returns the records of <see cref="Unsorted"/> keyed by their data items (in their comparison form); of records with
+		/// equal items the first one.
+		/// </summary>
+		private Dictionary<object, DataRecord> CreateDataItemMap()
+		{
+			Dictionary<object, DataRecord> map = new Dictionary<object, DataRecord>(this.DataItemComparer);
+
+			foreach (DataRecord record in _unsorted)
+			{
+				object key = record.DataItemForComparison;
+
+				if (null != key && !map.ContainsKey(key))
+					map[key] = record;
+			}
+
+			return map;
+		}
+
+		#endregion //CreateDataItemMap
+
 		#region CreateGroupByRecord
 
 		private static GroupByRecord CreateGroupByRecord(Field field, RecordCollectionBase parentCollection, object value)
@@ -1811,7 +1822,7 @@ namespace Infragistics.Windows.DataPresenter
 					{
 						DataRecord record = _unsorted[index];
 
-						if (this.DataItemComparer.Equals(DataBindingUtilities.GetObjectForComparison(record.DataItem), DataBindingUtilities.GetObjectForComparison(list[index])))
+						if (this.DataItemComparer.Equals(record.DataItemForComparison, DataBindingUtilities.GetObjectForComparison(list[index])))
 							this.OnDataItemChanged(record);
 						else
 							this.OnRecordsChanged(index, 1, new object[] { list[index] });
@@ -1917,24 +1928,13 @@ namespace Infragistics.Windows.DataPresenter
 			List<DataRecord> oldRecords = this.GetRecords();
 			List<DataRecord> records = new List<DataRecord>();
 			List<DataRecord> created = new List<DataRecord>();
-			Dictionary<object, DataRecord> reusable = new Dictionary<object, DataRecord>(this.DataItemComparer);
+			Dictionary<object, DataRecord> reusable = reuseRecords ? this.CreateDataItemMap() : new Dictionary<object, DataRecord>(this.DataItemComparer);
 
 			_isInReset = true;
 			this.BeginBatch();
 
 			try
 			{
-				if (reuseRecords)
-				{
-					foreach (DataRecord record in oldRecords)
-					{
-						object key = DataBindingUtilities.GetObjectForComparison(record.DataItem);
-
-						if (null != key && !reusable.ContainsKey(key))
-							reusable[key] = record;
-					}
-				}
-
 				foreach (object dataItem in _dataSource ?? new object[0])
 				{
 					object key = DataBindingUtilities.GetObjectForComparison(dataItem);
