@@ -1263,12 +1263,7 @@ namespace Infragistics.Windows.DataPresenter
 			for (int i = 0; i < order.Length; i++)
 				order[i] = i;
 
-			Array.Sort(order, delegate(int x, int y)
-			{
-				int result = criterion.CompareGroups(groupList[x], groupList[y]);
-
-				return 0 != result ? result : x.CompareTo(y);
-			});
+			CoreUtilities.SortMergeGeneric(order, CoreUtilities.CreateComparer<int>((x, y) => criterion.CompareGroups(groupList[x], groupList[y])));
 
 			List<GroupByRecord> orderedGroups = new List<GroupByRecord>();
 			List<List<DataRecord>> orderedMembers = new List<List<DataRecord>>();
@@ -2020,12 +2015,7 @@ namespace Infragistics.Windows.DataPresenter
 				order[i] = i;
 			}
 
-			Array.Sort(order, delegate(int x, int y)
-			{
-				int result = CompareKeys(keys[x], keys[y], criteria);
-
-				return 0 != result ? result : x.CompareTo(y);
-			});
+			CoreUtilities.SortMergeGeneric(order, CoreUtilities.CreateComparer<int>((x, y) => CompareKeys(keys[x], keys[y], criteria)));
 
 			List<DataRecord> sorted = new List<DataRecord>(count);
 
