@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using Infragistics;
@@ -20,9 +19,7 @@ namespace Infragistics.Windows.DataPresenter
 		#region Private Variables
 
 		private FieldLayout _fieldLayout;
-		private ObservableCollection<RecordFilter> _filters;
-		private List<RecordFilter> _hookedFilters = new List<RecordFilter>( );
-		private int _version;
+		private RecordFilterCollection _filters;
 
 		#endregion // Private Variables
 
@@ -33,8 +30,9 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		public CrossFieldRecordFilterGroup()
 		{
-			this._filters = new ObservableCollection<RecordFilter>( );
-			this._filters.CollectionChanged += new NotifyCollectionChangedEventHandler( this.OnFiltersChanged );
+			// the collection resolves the filters' fields and bumps its version whenever a filter is added, removed or changed
+			this._filters = new RecordFilterCollection( null );
+			( (INotifyPropertyChanged)this._filters ).PropertyChanged += new PropertyChangedEventHandler( this.OnFiltersPropertyChanged );
 		}
 
 		#endregion // Constructor
@@ -67,7 +65,7 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		public int Version
 		{
-			get { return this._version; }
+			get { return this._filters.Version; }
 		}
 		#endregion //Version
 
@@ -83,7 +81,7 @@ namespace Infragistics.Windows.DataPresenter
 		public CrossFieldRecordFilterGroup Clone( bool cloneFilters )
 		{
 			CrossFieldRecordFilterGroup clone = new CrossFieldRecordFilterGroup( );
-			clone._fieldLayout = this._fieldLayout;
+			clone.InitializeFieldLayout( this._fieldLayout );
 
 			foreach ( RecordFilter filter in this._filters )
 				clone._filters.Add( cloneFilters ? filter.Clone( ) : filter );
@@ -99,9 +97,7 @@ namespace Infragistics.Windows.DataPresenter
 		internal void InitializeFieldLayout( FieldLayout fieldLayout )
 		{
 			this._fieldLayout = fieldLayout;
-
-			foreach ( RecordFilter filter in this._filters )
-				filter.ResolveField( fieldLayout );
+			this._filters.InitializeFieldLayout( fieldLayout );
 		}
 		#endregion //InitializeFieldLayout
 
@@ -130,40 +126,13 @@ namespace Infragistics.Windows.DataPresenter
 		}
 		#endregion //ToString
 
-		#region BumpVersion
-		private void BumpVersion()
-		{
-			this._version++;
-			this.RaisePropertyChangedEvent( "Version" );
-		}
-		#endregion //BumpVersion
-
-		#region OnFilterPropertyChanged
-		private void OnFilterPropertyChanged( object sender, PropertyChangedEventArgs e )
+		#region OnFiltersPropertyChanged
+		private void OnFiltersPropertyChanged( object sender, PropertyChangedEventArgs e )
 		{
 			if ( e.PropertyName == "Version" )
-				this.BumpVersion( );
+				this.RaisePropertyChangedEvent( "Version" );
 		}
-		#endregion //OnFilterPropertyChanged
-
-		#region OnFiltersChanged
-		private void OnFiltersChanged( object sender, NotifyCollectionChangedEventArgs e )
-		{
-			// a Reset gives no old items, so the handlers are moved from the previous filters to the current ones
-			foreach ( RecordFilter filter in this._hookedFilters )
-				filter.PropertyChanged -= new PropertyChangedEventHandler( this.OnFilterPropertyChanged );
-
-			this._hookedFilters = new List<RecordFilter>( this._filters );
-
-			foreach ( RecordFilter filter in this._hookedFilters )
-			{
-				filter.ResolveField( this._fieldLayout );
-				filter.PropertyChanged += new PropertyChangedEventHandler( this.OnFilterPropertyChanged );
-			}
-
-			this.BumpVersion( );
-		}
-		#endregion //OnFiltersChanged
+		#endregion //OnFiltersPropertyChanged
 
 		#endregion //Methods
 	}

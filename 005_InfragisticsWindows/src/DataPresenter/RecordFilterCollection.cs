@@ -161,6 +161,20 @@ namespace Infragistics.Windows.DataPresenter
 		}
 		#endregion //HasActiveFilters
 
+		#region InitializeFieldLayout
+		/// <summary>
+		/// Points the collection (the filters of a <see cref="CrossFieldRecordFilterGroup"/>, which gets its field layout
+		/// after it is created) and each filter at a field of the field layout.
+		/// </summary>
+		internal void InitializeFieldLayout( FieldLayout fieldLayout )
+		{
+			this._fieldLayout = fieldLayout;
+
+			foreach ( RecordFilter filter in this )
+				filter.ResolveField( fieldLayout );
+		}
+		#endregion //InitializeFieldLayout
+
 		#region MeetsCriteria
 		/// <summary>
 		/// Returns whether the record passes the filters that have conditions: all of them with the And operator,
