@@ -242,15 +242,7 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 			if (isLabel)
-			{
-				ContentControl label = field.CreateLabelPresenter();
-				LabelPresenter lp = label as LabelPresenter;
-
-				if (null != lp)
-					lp.Field = field as Field;
-
-				return label;
-			}
+				return (Control)CellPresenterLayoutElement.CreateLabelPresenter(null, field);
 
 			Field dataField = field as Field;
 

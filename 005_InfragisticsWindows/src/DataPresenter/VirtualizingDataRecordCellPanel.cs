@@ -501,14 +501,7 @@ namespace Infragistics.Windows.DataPresenter
 			Field dataField = field as Field;
 
 			if (isLabel)
-			{
-				if (null != dataField)
-					return new LabelPresenter { Field = dataField };
-
-				FieldGroup group = field as FieldGroup;
-
-				return null != group ? new FieldGroupLabelPresenter { FieldGroup = group } : null;
-			}
+				return (Control)CellPresenterLayoutElement.CreateLabelPresenter(null, field);
 
 			if (null == dataField)
 				return null;
