@@ -101,9 +101,7 @@ namespace Infragistics.Windows.DataPresenter
 
 			if ( inViewFields.Count > 0 )
 			{
-				IEnumerable<Record> inView = recordsInView != null
-					? recordsInView.GetRecords( _fieldLayout )
-					: ( dp.GetRecordsInView( true ) ?? new Record[0] ).Where( r => r.FieldLayout == _fieldLayout );
+				IEnumerable<Record> inView = ( recordsInView ?? new RecordsInViewHelper( dp ) ).GetRecords( _fieldLayout );
 
 				foreach ( Record record in inView )
 					this.MeasureCells( record, inViewFields, remeasure );
