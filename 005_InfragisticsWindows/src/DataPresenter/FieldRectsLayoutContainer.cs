@@ -19,13 +19,7 @@ namespace Infragistics.Windows.DataPresenter
 
 		Rect ILayoutContainer.GetBounds( object containerContext )
 		{
-			if ( containerContext is Rect )
-				return (Rect)containerContext;
-
-			if ( containerContext is Size )
-				return new Rect( (Size)containerContext );
-
-			return new Rect();
+			return CalcSizeLayoutContainer.Instance.GetBounds( containerContext );
 		}
 
 		void ILayoutContainer.PositionItem( ILayoutItem item, Rect rect, object containerContext )
