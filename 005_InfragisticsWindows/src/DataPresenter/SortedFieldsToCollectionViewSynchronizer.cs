@@ -71,7 +71,7 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		internal bool EnsureGroupDescriptionsSynchronized()
 		{
-			if (!_groupsView || this.AreGroupDescriptionsSynchronized())
+			if (!_groupsView || this.AreGroupDescriptionsSynchronized(this.GetSortDescriptions(true)))
 				return true;
 
 			if (!_isSynchronizing)
@@ -109,7 +109,7 @@ namespace Infragistics.Windows.DataPresenter
 			sorted.InsertRange(0, groupBy);
 
 			bool sortChanged = _sortsView && !this.AreSortDescriptionsSynchronized(sorted);
-			bool groupChanged = _groupsView && !this.AreGroupDescriptionsSynchronized();
+			bool groupChanged = _groupsView && !this.AreGroupDescriptionsSynchronized(groupBy);
 
 			if (!sortChanged && !groupChanged)
 				return;
@@ -147,10 +147,8 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Private Methods
 
-		private bool AreGroupDescriptionsSynchronized()
+		private bool AreGroupDescriptionsSynchronized(List<FieldSortDescription> groupBy)
 		{
-			List<FieldSortDescription> groupBy = this.GetSortDescriptions(true);
-
 			if (null == _view.GroupDescriptions || _view.GroupDescriptions.Count != groupBy.Count)
 				return false;
 
