@@ -188,6 +188,19 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //ItemsPanelType
 
+		#region SupportedDataDisplayMode
+
+		/// <summary>
+		/// Returns None: a card shows no child records (<see cref="ViewBase.IsNestedPanelsSupported"/> is false), so
+		/// records do not expand.
+		/// </summary>
+		protected internal override DataDisplayMode SupportedDataDisplayMode
+		{
+			get { return DataDisplayMode.None; }
+		}
+
+		#endregion //SupportedDataDisplayMode
+
 		#endregion //Base Class Overrides
 
 		#region Properties

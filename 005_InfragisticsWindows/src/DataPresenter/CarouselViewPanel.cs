@@ -44,6 +44,32 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //Constructor
 
+		#region Properties
+
+		#region Breadcrumbs
+
+		/// <summary>
+		/// Returns the breadcrumbs shown above the ellipse (none for a panel of top-level records).
+		/// </summary>
+		internal IEnumerable<CarouselBreadcrumb> Breadcrumbs
+		{
+			get
+			{
+				if (null != _breadcrumbs)
+				{
+					foreach (UIElement child in _breadcrumbs.Children)
+					{
+						if (child is CarouselBreadcrumb)
+							yield return (CarouselBreadcrumb)child;
+					}
+				}
+			}
+		}
+
+		#endregion //Breadcrumbs
+
+		#endregion //Properties
+
 		#region Base Class Overrides
 
 		#region ArrangeItems

@@ -204,7 +204,7 @@ namespace Infragistics.Windows.DataPresenter
 				}
 			}
 
-			// the positions of the layout's items, with the saved ones
+			// the saved positions only: as in the grid that was saved, the items without one are arranged around them
 			LayoutInfo positions = null;
 
 			foreach (XElement element in pending.Element.Descendants(FieldElement))
@@ -235,7 +235,7 @@ namespace Infragistics.Windows.DataPresenter
 					if (null != element.Attribute("column"))
 					{
 						if (null == positions)
-							positions = LayoutInfo.Create(fieldLayout);
+							positions = new LayoutInfo(fieldLayout);
 
 						positions.Add(field, ItemLayoutInfo.Create(field, new FieldPosition((int)element.Attribute("column"), (int)element.Attribute("row"),
 							(int)element.Attribute("columnSpan"), (int)element.Attribute("rowSpan"))));

@@ -921,12 +921,12 @@ namespace Infragistics.Windows.DataPresenter
 			_dataAreaGrid = new Grid();
 			row = new RowDefinition();
 
-			row.Height = new GridLength(1, GridUnitType.Star);
+			row.Height = GridLength.Auto;
 			_dataAreaGrid.RowDefinitions.Add(row);
 
 			// add another row for the paginator area
 			row = new RowDefinition();
-			row.Height = GridLength.Auto;
+			row.Height = new GridLength(1, GridUnitType.Star);
 			_dataAreaGrid.RowDefinitions.Add(row);
 
 			Grid.SetRow(_dataAreaGrid, dataAreaRow);

@@ -581,7 +581,8 @@ namespace Infragistics.Windows.DataPresenter
 		#region CreateTemplate
 
 		// An area (a content control) whose content is the named panel; with a prefix area type, the prefix area (which
-		// places itself like the record selectors) beside it.
+		// places itself like the record selectors) beside it and, between them, the room of the expansion indicator the
+		// record showing the header has between its selector and its cells, so that the labels stand over the cells.
 		private static DataTemplate CreateTemplate(System.Type areaType, System.Type panelType, string panelName, System.Type prefixAreaType = null)
 		{
 			FrameworkElementFactory area = new FrameworkElementFactory(areaType);
@@ -589,8 +590,20 @@ namespace Infragistics.Windows.DataPresenter
 
 			if (prefixAreaType != null)
 			{
+				System.Windows.Data.Binding indicatorVisibility = new System.Windows.Data.Binding(RecordPresenter.ExpansionIndicatorVisibilityProperty.Name);
+				indicatorVisibility.RelativeSource = new System.Windows.Data.RelativeSource(System.Windows.Data.RelativeSourceMode.FindAncestor, typeof(RecordPresenter), 1);
+
+				FrameworkElementFactory indicatorRoom = new FrameworkElementFactory(typeof(Border));
+				indicatorRoom.SetValue(DockPanel.DockProperty, Dock.Left);
+				indicatorRoom.SetBinding(UIElement.VisibilityProperty, indicatorVisibility);
+
+				FrameworkElementFactory indicator = new FrameworkElementFactory(typeof(Infragistics.Windows.Controls.ExpansionIndicator));
+				indicator.SetValue(UIElement.VisibilityProperty, Visibility.Hidden);
+				indicatorRoom.AppendChild(indicator);
+
 				FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
 				root.AppendChild(new FrameworkElementFactory(prefixAreaType));
+				root.AppendChild(indicatorRoom);
 				root.AppendChild(area);
 				area = root;
 			}

@@ -1791,7 +1791,10 @@ namespace Infragistics.Windows.DataPresenter
 				case ListChangedType.ItemAdded:
 					if (null != list && index >= 0 && index <= count && index < list.Count)
 					{
-						this.OnRecordsChanged(index, 0, new object[] { list[index] });
+						// a DataView announces a new row again when its edit ends: the item has its record already
+						if (count < list.Count || null == this.GetDataRecordFromDataItem(list[index]))
+							this.OnRecordsChanged(index, 0, new object[] { list[index] });
+
 						return;
 					}
 					break;

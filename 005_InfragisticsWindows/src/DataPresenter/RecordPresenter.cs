@@ -358,6 +358,24 @@ namespace Infragistics.Windows.DataPresenter
 
 		#endregion //OnCreateAutomationPeer
 
+		#region OnMouseLeftButtonDown
+
+		/// <summary>
+		/// Handles a press inside the <see cref="HeaderContent"/> that nothing there handled (e.g. on the background of the
+		/// header prefix area), so that the data presenter's selection does not take it for a press on the record.
+		/// </summary>
+		protected override void OnMouseLeftButtonDown(System.Windows.Input.MouseButtonEventArgs e)
+		{
+			base.OnMouseLeftButtonDown(e);
+
+			HeaderPresenter header = this.HeaderContent as HeaderPresenter;
+
+			if (!e.Handled && null != header && Utilities.IsDescendantOf(header, e.OriginalSource as DependencyObject, true))
+				e.Handled = true;
+		}
+
+		#endregion //OnMouseLeftButtonDown
+
 		#region ToString
 
 		/// <summary>
@@ -803,11 +821,12 @@ namespace Infragistics.Windows.DataPresenter
 			}
 			else
 			{
-				// in a tree the tree cell shows a data record's expansion indicator
+				// in a tree the tree cell shows a data record's expansion indicator; a header record (which shows its header
+				// only) takes the indicator of the record whose cells its labels head, for the room the header keeps for it
 				if (newRecord is DataRecord && null != newRecord.DataPresenter && newRecord.DataPresenter.IsTreeView)
 					this.SetValue(ExpansionIndicatorVisibilityProperty, KnownBoxes.VisibilityCollapsedBox);
 				else
-					this.SetBinding(ExpansionIndicatorVisibilityProperty, Utilities.CreateBindingObject("ExpansionIndicatorVisibility", BindingMode.OneWay, newRecord));
+					this.SetBinding(ExpansionIndicatorVisibilityProperty, Utilities.CreateBindingObject("ExpansionIndicatorVisibility", BindingMode.OneWay, newRecord.RecordForLayoutCalculations));
 			}
 
 			this.SynchronizeIsExpanded();

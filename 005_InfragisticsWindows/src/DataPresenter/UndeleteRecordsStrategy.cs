@@ -54,7 +54,19 @@ namespace Infragistics.Windows.DataPresenter
 			if (index < 0 || index > list.Count)
 				index = list.Count;
 
-			list.Insert(index, recordInfo.DataItem);
+			try
+			{
+				list.Insert(index, recordInfo.DataItem);
+			}
+			catch (ArgumentException)
+			{
+				// a list that takes no items from outside (e.g. a DataView) can't take it back
+				return null;
+			}
+			catch (NotSupportedException)
+			{
+				return null;
+			}
 
 			return recordInfo.DataItem;
 		}

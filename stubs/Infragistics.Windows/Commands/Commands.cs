@@ -63,7 +63,7 @@ namespace Infragistics.Windows.Commands
 		/// <summary>The element the request came from, or null.</summary>
 		public object OriginalSource { get; private set; }
 
-		/// <summary>Set by the host to let the originating input keep routing after the command ran.</summary>
+		/// <summary>Set by the host to let the originating input keep routing after the command ran, or when it can't run it.</summary>
 		public bool ContinueRouting { get; set; }
 	}
 
@@ -167,9 +167,11 @@ namespace Infragistics.Windows.Commands
 			if ( host == null || command == null )
 				return;
 
-			e.CanExecute = IsMinimumStatePresentForCommand( host, command )
-				&& host.CanExecute( new ExecuteCommandInfo( command, e.Parameter, e.OriginalSource ) );
-			e.Handled = true;
+			ExecuteCommandInfo info = new ExecuteCommandInfo( command, e.Parameter, e.OriginalSource );
+
+			e.CanExecute = IsMinimumStatePresentForCommand( host, command ) && host.CanExecute( info );
+			e.ContinueRouting = info.ContinueRouting;
+			e.Handled = !info.ContinueRouting;
 		}
 
 		private static void OnExecuted( object sender, ExecutedRoutedEventArgs e )

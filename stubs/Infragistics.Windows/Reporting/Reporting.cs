@@ -194,7 +194,13 @@ namespace Infragistics.Windows.Reporting
 
 		internal override Visual GetNextPage()
 		{
-			return _paginator.MoveToNextPage() ? (Visual)_paginator : null;
+			if (!_paginator.MoveToNextPage())
+				return null;
+
+			// the page's offset and clip reach the visual only when it is laid out again
+			UIElement element = (UIElement)_paginator;
+			element.UpdateLayout();
+			return element;
 		}
 	}
 

@@ -156,11 +156,14 @@ namespace Infragistics.Windows.Automation.Peers.DataPresenter
 				{
 					foreach (AutomationPeer peer in elementPeers)
 					{
-						// nested records (and the lists holding them) are listed through their own record peers below
+						// nested records (and the lists holding them) are listed through their own record peers below, a nested
+						// carousel's breadcrumbs here
 						UIElementAutomationPeer elementPeer = peer as UIElementAutomationPeer;
 
 						if (null == elementPeer || !(elementPeer.Owner is RecordPresenter || elementPeer.Owner is RecordListControl))
 							children.Add(peer);
+						else if (elementPeer.Owner is RecordListControl)
+							RecordListControlAutomationPeer.AddBreadcrumbPeers((RecordListControl)elementPeer.Owner, children);
 					}
 				}
 			}

@@ -4,6 +4,7 @@
  * rather than the items of a list box. The peer registers as a host with the data presenter's peer, which resets its
  * children when the records in view change; unless ProcessRecordsInViewOnly is turned off only the records in view
  * (and the ancestors of those in view) are listed, and with ProcessVisualTreeOnly the elements of the visual tree are.
+ * A carousel's list of child records also lists the breadcrumbs above its ellipse.
  */
 using System.Collections.Generic;
 using System.Windows.Automation.Peers;
@@ -48,7 +49,7 @@ namespace Infragistics.Windows.Automation.Peers.DataPresenter
 		}
 
 		/// <summary>
-		/// Returns the peers of the records of the list.
+		/// Returns the peers of the records of the list, and of the breadcrumbs of its carousel panel.
 		/// </summary>
 		protected override List<AutomationPeer> GetChildrenCore()
 		{
@@ -70,6 +71,8 @@ namespace Infragistics.Windows.Automation.Peers.DataPresenter
 			foreach (Record record in listed)
 				children.Add(RecordAutomationPeer.FromRecord(record));
 
+			AddBreadcrumbPeers((RecordListControl)this.Owner, children);
+
 			return children;
 		}
 
@@ -82,5 +85,28 @@ namespace Infragistics.Windows.Automation.Peers.DataPresenter
 		}
 
 		#endregion //Base class overrides
+
+		#region Methods
+
+		#region AddBreadcrumbPeers
+
+		/// <summary>
+		/// Adds the peers of the breadcrumbs of the list's carousel panel (the records entered on the way down to the child
+		/// records it shows), which lead back to their levels.
+		/// </summary>
+		internal static void AddBreadcrumbPeers(RecordListControl list, List<AutomationPeer> children)
+		{
+			CarouselViewPanel carousel = list.Panel as CarouselViewPanel;
+
+			if (null != carousel)
+			{
+				foreach (CarouselBreadcrumb breadcrumb in carousel.Breadcrumbs)
+					children.Add(UIElementAutomationPeer.CreatePeerForElement(breadcrumb));
+			}
+		}
+
+		#endregion //AddBreadcrumbPeers
+
+		#endregion //Methods
 	}
 }
