@@ -4,9 +4,10 @@
  * when the template generator set one), with the field's auto-fit weights; the template grid's
  * constraining column and row definitions are added as items of their own. The items are rebuilt
  * when the field layout's layout manager version changes and the cached extents are dropped when
- * its layout item version changes. On top of the grid bag it answers the resizing questions:
- * how far an item may shrink or grow, the sizes a resize or an auto-size gives the items, and it
- * applies new sizes to the items (for the record it belongs to, or to the fields).
+ * its layout item version or its grid column width version (bumped on each size change) changes.
+ * On top of the grid bag it answers the resizing questions: how far an item may shrink or grow,
+ * the sizes a resize or an auto-size gives the items, and it applies new sizes to the items (for
+ * the record it belongs to, or to the fields).
  */
 using System;
 using System.Collections.Generic;
@@ -84,6 +85,7 @@ namespace Infragistics.Windows.DataPresenter
 		private Dictionary<FieldItem, CellLayoutItem[]> _items = new Dictionary<FieldItem, CellLayoutItem[]>();
 		private int _verifiedLayoutManagerVersion = -1;
 		private int _verifiedLayoutItemVersion = -1;
+		private int _verifiedGridColumnWidthVersion = -1;
 
 		private Rect? _cachedDimensionsRect;
 		private GridBagLayoutItemDimensionsCollection _cachedDimensions;
@@ -422,20 +424,24 @@ namespace Infragistics.Windows.DataPresenter
 		#region VerifyLayout
 
 		/// <summary>
-		/// Rebuilds the items when the field layout's items or positions changed and drops the
-		/// cached extents when sizes changed.
+		/// Rebuilds the items when the field layout's items or positions changed (arranging the
+		/// fields again first when the template generator was invalidated) and drops the cached
+		/// extents when sizes changed.
 		/// </summary>
 		internal void VerifyLayout()
 		{
+			_fieldLayout.VerifyStyleGeneratorTemplates();
+
 			this.ExpandToFitWidth = _fieldLayout.IsGridBagAutoFitWidth;
 			this.ExpandToFitHeight = _fieldLayout.IsGridBagAutoFitHeight;
 
 			if ( _verifiedLayoutManagerVersion != _fieldLayout.LayoutManagerVersion )
 				this.BuildItems();
 
-			if ( _verifiedLayoutItemVersion != _fieldLayout.LayoutItemVersion )
+			if ( _verifiedLayoutItemVersion != _fieldLayout.LayoutItemVersion || _verifiedGridColumnWidthVersion != _fieldLayout.GridColumnWidthVersion )
 			{
 				_verifiedLayoutItemVersion = _fieldLayout.LayoutItemVersion;
+				_verifiedGridColumnWidthVersion = _fieldLayout.GridColumnWidthVersion;
 				this.InvalidateLayout();
 			}
 		}

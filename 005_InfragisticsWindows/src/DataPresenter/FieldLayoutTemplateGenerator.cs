@@ -1,11 +1,12 @@
 /*
  * Base of the generators a view creates for each field layout. GenerateTemplates places the fields
  * of the layout in a grid of rows and columns: a field with a position in the layout's LayoutInfo
- * keeps it, the others follow in order along the AutoArrangeCells direction (the primary field
- * first), and fields collapsed in the cell area are left out of the layout. It then tells the
- * layout its row and column counts and whether it has a separate header, builds the template grid
- * whose row and column definitions the record cache reads, and the data templates of the header
- * area (a HeaderPrefixArea beside a HeaderLabelArea holding a panel named HeaderItemGrid) and of
+ * keeps it, the others follow in order along the AutoArrangeCells direction (the fields fixed to
+ * the near edge first and those fixed to the far edge last, the primary field first among the
+ * rest), and fields collapsed in the cell area are left out of the layout. It then tells the layout
+ * its row and column counts and whether it has a separate header, builds the template grid whose
+ * row and column definitions the record cache reads, and the data templates of the header area (a
+ * HeaderPrefixArea beside a HeaderLabelArea holding a panel named HeaderItemGrid) and of
  * the record content area (a DataRecordCellArea holding a panel named ContentItemGrid): a
  * VirtualizingDataRecordCellPanel that
  * creates the labels or cells, or, for the template record the layout measures its fields with, a
@@ -14,6 +15,7 @@
  * view-specific defaults: orientation, cell presentation, content alignment and navigation.
  */
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -528,6 +530,9 @@ namespace Infragistics.Windows.DataPresenter
 			if (this.DefaultAutoArrangePrimaryFieldReservation == AutoArrangePrimaryFieldReservation.ReserveFirstCell &&
 				primaryField != null && autoFields.Remove(primaryField))
 				autoFields.Insert(0, primaryField);
+
+			// fields fixed to the near edge lead and those fixed to the far edge end, each in their order
+			autoFields = autoFields.OrderBy(item => item.FixedLocation == FixedFieldLocation.FixedToNearEdge ? 0 : item.FixedLocation == FixedFieldLocation.FixedToFarEdge ? 2 : 1).ToList();
 
 			int slot = 0;
 

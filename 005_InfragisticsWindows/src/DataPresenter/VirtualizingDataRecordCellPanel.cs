@@ -5,7 +5,8 @@
  * CellPresenter, label and value together, when the layout uses cell presenters), a LabelPresenter for
  * a label and a FieldGroupLabelPresenter for the label of a field group. The elements take the
  * panel's data context, the record. The layout manager gives each element its rectangle: the items'
- * preferred sizes, stretched to the available size when the field layout auto-fits.
+ * preferred sizes, stretched to the available size when the field layout auto-fits; the panel measures
+ * again whenever the field layout's GridColumnWidthVersion moves (a size, position or fixed location changed).
  * Fields fixed to the near or far edge get the translate transform of the view's FixedFieldInfo, so
  * they stay in place while the records scroll across; the rest (the scrollable area) is clipped by
  * the elements that coerce their Clip through CoerceCellClip.
@@ -137,6 +138,19 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //FixedFieldOffset
+
+		#region GridColumnWidthVersion
+
+		// Bound to the field layout's version, bumped when a field's size, position or fixed location changes: the panel measures its items again.
+		private static readonly DependencyProperty GridColumnWidthVersionProperty = DependencyProperty.Register("GridColumnWidthVersion",
+			typeof(int), typeof(VirtualizingDataRecordCellPanel), new FrameworkPropertyMetadata(0, new PropertyChangedCallback(OnGridColumnWidthVersionChanged)));
+
+		private static void OnGridColumnWidthVersionChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
+		{
+			((VirtualizingDataRecordCellPanel)target).InvalidateMeasure();
+		}
+
+		#endregion //GridColumnWidthVersion
 
 		#region LayoutManagerSize
 
@@ -700,6 +714,11 @@ namespace Infragistics.Windows.DataPresenter
 					elements.Clear();
 
 				this.InternalChildren.Clear();
+
+				if (null != fl)
+					this.SetBinding(GridColumnWidthVersionProperty, Utilities.CreateBindingObject(FieldLayout.GridColumnWidthVersionProperty, System.Windows.Data.BindingMode.OneWay, fl));
+				else
+					System.Windows.Data.BindingOperations.ClearBinding(this, GridColumnWidthVersionProperty);
 			}
 
 			_fieldLayout = fl;
