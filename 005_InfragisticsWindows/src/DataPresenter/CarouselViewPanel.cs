@@ -7,6 +7,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -53,17 +54,7 @@ namespace Infragistics.Windows.DataPresenter
 		/// </summary>
 		internal IEnumerable<CarouselBreadcrumb> Breadcrumbs
 		{
-			get
-			{
-				if (null != _breadcrumbs)
-				{
-					foreach (UIElement child in _breadcrumbs.Children)
-					{
-						if (child is CarouselBreadcrumb)
-							yield return (CarouselBreadcrumb)child;
-					}
-				}
-			}
+			get { return null != _breadcrumbs ? _breadcrumbs.Children.OfType<CarouselBreadcrumb>() : Enumerable.Empty<CarouselBreadcrumb>(); }
 		}
 
 		#endregion //Breadcrumbs

@@ -4,10 +4,10 @@
  * when the template generator set one), with the field's auto-fit weights; the template grid's
  * constraining column and row definitions are added as items of their own. The items are rebuilt
  * when the field layout's layout manager version changes and the cached extents are dropped when
- * its layout item version or its grid column width version (bumped on each size change) changes.
- * On top of the grid bag it answers the resizing questions: how far an item may shrink or grow,
- * the sizes a resize or an auto-size gives the items, and it applies new sizes to the items (for
- * the record it belongs to, or to the fields).
+ * its grid column width version changes (bumped with its layout item version and on each size
+ * change). On top of the grid bag it answers the resizing questions: how far an item may shrink or
+ * grow, the sizes a resize or an auto-size gives the items, and it applies new sizes to the items
+ * (for the record it belongs to, or to the fields).
  */
 using System;
 using System.Collections.Generic;
@@ -84,7 +84,6 @@ namespace Infragistics.Windows.DataPresenter
 		// the items by field, label [1] and cell [0]
 		private Dictionary<FieldItem, CellLayoutItem[]> _items = new Dictionary<FieldItem, CellLayoutItem[]>();
 		private int _verifiedLayoutManagerVersion = -1;
-		private int _verifiedLayoutItemVersion = -1;
 		private int _verifiedGridColumnWidthVersion = -1;
 
 		private Rect? _cachedDimensionsRect;
@@ -438,9 +437,9 @@ namespace Infragistics.Windows.DataPresenter
 			if ( _verifiedLayoutManagerVersion != _fieldLayout.LayoutManagerVersion )
 				this.BuildItems();
 
-			if ( _verifiedLayoutItemVersion != _fieldLayout.LayoutItemVersion || _verifiedGridColumnWidthVersion != _fieldLayout.GridColumnWidthVersion )
+			// the field layout bumps this version with its layout item version, and alone on a size change
+			if ( _verifiedGridColumnWidthVersion != _fieldLayout.GridColumnWidthVersion )
 			{
-				_verifiedLayoutItemVersion = _fieldLayout.LayoutItemVersion;
 				_verifiedGridColumnWidthVersion = _fieldLayout.GridColumnWidthVersion;
 				this.InvalidateLayout();
 			}
