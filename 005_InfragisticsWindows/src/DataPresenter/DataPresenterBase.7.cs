@@ -930,6 +930,14 @@ namespace Infragistics.Windows.DataPresenter
                         // so that we will reinitialize them correctly
                         if (this.DefaultFieldLayout != null)
                             this.DefaultFieldLayout.SetFieldLayoutInfo(null, false, false, null, null);
+
+                        // whether a record expands depends on the view, so the scroll counts are taken again
+                        ViewableRecordCollection viewableRecords = (ViewableRecordCollection)this.GetValue(ViewableRecordsProperty);
+
+                        if (viewableRecords != null)
+                            viewableRecords.DirtyScrollCount();
+
+                        _cachedOverallScrollCountDirty = true;
                     }
 
                     FieldLayoutCollection fieldLayouts = this.FieldLayoutsIfAllocated;

@@ -179,7 +179,8 @@ namespace Infragistics.Windows.DataPresenter
 
 		/// <summary>
 		/// Performs the top action of the undo (or redo) stack; its reverse goes on the other stack. Actions that no longer apply
-		/// are dropped. Returns false if there was nothing to perform or the action was not performed (it then stays on its stack).
+		/// are dropped. Returns false if there was nothing to perform or the action was not performed (it leaves its stack all the same,
+		/// so the next request performs the action before it).
 		/// </summary>
 		internal bool PerformUndoRedo(bool undo)
 		{
@@ -203,10 +204,10 @@ namespace Infragistics.Windows.DataPresenter
 				_isPerformingUndoRedo = false;
 			}
 
+			stack.Remove(action);
+
 			if (!performed)
 				return false;
-
-			stack.Remove(action);
 
 			if (null != reverseAction)
 				this.Push(undo ? _redoStack : _undoStack, reverseAction);

@@ -408,6 +408,10 @@ namespace Infragistics.Windows.DataPresenter
 				_isGeneratingTemplates = false;
 			}
 
+			// the presenter regenerates the templates on request once there are any
+			if (fl.DataPresenter != null)
+				fl.DataPresenter.OnFieldLayoutTemplateGeneration();
+
 			fl.OnTemplatesGenerated();
 		}
 
@@ -495,6 +499,13 @@ namespace Infragistics.Windows.DataPresenter
 
 			rowCount = columnCount = 0;
 
+			// a fixed field stands at its edge whether or not it has a position, so the near-fixed fields lead
+			// and a position moves past those of them that did not stand before it
+			var nearFields = fl.GetAllFieldItems(true, false, true)
+				.Where(item => item.FixedLocation == FixedFieldLocation.FixedToNearEdge && item.VisibilityInCellArea != Visibility.Collapsed)
+				.Select(item => new { Info = layoutInfo != null ? layoutInfo.GetFlattenedFieldInfo(item, false) : null, Span = leftToRight ? item.ColumnSpan : item.RowSpan })
+				.ToList();
+
 			// fields with a position in the layout info (explicit or flipped) keep it
 			foreach (FieldItem item in fl.GetAllFieldItems(true, false, true))
 			{
@@ -504,7 +515,7 @@ namespace Infragistics.Windows.DataPresenter
 					continue;
 
 				// the flattened info adds the origins of the enclosing groups
-				ItemLayoutInfo position = layoutInfo != null ? layoutInfo.GetFlattenedFieldInfo(item, false) : null;
+				ItemLayoutInfo position = layoutInfo != null && item.FixedLocation == FixedFieldLocation.Scrollable ? layoutInfo.GetFlattenedFieldInfo(item, false) : null;
 
 				if (position == null)
 				{
@@ -512,11 +523,13 @@ namespace Infragistics.Windows.DataPresenter
 					continue;
 				}
 
-				this.SetPosition(item, position.Row, position.Column, position.RowSpan, position.ColumnSpan, ref rowCount, ref columnCount);
-
 				// the auto-arranged fields go along the first row (or column) around these
 				int start = leftToRight ? position.Column : position.Row;
 				int span = leftToRight ? position.ColumnSpan : position.RowSpan;
+				int shift = nearFields.Where(near => near.Info == null || (leftToRight ? near.Info.Column : near.Info.Row) >= start).Sum(near => near.Span);
+
+				start += shift;
+				this.SetPosition(item, position.Row + (leftToRight ? 0 : shift), position.Column + (leftToRight ? shift : 0), position.RowSpan, position.ColumnSpan, ref rowCount, ref columnCount);
 
 				if ((leftToRight ? position.Row : position.Column) == 0)
 				{
@@ -539,6 +552,10 @@ namespace Infragistics.Windows.DataPresenter
 			foreach (FieldItem item in autoFields)
 			{
 				int span = leftToRight ? item.ColumnSpan : item.RowSpan;
+
+				// the far-fixed fields follow every other field
+				if (item.FixedLocation == FixedFieldLocation.FixedToFarEdge)
+					slot = System.Math.Max(slot, leftToRight ? columnCount : rowCount);
 
 				while (IsAnySlotUsed(usedSlots, slot, span))
 					slot++;

@@ -157,12 +157,12 @@ namespace Infragistics.Windows.Automation.Peers.DataPresenter
 					foreach (AutomationPeer peer in elementPeers)
 					{
 						// nested records (and the lists holding them) are listed through their own record peers below, a nested
-						// carousel's breadcrumbs here
+						// carousel's breadcrumbs here while they show (a collapsed record keeps its collapsed list)
 						UIElementAutomationPeer elementPeer = peer as UIElementAutomationPeer;
 
 						if (null == elementPeer || !(elementPeer.Owner is RecordPresenter || elementPeer.Owner is RecordListControl))
 							children.Add(peer);
-						else if (elementPeer.Owner is RecordListControl)
+						else if (elementPeer.Owner is RecordListControl && _record.IsExpanded)
 							RecordListControlAutomationPeer.AddBreadcrumbPeers((RecordListControl)elementPeer.Owner, children);
 					}
 				}
