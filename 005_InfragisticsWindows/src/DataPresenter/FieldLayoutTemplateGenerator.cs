@@ -1,9 +1,10 @@
 /*
  * Base of the generators a view creates for each field layout. GenerateTemplates places the fields
- * of the layout in a grid of rows and columns: a field with a position in the layout's LayoutInfo
- * keeps it, the others follow in order along the AutoArrangeCells direction (the fields fixed to
- * the near edge first and those fixed to the far edge last, the primary field first among the
- * rest), and fields collapsed in the cell area are left out of the layout. It then tells the layout
+ * of the layout in a grid of rows and columns: a scrollable field with a position in the layout's
+ * LayoutInfo keeps it (moved past the near-fixed fields that did not stand before it), the others
+ * follow in order along the AutoArrangeCells direction (the fields fixed to the near edge first and
+ * those fixed to the far edge after every other field, the primary field first among the rest),
+ * and fields collapsed in the cell area are left out of the layout. It then tells the layout
  * its row and column counts and whether it has a separate header, builds the template grid whose
  * row and column definitions the record cache reads, and the data templates of the header area (a
  * HeaderPrefixArea beside a HeaderLabelArea holding a panel named HeaderItemGrid) and of

@@ -297,7 +297,7 @@ namespace Infragistics.Windows.DataPresenter
 				if ( null == this._summaryResults || version != this._summaryResultsVersion )
 				{
 					this._summaryResultsVersion = version;
-					this._summaryResults = CreateSummaryResults( definitions, this.EnumerateDataRecords( ) );
+					this._summaryResults = CreateSummaryResults( definitions, GetDescendantDataRecords( ( ) => this._childRecords ) );
 				}
 
 				return this._summaryResults;
@@ -464,6 +464,17 @@ namespace Infragistics.Windows.DataPresenter
 			}
 		}
 
+
+		/// <summary>
+		/// Yields the data records of the collection the function gives when enumerated, so results created before the
+		/// collection is loaded or replaced (a group expanded, a record moved by grouping) see the current records.
+		/// </summary>
+		internal static IEnumerable<DataRecord> GetDescendantDataRecords( Func<RecordCollectionBase> getRecords )
+		{
+			foreach ( DataRecord record in GetDescendantDataRecords( getRecords( ) ) )
+				yield return record;
+		}
+
 		#endregion //GetDescendantDataRecords
 
 		#region CreateSummaryResults
@@ -510,17 +521,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //AreGroupValuesEqual
-
-		#region EnumerateDataRecords
-
-		// reads the children when enumerated, so results created before the group was expanded see its records
-		private IEnumerable<DataRecord> EnumerateDataRecords( )
-		{
-			foreach ( DataRecord record in GetDescendantDataRecords( this._childRecords ) )
-				yield return record;
-		}
-
-		#endregion //EnumerateDataRecords
 
 		#region DataRecordCount
 

@@ -138,18 +138,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region Methods
 
-		#region EnumerateDataRecords
-
-		// reads the record's collection when enumerated, so the results follow the record when it moves to another
-		// collection (the records grouped or ungrouped)
-		private IEnumerable<DataRecord> EnumerateDataRecords( )
-		{
-			foreach ( DataRecord record in GroupByRecord.GetDescendantDataRecords( this.ParentCollection ) )
-				yield return record;
-		}
-
-		#endregion //EnumerateDataRecords
-
 		#region RefreshSummaryResults
 
 		/// <summary>
@@ -178,7 +166,7 @@ namespace Infragistics.Windows.DataPresenter
 			bool hadResults = null != this._summaryResults;
 
 			this._summariesVersion = version;
-			this._summaryResults = GroupByRecord.CreateSummaryResults( definitions, this.EnumerateDataRecords( ) );
+			this._summaryResults = GroupByRecord.CreateSummaryResults( definitions, GroupByRecord.GetDescendantDataRecords( ( ) => this.ParentCollection ) );
 
 			List<SummaryDefinition> shownDefinitions = new List<SummaryDefinition>( );
 
