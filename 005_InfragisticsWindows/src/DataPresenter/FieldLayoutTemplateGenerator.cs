@@ -1,7 +1,7 @@
 /*
  * Base of the generators a view creates for each field layout. GenerateTemplates places the fields
  * of the layout in a grid of rows and columns: a scrollable field with a position in the layout's
- * LayoutInfo keeps it (moved past the near-fixed fields that did not stand before it), the others
+ * LayoutInfo keeps it (all such moved on alike past the near-fixed fields' span), the others
  * follow in order along the AutoArrangeCells direction (the fields fixed to the near edge first and
  * those fixed to the far edge after every other field, the primary field first among the rest),
  * and fields collapsed in the cell area are left out of the layout. It then tells the layout
@@ -500,14 +500,15 @@ namespace Infragistics.Windows.DataPresenter
 
 			rowCount = columnCount = 0;
 
-			// a fixed field stands at its edge whether or not it has a position, so the near-fixed fields lead
-			// and a position moves past those of them that did not stand before it
-			var nearFields = fl.GetAllFieldItems(true, false, true)
+			// a fixed field stands at its edge whether or not it has a position, so the near-fixed fields lead; when the
+			// stored positions begin within their span, all of these move on by one amount, which keeps their order and
+			// keeps fields of different rows (columns) out of one cell
+			int nearSpan = fl.GetAllFieldItems(true, false, true)
 				.Where(item => item.FixedLocation == FixedFieldLocation.FixedToNearEdge && item.VisibilityInCellArea != Visibility.Collapsed)
-				.Select(item => new { Info = layoutInfo != null ? layoutInfo.GetFlattenedFieldInfo(item, false) : null, Span = leftToRight ? item.ColumnSpan : item.RowSpan })
-				.ToList();
+				.Sum(item => leftToRight ? item.ColumnSpan : item.RowSpan);
+			Dictionary<FieldItem, ItemLayoutInfo> positions = new Dictionary<FieldItem, ItemLayoutInfo>();
 
-			// fields with a position in the layout info (explicit or flipped) keep it
+			// scrollable fields with a position in the layout info (explicit or flipped) keep it
 			foreach (FieldItem item in fl.GetAllFieldItems(true, false, true))
 			{
 				item.IsInLayout = item.VisibilityInCellArea != Visibility.Collapsed;
@@ -519,18 +520,22 @@ namespace Infragistics.Windows.DataPresenter
 				ItemLayoutInfo position = layoutInfo != null && item.FixedLocation == FixedFieldLocation.Scrollable ? layoutInfo.GetFlattenedFieldInfo(item, false) : null;
 
 				if (position == null)
-				{
 					autoFields.Add(item);
-					continue;
-				}
+				else
+					positions.Add(item, position);
+			}
+
+			int shift = positions.Count == 0 ? 0 : System.Math.Max(0, nearSpan - positions.Values.Min(position => leftToRight ? position.Column : position.Row));
+
+			foreach (KeyValuePair<FieldItem, ItemLayoutInfo> entry in positions)
+			{
+				ItemLayoutInfo position = entry.Value;
 
 				// the auto-arranged fields go along the first row (or column) around these
-				int start = leftToRight ? position.Column : position.Row;
+				int start = (leftToRight ? position.Column : position.Row) + shift;
 				int span = leftToRight ? position.ColumnSpan : position.RowSpan;
-				int shift = nearFields.Where(near => near.Info == null || (leftToRight ? near.Info.Column : near.Info.Row) >= start).Sum(near => near.Span);
 
-				start += shift;
-				this.SetPosition(item, position.Row + (leftToRight ? 0 : shift), position.Column + (leftToRight ? shift : 0), position.RowSpan, position.ColumnSpan, ref rowCount, ref columnCount);
+				this.SetPosition(entry.Key, position.Row + (leftToRight ? 0 : shift), position.Column + (leftToRight ? shift : 0), position.RowSpan, position.ColumnSpan, ref rowCount, ref columnCount);
 
 				if ((leftToRight ? position.Row : position.Column) == 0)
 				{
