@@ -464,7 +464,6 @@ namespace Infragistics.Windows.DataPresenter
 			}
 		}
 
-
 		/// <summary>
 		/// Yields the data records of the collection the function gives when enumerated, so results created before the
 		/// collection is loaded or replaced (a group expanded, a record moved by grouping) see the current records.
