@@ -6,7 +6,10 @@
  * chooser is in another window). On a drop:
  * - over a registered field chooser, a field dragged from the presenter is hidden;
  * - over another label of the same field layout, the field takes that label's place (row and
- *   column, overlapped fields moving aside), and a field dragged from a field chooser is shown;
+ *   column): every shown field keeps the place it is shown at, the fields of that row (column when
+ *   the cells are arranged top to bottom) between the two places move over toward the field's old
+ *   place, or on from the target when it comes from elsewhere, and a field dragged from a field
+ *   chooser is shown;
  * - anywhere else over the presenter, a field dragged from a field chooser is shown.
  * Each change raises the presenter's FieldPositionChanging (cancelable) and FieldPositionChanged.
  * A label dropped on the group-by area groups the records by its field, a label of the group-by
@@ -227,12 +230,16 @@ namespace Infragistics.Windows.DataPresenter
 				|| target.IsInFieldChooser || target.IsInGroupByArea)
 				return;
 
-			FieldPosition from = _dragField.ActualPosition;
-			FieldPosition to = targetField.ActualPosition;
-
 			this.ChangeField(FieldPositionChangeReason.Moved, delegate
 			{
-				_dragField.SetActualPosition(new FieldPosition(to.Column, to.Row, from.ColumnSpan, from.RowSpan), true);
+				// the shown fields keep their places, those between the dragged field's place and the target's move over
+				LayoutInfo li = _dragField.Owner.StyleGenerator.StoreShownPositions();
+				FieldPosition from = _dragField.ActualPosition;
+				FieldPosition to = targetField.ActualPosition;
+				FieldPosition position = new FieldPosition(to.Column, to.Row, from.ColumnSpan, from.RowSpan);
+
+				li.MakeRoom(_dragField, position);
+				_dragField.SetActualPosition(position, true);
 			});
 		}
 

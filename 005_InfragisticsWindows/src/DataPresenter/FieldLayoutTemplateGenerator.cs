@@ -1,12 +1,14 @@
 /*
  * Base of the generators a view creates for each field layout. GenerateTemplates places the fields
- * of the layout in a grid of rows and columns: a scrollable field with a position in the layout's
- * LayoutInfo keeps it (all such moved on alike past the near-fixed fields' span), the others
- * follow in order along the AutoArrangeCells direction (the fields fixed to the near edge first and
- * those fixed to the far edge after every other field, the primary field first among the rest),
- * and fields collapsed in the cell area are left out of the layout. It then tells the layout
- * its row and column counts and whether it has a separate header, builds the template grid whose
- * row and column definitions the record cache reads, and the data templates of the header area (a
+ * of the layout in a grid of rows and columns: a field with a position in the layout's LayoutInfo
+ * keeps its cells (all such moved on alike past the near-fixed fields' span) and, when shown and
+ * scrollable, stands there; the others follow in order in the free cells along the AutoArrangeCells
+ * direction (the fields fixed to the near edge first and those fixed to the far edge after every
+ * other field, the primary field first among the rest), and fields collapsed in the cell area are
+ * left out of the layout. When a field's fixed location changed, the shown fields first store the
+ * places they are shown at. It then tells the layout its row and column counts and whether it has
+ * a separate header, builds the template grid whose row and column definitions the record cache
+ * reads, and the data templates of the header area (a
  * HeaderPrefixArea beside a HeaderLabelArea holding a panel named HeaderItemGrid) and of
  * the record content area (a DataRecordCellArea holding a panel named ContentItemGrid): a
  * VirtualizingDataRecordCellPanel that
@@ -44,6 +46,7 @@ namespace Infragistics.Windows.DataPresenter
 		private bool _areTemplatesValid;
 		private bool _isGeneratingTemplates;
 		private bool _invalidatedWhileGenerating;
+		private int _storedPositionShift;
 
 		#endregion //Private Members
 
@@ -493,6 +496,14 @@ namespace Infragistics.Windows.DataPresenter
 		private void ArrangeFields(out int rowCount, out int columnCount)
 		{
 			FieldLayout fl = _fieldLayout;
+
+			// a field's fixed location changed since the fields were arranged: the others keep the places they are shown at
+			if (fl.ShouldCreateDragFieldLayout)
+			{
+				fl.ShouldCreateDragFieldLayout = false;
+				this.StoreShownPositions();
+			}
+
 			LayoutInfo layoutInfo = fl.GetFieldLayoutInfo(true, false);
 			bool leftToRight = fl.AutoArrangeCellsResolved != AutoArrangeCells.TopToBottom;
 			List<FieldItem> autoFields = new List<FieldItem>();
@@ -508,24 +519,25 @@ namespace Infragistics.Windows.DataPresenter
 				.Sum(item => leftToRight ? item.ColumnSpan : item.RowSpan);
 			Dictionary<FieldItem, ItemLayoutInfo> positions = new Dictionary<FieldItem, ItemLayoutInfo>();
 
-			// scrollable fields with a position in the layout info (explicit or flipped) keep it
+			// every field's position in the layout info (explicit or flipped) keeps its cells; a shown scrollable field
+			// stands there, and those of hidden or fixed fields stay free for them
 			foreach (FieldItem item in fl.GetAllFieldItems(true, false, true))
 			{
 				item.IsInLayout = item.VisibilityInCellArea != Visibility.Collapsed;
 
-				if (!item.IsInLayout)
-					continue;
-
 				// the flattened info adds the origins of the enclosing groups
-				ItemLayoutInfo position = layoutInfo != null && item.FixedLocation == FixedFieldLocation.Scrollable ? layoutInfo.GetFlattenedFieldInfo(item, false) : null;
+				ItemLayoutInfo position = layoutInfo != null ? layoutInfo.GetFlattenedFieldInfo(item, false) : null;
 
-				if (position == null)
-					autoFields.Add(item);
-				else
+				if (position != null)
 					positions.Add(item, position);
+
+				if (item.IsInLayout && (position == null || item.FixedLocation != FixedFieldLocation.Scrollable))
+					autoFields.Add(item);
 			}
 
 			int shift = positions.Count == 0 ? 0 : System.Math.Max(0, nearSpan - positions.Values.Min(position => leftToRight ? position.Column : position.Row));
+
+			_storedPositionShift = shift;
 
 			foreach (KeyValuePair<FieldItem, ItemLayoutInfo> entry in positions)
 			{
@@ -535,7 +547,8 @@ namespace Infragistics.Windows.DataPresenter
 				int start = (leftToRight ? position.Column : position.Row) + shift;
 				int span = leftToRight ? position.ColumnSpan : position.RowSpan;
 
-				this.SetPosition(entry.Key, position.Row + (leftToRight ? 0 : shift), position.Column + (leftToRight ? shift : 0), position.RowSpan, position.ColumnSpan, ref rowCount, ref columnCount);
+				if (entry.Key.IsInLayout && entry.Key.FixedLocation == FixedFieldLocation.Scrollable)
+					this.SetPosition(entry.Key, position.Row + (leftToRight ? 0 : shift), position.Column + (leftToRight ? shift : 0), position.RowSpan, position.ColumnSpan, ref rowCount, ref columnCount);
 
 				if ((leftToRight ? position.Row : position.Column) == 0)
 				{
@@ -674,6 +687,38 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //SetPosition
+
+		#region StoreShownPositions
+
+		/// <summary>
+		/// Gives each field shown without a position in the layout info the one it is shown at, less the amount the
+		/// stored positions are moved on, so that it keeps its place among them; returns the layout info.
+		/// </summary>
+		internal LayoutInfo StoreShownPositions()
+		{
+			FieldLayout fl = _fieldLayout;
+			LayoutInfo layoutInfo = fl.GetFieldLayoutInfo(true, false) ?? new LayoutInfo(fl);
+			bool leftToRight = fl.AutoArrangeCellsResolved != AutoArrangeCells.TopToBottom;
+
+			// hidden fields take none: shown again, they find free cells
+			foreach (FieldItem item in fl.GetAllFieldItems(false, false, true))
+			{
+				if (layoutInfo.ContainsKey(item))
+					continue;
+
+				FieldPosition shown = item.ActualPosition;
+
+				layoutInfo.Add(item, ItemLayoutInfo.Create(item, leftToRight
+					? new FieldPosition(shown.Column - _storedPositionShift, shown.Row, shown.ColumnSpan, shown.RowSpan)
+					: new FieldPosition(shown.Column, shown.Row - _storedPositionShift, shown.ColumnSpan, shown.RowSpan)));
+			}
+
+			fl.SetFieldLayoutInfo(layoutInfo, true, false);
+
+			return layoutInfo;
+		}
+
+		#endregion //StoreShownPositions
 
 		#endregion //Methods
 

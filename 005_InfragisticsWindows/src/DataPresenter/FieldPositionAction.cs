@@ -64,7 +64,7 @@ namespace Infragistics.Windows.DataPresenter
 
 			reverseAction = new FieldPositionAction(_fields, fieldLayout.GetFieldLayoutInfo(true, true), GetUndoReason(_reason), _fields[0].FixedLocation);
 
-			// the fixed location first: changing it may move the items, the restored positions are the final ones
+			// the fixed location first: changing it may move the items (storing the shown positions), the restored positions are the final ones
 			foreach (FieldItem field in _fields)
 			{
 				if (field.FixedLocation != _fixedLocation && field.IsFixedLocationAllowed(_fixedLocation))
@@ -72,6 +72,7 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 			fieldLayout.SetFieldLayoutInfo(Copy(fieldLayout, _layoutInfo), false, true);
+			fieldLayout.ShouldCreateDragFieldLayout = false;
 			fieldLayout.InvalidateGeneratedStyles(false, false);
 
 			foreach (FieldItem field in _fields)

@@ -2,8 +2,10 @@
  * The explicit positions of a field layout's items, keyed by field item. Positions of items in a
  * field group are relative to the group; the flattened info adds the origins of the enclosing
  * groups (and, for the header, the row or column the group's label takes), cached until the
- * positions change. Overlapping siblings are resolved in favour of the item placed last: the
- * others move past the far end of their siblings along the layout's orientation.
+ * positions change. A dropped item makes room in its new row (column when the cells are arranged
+ * top to bottom): the siblings between its old place and the new one move over toward the old one.
+ * Overlapping siblings are resolved in favour of the item placed last: the others move past the
+ * far end of their siblings along the layout's orientation.
  */
 using System;
 using System.Collections.Generic;
@@ -99,14 +101,18 @@ namespace Infragistics.Windows.DataPresenter
 		#region Create
 
 		/// <summary>
-		/// Creates an info holding the current positions of all the field layout's items.
+		/// Creates an info holding the current positions of the field layout's items shown in the cell area; hidden
+		/// items take none, so that shown again they find free cells.
 		/// </summary>
 		internal static LayoutInfo Create( FieldLayout fieldLayout )
 		{
 			LayoutInfo li = new LayoutInfo( fieldLayout );
 
 			foreach ( FieldItem fieldItem in fieldLayout.FieldItems.GetFieldItems( true, true, true ) )
-				li._items[fieldItem] = ItemLayoutInfo.Create( fieldItem, fieldItem.ActualPosition );
+			{
+				if ( fieldItem.IsVisibleInCellArea )
+					li._items[fieldItem] = ItemLayoutInfo.Create( fieldItem, fieldItem.ActualPosition );
+			}
 
 			li._hasFieldGroups = fieldLayout.FieldItems.GetCount( false, true, false ) > 0;
 
@@ -290,6 +296,45 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //Intersects
+
+		#region MakeRoom
+
+		/// <summary>
+		/// Makes room for the field item at the position in the row (column when the cells are arranged top to bottom) of
+		/// the position: the siblings from its place in that row up to the position move over by its span toward that
+		/// place; with no place in that row, the siblings at or after the position move on.
+		/// </summary>
+		internal void MakeRoom( FieldItem fieldItem, FieldPosition position )
+		{
+			bool leftToRight = _fieldLayout.AutoArrangeCellsResolved != AutoArrangeCells.TopToBottom;
+			int row = leftToRight ? position.Row : position.Column;
+			int to = leftToRight ? position.Column : position.Row;
+			int span = leftToRight ? position.ColumnSpan : position.RowSpan;
+			ItemLayoutInfo info = this[fieldItem];
+			int from = info != null && ( leftToRight ? info.Row : info.Column ) == row ? ( leftToRight ? info.Column : info.Row ) : int.MaxValue;
+
+			foreach ( KeyValuePair<FieldItem, ItemLayoutInfo> entry in _items )
+			{
+				ItemLayoutInfo other = entry.Value;
+				int start = leftToRight ? other.Column : other.Row;
+
+				if ( entry.Key == fieldItem || entry.Key.ParentFieldGroup != fieldItem.ParentFieldGroup || ( leftToRight ? other.Row : other.Column ) != row )
+					continue;
+
+				int delta = from < to
+					? ( start > from && start <= to ? -span : 0 )
+					: ( start >= to && start < from ? span : 0 );
+
+				if ( leftToRight )
+					other.Column += delta;
+				else
+					other.Row += delta;
+			}
+
+			this.DirtyFlattenedInfo();
+		}
+
+		#endregion //MakeRoom
 
 		#region Merge
 
