@@ -6,16 +6,18 @@
  * chooser is in another window). On a drop:
  * - over a registered field chooser, a field dragged from the presenter is hidden;
  * - over another label of the same field layout, the field takes that label's place (row and
- *   column): every shown field keeps the place it is shown at, the fields of that row (column when
- *   the cells are arranged top to bottom) between the two places move over toward the field's old
- *   place, or on from the target when it comes from elsewhere, and a field dragged from a field
- *   chooser is shown;
+ *   column; a fixed label stands for the first scrollable field shown in its row when fixed near,
+ *   the last when fixed far, and when that is the dragged field nothing changes): every shown
+ *   field keeps the place it is shown at, the fields of that row (column when the cells are
+ *   arranged top to bottom) between the two places move over toward the field's old place, or on
+ *   from the target when it comes from elsewhere, and a field dragged from a field chooser is shown;
  * - anywhere else over the presenter, a field dragged from a field chooser is shown.
  * Each change raises the presenter's FieldPositionChanging (cancelable) and FieldPositionChanged.
  * A label dropped on the group-by area groups the records by its field, a label of the group-by
  * area dropped anywhere else stops grouping them by it (see GroupByAreaBase.ChangeGroupBy).
  */
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Infragistics.Windows.DataPresenter.Events;
@@ -229,6 +231,24 @@ namespace Infragistics.Windows.DataPresenter
 			if (null == targetField || targetField == _dragField || targetField.Owner != _dragField.Owner
 				|| target.IsInFieldChooser || target.IsInGroupByArea)
 				return;
+
+			// a fixed target stands for the scrollable field shown next to it in its row: the first one for near, the last one for far
+			if (targetField.FixedLocation != FixedFieldLocation.Scrollable)
+			{
+				bool leftToRight = targetField.Owner.AutoArrangeCellsResolved != AutoArrangeCells.TopToBottom;
+				Field.FieldGridPosition shown = targetField.CellPositionInternal;
+				FieldItem[] row = targetField.Owner.GetAllFieldItems(false, false, true)
+					.Where(item => item.FixedLocation == FixedFieldLocation.Scrollable
+						&& (leftToRight ? item.CellPositionInternal.Row == shown.Row : item.CellPositionInternal.Column == shown.Column))
+					.OrderBy(item => leftToRight ? item.CellPositionInternal.Column : item.CellPositionInternal.Row)
+					.ToArray();
+				FieldItem neighbour = targetField.FixedLocation == FixedFieldLocation.FixedToNearEdge ? row.FirstOrDefault() : row.LastOrDefault();
+
+				if (neighbour == _dragField)
+					return;
+
+				targetField = neighbour ?? targetField;
+			}
 
 			this.ChangeField(FieldPositionChangeReason.Moved, delegate
 			{

@@ -5,7 +5,7 @@ namespace Infragistics.Windows.DataPresenter
 {
 	/// <summary>
 	/// Puts fields back where they were: restores the positions of the field layout's items and the fixed location of the fields,
-	/// as taken when the action was created. The reverse action puts them where they are when it is performed.
+	/// as taken when the action was created; the fields keep their visibility. The reverse action puts them where they are when it is performed.
 	/// </summary>
 	internal class FieldPositionAction : DataPresenterAction
 	{
@@ -71,7 +71,7 @@ namespace Infragistics.Windows.DataPresenter
 					field.SetFixedLocation(_fixedLocation);
 			}
 
-			fieldLayout.SetFieldLayoutInfo(Copy(fieldLayout, _layoutInfo), false, true);
+			fieldLayout.SetFieldLayoutInfo(Copy(fieldLayout, _layoutInfo), false, false);
 			fieldLayout.ShouldCreateDragFieldLayout = false;
 			fieldLayout.InvalidateGeneratedStyles(false, false);
 

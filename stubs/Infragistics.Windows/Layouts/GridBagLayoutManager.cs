@@ -1,7 +1,7 @@
 // Stand-in for the vendor's Infragistics.Controls.Layouts library (outside code): only the members part 005 calls.
 // A small grid bag layout: columns and rows take the largest preferred extent of their items (spanning items spread
-// what they lack evenly), extra space goes to the tracks by weight when ExpandToFit is set, missing space shrinks
-// all tracks proportionally.
+// what they lack evenly), extra space goes to the tracks by weight when ExpandToFit is set (evenly to the tracks
+// a visible item spans when no weight is set), missing space shrinks all tracks proportionally.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -51,6 +51,8 @@ namespace Infragistics.Controls.Layouts.Primitives
 		private double[] _rowHeights;
 		private double[] _columnWeights;
 		private double[] _rowWeights;
+		private bool[] _columnsSpanned;
+		private bool[] _rowsSpanned;
 
 		#endregion //Member Variables
 
@@ -185,12 +187,13 @@ namespace Infragistics.Controls.Layouts.Primitives
 		private void CalculateEdges( Rect bounds, out double[] columnEdges, out double[] rowEdges )
 		{
 			this.VerifyPreferredExtents();
-			columnEdges = ToEdges( bounds.X, Fit( _columnWidths, _columnWeights, bounds.Width, this.ExpandToFitWidth ) );
-			rowEdges = ToEdges( bounds.Y, Fit( _rowHeights, _rowWeights, bounds.Height, this.ExpandToFitHeight ) );
+			columnEdges = ToEdges( bounds.X, Fit( _columnWidths, _columnWeights, _columnsSpanned, bounds.Width, this.ExpandToFitWidth ) );
+			rowEdges = ToEdges( bounds.Y, Fit( _rowHeights, _rowWeights, _rowsSpanned, bounds.Height, this.ExpandToFitHeight ) );
 		}
 
-		// Distributes the difference between the available and the preferred total over the tracks.
-		private static double[] Fit( double[] extents, double[] weights, double available, bool expandToFit )
+		// Distributes the difference between the available and the preferred total over the tracks; a track no visible
+		// item spans takes none.
+		private static double[] Fit( double[] extents, double[] weights, bool[] spanned, double available, bool expandToFit )
 		{
 			double[] result = (double[])extents.Clone();
 			double total = extents.Sum();
@@ -203,9 +206,13 @@ namespace Infragistics.Controls.Layouts.Primitives
 			if ( delta > 0 && expandToFit )
 			{
 				double totalWeight = weights.Sum();
+				int spannedCount = spanned.Count( s => s );
 
 				for ( int i = 0; i < result.Length; i++ )
-					result[i] += totalWeight > 0 ? delta * weights[i] / totalWeight : delta / result.Length;
+				{
+					if ( spanned[i] )
+						result[i] += totalWeight > 0 ? delta * weights[i] / totalWeight : delta / spannedCount;
+				}
 			}
 			else if ( delta < 0 && total > 0 )
 			{
@@ -271,6 +278,8 @@ namespace Infragistics.Controls.Layouts.Primitives
 			_rowHeights = new double[rows];
 			_columnWeights = new double[columns];
 			_rowWeights = new double[rows];
+			_columnsSpanned = new bool[columns];
+			_rowsSpanned = new bool[rows];
 
 			// single-span items first so spanning items only add what the tracks still lack
 			foreach ( var entry in items.OrderBy( e => Math.Max( e.Value.ColumnSpan, e.Value.RowSpan ) ) )
@@ -279,18 +288,19 @@ namespace Infragistics.Controls.Layouts.Primitives
 				Size preferred = GetPreferredSize( entry.Key );
 				Thickness m = gc.Margin;
 
-				Accumulate( _columnWidths, _columnWeights, Math.Max( gc.Column, 0 ), Math.Max( gc.ColumnSpan, 1 ), preferred.Width + m.Left + m.Right, gc.ColumnWeight );
-				Accumulate( _rowHeights, _rowWeights, Math.Max( gc.Row, 0 ), Math.Max( gc.RowSpan, 1 ), preferred.Height + m.Top + m.Bottom, gc.RowWeight );
+				Accumulate( _columnWidths, _columnWeights, _columnsSpanned, Math.Max( gc.Column, 0 ), Math.Max( gc.ColumnSpan, 1 ), preferred.Width + m.Left + m.Right, gc.ColumnWeight );
+				Accumulate( _rowHeights, _rowWeights, _rowsSpanned, Math.Max( gc.Row, 0 ), Math.Max( gc.RowSpan, 1 ), preferred.Height + m.Top + m.Bottom, gc.RowWeight );
 			}
 		}
 
-		private static void Accumulate( double[] extents, double[] weights, int start, int span, double needed, float weight )
+		private static void Accumulate( double[] extents, double[] weights, bool[] spanned, int start, int span, double needed, float weight )
 		{
 			double have = 0;
 
 			for ( int i = start; i < start + span; i++ )
 			{
 				have += extents[i];
+				spanned[i] = true;
 				weights[i] = Math.Max( weights[i], weight / span );
 			}
 
