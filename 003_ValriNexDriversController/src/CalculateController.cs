@@ -227,6 +227,7 @@ namespace ValriNex.Drivers.Controller
                 ChangeWorkSheet(Sheet.Cooling);
                 count = calculateData.CoolingData.Count();
                 nomalPowerConsumptions = excelController.GetValues(ExtractRow.ConsumptionStart.ToInt(), ExtractColumn.DisplayPowerConsumption.ToInt(), count);
+                nomalCurrentRates = excelController.GetValues(ExtractRow.ConsumptionStart.ToInt(), ExtractColumn.DisplayCurrentRate.ToInt(), count);
                 cops = excelController.GetValues(ExtractRow.ConsumptionStart.ToInt(), ExtractColumn.CopValue.ToInt(), count);
                 displayCapacities = excelController.GetValues(ExtractRow.ConsumptionStart.ToInt(), ExtractColumn.DisplayCapacity.ToInt(), count);
 
@@ -246,6 +247,7 @@ namespace ValriNex.Drivers.Controller
                 ChangeWorkSheet(Sheet.NightSetback);
                 count = calculateData.NightSetbackData.Count();
                 nomalPowerConsumptions = excelController.GetValues(ExtractRow.ConsumptionStart.ToInt(), ExtractColumn.DisplayPowerConsumption.ToInt(), count);
+                nomalCurrentRates = excelController.GetValues(ExtractRow.ConsumptionStart.ToInt(), ExtractColumn.DisplayCurrentRate.ToInt(), count);
                 cops = excelController.GetValues(ExtractRow.ConsumptionStart.ToInt(), ExtractColumn.CopValue.ToInt(), count);
                 displayCapacities = excelController.GetValues(ExtractRow.ConsumptionStart.ToInt(), ExtractColumn.DisplayCapacity.ToInt(), count);
 
