@@ -42,7 +42,7 @@ namespace ValriNex.Drivers.Controller
                     MasterID = (int)masterId,
                     Country = country.ToString(),
                     IncentiveName = incentiveName.ToString(),
-                    ApplicableProduct = excelController.GetValue(conuntryRow, IncentivePosition.ApplicableProduct.ToInt()).ToString(),
+                    ApplicableProduct = excelController.GetValue(conuntryRow, IncentivePosition.ApplicableProduct.ToInt())?.ToString() ?? "",
                     Heating = new AirConditioningEntity
                     {
                         CapacityRangeCondition = SetCondition(excelController.GetValue(conuntryRow, IncentivePosition.HeatingRangeCondition.ToInt())),
