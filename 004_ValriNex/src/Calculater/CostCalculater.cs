@@ -82,7 +82,7 @@ namespace ValriNex.Calculater
 
                     foreach (var data in WeatherData.Where(x => x.Month == month))
                     {
-                        switch (list.FirstOrDefault(x => x.SpecifiedDay == data.DayOfWeek && x.SpecifiedTime == data.Hour).AccountStep)
+                        switch (list.FirstOrDefault(x => x.SpecifiedDay == data.DayOfWeek && x.SpecifiedTime == data.Hour)?.AccountStep)
                         {
                             case AccountStepTypes.LOW:
                                 data.SolvotorPrice = solvotorCompanyPrice;
@@ -122,7 +122,7 @@ namespace ValriNex.Calculater
 
                     if(scope == null)
                     {
-                        return;
+                        continue;
                     }
 
                     switch (scope.AccountStep)
