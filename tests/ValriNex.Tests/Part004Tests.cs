@@ -517,7 +517,7 @@ namespace ValriNex.Tests
             var data = calculater.MakeCaluculateData(calculater.SetWeatherTempratureOperation());
             Assert.All(data[HeatingRange.LowTemperature].HeatingData.Values, x => Assert.Equal(55, x.WaterTemperature));
             Assert.All(data[HeatingRange.HighTemperature].HeatingData.Values, x => Assert.Equal(60, x.WaterTemperature));
-            Assert.All(data[HeatingRange.HighTemperature].NightSetbackData.Values, x => Assert.Equal(60, x.WaterTemperature));
+            Assert.All(data[HeatingRange.HighTemperature].NightSetbackData.Values, x => Assert.Equal(55, x.WaterTemperature));
             Assert.Null(data[HeatingRange.LowTemperature].CoolingData);
         }
 

@@ -104,7 +104,7 @@ namespace ValriNex.Calculater
                     }
                     else
                     {
-                        calData.SetInputData(OperationType.NIGHT_SETBACK, nightSetBackHours, ConstantWaterTemprature(OperationType.HEATING, ConditionSetting.HeatingSetTemperature, maxWaterTemp));
+                        calData.SetInputData(OperationType.NIGHT_SETBACK, nightSetBackHours, ConstantWaterTemprature(OperationType.HEATING, Convert.ToInt32(ConditionSetting.HeatingSetTemperature - _setting.NightSetBackSetting.NightSetBackTemperature), maxWaterTemp));
                     }
                 }
 
