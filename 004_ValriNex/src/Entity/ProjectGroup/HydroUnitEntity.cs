@@ -90,7 +90,11 @@ namespace ValriNex.Entity.ProjectGroup
 
         protected object CloneableClone()
         {
-            return this.MemberwiseClone();
+            var clone = (HydroUnitEntity)this.MemberwiseClone();
+            clone.Heating = this.Heating?.Clone();
+            clone.Cooling = this.Cooling?.Clone();
+            clone.Size = this.Size?.Clone();
+            return clone;
         }
 
         object ICloneable.Clone()
