@@ -42,8 +42,8 @@ namespace ValriNex.Entity.ProjectGroup
         protected object CloneableClone()
         {
             var io = (IoEntity)this.MemberwiseClone();
-            io.SharedID = new List<string>();
-            foreach (var id in this.SharedID)
+            io.SharedID = this.SharedID == null ? null : new List<string>();
+            foreach (var id in this.SharedID ?? new List<string>())
             {
                 io.SharedID.Add(id);
             }
