@@ -48,20 +48,20 @@ namespace ValriNex.Entity.ProjectGroup
         {
             var loc = (LocalSupplyDevice)this.MemberwiseClone();
             var com = new List<string>();
-            foreach (var id in this.CombineDevices)
+            foreach (var id in this.CombineDevices ?? new List<string>())
             {
                 com.Add(id);
             }
 
-            loc.CombineDevices = com;
+            loc.CombineDevices = this.CombineDevices == null ? null : com;
 
             var syn = new List<string>();
-            foreach (var id in this.SynchronizeDevices)
+            foreach (var id in this.SynchronizeDevices ?? new List<string>())
             {
                 syn.Add(id);
             }
 
-            loc.SynchronizeDevices = syn;
+            loc.SynchronizeDevices = this.SynchronizeDevices == null ? null : syn;
 
             return loc;
         }
