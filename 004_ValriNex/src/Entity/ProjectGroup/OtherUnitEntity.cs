@@ -49,19 +49,19 @@ namespace ValriNex.Entity.ProjectGroup
         {
             var sec = (OtherUnitEntity)this.MemberwiseClone();
             var loc = new List<string>();
-            foreach (var id in this.CombineLocalSupplyDevices)
+            foreach (var id in this.CombineLocalSupplyDevices ?? new List<string>())
             {
                 loc.Add(id);
             }
 
-            sec.CombineLocalSupplyDevices = loc;
+            sec.CombineLocalSupplyDevices = this.CombineLocalSupplyDevices == null ? null : loc;
             loc = new List<string>();
-            foreach (var id in this.CombineIOs)
+            foreach (var id in this.CombineIOs ?? new List<string>())
             {
                 loc.Add(id);
             }
 
-            sec.CombineIOs = loc;
+            sec.CombineIOs = this.CombineIOs == null ? null : loc;
 
             return sec;
         }
