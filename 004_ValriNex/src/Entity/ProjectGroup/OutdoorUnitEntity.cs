@@ -109,13 +109,16 @@ namespace ValriNex.Entity.ProjectGroup
         protected object CloneableClone()
         {
             var clone = (OutdoorUnitEntity)this.MemberwiseClone();
+            clone.Heating = this.Heating?.Clone();
+            clone.Cooling = this.Cooling?.Clone();
+            clone.Size = this.Size?.Clone();
             var list = new List<string>();
-            foreach (var item in this.CombineHydroUnits)
+            foreach (var item in this.CombineHydroUnits ?? new List<string>())
             {
                 list.Add(item);
             }
 
-            clone.CombineHydroUnits = list;
+            clone.CombineHydroUnits = this.CombineHydroUnits == null ? null : list;
 
             return clone;
         }
