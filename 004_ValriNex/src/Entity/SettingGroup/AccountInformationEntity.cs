@@ -62,10 +62,10 @@ namespace ValriNex.Entity.SettingGroup
         {
             if (other == null) throw new ArgumentNullException("other");
 
-            return
-                this.SpecifiedDay.CompareTo(other.SpecifiedDay) &
-                this.SpecifiedTime.CompareTo(other.SpecifiedTime) &
-                this.AccountStep.CompareTo(other.AccountStep);
+            int result = this.SpecifiedDay.CompareTo(other.SpecifiedDay);
+            if (result == 0) result = this.SpecifiedTime.CompareTo(other.SpecifiedTime);
+            if (result == 0) result = this.AccountStep.CompareTo(other.AccountStep);
+            return result;
         }
 
         public override bool Equals(object obj)
