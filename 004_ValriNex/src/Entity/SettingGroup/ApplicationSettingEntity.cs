@@ -70,6 +70,10 @@ namespace ValriNex.Entity.SettingGroup
         public int GetFreeSettingNo()
         {
             this.SettingCollection.Sort();
+            if (this.SettingCollection.Count == 0)
+            {
+                return 0;
+            }
             var maxSetting = this.SettingCollection[this.SettingCollection.Count - 1].SettingNo;
             for (int Index = 0; Index <= maxSetting; Index++)
             {
