@@ -157,8 +157,8 @@ namespace ValriNex.Entity.SettingGroup
         {
             if (other == null) throw new ArgumentNullException("other");
 
-            return
-                this.UnitCostSetting.CompareTo(other.UnitCostSetting) &
+            int result = this.UnitCostSetting.CompareTo(other.UnitCostSetting);
+            return result != 0 ? result :
                 this.LocalSupplySetting.CompareTo(other.LocalSupplySetting);
         }
 
