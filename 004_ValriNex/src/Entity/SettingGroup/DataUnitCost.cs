@@ -226,7 +226,7 @@ namespace ValriNex.Entity.SettingGroup
             return (
                 this.EquipmentType == other.EquipmentType
                 && this.Region == other.Region
-                && this.EquipmentID.Equals(other.EquipmentID, StringComparison.InvariantCulture)
+                && String.Equals(this.EquipmentID, other.EquipmentID, StringComparison.InvariantCulture)
                 && this.EquipmentCost.Equals(other.EquipmentCost)
                 && this.MaterialCost.Equals(other.MaterialCost)
                 && this.InstallCost.Equals(other.InstallCost));
@@ -237,7 +237,7 @@ namespace ValriNex.Entity.SettingGroup
         public override int GetHashCode()
         {
             return (this.EquipmentType.GetHashCode() ^ this.Region.GetHashCode()
-                ^ this.EquipmentID.GetHashCode()
+                ^ (this.EquipmentID ?? String.Empty).GetHashCode()
                 ^ this.EquipmentCost.GetHashCode() ^ this.MaterialCost.GetHashCode() ^ this.InstallCost.GetHashCode());
         }
         #endregion
@@ -287,8 +287,9 @@ namespace ValriNex.Entity.SettingGroup
         /// <returns>key値で一致するUnitCostEntity</returns>
         public UnitCostEntity GetCostSetting(Region region, UnitCostTypes costType, string costID)
         {
+            UnitCostEntity key = new UnitCostEntity(region, costType, costID);
             int index;
-            index = this.CostSettingList.BinarySearch(new UnitCostEntity(region, costType, costID));
+            index = this.CostSettingList.FindIndex(x => x != null && x.CompareTo(key) == 0);
             if (index < 0)
             {
                 return null;
@@ -410,7 +411,8 @@ namespace ValriNex.Entity.SettingGroup
             int result = 0;
             for (int i = 0; i <= this.CostSettingList.Count - 1; i++)
             {
-                result = result + this.CostSettingList[i].CompareTo(other.CostSettingList[i]);
+                result = this.CostSettingList[i].CompareTo(other.CostSettingList[i]);
+                if (result != 0) return (result);
             }
             return (result);
         }
@@ -451,7 +453,7 @@ namespace ValriNex.Entity.SettingGroup
         /// <returns>int ハッシュ値</returns>
         public override int GetHashCode()
         {
-            return (this.CostSettingList.GetHashCode());
+            return (this.CostSettingList.Count.GetHashCode());
         }
         #endregion
 
