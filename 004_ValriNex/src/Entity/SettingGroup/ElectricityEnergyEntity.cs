@@ -94,7 +94,7 @@ namespace ValriNex.Entity.SettingGroup
                         {
                             if (Co2Emission.Equals(other.Co2Emission))
                             {
-                                if (MaintenanceCost.Equals(other.MaintenanceCost))
+                                if (InitialCost.Equals(other.InitialCost) && MaintenanceCost.Equals(other.MaintenanceCost))
                                 {
                                     if (OtherCost.Equals(other.OtherCost))
                                     {
