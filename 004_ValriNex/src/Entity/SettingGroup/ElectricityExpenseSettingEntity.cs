@@ -68,7 +68,8 @@ namespace ValriNex.Entity.SettingGroup
             {
                 throw new ArgumentNullException("other");
             }
-            return RateChargeTypeSetting.CompareTo(other.RateChargeTypeSetting) &
+            var result = RateChargeTypeSetting.CompareTo(other.RateChargeTypeSetting);
+            return result != 0 ? result :
                    BlockChargeTypeSetting.CompareTo(other.BlockChargeTypeSetting);
         }
         #endregion  IComparable
