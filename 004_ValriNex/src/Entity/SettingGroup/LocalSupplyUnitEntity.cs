@@ -77,13 +77,18 @@ namespace ValriNex.Entity.SettingGroup
             }
 
             int wrk = Region.CompareTo(other.Region);
-            if (wrk < 0)
+            if (wrk != 0)
             {
                 return wrk;
             }
 
-            return (string.Compare(EquipmentID, other.EquipmentID, StringComparison.InvariantCulture) &
-                    string.Compare(EquipmentName, other.EquipmentName, StringComparison.InvariantCulture));
+            wrk = string.Compare(EquipmentID, other.EquipmentID, StringComparison.InvariantCulture);
+            if (wrk != 0)
+            {
+                return wrk;
+            }
+
+            return string.Compare(EquipmentName, other.EquipmentName, StringComparison.InvariantCulture);
         }
         #endregion
 
