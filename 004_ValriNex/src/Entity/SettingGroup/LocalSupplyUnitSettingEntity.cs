@@ -207,7 +207,11 @@ namespace ValriNex.Entity.SettingGroup
             int wrk = 0;
             for (int i = 0; i <= LocalSupplySettingList.Count - 1; i++)
             {
-                wrk += LocalSupplySettingList[i].CompareTo(other.LocalSupplySettingList[i]);
+                wrk = LocalSupplySettingList[i].CompareTo(other.LocalSupplySettingList[i]);
+                if (wrk != 0)
+                {
+                    return wrk;
+                }
             }
             return wrk;
         }
@@ -250,7 +254,7 @@ namespace ValriNex.Entity.SettingGroup
         }
         public override int GetHashCode()
         {
-            return LocalSupplySettingList.GetHashCode();
+            return LocalSupplySettingList.Count;
         }
 
         public static bool operator ==(LocalSupplyUnitSettingEntity x, LocalSupplyUnitSettingEntity y)
