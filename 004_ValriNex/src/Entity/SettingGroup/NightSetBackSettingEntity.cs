@@ -195,7 +195,7 @@ namespace ValriNex.Entity.SettingGroup
         {
             return
                 this.NightSetBackTemperature.GetHashCode() ^
-                this.NightSetBackList.GetHashCode();
+                this.NightSetBackList.Count.GetHashCode();
         }
 
 
