@@ -113,11 +113,11 @@ namespace ValriNex.Entity.SettingGroup
         {
             if (other == null) throw new ArgumentNullException("other");
 
-            return
-                this.QuantityConsumedStart.CompareTo(other.QuantityConsumedStart) &
-                this.QuantityConsumedEnd.CompareTo(other.QuantityConsumedEnd) &
-                this.No.CompareTo(other.No) &
-                this.Rate.CompareTo(other.Rate);
+            int result = this.QuantityConsumedStart.CompareTo(other.QuantityConsumedStart);
+            if (result == 0) result = this.QuantityConsumedEnd.CompareTo(other.QuantityConsumedEnd);
+            if (result == 0) result = this.No.CompareTo(other.No);
+            if (result == 0) result = this.Rate.CompareTo(other.Rate);
+            return result;
         }
 
 
@@ -145,7 +145,10 @@ namespace ValriNex.Entity.SettingGroup
                 this.QuantityConsumedStart.Equals(other.QuantityConsumedStart) &
                 this.QuantityConsumedEnd.Equals(other.QuantityConsumedEnd) &
                 this.No.Equals(other.No) &
-                this.Rate.Equals(other.Rate);
+                this.Rate.Equals(other.Rate) &
+                this.High.Equals(other.High) &
+                this.Middle.Equals(other.Middle) &
+                this.Low.Equals(other.Low);
         }
 
         /// <summary>
