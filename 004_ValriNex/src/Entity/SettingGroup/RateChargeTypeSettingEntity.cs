@@ -157,11 +157,12 @@ namespace ValriNex.Entity.SettingGroup
             if (other == null) throw new ArgumentNullException("other");
 
 
-            return this.AccountType.CompareTo(other.AccountType) &
-                this.UniformAccount.CompareTo(other.UniformAccount) &
-                this.HighAccount.CompareTo(other.HighAccount) &
-                this.MiddleAccount.CompareTo(other.MiddleAccount) &
-                this.LowAccount.CompareTo(other.LowAccount);
+            int result = this.AccountType.CompareTo(other.AccountType);
+            if (result == 0) result = this.UniformAccount.CompareTo(other.UniformAccount);
+            if (result == 0) result = this.HighAccount.CompareTo(other.HighAccount);
+            if (result == 0) result = this.MiddleAccount.CompareTo(other.MiddleAccount);
+            if (result == 0) result = this.LowAccount.CompareTo(other.LowAccount);
+            return result;
         }
 
 
@@ -217,7 +218,7 @@ namespace ValriNex.Entity.SettingGroup
                 this.HighAccount.GetHashCode() ^
                 this.MiddleAccount.GetHashCode() ^
                 this.LowAccount.GetHashCode() ^
-                this.AccountInformationList.GetHashCode();
+                this.AccountInformationList.Count.GetHashCode();
         }
 
 
