@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Serialization;
 using ValriNex.Models;
 
@@ -754,7 +755,7 @@ namespace ValriNex.Entity.SettingGroup
             UnitEntity copy = new UnitEntity
             {
                 Currency = (UnitCurrencyEntity)this.Currency.Clone(),
-                OtherCurrencyList = this.OtherCurrencyList,
+                OtherCurrencyList = this.OtherCurrencyList == null ? null : new List<string>(this.OtherCurrencyList),
                 Temperature = (UnitTemperatureEntity)this.Temperature.Clone(),
                 Diameter = (UnitDiameterEntity)this.Diameter.Clone(),
                 Weight = (UnitWeightEntity)this.Weight.Clone(),
@@ -789,7 +790,7 @@ namespace ValriNex.Entity.SettingGroup
         {
             if (other == null) return (false);
             if (!this.Currency.Equals(other.Currency)) return (false);
-            if (!this.OtherCurrencyList.Equals(other.OtherCurrencyList)) return (false);
+            if (other.OtherCurrencyList == null || !this.OtherCurrencyList.SequenceEqual(other.OtherCurrencyList)) return (false);
             if (!this.Temperature.Equals(other.Temperature)) return (false);
             if (!this.Diameter.Equals(other.Diameter)) return (false);
             if (!this.Weight.Equals(other.Weight)) return (false);
@@ -802,7 +803,7 @@ namespace ValriNex.Entity.SettingGroup
         /// <returns>int ハッシュ値</returns>
         public override int GetHashCode()
         {
-            return Currency.GetHashCode() ^ this.OtherCurrencyList.GetHashCode() ^ Temperature.GetHashCode()
+            return Currency.GetHashCode() ^ Temperature.GetHashCode()
                  ^ Diameter.GetHashCode() ^ Weight.GetHashCode() ^ Capacity.GetHashCode()
                  ^ Energy.GetHashCode() ^ DayOfWeek.GetHashCode();
         }
