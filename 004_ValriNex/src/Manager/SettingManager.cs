@@ -33,7 +33,10 @@ namespace ValriNex.Manager
         {
             var converter = new GenericXmlSerializer<SettingEntity>();
             var setting = converter.ReadObject(path);
-            setting.SettingNo = this.ApplicationSetting.GetFreeSettingNo();
+            if (null != setting)
+            {
+                setting.SettingNo = this.ApplicationSetting.GetFreeSettingNo();
+            }
             return setting;
         }
 
