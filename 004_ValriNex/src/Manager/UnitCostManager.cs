@@ -22,12 +22,12 @@ namespace ValriNex.Manager
             this.CostSetting = new CostSettingEntity();
             CostSetting.LocalSupplySetting.LocalSupplySettingList = new List<LocalSupplyUnitEntity>();
 
-            StreamReader reader = new StreamReader(path);
+            using StreamReader reader = new StreamReader(path);
             UnitCostTypes equipmentType;
             while (!reader.EndOfStream)
             {
                 string line = reader.ReadLine();
-                if (line.Substring(0, 1) != ";")
+                if (line.Length > 0 && line.Substring(0, 1) != ";")
                 {
                     string[] values = line.Split(',');
                     CostSetting.UnitCostSetting.CostSettingList.Where(x => x.EquipmentID == values[2]).Iterate(CostSetting =>
@@ -67,7 +67,7 @@ namespace ValriNex.Manager
 
         public override bool Write(string path)
         {
-            StreamWriter sw = new StreamWriter(path);
+            using StreamWriter sw = new StreamWriter(path);
             string[] firstLine = { ";EquipmentName", "EquipmentType", "ID", "EquipmentCost", "MaterialCost", "InstallCost" };
             string titleLine = string.Join(",", firstLine);
             sw.WriteLine(titleLine);
