@@ -1,6 +1,6 @@
 /*
  * Presents a field group's label to UI Automation as a header item. When the element has no name,
- * its class name falls back to the text of the group's label. The peer reports itself disabled
+ * its name falls back to the text of the group's label. The peer reports itself disabled
  * while no field group is attached.
  */
 using System.Windows;
@@ -46,8 +46,21 @@ namespace Infragistics.Windows.Automation.Peers.DataPresenter
 		/// <summary>
 		/// Gets the class name of the instance.
 		/// </summary>
-		/// <returns>The name of the element or, when it has none, the text of the label of its field group.</returns>
+		/// <returns>The hard-coded value <b>FieldGroupLabelPresenter</b>.</returns>
 		protected override string GetClassNameCore()
+		{
+			return "FieldGroupLabelPresenter";
+		}
+
+		#endregion //GetClassNameCore
+
+		#region GetNameCore
+
+		/// <summary>
+		/// Gets the name of the instance.
+		/// </summary>
+		/// <returns>The name of the element or, when it has none, the text of the label of its field group.</returns>
+		protected override string GetNameCore()
 		{
 			// This starts from the element's automation name. Only when that is null or empty is
 			// the group label turned into text through ClipboardOperationInfo.GetText.
@@ -67,7 +80,7 @@ namespace Infragistics.Windows.Automation.Peers.DataPresenter
 			return text;
 		}
 
-		#endregion //GetClassNameCore
+		#endregion //GetNameCore
 
 		#region GetPattern
 		/// <summary>
