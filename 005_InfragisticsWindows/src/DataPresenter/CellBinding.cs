@@ -23,7 +23,7 @@ namespace Infragistics.Windows.DataPresenter
         private string _property;
         /// <summary>
         /// Cached result of GetDp; once set, later calls return it without searching, whichever
-        /// element they receive.
+        /// element they receive, until Property changes.
         /// </summary>
         private DependencyProperty _propertyDp;
         /// <summary>
@@ -97,6 +97,7 @@ namespace Infragistics.Windows.DataPresenter
                     // NotSupportedException and leaves the previous value in place.
                     ValidateProperty(_target, value);
                     _property = value;
+                    _propertyDp = null;
 
                     this.OnPropertyChanged("Property");
                 }
