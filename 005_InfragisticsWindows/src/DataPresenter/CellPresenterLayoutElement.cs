@@ -74,9 +74,10 @@ namespace Infragistics.Windows.DataPresenter
             // value presenter.
             bool isFilterRecord = this.Record is FilterRecord;
 
-            // An old plain presenter cannot serve a filter record, so it is dropped here to force
-            // a FilterCellValuePresenter to be created below.
-            if (isFilterRecord && !(cvp is FilterCellValuePresenter))
+            // An old presenter of the wrong kind is dropped here: a plain one cannot serve a filter
+            // record and a FilterCellValuePresenter cannot serve a data record, so the right type
+            // is created below.
+            if (isFilterRecord != (cvp is FilterCellValuePresenter))
             {
                 cvp = null;
             }
