@@ -17,9 +17,9 @@ namespace Infragistics.Windows.DataPresenter
 
             var cvg2 = y as CollectionViewGroup;
 
-            // Any two objects that are not groups, including nulls, compare as equal.
+            // Objects that are not groups compare by their own equality; two nulls compare as equal.
             if (cvg1 == null)
-                return cvg2 == null;
+                return cvg2 == null && Object.Equals(x, y);
 
             if (cvg2 == null)
                 return false;
