@@ -1079,7 +1079,11 @@ namespace Infragistics.Windows.DataPresenter
             {
                 RecordSortFieldCollection recordSortFieldCollection = this.DefaultFieldLayout.SortedFields;
 
-                recordSortFieldCollection.Clear();
+                for (int i = recordSortFieldCollection.Count - 1; i >= 0; i--)
+                {
+                    if (recordSortFieldCollection[i].IsGroupBy)
+                        recordSortFieldCollection.RemoveAt(i);
+                }
                 this.OnProcessSortCriteria( this.DefaultFieldLayout );
 			}
 		}
