@@ -726,7 +726,7 @@ namespace Infragistics.Windows.DataPresenter
 			DataPresenterBase.SelectedItemHolder itemHolder
 				= this.CalculateNewSelectionRange(item, clearExistingSelection, select);
 
-			bool? cancelled = this.SelectNewSelection(item.GetType(), itemHolder);
+			bool? cancelled = !this.SelectNewSelection(item.GetType(), itemHolder);
 
 			if (cancelled == true)
 				return false;
