@@ -168,9 +168,9 @@ namespace Infragistics.Windows.DataPresenter {
         protected internal virtual Style GetRecordListControlStyle(FieldLayout fieldLayout)
         {
             // Resolution order is the field layout's own settings, then the control-wide
-            // FieldLayoutSettings, then the implicit RecordListControl style from resources. Both
-            // settings levels are consulted only when fieldLayout is non-null; with null the
-            // lookup goes straight to resources.
+            // FieldLayoutSettings, then the implicit RecordListControl style from resources. The
+            // field layout's own settings are consulted only when fieldLayout is non-null; with
+            // null the lookup starts at the control-wide settings.
             Style style = null;
 
             //Get RecordListControlStyle for the specified fieldLayout
@@ -181,7 +181,7 @@ namespace Infragistics.Windows.DataPresenter {
                 return style;
 
             //Get RecordListControlStyle from the FieldLayoutSettings
-            if (fieldLayout != null && this.HasFieldLayoutSettings)
+            if (this.HasFieldLayoutSettings)
                 style = this.FieldLayoutSettings.RecordListControlStyle;
 
             // Falls through to the resource lookup, which gives null when no resource is keyed by
