@@ -617,7 +617,7 @@ namespace Infragistics.Windows.DataPresenter
                 return;
 
             // verify the operation
-            if ( isLabelPresenterOrLabelContainer )
+            if ( isLabelPresenterOrLabelContainer || !isFieldResizing )
             {
                 if ( !this.VerifyOperationIsAllowed(UIOperation.FieldResizing ) )
                     return;
