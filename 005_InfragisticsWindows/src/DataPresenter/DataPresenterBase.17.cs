@@ -600,9 +600,9 @@ namespace Infragistics.Windows.DataPresenter
 
 			if (States.IsExportingInitializing == (States.IsExportingInitializing & statesToQuery))
 			{
-				// Set only while no export is running and the cached export status is not
+				// Set only while an export is running and the cached export status is not yet
 				// Exporting.
-				if (!this.IsExporting &&
+				if (this.IsExporting &&
 					this._cachedExportStatus != RecordExportStatus.Exporting)
 					states |= States.IsExportingInitializing;
 			}
@@ -1116,9 +1116,9 @@ namespace Infragistics.Windows.DataPresenter
 					record = recordPresenter.Record;
 			}
 
-			// Records can pan if the record is not fixed or has a NestingDepth of 0 or more. Cells
+			// Records can pan if the record is not fixed or has a NestingDepth greater than 0. Cells
 			// can pan over a record with no field, or over a field that is not fixed.
-			bool canScrollRecords = null != record && ( record.NestingDepth >= 0 || !record.IsFixed );
+			bool canScrollRecords = null != record && ( record.NestingDepth > 0 || !record.IsFixed );
 			bool canScrollCells = (null == field && null != record) || (null != field && !field.IsFixed);
 
 			if ( !canScrollRecords && !canScrollCells )
@@ -1137,7 +1137,7 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 			// Records pan along the orientation and cells across it. For example, in a vertical
-			// view an unfixed field on a fixed record with negative NestingDepth gives Horizontal,
+			// view an unfixed field on a fixed root record (NestingDepth 0) gives Horizontal,
 			// while a fixed field on a scrollable record gives Vertical.
 			if ( canScrollRecords )
 			{
