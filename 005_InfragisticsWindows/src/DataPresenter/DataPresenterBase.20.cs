@@ -448,8 +448,20 @@ namespace Infragistics.Windows.DataPresenter
                         if (existingWeakReference != null)
                         {
                             PropertyChangedEventManager.RemoveListener(dataRecord, this, "IsDynamicDataPending");
+                            _recordsWithPendingData.Remove(existingWeakReference);
                         }
                     }
+                }
+
+                foreach (WeakReference oldWeakReference in _recordsWithPendingData)
+                {
+                    if (newRecordsWithPendingData.Contains(oldWeakReference))
+                        continue;
+
+                    DataRecord staleRecord = CoreUtilities.GetWeakReferenceTargetSafe(oldWeakReference) as DataRecord;
+
+                    if (staleRecord != null)
+                        PropertyChangedEventManager.RemoveListener(staleRecord, this, "IsDynamicDataPending");
                 }
 
                 _recordsWithPendingData = newRecordsWithPendingData;
