@@ -65,9 +65,12 @@ namespace Infragistics.Windows.DataPresenter
         /// <seealso cref="RecordCollapsingEventArgs"/>
         protected virtual void OnRecordCollapsing(RecordCollapsingEventArgs args)
         {
-            // Unlike OnRecordExpanding, this method does not call VerifyOperationIsAllowed first,
-            // so collapsing notifications are always handed to RaiseEventHelper. An override that
-            // skips the base call stops the event from being raised at all.
+            // Like OnRecordExpanding, this method calls VerifyOperationIsAllowed first, so a
+            // refused collapse is not handed to RaiseEventHelper. An override that skips the base
+            // call stops the event from being raised at all.
+            if (!this.VerifyOperationIsAllowed(args))
+                return;
+
             this.RaiseEventHelper(args);
         }
 
@@ -553,9 +556,9 @@ namespace Infragistics.Windows.DataPresenter
         /// <seealso cref="RecordExpandingEventArgs"/>
         protected virtual void OnRecordExpanding(RecordExpandingEventArgs args)
         {
-            // Expanding is gated by VerifyOperationIsAllowed, whereas OnRecordCollapsing is not.
+            // Expanding is gated by VerifyOperationIsAllowed, as is OnRecordCollapsing.
             // An operation refused by the verifier therefore produces no RecordExpanding
-            // notification while a collapse always does.
+            // notification.
             if (!this.VerifyOperationIsAllowed(args))
                 return;
 
