@@ -209,7 +209,6 @@ namespace Infragistics.Windows.DataPresenter
                     {
                     if (s_DefaultTemplatesCached == false)
                         {
-                        s_DefaultTemplatesCached = true;
                         Style style = Infragistics.Windows.Themes.DataPresenterResourceSet<Infragistics.Windows.Themes.DataPresenterGeneric.Locator>.DataRecordPresenter;
                         if (style != null)
                             {
@@ -217,6 +216,7 @@ namespace Infragistics.Windows.DataPresenter
                             s_DefaultTemplateTabluar = Utilities.GetPropertyValueFromStyle(style, TemplateGridViewProperty, true, false) as ControlTemplate;
                             s_DefaultTemplateCardView = Utilities.GetPropertyValueFromStyle(style, TemplateCardViewProperty, true, false) as ControlTemplate;
                             }
+                        s_DefaultTemplatesCached = true;
                         }
                     }
                 }
@@ -429,6 +429,11 @@ namespace Infragistics.Windows.DataPresenter
             }
             else
                 VisualStateManager.GoToState(this, "DataRecord", useTransitions);
+
+			if (this.IsDataChanged)
+				VisualStateManager.GoToState(this, "Changed", useTransitions);
+			else
+				VisualStateManager.GoToState(this, "Unchanged", useTransitions);
 
 			if (this.HasDataError)
 				VisualStateManager.GoToState(this, "InvalidEx", useTransitions);
