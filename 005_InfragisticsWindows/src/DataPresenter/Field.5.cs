@@ -549,7 +549,7 @@ namespace Infragistics.Windows.DataPresenter
 
 		internal protected virtual void ClearEditorProperties( Infragistics.Windows.Editors.ValueEditor editor, bool isInFilterCell )
 		{
-			if ( this._wasEverTreeField && 0 == ( this._editorPropsSetBits & 24L ) )
+			if ( this._wasEverTreeField && 0 == ( this._editorPropsSetBits & ( 1L << 24 ) ) )
 				this.ClearEditorProperty( editor, 24 );
 
 			if ( 0 == this._editorPropsSetBits )
@@ -572,7 +572,7 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				long propBit = 1L << i;
 
-				if ( this.GetIsEditorPropSet( propBit ) )
+				if ( 0 != ( remainingEditorPropsSetBits & propBit ) )
 				{
 					remainingEditorPropsSetBits &= ~propBit;
 					this.ClearEditorProperty( editor, i );
