@@ -168,10 +168,10 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			// a field that was ever a tree field clears these editor properties
 			// when they were not explicitly set
-			if (this._wasEverTreeField && (this._editorPropsSetBits & 24L) == 0)
+			if (this._wasEverTreeField && (this._editorPropsSetBits & (1L << 24)) == 0)
 			{
-				// The mask 24 is tested against the explicitly set bits. Only when none of those
-				// bits is set does a field that was ever a tree field clear that editor state.
+				// Bit 24 is tested against the explicitly set bits. Only when it is not set does a
+				// field that was ever a tree field clear that editor state.
 				this.ClearEditorProperty(editor, 24);
 			}
 
@@ -190,7 +190,7 @@ namespace Infragistics.Windows.DataPresenter
 				if (this.FilterOperandUITypeResolved != FilterOperandUIType.UseFieldEditor)
 					return;
 
-				// If the field's FilterOperator property has been explicitly set, it should not be cloned on the editor
+				// If the field's IsReadOnly property has been explicitly set, it should not be cloned on the editor
 				// because it may differ from the field's value.
 				long bitCheckFilterOperator = 1L << 30;
 
@@ -205,7 +205,7 @@ namespace Infragistics.Windows.DataPresenter
             {
 				long bit = 1L << bitPos;
 
-                if (this.GetIsEditorPropSet(bit))
+                if ((propsSet & bit) != 0)
                 {
 					propsSet &= ~bit;
                     // SetEditorProperty takes the bit position, not the mask, which is why bitPos
