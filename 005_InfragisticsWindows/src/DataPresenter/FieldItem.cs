@@ -240,7 +240,12 @@ namespace Infragistics.Windows.DataPresenter
 			else
 			{
 				FieldItem fieldItem = (FieldItem)target;
-				fieldItem.RaisePropertyChangedEvent("AllowFixingResolved");
+				if (e.Property == FieldItem.AllowHidingProperty)
+					fieldItem.RaisePropertyChangedEvent("AllowHidingResolved");
+				else if (e.Property == FieldItem.AllowResizeProperty)
+					fieldItem.RaisePropertyChangedEvent("AllowResizeResolved");
+				else
+					fieldItem.RaisePropertyChangedEvent("AllowFixingResolved");
 			}
 		}
 
@@ -3003,7 +3008,14 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 			this._labelOverallPosition = source._labelOverallPosition;
-			this._cellPosition = source._cellPosition;
+			this._cellPosition = new Field.FieldGridPosition();
+			if (source._cellPosition != null && !source._cellPosition.IsEmpty)
+			{
+				this._cellPosition.Column = source._cellPosition.Column;
+				this._cellPosition.ColumnSpan = source._cellPosition.ColumnSpan;
+				this._cellPosition.Row = source._cellPosition.Row;
+				this._cellPosition.RowSpan = source._cellPosition.RowSpan;
+			}
 			this._fieldFlags = source._fieldFlags;
 			this._layoutConstraint = source._layoutConstraint == null ? null : source._layoutConstraint.Clone();
 		}
