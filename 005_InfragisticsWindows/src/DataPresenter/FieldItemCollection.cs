@@ -254,6 +254,8 @@ namespace Infragistics.Windows.DataPresenter
 
                         if ( null != lastSename )
                             return lastSename;
+
+                        return this.GetPreviousSiblingField( foundGroup );
                     }
                     else
                     {
