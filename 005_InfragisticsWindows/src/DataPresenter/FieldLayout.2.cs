@@ -1180,11 +1180,15 @@ namespace Infragistics.Windows.DataPresenter
                     return localSetting;
             }
 
-            if (null != _presenter && _presenter.HasFieldLayoutSettings)
+            if (null != _presenter)
             {
-                LabelLocation localAdditionalSetting = _presenter.FieldLayoutSettings.LabelLocation;
-                if (localAdditionalSetting != LabelLocation.Default)
-                    return localAdditionalSetting;
+                LabelLocation localAdditionalSetting;
+                if (_presenter.HasFieldLayoutSettings)
+                {
+                    localAdditionalSetting = _presenter.FieldLayoutSettings.LabelLocation;
+                    if (localAdditionalSetting != LabelLocation.Default)
+                        return localAdditionalSetting;
+                }
 
                 ViewBase view = _presenter.CurrentViewInternal;
                 if (null != view)
