@@ -242,6 +242,7 @@ namespace Infragistics.Windows.DataPresenter
 				FieldLayout oldValue = target_FieldLayout._parentFieldLayout;
 
 				target_FieldLayout._parentFieldLayout = null;
+				target_FieldLayout._parentField = null;
 
 				FieldLayout newValue = target_FieldLayout.ParentFieldLayout;
 
@@ -301,7 +302,7 @@ namespace Infragistics.Windows.DataPresenter
 
 				// If we resolved the field and now they set an invalid name we need to notify property changed.
 				if (oldValue != null && newValue == null)
-					target_FieldLayout.RaisePropertyChangedEvent("ParentFieldName");
+					target_FieldLayout.RaisePropertyChangedEvent("ParentField");
 			}
 		}
 
