@@ -937,7 +937,10 @@ namespace Infragistics.Windows.DataPresenter
 				{
 					Field fld = _fields[i];
 					if (!fld.IsExpandableResolved && fld.VisibilityResolved == Visibility.Visible)
+					{
 						_treeField = fld;
+						break;
+					}
 				}
 			}
 
