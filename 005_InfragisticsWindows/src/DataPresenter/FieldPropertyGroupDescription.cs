@@ -291,11 +291,11 @@ namespace Infragistics.Windows.DataPresenter
                         {
                             // StrComparison is read on every call, so it gets resolved here once
                             // the owner's field is available.
-                            return StringComparer.CurrentCultureIgnoreCase.Compare( xGroupName, yGroupName );
+                            return StringComparer.CurrentCultureIgnoreCase.Compare( xGroupName.ToString( ), yGroupName.ToString( ) );
                         }
                         default:
                         {
-                            return StringComparer.CurrentCulture.Compare( xGroupName, yGroupName );
+                            return StringComparer.CurrentCulture.Compare( xGroupName.ToString( ), yGroupName.ToString( ) );
                         }
                     }
                 }
