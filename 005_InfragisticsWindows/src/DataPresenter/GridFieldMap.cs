@@ -578,7 +578,7 @@ namespace Infragistics.Windows.DataPresenter
 					newTotalColumns++;
 			}
 
-			if (tempTransposeFieldMap.GetLength(1) == newTotalRows)
+			if (tempTransposeFieldMap.GetLength(1) == newTotalColumns)
 				return tempTransposeFieldMap;
 
 			// Copies the kept region into an array sized exactly newTotalRows by newTotalColumns.
@@ -772,7 +772,14 @@ namespace Infragistics.Windows.DataPresenter
 				// The startingField could be hidden so we can't depend just on the
 				// passed in row and column. Instead use the GetFieldRowColInMap
 				// to get find the field in the compressed map.
-				GetFieldRowColInMap(tempMap, startingField, out startingRow, out startingColumn);
+				if (totalRows == fields.GetLength(0) && totalColumns == fields.GetLength(1))
+				{
+					// Nothing was removed, so the passed in row and column already match this map.
+					startingRow = row;
+					startingColumn = column;
+				}
+				else
+					GetFieldRowColInMap(tempMap, startingField, out startingRow, out startingColumn);
 
 				if (startingRow > -1 && startingColumn > -1)
 				{
@@ -895,7 +902,7 @@ namespace Infragistics.Windows.DataPresenter
 						int firstDelta = startingIndex + 1;
 						int lastDelta = iterateRows
 										? Math.Min(totalRows, startingIndex + skipDelta) - 1
-										: Math.Max(totalColumns, startingIndex + skipDelta) - 1;
+										: Math.Min(totalColumns, startingIndex + skipDelta) - 1;
 
 						for (int delta = firstDelta; delta <= lastDelta; delta++)
 						{
