@@ -339,7 +339,7 @@ namespace Infragistics.Windows.DataPresenter
 								{
 									var cvg = cvgInfo.CollectionViewGroup;
 
-									if (cvg != null && cvg.IsBottomLevel == isBottomLevel)
+									if (cvg != null && cvg.Name != null && cvg.IsBottomLevel == isBottomLevel)
 										this._oldGroupInfoMap[cvg.Name] = cvgInfo;
 								}
 							}
