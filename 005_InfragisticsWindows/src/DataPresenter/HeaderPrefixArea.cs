@@ -363,7 +363,6 @@ namespace Infragistics.Windows.DataPresenter
         public Visibility ShowFieldChooserVisibility
         {
             get { return (Visibility)this.GetValue(HeaderPrefixArea.ShowFieldChooserVisibilityProperty); }
-            set { this.SetValue(HeaderPrefixArea.ShowFieldChooserVisibilityProperty, value); }
         }
 
         #endregion //ShowFieldChooserVisibility	        
@@ -508,27 +507,26 @@ namespace Infragistics.Windows.DataPresenter
 				default:
 					return;
 				// In these modes the active-filter state is reset to its defaults (false and
-				// null), no description is computed, and the prompt visibilities are left as they
-				// were.
+				// null) and then recomputed below, together with the option checks.
 				case HeaderPrefixAreaDisplayMode.MenuAndFilterUIWhenActive:
 				case HeaderPrefixAreaDisplayMode.FilterUIWhenActive:
 					this.ClearValue(HeaderPrefixArea.HasActiveFiltersPropertyKey);
 					this.ClearValue(HeaderPrefixArea.ActiveFiltersDescriptionPropertyKey);
-					return;
-				// Only Menu mode continues on to the option checks.
+					break;
+				// Menu mode also continues on to the option checks.
 				case HeaderPrefixAreaDisplayMode.Menu:
 					break;
 			}
 
-            // This becomes true only when a filter-related option is on; the field chooser option
-            // alone does not request a filter description.
-            bool menuOptionsVisible = false;
+            // In Menu mode this becomes true only when a filter-related option is on; the field
+            // chooser option alone does not request a filter description.
+            bool menuOptionsVisible = displayMode != HeaderPrefixAreaDisplayMode.Menu;
 
 			HeaderPrefixAreaMenuOptions menuOptions = f.HeaderPrefixAreaMenuOptionsResolved;
 
             // Each flag test maps an absent option to Collapsed and a present one to the Visible
             // default. Example: options containing only ClearCrossFieldRecordFilters give Visible,
-            // Collapsed, Collapsed and set menuOptionsVisible. Options containing only
+            // Collapsed, Collapsed and set menuOptionsVisible. In Menu mode, options containing only
             // ShowFieldChooserDialog give Collapsed, Collapsed, Visible and leave it false, so the
             // filter state is cleared at the end.
             if ((menuOptions & HeaderPrefixAreaMenuOptions.ClearCrossFieldRecordFilters) == 0)
