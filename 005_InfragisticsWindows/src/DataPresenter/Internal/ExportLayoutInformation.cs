@@ -68,8 +68,8 @@ namespace Infragistics.Windows.DataPresenter.Internal
 			_cellPositions = new Dictionary<FieldItem, FieldPosition>();
 			_labelPositions = new Dictionary<FieldItem, FieldPosition>();
 
-			// Deltas are computed from the unfiltered extents, before the star adjustment below
-			// rewrites column widths.
+			// Deltas are computed from the unfiltered extents; column deltas are computed again if
+			// the star adjustment below rewrites column widths.
 			int[] columnDeltas = GetDeltas(_columnWidths);
 			int[] rowDeltas = GetDeltas(_rowHeights);
 			Dictionary<FieldLayoutItemBase, FieldPosition> flatContentItems = new Dictionary<FieldLayoutItemBase, FieldPosition>();
@@ -98,6 +98,8 @@ namespace Infragistics.Windows.DataPresenter.Internal
 						// Calculate the new widths for the columns
 						for ( int i = 1; i < columnDims.Length; i++ )
 							_columnWidths[i - 1] = columnDims[i] - columnDims[i - 1];
+
+						columnDeltas = GetDeltas(_columnWidths);
 					}
 				}
 			}
