@@ -97,9 +97,10 @@ namespace Infragistics.Windows.DataPresenter.Internal
         private Dictionary<double, ReportLayoutInfo>    _reportLayoutInfos;
         private Dictionary<int, double>                 _reportLayoutNestingDepthOffsetCache;
 
-        // report view information
+        // report view information; the offset is shared by the layouts' caches and is null on a
+        // thread that has not measured a root record yet
         [ThreadStatic]
-        private static double                           s_lastZeroIndentOffset = 20;
+        private static double?                          s_lastZeroIndentOffset;
         private double                                  _lastPanelExtent;
         private bool                                    _lastIsHorizontal;
         private CellPageSpanStrategy                    _lastCellPageSpanStrategy;
@@ -784,7 +785,7 @@ namespace Infragistics.Windows.DataPresenter.Internal
         internal double GetLabelPresenterWidth( FieldItem field )
         {
             CellPlaceholder ph = this.GetPlaceHolder( field, true, true );
-            if ( ph != null )
+            if ( ph != null && ph.ChildCellElement != null )
             {
                 Control child = ph.ChildCellElement;
 
@@ -1253,7 +1254,7 @@ namespace Infragistics.Windows.DataPresenter.Internal
                     ? ( (TabularReportView)reportView ).LevelIndentation 
                     : 10;
 
-                offset = nestingDepth * indentation + s_lastZeroIndentOffset;
+                offset = nestingDepth * indentation + (s_lastZeroIndentOffset ?? 20);
             }
 
             ReportLayoutInfo rli = null;
@@ -1359,7 +1360,7 @@ namespace Infragistics.Windows.DataPresenter.Internal
                 }
 
                 if ( rcd == null )
-                    return false;
+                    return changed;
 
                 int level = rcd.NestingDepthOfDataRcds;
 
