@@ -400,7 +400,7 @@ namespace Infragistics.Windows.DataPresenter
                 int unusedCellsToRemove = totalUnusedCells - UNUSED_CELL_LIMIT;
                 while ( unusedCellsToRemove > 0 )
                 {
-                    int perFieldMinUnusedCellCount = System.Math.Max( 1, unusedCellsToRemove / numFields ) + 1;
+                    int perFieldMinUnusedCellCount = unusedCellsToRemove / numFields;
 
                     for ( int i = 0; i < numFields; i++ )
                     {
