@@ -2126,7 +2126,7 @@ namespace Infragistics.Windows.DataPresenter
 			this._selected			= associatedRecord._selected;
 			
 			// Only transfer the expanded state if it was not changed just to reveal filtered in descendants.
-			if (options != null && !options.ExcludeExpandedState)
+			if (options == null || !options.ExcludeExpandedState)
 			{
 				if ( ! associatedRecord._expandedToRevealFilteredInDescendants )
 					this._isExpanded = associatedRecord._isExpanded;
@@ -3106,7 +3106,7 @@ namespace Infragistics.Windows.DataPresenter
 				// Special records in the child list don't participate in scrolling, so check
 				// which record is really at this scroll position.
 				ViewableRecordCollection childRecords = this.ViewableChildRecords;
-				int childScrollCount = childRecords.ScrollCount;
+				int childScrollCount = childRecords != null ? childRecords.ScrollCount : 0;
 
 				if (childRecords != null && scrollIndex < childScrollCount)
 				{
