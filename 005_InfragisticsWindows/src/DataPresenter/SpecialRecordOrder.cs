@@ -42,9 +42,9 @@ namespace Infragistics.Windows.DataPresenter
 		/// Backing fields for the three positions. No range check is made, so any int, including
 		/// negatives other than -1, is stored as given.
 		/// </summary>
-		private int _addRecordOrder;
-		private int _summaryRecordOrder;
-		private int _filterRecordOrder;
+		private int _addRecordOrder = DEFAULT_ORDER_VALUE;
+		private int _summaryRecordOrder = DEFAULT_ORDER_VALUE;
+		private int _filterRecordOrder = DEFAULT_ORDER_VALUE;
 		
 		/// <summary>
 		/// Value that the Reset methods restore and that the ShouldSerialize methods treat as not
