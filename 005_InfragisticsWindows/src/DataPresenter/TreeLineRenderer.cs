@@ -267,7 +267,7 @@ namespace Infragistics.Windows.DataPresenter
 
 			// when on subpixels we'll always have to round at least one edge.
 			if (adjustment.Bottom < dpiFactor)
-				return;
+				adjustment = new Thickness(dpiFactor);
 
 			// Calculate the indent per level.
 			// 
