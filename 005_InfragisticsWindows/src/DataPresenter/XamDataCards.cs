@@ -25,7 +25,7 @@ namespace Infragistics.Windows.DataPresenter
 		#region Private Members
 
 		UltraLicense _license;
-		CardViewSettings _viewSettings = new CardViewSettings();
+		CardViewSettings _viewSettings;
 
 		#region ViewSettings
 
