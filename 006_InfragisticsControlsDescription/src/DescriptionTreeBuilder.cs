@@ -371,7 +371,7 @@ namespace Infragistics.Controls.Description
                                     actions.Add(replaceNode);
                                 }
                             }
-                            else if (!oldElement.Equals(newElement))
+                            else if (!object.Equals(oldElement, newElement))
                             {
                                 DescriptionTreeAction replaceNode = new DescriptionTreeAction();
                                 replaceNode.PropertyName = oldArray.PropertyName;
@@ -460,7 +460,7 @@ namespace Infragistics.Controls.Description
             if (oldInnerArray.Length > 0 && oldInnerArray[0] is DescriptionTreeNode)
             {
                 DescriptionTreeNode testNode = (DescriptionTreeNode)oldInnerArray[0];
-                if (testNode.Has("Name") && testNode.Get("Name") != null)
+                if (testNode.Has("Name") && testNode.Get("Name").Value != null)
                 {
                     needsNameMatching = true;
                 }
@@ -468,7 +468,7 @@ namespace Infragistics.Controls.Description
             if (newInnerArray.Length > 0 && newInnerArray[0] is DescriptionTreeNode)
             {
                 DescriptionTreeNode testNode = (DescriptionTreeNode)newInnerArray[0];
-                if (testNode.Has("Name") && testNode.Get("Name") != null)
+                if (testNode.Has("Name") && testNode.Get("Name").Value != null)
                 {
                     needsNameMatching = true;
                 }
@@ -490,7 +490,7 @@ namespace Infragistics.Controls.Description
                     node.Node = (DescriptionTreeNode)oldInnerArray[i];
                     node.Index = i;
                     node.Name = node.Node.Has("Name") ? (string)node.Node.Get("Name").Value : null;
-                    if (node.Name == null)
+                    if (node.Name == null || oldTreeMap.ContainsKey(node.Name))
                     {
                         node.Name = "BADKEY_" + badKeyCount;
                         badKeyCount++;
@@ -505,7 +505,7 @@ namespace Infragistics.Controls.Description
                     node.Node = (DescriptionTreeNode)newInnerArray[i];
                     node.Index = i;
                     node.Name = node.Node.Has("Name") ? (string)node.Node.Get("Name").Value : null;
-                    if (node.Name == null)
+                    if (node.Name == null || newTreeMap.ContainsKey(node.Name))
                     {
                         node.Name = "BADKEY_" + badKeyCount;
                         badKeyCount++;
