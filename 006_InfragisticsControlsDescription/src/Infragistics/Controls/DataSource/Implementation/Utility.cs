@@ -578,7 +578,7 @@ namespace Infragistics.Controls.DataSource.Implementation
 				return this.SummaryResults;
 
 			var results = new List<ISummaryResult>();
-			for (var i = 0; i < this.SummaryResults.Length; i++)
+			for (var i = 0; this.SummaryResults != null && i < this.SummaryResults.Length; i++)
 			{
 				if(this.SummaryResults[i] != null && this.SummaryResults[i].PropertyName == propertyName)
 					results.Add(this.SummaryResults[i]);
