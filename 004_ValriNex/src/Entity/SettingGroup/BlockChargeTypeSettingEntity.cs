@@ -139,8 +139,8 @@ namespace ValriNex.Entity.SettingGroup
         {
             if (other == null) throw new ArgumentNullException("other");
 
-            return
-                this.UseCheck.CompareTo(other.UseCheck) &
+            int result = this.UseCheck.CompareTo(other.UseCheck);
+            return result != 0 ? result :
                 this.Period.CompareTo(other.Period);
         }
 
@@ -197,7 +197,7 @@ namespace ValriNex.Entity.SettingGroup
             return
                 this.UseCheck.GetHashCode() ^
                 this.Period.GetHashCode() ^
-                this.QuantityConsumedAccountList.GetHashCode();
+                this.QuantityConsumedAccountList.Count.GetHashCode();
         }
 
         /// <summary>
