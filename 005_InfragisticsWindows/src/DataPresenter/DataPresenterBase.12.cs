@@ -456,11 +456,15 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				foreach (FieldLayout fl in this.FieldLayouts)
 				{
-					// For any layout that groups, all its sorted fields are cleared, not only the
-					// group-by ones, so plain sorts are dropped too.
+					// For any layout that groups, only the group-by sort descriptions are removed,
+					// so plain sorts stay.
 					if (fl.HasGroupBySortFields)
 					{
-						fl.SortedFields.Clear();
+						for (int i = fl.SortedFields.Count - 1; i >= 0; i--)
+						{
+							if (fl.SortedFields[i].IsGroupBy)
+								fl.SortedFields.RemoveAt(i);
+						}
 					}
 				}
 			}
