@@ -164,7 +164,8 @@ namespace Infragistics.Windows.DataPresenter
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeViewSettings()
 		{
-			// The default is null, so this returns true whenever the getter yields an object.
+			// The default is null, so this returns true whenever the getter yields an object; in
+			// design mode that is only after the property is set.
 			return this.ViewSettings != (TreeViewSettings)XamTreeGrid.ViewSettingsProperty.DefaultMetadata.DefaultValue;
 		}
 
@@ -184,9 +185,9 @@ namespace Infragistics.Windows.DataPresenter
 		#endregion ViewSettings Property
 
 		/// <summary>
-		/// Starts non-null so that the getter has a value before any assignment.
+		/// Null until the getter creates it (outside design mode) or the property is set.
 		/// </summary>
-		TreeViewSettings _viewSettings = new TreeViewSettings();
+		TreeViewSettings _viewSettings;
 		#endregion //Public
 
 		#endregion //Properties
