@@ -91,8 +91,6 @@ namespace Infragistics
 						{
 							if (!GroupByRecordPresenter.s_DefaultTemplatesCached)
 							{
-								GroupByRecordPresenter.s_DefaultTemplatesCached = true;
-
 								Style groupByRecordPresenter = DataPresenterResourceSet<DataPresenterGeneric.Locator>.GroupByRecordPresenter;
 
 								if (null != groupByRecordPresenter)
@@ -101,6 +99,8 @@ namespace Infragistics
 									GroupByRecordPresenter.s_DefaultTemplateTabluar = Utilities.GetPropertyValueFromStyle(groupByRecordPresenter, RecordPresenter.TemplateGridViewProperty, true, false) as ControlTemplate;
 									GroupByRecordPresenter.s_DefaultTemplateCardView = Utilities.GetPropertyValueFromStyle(groupByRecordPresenter, RecordPresenter.TemplateCardViewProperty, true, false) as ControlTemplate;
 								}
+
+								GroupByRecordPresenter.s_DefaultTemplatesCached = true;
 							}
 						}
 					}
