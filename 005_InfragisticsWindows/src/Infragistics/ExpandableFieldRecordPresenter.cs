@@ -112,8 +112,6 @@ namespace Infragistics
 						{
 							if (!ExpandableFieldRecordPresenter.s_DefaultTemplatesCached)
 							{
-								ExpandableFieldRecordPresenter.s_DefaultTemplatesCached = true;
-
 								Style expandableFieldRecordPresenter = DataPresenterResourceSet<DataPresenterGeneric.Locator>.ExpandableFieldRecordPresenter;
 
 								if (null != expandableFieldRecordPresenter)
@@ -122,6 +120,8 @@ namespace Infragistics
 									ExpandableFieldRecordPresenter.s_DefaultTemplateTabluar = Utilities.GetPropertyValueFromStyle(expandableFieldRecordPresenter, RecordPresenter.TemplateGridViewProperty, true, false) as ControlTemplate;
 									ExpandableFieldRecordPresenter.s_DefaultTemplateCardView = Utilities.GetPropertyValueFromStyle(expandableFieldRecordPresenter, RecordPresenter.TemplateCardViewProperty, true, false) as ControlTemplate;
 								}
+
+								ExpandableFieldRecordPresenter.s_DefaultTemplatesCached = true;
 							}
 						}
 					}
