@@ -187,6 +187,32 @@ namespace DescriptionFramework.Tests
 				actions.Select(Describe).ToArray());
 		}
 
+		[Fact]
+		public void Diff_DuplicateNamesNullNamesAndNullElements_AreReconciled()
+		{
+			var context = CreateContext();
+			var before = new LiveGridDescription();
+			before.PrimaryKey = new string[] { null };
+			before.Columns = new ColumnDescription[] { new TextColumnDescription { Name = "a" }, new TextColumnDescription { Name = "a" } };
+			var after = new LiveGridDescription();
+			after.PrimaryKey = new string[] { null };
+			after.Columns = new ColumnDescription[] { new TextColumnDescription { Name = "a" }, new TextColumnDescription { Name = "a" }, new TextColumnDescription { Name = "b" } };
+
+			var actions = DescriptionTreeReconciler.DiffTrees(
+				DescriptionTreeBuilder.CreateTree(context, before),
+				DescriptionTreeBuilder.CreateTree(context, after));
+
+			Assert.Equal(new[] { "RemoveItem Columns a@1", "InsertItem Columns a@1", "InsertItem Columns b@2" }, actions.Select(Describe).ToArray());
+
+			before.Columns = new ColumnDescription[] { new TemplateColumnDescription { Name = null, CellUpdatingRef = "x" } };
+			after.Columns = new ColumnDescription[] { new TemplateColumnDescription { Name = null, CellUpdatingRef = "y" }, new TemplateColumnDescription { Name = null } };
+			actions = DescriptionTreeReconciler.DiffTrees(
+				DescriptionTreeBuilder.CreateTree(context, before),
+				DescriptionTreeBuilder.CreateTree(context, after));
+
+			Assert.Equal(new[] { "UpdateProperty CellUpdatingRef x>y", "InsertItem Columns @1" }, actions.Select(Describe).ToArray());
+		}
+
 		static string Describe(DescriptionTreeAction action)
 		{
 			switch (action.ActionType)

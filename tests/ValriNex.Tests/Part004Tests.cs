@@ -185,6 +185,8 @@ namespace ValriNex.Tests
             Assert.Equal(0, app.UseSettingNo);
             Assert.Equal(new[] { 0, 3 }, app.SettingCollection.Select(x => x.SettingNo));
             Assert.Equal(1, app.GetFreeSettingNo());
+            app.SettingCollection.Clear();
+            Assert.Equal(0, app.GetFreeSettingNo());
         }
 
         [Fact]
@@ -212,6 +214,9 @@ namespace ValriNex.Tests
             Assert.Equal(OtherUnitTypes.BC制御ユニット, Assert.IsType<OtherUnitEntity>(list.GetUnitData("OT-01")).OtherUnitType);
             Assert.Null(list.GetUnitData("XX-99"));
             Assert.Equal("", list.GetOutdoorUnit("XX-99").UnitID);
+            list.HydroUnits.Single(x => x.UnitID == "HU-02").Size = new Size { Height = 800 };
+            list.GetHydroUnit("HU-02").Size.Height = 900;
+            Assert.Equal(800, list.GetHydroUnit("HU-02").Size.Height);
 
             Assert.Equal("BC controller", list.GetUnitName("OT-01"));
             Assert.Equal("ESC(Energy saving controller)", list.GetUnitName("OT-02"));
@@ -233,7 +238,7 @@ namespace ValriNex.Tests
         public void Job3_UnitCosts_ReadCsv_LocalSupplyRows_LookupEveryUnit_WriteRead()
         {
             var csv = Path.Combine(temp, "cost.csv");
-            File.WriteAllText(csv, CostCsv);
+            File.WriteAllText(csv, CostCsv + "\n");
             var manager = new UnitCostManager();
             Assert.True(manager.Read(csv));
             var costs = manager.CostSetting.UnitCostSetting;
@@ -380,6 +385,16 @@ namespace ValriNex.Tests
             Assert.Equal(1.295, blockAnnual[FuelTypes.ELECTRIC], 9);
             Assert.Equal(1.975, blockAnnual[FuelTypes.KEROSENE], 9);
             Assert.Equal(0.95, block.GetMonthlyCost()[1], 9);
+
+            var gapTariff = MakeTariff(AccountTypes.Uniform, false);
+            gapTariff.RateChargeTypeSetting.AccountInformationList.RemoveAll(x => x.SpecifiedDay == DayOfWeek.Monday && x.SpecifiedTime == 10);
+            var gap = MakeResult();
+            new CostCalculater(gap).SetElectricPrice(gapTariff);
+            Assert.Equal(new[] { 0, 0.2, 0.3, 0, 0.3, 0 }, gap.WeatherData.Select(x => x.SolvotorPrice));
+            gapTariff.BlockChargeTypeSetting.UseCheck = true;
+            var gapBlock = MakeResult();
+            new CostCalculater(gapBlock).SetElectricPrice(gapTariff);
+            Assert.Equal(new[] { 0, 0.25, 0.35, 0, 0.3, 0 }, gapBlock.WeatherData.Select(x => x.SolvotorPrice));
         }
 
         [Fact]
@@ -450,18 +465,34 @@ namespace ValriNex.Tests
             Assert.True(fuelCopy.Equals(fuel));
             fuelCopy.Gas.Price = 1;
             Assert.False(fuelCopy.Equals(fuel));
+            var electricityCopy = (ElectricityEnergyEntity)fuel.Electricity.Clone();
+            electricityCopy.InitialCost += 1;
+            Assert.False(electricityCopy.Equals(fuel.Electricity));
 
             var unit = new UnitEntity();
             var unitCopy = unit.Clone();
             Assert.True(unitCopy == unit);
             unitCopy.Energy.Unit = EnergySetting.KbtuH;
             Assert.True(unitCopy != unit);
+            unitCopy.OtherCurrencyList.Add("USD");
+            Assert.Empty(unit.OtherCurrencyList);
 
             var app = new ApplicationSettingEntity();
             app.SettingCollection.Add(new SettingEntity(0));
             var appCopy = app.Clone();
             appCopy.ShowSetting.NightSetBackSetting.NightSetBackTemperature = 2;
             Assert.Equal(5.0, app.ShowSetting.NightSetBackSetting.NightSetBackTemperature);
+        }
+
+        [Fact]
+        public void SettingComponents_OrderByTheFirstDifferingKey()
+        {
+            var monday = new AccountInformationEntity { SpecifiedDay = DayOfWeek.Monday, SpecifiedTime = 1 };
+            var tuesday = new AccountInformationEntity { SpecifiedDay = DayOfWeek.Tuesday, SpecifiedTime = 1 };
+            Assert.True(monday.CompareTo(tuesday) < 0);
+            var first = new QuantityConsumedAccountEntity { QuantityConsumedStart = 0, QuantityConsumedEnd = 100 };
+            var second = new QuantityConsumedAccountEntity { QuantityConsumedStart = 1, QuantityConsumedEnd = 100 };
+            Assert.True(first.CompareTo(second) < 0);
         }
 
         [Theory]
