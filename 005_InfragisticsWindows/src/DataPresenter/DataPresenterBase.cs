@@ -1,6 +1,6 @@
 /*
  * Declares the instance state of the abstract base control (its static identifiers for routed
- * events, dependency properties and resource keys are registered in DataPresenterBase.2.cs):
+ * events, dependency properties and resource keys are registered in DataPresenterBase.StaticIdentifiers.cs):
  * the fields for record management,
  * activation, selection, scrolling, filtering, history, auto-sizing, export and command
  * bookkeeping. Nothing here runs code, so every field holds its language default or the value
