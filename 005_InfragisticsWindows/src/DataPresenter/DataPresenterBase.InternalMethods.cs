@@ -1070,24 +1070,24 @@ namespace Infragistics.Windows.DataPresenter
 
             if (_activeRecord != null)
             {	
-                RecordPresenter vro = _activeRecord.AssociatedRecordPresenter;
+                RecordPresenter activeRecordPresenter = _activeRecord.AssociatedRecordPresenter;
 
-                if (null != vro && vro.IsVisible)
+                if (null != activeRecordPresenter && activeRecordPresenter.IsVisible)
                 {
                     System.Windows.Controls.ScrollContentPresenter scrollHost 
-                        = Utilities.GetAncestorFromType(vro, typeof(System.Windows.Controls.ScrollContentPresenter), false) as System.Windows.Controls.ScrollContentPresenter;
+                        = Utilities.GetAncestorFromType(activeRecordPresenter, typeof(System.Windows.Controls.ScrollContentPresenter), false) as System.Windows.Controls.ScrollContentPresenter;
 
                     if (null != scrollHost)
                     {
-                        FieldLayout leaf = _activeRecord.FieldLayout;
+                        FieldLayout fieldLayout = _activeRecord.FieldLayout;
 
-						Point leafOffset = vro.TranslatePoint(new Point(0, 0), scrollHost);
+						Point presenterOffset = activeRecordPresenter.TranslatePoint(new Point(0, 0), scrollHost);
 
                         // Don't scroll if the record already fits within the scrollable area.
 						//
-						if (!leaf.IsHorizontal && (leafOffset.Y + vro.ActualHeight <= scrollHost.ActualHeight))
+						if (!fieldLayout.IsHorizontal && (presenterOffset.Y + activeRecordPresenter.ActualHeight <= scrollHost.ActualHeight))
 							scrollIntoView = false;
-						else if (leaf.IsHorizontal && (leafOffset.X + vro.ActualWidth <= scrollHost.ActualWidth))
+						else if (fieldLayout.IsHorizontal && (presenterOffset.X + activeRecordPresenter.ActualWidth <= scrollHost.ActualWidth))
 							scrollIntoView = false;
 					}
 				}
@@ -1101,10 +1101,10 @@ namespace Infragistics.Windows.DataPresenter
 						return false;
 				}
 
-				vro = _activeRecord.AssociatedRecordPresenter;
+				activeRecordPresenter = _activeRecord.AssociatedRecordPresenter;
 
-				if (vro != null && vro.IsVisible)
-					vro.FocusIfAppropriate();
+				if (activeRecordPresenter != null && activeRecordPresenter.IsVisible)
+					activeRecordPresenter.FocusIfAppropriate();
 
                 if (_activeRecord != null)
                 {

@@ -879,14 +879,14 @@ namespace Infragistics.Windows.DataPresenter
 
 
 
-			DependencyObject contentSiteGridVerific = this.GetTemplateChild(DataPresenterBase.PartContentSiteGrid);
+			DependencyObject contentSiteGridElement = this.GetTemplateChild(DataPresenterBase.PartContentSiteGrid);
 
-			if (contentSiteGridVerific == null)
+			if (contentSiteGridElement == null)
 				return;
 
-			Grid newContentSiteGrid = contentSiteGridVerific as Grid;
+			Grid newContentSiteGrid = contentSiteGridElement as Grid;
 			if (newContentSiteGrid == null)
-				throw new NotSupportedException(GetString("LE_NotSupportedException_4", "Grid", "PART_ContentSiteGrid", "DataPresenterBase", contentSiteGridVerific.GetType().Name));
+				throw new NotSupportedException(GetString("LE_NotSupportedException_4", "Grid", "PART_ContentSiteGrid", "DataPresenterBase", contentSiteGridElement.GetType().Name));
 
 			_contentSiteGrid = newContentSiteGrid;
 

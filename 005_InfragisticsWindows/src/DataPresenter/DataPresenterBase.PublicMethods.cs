@@ -560,12 +560,12 @@ namespace Infragistics.Windows.DataPresenter
 
 		internal void RegisterFieldChooser(FieldChooser fieldChooser)
 		{
-			WeakList<FieldChooser> LDS_registeredFieldChoosers = this._registeredFieldChoosers;
-			if (LDS_registeredFieldChoosers == null)
-				this._registeredFieldChoosers = LDS_registeredFieldChoosers = new WeakList<FieldChooser>();
+			WeakList<FieldChooser> registeredFieldChoosers = this._registeredFieldChoosers;
+			if (registeredFieldChoosers == null)
+				this._registeredFieldChoosers = registeredFieldChoosers = new WeakList<FieldChooser>();
 
-			if (false == LDS_registeredFieldChoosers.Contains(fieldChooser))
-				LDS_registeredFieldChoosers.Add(fieldChooser);
+			if (false == registeredFieldChoosers.Contains(fieldChooser))
+				registeredFieldChoosers.Add(fieldChooser);
 		}
 
 		#endregion //RegisterFieldChooser	
@@ -713,9 +713,9 @@ namespace Infragistics.Windows.DataPresenter
 
 		internal void UnregisterFieldChooser(FieldChooser fieldChooser)
 		{
-			WeakList<FieldChooser> LDS_registeredFieldChoosers = this._registeredFieldChoosers;
-			if (LDS_registeredFieldChoosers != null)
-				LDS_registeredFieldChoosers.Remove(fieldChooser);
+			WeakList<FieldChooser> registeredFieldChoosers = this._registeredFieldChoosers;
+			if (registeredFieldChoosers != null)
+				registeredFieldChoosers.Remove(fieldChooser);
 		}
 
 		#endregion //UnregisterFieldChooser

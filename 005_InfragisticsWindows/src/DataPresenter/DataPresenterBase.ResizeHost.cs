@@ -609,7 +609,7 @@ namespace Infragistics.Windows.DataPresenter
             FieldLayout fl = null != record ? record.FieldLayout : fi.Owner;
 
             var isLabelPresenterOrLabelContainer = resizableItem is LabelPresenter || resizableItem is FieldGroupLabelPresenter;
-            bool isFieldResizing = resizeInXAxis ? fl.IsHorizontal : !fl.IsHorizontal;
+            bool isRecordResizing = resizeInXAxis ? fl.IsHorizontal : !fl.IsHorizontal;
 
             VirtualizingDataRecordCellPanel vdrcp = GetCellPanelForResize( resizableItem, record );
 
@@ -617,13 +617,13 @@ namespace Infragistics.Windows.DataPresenter
                 return;
 
             // verify the operation
-            if ( isLabelPresenterOrLabelContainer || !isFieldResizing )
+            if ( isLabelPresenterOrLabelContainer || !isRecordResizing )
             {
                 if ( !this.VerifyOperationIsAllowed(UIOperation.FieldResizing ) )
                     return;
             }
 
-            if ( isFieldResizing )
+            if ( isRecordResizing )
             {
                 if ( !this.VerifyOperationIsAllowed( UIOperation.RecordResizing ) )
                     return;
@@ -659,7 +659,7 @@ namespace Infragistics.Windows.DataPresenter
 
                 bool initingResizeLayoutManagerPanel = false;
 
-                if (!isLabelPresenterOrLabelContainer && isFieldResizing)
+                if (!isLabelPresenterOrLabelContainer && isRecordResizing)
                 {
                     presenter = resizableItem as CellValuePresenter ?? Utilities.GetDescendantFromType(resizableItem, typeof(CellValuePresenter), true) as CellValuePresenter;
 

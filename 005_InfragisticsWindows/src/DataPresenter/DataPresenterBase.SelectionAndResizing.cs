@@ -1027,11 +1027,11 @@ namespace Infragistics.Windows.DataPresenter {
                 if (autoSize && FieldAutoSizeOptions.None == currentOtherField.AutoSizeOptionsResolved)
                     continue;
 
-                Field currHeaderLayoutItem = currentOtherField as Field;
+                Field otherField = currentOtherField as Field;
                                 
                 // if we have allowed sizing of multiple fields and this field is not selected and the
                 // auto size header is part of that selection, continue
-                if ( forceOnSelectedFields && anySelectedField && ( null == currHeaderLayoutItem || false == currHeaderLayoutItem.IsSelected ) )
+                if ( forceOnSelectedFields && anySelectedField && ( null == otherField || false == otherField.IsSelected ) )
                     continue;
 
                 // Pass 0 examines the field's label item and pass 1 its cell item.
@@ -1061,7 +1061,7 @@ namespace Infragistics.Windows.DataPresenter {
                             Infragistics.Controls.Layouts.Primitives.IGridBagConstraint;
                         int otherUnitLine = resizeInXAxis ? otherConstraint.Column + otherConstraint.ColumnSpan : otherConstraint.Row + otherConstraint.RowSpan;
 
-                        if (forceOnSelectedFields && (null == currHeaderLayoutItem || currHeaderLayoutItem.IsSelected))
+                        if (forceOnSelectedFields && (null == otherField || otherField.IsSelected))
                         {
                             // For selected fields, a different end line is still accepted unless
                             // the field is not synchronized and the item kinds differ.
@@ -1105,17 +1105,17 @@ namespace Infragistics.Windows.DataPresenter {
         /// </summary>
         private static VirtualizingDataRecordCellPanel GetCellPanelForResize( FrameworkElement resizableItem, Record recordToResize )
         {
-            VirtualizingDataRecordCellPanel displayItemPair = Utilities.GetAncestorFromType( resizableItem, typeof( VirtualizingDataRecordCellPanel ), true ) as VirtualizingDataRecordCellPanel;
+            VirtualizingDataRecordCellPanel cellPanel = Utilities.GetAncestorFromType( resizableItem, typeof( VirtualizingDataRecordCellPanel ), true ) as VirtualizingDataRecordCellPanel;
 
-            if ( displayItemPair == null && recordToResize != null )
+            if ( cellPanel == null && recordToResize != null )
             {
                 DataRecordPresenter drp = recordToResize.AssociatedRecordPresenter as DataRecordPresenter;
 
                 if ( drp != null )
-                    displayItemPair = drp.AssociatedVirtualizingDataRecordCellPanel;
+                    cellPanel = drp.AssociatedVirtualizingDataRecordCellPanel;
             }
 
-            return displayItemPair;
+            return cellPanel;
         }
 
         #endregion //GetCellPanelForResize	

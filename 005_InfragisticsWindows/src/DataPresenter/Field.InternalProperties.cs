@@ -464,7 +464,7 @@ namespace Infragistics.Windows.DataPresenter
 			if ( false == view.IsLogicalFieldWidthResizingAllowed )
 				return;
 
-			bool fieldBeingResizedHorizontally = fl.IsHorizontal;
+			bool isLayoutHorizontal = fl.IsHorizontal;
 
 			FieldGridBagLayoutManager flm = fl.LabelLayoutManager;
 			Size newSize = flm.CalculatePreferredSize();
@@ -517,7 +517,7 @@ namespace Infragistics.Windows.DataPresenter
 				out needMinContainerMappings,
 				out needMaxContainerMappings );
 
-			flm.ResizeItems(newSizes, !fieldBeingResizedHorizontally, null, addToUndo, ItemSizeType.MaxSize, !fieldBeingResizedHorizontally ? needMinContainerMappings : needMaxContainerMappings);
+			flm.ResizeItems(newSizes, !isLayoutHorizontal, null, addToUndo, ItemSizeType.MaxSize, !isLayoutHorizontal ? needMinContainerMappings : needMaxContainerMappings);
 		}
 				#endregion //PerformAutoSize	
 	

@@ -192,10 +192,10 @@ namespace Infragistics.Windows.DataPresenter
 
 				// If the field's IsReadOnly property has been explicitly set, it should not be cloned on the editor
 				// because it may differ from the field's value.
-				long bitCheckFilterOperator = 1L << 30;
+				long readOnlyFlag = 1L << 30;
 
-				if (this.GetIsEditorPropSet(bitCheckFilterOperator))
-					propsSet &= ~bitCheckFilterOperator;
+				if (this.GetIsEditorPropSet(readOnlyFlag))
+					propsSet &= ~readOnlyFlag;
 			}
 
             // The loop walks bit positions from 0 upward. Each reported bit is removed from

@@ -951,8 +951,8 @@ namespace Infragistics.Windows.DataPresenter
 
 						if (child is LabelPresenter)
 						{
-							LabelPresenter field = (LabelPresenter)child;
-							indicator = new LabelPresenter() { Field = field.Field, IsDragIndicator = true };
+							LabelPresenter labelPresenter = (LabelPresenter)child;
+							indicator = new LabelPresenter() { Field = labelPresenter.Field, IsDragIndicator = true };
 						}
 						else if (child is FieldGroupLabelPresenter)
 						{

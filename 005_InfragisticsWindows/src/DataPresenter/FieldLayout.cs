@@ -777,20 +777,20 @@ namespace Infragistics.Windows.DataPresenter
         {
             get
             {
-                AllowRecordFixing afm = this._settings != null ? this._settings.AllowRecordFixing : AllowRecordFixing.Default;
+                AllowRecordFixing allowRecordFixing = this._settings != null ? this._settings.AllowRecordFixing : AllowRecordFixing.Default;
 
-                if (afm == AllowRecordFixing.Default)
+                if (allowRecordFixing == AllowRecordFixing.Default)
                 {
                     FieldLayoutSettings settings = this._presenter != null ? this._presenter.FieldLayoutSettingsIfAllocated : null;
 
                     if (settings != null)
-                        afm = settings.AllowRecordFixing;
+                        allowRecordFixing = settings.AllowRecordFixing;
 
-                    if (afm == AllowRecordFixing.Default)
-                        afm = AllowRecordFixing.No;
+                    if (allowRecordFixing == AllowRecordFixing.Default)
+                        allowRecordFixing = AllowRecordFixing.No;
                 }
 
-                return afm;
+                return allowRecordFixing;
             }
         }
 

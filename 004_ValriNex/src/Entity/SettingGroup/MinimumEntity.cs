@@ -7,10 +7,10 @@ namespace ValriNex.Entity.SettingGroup
 {
     public class MinimumEntity : ModelBase, ICloneable
     {
-        private double? cdp;
+        private double? cop;
 
         [JsonProperty(Order = 0)]
-        public double? COP { get => cdp; set => SetProperty(ref cdp, value); }
+        public double? COP { get => cop; set => SetProperty(ref cop, value); }
 
         private double? scop;
 
