@@ -63,7 +63,6 @@ namespace Infragistics.Windows.DataPresenter
 				// which case false is returned so routing continues.
 				if (!raiseEndExecutingCommand)
 				{
-					// JJD 3/7/07 - BR20263
 					// Check ContinueKeyRouting instead of Cancel since we always
 					// will want to treat the command as handled if the command wasn't canceled.
 					return !executingArgs.ContinueKeyRouting;
@@ -210,7 +209,6 @@ namespace Infragistics.Windows.DataPresenter
 						// still editing and the commit is skipped.
 						DataRecord record = activeCell.Record;
 
-						// AS 1/20/12 TFS93445
 						if (record.IsDataChanged && !activeCell.IsInEditMode)
 							this.CommitChangesToRecord(record);
 					}
@@ -252,7 +250,6 @@ namespace Infragistics.Windows.DataPresenter
 
 				if (null != record)
 				{
-					// AS 1/20/12 TFS93539
 					this._recordWhoseChangesAreBeingDiscarded = record;
 
 					if (record.IsDataChanged)
@@ -327,7 +324,6 @@ namespace Infragistics.Windows.DataPresenter
 
 						if (null != selectionStrategy)
 						{
-							// AS 4/10/09 TFS15119
 							if (command == DataPresenterCommands.RecordPrevious)
 								shiftKeyDown = false;
 
@@ -336,7 +332,6 @@ namespace Infragistics.Windows.DataPresenter
 							// range.
 							this.VerifyPivots();
 
-							// AS 4/10/09 TFS15119
 							if (shiftKeyDown && _pivotRecord == null && selectionStrategy.IsMultiSelect)
 							{
 								// The first shift move in a multi-select strategy has no pivot
@@ -419,7 +414,6 @@ namespace Infragistics.Windows.DataPresenter
 					if (command == DataPresenterCommands.RecordFirstOverall || 
 						command == DataPresenterCommands.RecordLastOverall)
 					{
-						// AS 9/2/08 TFS7369
 						// When we process the pending invalidation it could invalidate the measure.
 						//
 						if (_invalidateGeneratedStylesPending)
@@ -525,7 +519,6 @@ namespace Infragistics.Windows.DataPresenter
 						// produces presenters for the records that are now displayed.
 						this.CurrentPanel.InvalidateMeasure();
 
-						// AS 9/2/08 TFS7369
 						// We don't know when the critical moment is that we will need the
 						// generated styles for so this needs to use the async invalidate 
 						// callback.
@@ -542,7 +535,6 @@ namespace Infragistics.Windows.DataPresenter
 						}
 						else
 						{
-							// AS 9/2/08 TFS7369
 							// If the pending invalidation hasn't occurred we want to cancel it before
 							// and do a full update layout since the upcoming code will need the generated
 							// elements for the sizing.
@@ -642,7 +634,6 @@ namespace Infragistics.Windows.DataPresenter
 
 						if (null != selectionStrategy)
 						{
-							// AS 4/10/09 TFS15120
 							// Press shift on a selected cell and then ctrl+tab. It gets selection.
 							if (shiftKeyDown && _pivotCell == null && initialActiveCell != null && selectionStrategy.IsMultiSelect)
 							{
@@ -698,7 +689,7 @@ namespace Infragistics.Windows.DataPresenter
 							{
 								bool startEdit = false;
 
-								// JM 10-31-07 BR24271 - Changed logic so that enter edit mode if required 
+								// Changed logic so that enter edit mode if required
 								// before tabbing.
 
 								CellClickAction cellClickAction = targetCell.Record.GetCellClickActionResolved(targetCell.Field);
@@ -877,7 +868,6 @@ namespace Infragistics.Windows.DataPresenter
 							// paging axis. The index arithmetic below relies on their order.
 							List<RecordPresenter> list = new List<RecordPresenter>();
 
-							// AS 12/4/08 BR39227
 							// This method is enumerating the record presenters in the listview and expecting to get back the indexes
 							// by which we could treat them as index values into the _recordList. Clipping does not allow that since 
 							// we don't internally keep track of clipped records so the index will be off.
@@ -915,7 +905,6 @@ namespace Infragistics.Windows.DataPresenter
 
 								bool scrollRecord = false;
 
-								// AS 7/6/10 TFS25737
 								// There's no point in scrolling by the page scroll if we are already at the edges. This could 
 								// be for a variety of reasons but namely if the first or last record is fixed. In either case
 								// this would trigger a scroll but the records and the active cell wouldn't change. Then we get
@@ -970,7 +959,6 @@ namespace Infragistics.Windows.DataPresenter
 									List<RecordPresenter> newPresenters = new List<RecordPresenter>();
 									GetRecordPresentersInViewHelper(this, this.CurrentPanel, newPresenters, true, pageHorizontal, !pageHorizontal, true, typeof(DataRecord), true, false);
 
-									// AS 7/6/10 TFS25737
 									// If no records were scrolled into view then stop.
 									//
 									if (previousList.Count == newPresenters.Count)
@@ -1002,7 +990,6 @@ namespace Infragistics.Windows.DataPresenter
 										}
 									}
 
-									// AS 8/20/09 TFS19754
 									if (newPresenters.Count > 0 && newPresenters[0] != list[0])
 									{
 										// Once the first presenter differs from the original view,
@@ -1043,7 +1030,6 @@ namespace Infragistics.Windows.DataPresenter
 
 									if (null != dr && null != activeCell)
 									{
-										// AS 7/7/10 TFS20001
 										if (dr.FieldLayout == activeCell.Field.Owner)
 										{
 											// When the target shares the active cell's field
@@ -1053,7 +1039,6 @@ namespace Infragistics.Windows.DataPresenter
 										}
 										else
 										{
-											// AS 7/6/10 TFS25737
 											// Based on above we'd have to iterate one or two records even when only one record is scrolled in.
 											CellValuePresenter[] cvps = dr.GetChildCellValuePresenters();
 											
@@ -1205,7 +1190,6 @@ namespace Infragistics.Windows.DataPresenter
 						// that refuses the change leaves the command unhandled.
 						selectionStrategy.SelectItemViaKeyboard(activeCell, shiftKeyDown, ctrlDown, true);
 
-						// AS 7/6/07 BR23025
 						// We need to inidicate whether the command was handled even
 						// when we were not able to modify the selection state.
 						//
@@ -1225,7 +1209,6 @@ namespace Infragistics.Windows.DataPresenter
 					{
 						bool oldIsSelected = activeRecord.IsSelected;
 
-						// AS 4/10/09 TFS15112ac
 						// We need to clear the active cell first.
 						if (this.ActiveCell != null)
 							this.ActiveCell = null;
@@ -1237,7 +1220,6 @@ namespace Infragistics.Windows.DataPresenter
 						{
 							selectionStrategy.SelectItemViaKeyboard(activeRecord, shiftKeyDown, ctrlDown, true);
 
-							// AS 7/6/07 BR23025
 							// We need to inidicate whether the command was handled even
 							// when we were not able to modify the selection state.
 							//
@@ -1246,11 +1228,9 @@ namespace Infragistics.Windows.DataPresenter
 					}
 				}
 			}
-			// AS 2/6/08 BR30043
 			else if (command == DataPresenterCommands.ClearActiveCellFilters ||
 					command == DataPresenterCommands.ToggleFilterOperatorDropDown)
 			{
-				// AS 2/12/08 BR30198
 				// Should use the parameter rather than the active cell.
 				//
 				FilterCell filterCell = parameter as FilterCell;
@@ -1305,12 +1285,10 @@ namespace Infragistics.Windows.DataPresenter
 					else
 					{
 						// AS 2/13/08
-						// BR30150
 						// We need to bring the cell into view to layout the ui enough to call EnsureIsInView below.
 						//
 						BringCellIntoView(filterCell);
 
-						// BR30090 AC
 						// Make sure the control is laid out
 						this.UpdateLayout();
 
@@ -1451,7 +1429,6 @@ namespace Infragistics.Windows.DataPresenter
 					}
 				}
 			}
-			// AS 2/1/07 BR19633
 			else if (DataPresenterCommands.Undo == command ||
 					DataPresenterCommands.Redo == command)
 			{
@@ -1528,7 +1505,6 @@ namespace Infragistics.Windows.DataPresenter
 				// When the parameter is not a FieldLayout, null is passed on.
 				this.ShowFieldChooser(fieldLayout, true, true);
             }
-			// AC 12/21/09 - TFS26301
 			// Added new CardCollapsed commands
 			else if (command == DataPresenterCommands.ToggleCardCollapsedState)
 			{
@@ -1552,7 +1528,6 @@ namespace Infragistics.Windows.DataPresenter
 			}
 			else if (command == DataPresenterCommands.CancelExport)
 			{
-				// AG 4/28/07 BR22543
 				commandWasHandled = this.ExportHelper.CancelExport(this);
 			}
 

@@ -599,7 +599,6 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				return field.MappedTreeField_NoVerify.FixedLocation;
 			}
-			// AS 3/14/07 BR20531
 			// Gotta set the value here otherwise the value will be different
 			// depending on when we access it.
 			//
@@ -659,14 +658,12 @@ namespace Infragistics.Windows.DataPresenter
 					if (!fieldLayout.IsInFieldInitialization)
 						fieldLayout.ShouldCreateDragFieldLayout = true;
 
-					// AS 4/4/11 TFS70040
 					// Don't invalidate the generated styles while the fixed location is being set internally.
 					//
 					if (!fieldItem.GetFlag(Field.FieldFlags.SuppressFixedLocationInvalidate))
 						fieldLayout.InvalidateGeneratedStylesAsnyc(false, false);
 				}
 
-				// AS 3/13/07 BR20648
 				// When we unfix a field group, we need to propagate that change to the children.
 				//
 				FieldGroup asFieldGroup = fieldItem as FieldGroup;
@@ -913,7 +910,6 @@ namespace Infragistics.Windows.DataPresenter
 			else
 				fieldItem._cachedLabel = newValue;
 
-            // MD 1/18/12 - TFS100149
             if (fieldItem.IsPlaceholderForTreeViewInternal)
                 return;
 
@@ -1070,7 +1066,6 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			FieldSize explicitHeight = this.GetResizeSize(true, false);
 
-            // JJD 1/10/08 - BR29287
             // Add support for new MaxLines to allow label to be word wrapped on horizontal layouts
             if (explicitHeight.HasExplicitSize)
             {
@@ -1553,7 +1548,6 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				fieldItem._nameExplicitySet = true;
 
-                // JJD 1/18/12 - TFS100149 
                 // If the field is a placeholder for the treeview don't update the owner's cache
                 // just raise the various property change events
                 if (fieldItem.IsPlaceholderForTreeViewInternal)
@@ -1859,7 +1853,6 @@ namespace Infragistics.Windows.DataPresenter
 			// so the forwarding element's binding get an update.
 			fi.RaisePropertyChangedEvent("VisibilityResolved");
 
-			// AS 10/25/07 BR27627
 			// Also raise the event for any children since this is an inherited property.
 			FieldGroup fg = fi as FieldGroup;
 
@@ -2041,7 +2034,6 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			get
 			{
-                // AS 1/31/12 - TFS101371
                 // Had to account for when the fields are mapped over.
                 if (this.IsFieldMapped)
                     return this.MappedTreeField.AutoSizeOptionsResolved;
@@ -2063,7 +2055,6 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			get
 			{
-                // AS 1/31/12 - TFS101371
                 // Had to account for when the fields are mapped over.
                 if (this.IsFieldMapped)
                     return this.MappedTreeField.AutoSizeScopeResolved;
@@ -2087,7 +2078,6 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			get 
 			{
-                // AS 1/31/12 - TFS101371
                 // Had to account for when the fields are mapped over.
                 if (this.IsFieldMapped)
                     return this.MappedTreeField.AutoSizeVersion;
@@ -2196,7 +2186,6 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			get
 			{
-                // AS 1/31/12 - TFS101371
                 // Had to account for when the fields are mapped over.
                 if (this.IsFieldMapped)
                     return this.MappedTreeField.ExplicitResizeInfo;
@@ -2213,7 +2202,6 @@ namespace Infragistics.Windows.DataPresenter
         {
             get
             {
-                // AS 1/31/12 - TFS101371
                 // Had to account for when the fields are mapped over.
                 if (this.IsFieldMapped)
                     return this.MappedTreeField.ExplicitResizeInfoIfAllocated;
@@ -2345,7 +2333,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		internal virtual bool IsPlaceholderForTreeViewInternal
 		{
-            // JJD 1/19/12 - TFS100149 - added
 			get { return false; }
 		}
 
@@ -2590,7 +2577,6 @@ namespace Infragistics.Windows.DataPresenter
 			int row = this.Row;
 			int rowSpan = this.RowSpan;
 
-			// AS - 10/12/07 BR27216
 			// Don't use the dependency property settingsince that could clear
 			// the value entirely. The desire was to just maintain what they 
 			// currently had.
@@ -2657,11 +2643,9 @@ namespace Infragistics.Windows.DataPresenter
 			if (allowCellVirtualization.HasValue && !allowCellVirtualization.Value)
 				return false;
 
-			// AS 11/12/07 BR28392
 			// Always ask the template data record cache if it allows for virtualization.
 			if (fl != null && field != null && false == fl.TemplateDataRecordCache.EditorAllowsVirtualization(field, orientation))
 			{
-				// AS 9/11/09 TFS21153
 				bool? useForcedVirtualization = this.GetResolvedValue<bool?>(FieldSettings.ForceCellVirtualizationProperty, null, false);
 
 				if (!useForcedVirtualization.Value)
@@ -3064,7 +3048,7 @@ namespace Infragistics.Windows.DataPresenter
 			// set by that time (when the parent sets a child in the 
 			// collection).
 			//
-			if (!this.IsPlaceholderForTreeViewInternal) // AS 9/17/09 TFS21174
+			if (!this.IsPlaceholderForTreeViewInternal)
 				this.CoerceValue(FieldItem.FixedLocationProperty);
 		}
 
@@ -3133,7 +3117,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		internal virtual void OnPropertyDescriptorChanged(PropertyDescriptor pd, PropertyDescriptorProvider provider)
 		{
-			// AS 10/11/07 BR27081
 			// The Name setter will clear the flag so we have to cache the value
 			// before calling the setter.
 			//
@@ -3142,7 +3125,6 @@ namespace Infragistics.Windows.DataPresenter
 			if ( null != this.Owner )
 				oldLabel = this.Owner.GetLabelFromPropertyDescriptor( pd, provider.Source );
 
-			// AS 10/11/07 BR27081
 			// Since ShouldSerializeName uses the flag then we need to set it for 
 			// conceptual purposes only (we don't actually want to serialize this value).
 			//
@@ -3227,17 +3209,14 @@ namespace Infragistics.Windows.DataPresenter
 					li.EnsureItemDoesntOverlap(this);
 
 
-				// AS 5/6/08 BR32592
 				li.DirtyFlattenedInfo();
 
 				fl.SetFieldLayoutInfo(li, true, false, null, null);
 
-				// AS 3/17/10 TFS29625
 				fl.InvalidateGeneratedStylesAsnyc(false, false);
 			}
 			else
 			{
-				// AS 3/17/10 TFS29625
 				// If the field isn't associated with a layout, set the cell
 				// position information directly.
 				//
@@ -3250,7 +3229,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		internal void SetFixedLocation( FixedFieldLocation fixedLocation )
 		{
-			// AS 4/4/11 TFS70040
 			bool origValue = this.GetFlag(Field.FieldFlags.SuppressFixedLocationInvalidate);
 
 			this.SetFlag(Field.FieldFlags.SuppressFixedLocationInvalidate, true);

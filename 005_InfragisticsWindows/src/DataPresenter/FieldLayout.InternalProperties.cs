@@ -374,7 +374,6 @@ namespace Infragistics.Windows.DataPresenter
 		} 
 		#endregion //CreateDragFieldLayout
 
-		#region TFS98332
 		#region DataRecordCellAreaTemplateGridResolved
 
 		internal Grid DataRecordCellAreaTemplateGridResolved
@@ -400,7 +399,6 @@ namespace Infragistics.Windows.DataPresenter
 		}
 
 		#endregion //DataRecordCellAreaTemplateGridResolved	
-		#endregion //TFS98332
 
 		#region DefaultColumnDefinitionResolved
 

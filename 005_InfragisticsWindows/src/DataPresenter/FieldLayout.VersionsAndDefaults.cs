@@ -277,7 +277,6 @@ namespace Infragistics.Windows.DataPresenter
 				if (this._fields == null || this._fields.Count == 0)
 					return null;
 
-				// MD 11/26/12 - TFS98436
 				// If we are not in tree view mode, there can't be a tree field.
 				if (this.IsTreeView == false)
 					return null;
@@ -364,7 +363,6 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			get
 			{
-				// AS 1/17/12 TFS91110
 				// We should reset the flag when it is added back to any FieldLayoutCollection.
 				//
 				if (this._wasRemovedFromCollection && this.Index >= 0)
@@ -378,7 +376,6 @@ namespace Infragistics.Windows.DataPresenter
 
 		#region WrapsEnumerableObject
 
-		// AS 9/5/07 BR26003
 		// Keep track of whether this layout is associated with the underlying data 
 		// source(s) or if it was generated due to the data source being a 
 		// non-IEnumerable which was wrapped.
@@ -437,13 +434,12 @@ namespace Infragistics.Windows.DataPresenter
 			this._groupByVersion++;
 			this.RaisePropertyChangedEvent("GroupByVersion");
 
-			// JJD 4/23/09 - TFS16763
 			// Refresh the generated thumbnails
 			if ( this._presenter != null)
 			{
 				this._presenter.InvalidateGeneratedStyles(true, false, false);
 				this._presenter.InvalidateItemsHost();
-				// JJD 12/10/09 - TFS24136 - optimization
+				// optimization
 				// Make sure to defer the calling of this method until our dispatcher
 				// has a chance to layout the record presenters
 				this.BumpRecordIndentVersionAsync();
@@ -454,7 +450,7 @@ namespace Infragistics.Windows.DataPresenter
 		#region BumpRecordIndentVersion
 		internal void BumpRecordIndentVersion()
 		{
-			// JJD 12/10/09 - TFS25003 - optimization
+			// optimization
 			// Reset the async operation member to null 
 			this._bumpRecordIndentVersionPending = null;
 
@@ -477,7 +473,7 @@ namespace Infragistics.Windows.DataPresenter
 				return;
 			}
 
-			// JJD 12/10/09 - TFS25003 - optimization
+			// optimization
 			// Use the _bumpRecordIndentVersionPending member to only queue
 			// bump up a single operation to not queue up a bunch of operations needlessly.
 			if (this._bumpRecordIndentVersionPending == null)
@@ -507,7 +503,7 @@ namespace Infragistics.Windows.DataPresenter
 				this._bumpLayoutItemOp = null;
 			}
 
-			// JJD 12/10/09 - TFS25003 - optimization
+			// optimization
 			// The caller can set the first param to false to suppress this bump which
 			// doesn't cause a relayout
 			if ( bumpFieldLayoutVersion )
@@ -524,7 +520,7 @@ namespace Infragistics.Windows.DataPresenter
 
 		internal void BumpLayoutItemVersionAsync()
 		{
-			// JJD 12/10/09 - TFS24136 - optimization
+			// optimization
 			// Use the _bumpLayoutItemOp member to only queue up a single async call
 			if ( this._bumpLayoutItemOp == null)
 			{
@@ -551,7 +547,7 @@ namespace Infragistics.Windows.DataPresenter
 		#region BumpRecordSelectorNumberSizeVersion
 		internal void BumpRecordSelectorNumberSizeVersion()
 		{
-			// JJD 12/10/09 - TFS25003 - optimization
+			// optimization
 			// Reset the async operation member to null 
 			this._bumpRecordNumberSizeVersionPending = null;
 			this.SetValue(FieldLayout.RecordSelectorNumberSizeVersionPropertyKey, this.RecordSelectorNumberSizeVersion + 1);
@@ -572,7 +568,7 @@ namespace Infragistics.Windows.DataPresenter
 				return;
 			}
 
-			// JJD 12/10/09 - TFS25003 - optimization
+			// optimization
 			// Use the _bumpRecordNumberSizeVersionPending member to only queue
 			// bump up a single operation to not queue up a bunch of operations needlessly
 			if (this._bumpRecordNumberSizeVersionPending == null)
@@ -592,7 +588,6 @@ namespace Infragistics.Windows.DataPresenter
 			// use local member instead of property to avoid publicly settable error
 			this._sortVersion++;
 
-			// JJD 01/15/10 - TFS26042
 			// Refresh any affected summaries that are refreshed on sort,
 			// such as the rank summary 
 			if ( this._summaryDefinitions != null )
@@ -600,7 +595,6 @@ namespace Infragistics.Windows.DataPresenter
 
 			this.RaisePropertyChangedEvent("SortVersion");
 
-			// JJD 04/23/10 - TFS61345
 			// Notify the DataPresenterBase that the SortCriteria has changed
 			if (this.DataPresenter != null)
 				this.DataPresenter.OnSortCriteriaChanged(this);
@@ -611,11 +605,11 @@ namespace Infragistics.Windows.DataPresenter
 
 		internal void BumpSortOperationVersion()
 		{
-			// JJD 12/10/09 - TFS25003 - optimization
+			// optimization
 			// Increment the property 
 		    this.SortOperationVersion++;
 
-			// JJD 12/10/09 - TFS25003 - optimization
+			// optimization
 			// Reset the async operation member to null 
 			this._sortOperationVersionPending = null;
 		}
@@ -626,7 +620,7 @@ namespace Infragistics.Windows.DataPresenter
 
 		internal void BumpSortOperationVersionAsync()
 		{
-			// JJD 12/10/09 - TFS25003 - optimization
+			// optimization
 			// Use the _sortOperationVersionPending member to only queue
 			// bump up a single operation to not queue up a bunch of operations needlessly
 			if (this._sortOperationVersionPending == null)
@@ -669,7 +663,6 @@ namespace Infragistics.Windows.DataPresenter
 			if (this._fieldLayoutInfo == null || this._fieldLayoutInfo.Count == 0)
 				return;
 
-			// JJD 12/17/09 - TFS26136 
 			// To prevent an invalid cast exception map individual fields from one fieldlayoyt to the other
 			List<FieldItem> originalFieldItems = new List<FieldItem>(this.FieldItems.GetFieldItems(true, true, true));
 			List<FieldItem> clonedFieldItems = new List<FieldItem>(clonedLayout.FieldItems.GetFieldItems(true, true, true));
@@ -700,7 +693,6 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			bool wasModified = false;
 
-			// AS 6/10/11 TFS78702
 			// We need a copy of the fields list in case we clear the fields.
 			//
 			List<Field> fields = null;
@@ -763,7 +755,6 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				if (null != this._recordFilters)
 				{
-					// AS 6/7/11 TFS74085/TFS76090
 					// We should be clearing up the conditions on the list.
 					List<RecordFilter> filters = new List<RecordFilter>(this._recordFilters);
 
@@ -771,7 +762,6 @@ namespace Infragistics.Windows.DataPresenter
 						rf.Clear();
 				}
 
-				// AS 6/10/11 TFS78702
 				// We should also clear the last filter operator because that will mess up the filter
 				// dropdown for fields that no longer allow multiple conditions.
 				if (null != fields)
@@ -810,11 +800,9 @@ namespace Infragistics.Windows.DataPresenter
 			this._fieldLayoutInfo = null;
 			this._fixedFieldInfo = null;
 
-			// AS 3/10/11 TFS67581
 			// We need to clear the cached auto-sizes - this was overlooked.
 			this._autoSizeInfo = null;
 
-			// AS 3/1/11 TFS67581
 			// The auto-generated positions must be reset along with the field layout info.
 			//
 			this._autoGeneratedPositions = null;
@@ -907,7 +895,6 @@ namespace Infragistics.Windows.DataPresenter
 			if (name == null)
 				return false;
 
-			// AS 5/22/09 TFS12234
 			// Comparison should be case-sensitive.
 			//
 			if (name != key)
@@ -933,7 +920,6 @@ namespace Infragistics.Windows.DataPresenter
 
 			if (keyXml != null && xmlProviderRootNode != null)
 			{
-				// AS 5/22/09 TFS12234
 				// If we have schema info set then compare identity.
 				//
 				if (null != keyXml.SchemaInfo || null != xmlProviderRootNode.SchemaInfo)
@@ -979,7 +965,6 @@ namespace Infragistics.Windows.DataPresenter
 		#region GetAllFieldItemsForFieldChooserImpl
 		private IEnumerable<FieldItem> GetAllFieldItemsForFieldChooserImpl(bool includeFieldsNotInLayout = false, bool includeGroups = true, bool includeFields = true)
 		{
-			// AS 3/3/11 TFS67952
 			// Moved into the static class.
 			foreach (FieldItem fieldItem in FieldItem.GetAllFieldItemsForFieldChooser(this, includeFieldsNotInLayout, includeGroups, includeFields))
 			{
@@ -1193,7 +1178,6 @@ namespace Infragistics.Windows.DataPresenter
 
 			if (this._styleGenerator != null)
 			{
-				// JM 07-04-07 BR24157, BR24327, BR24328
 				// For fast scrolling modes, must apply different content alignment to Primary fields to avoid overly complex control logic.
 				bool isPrimaryField = (null != field) ? field.IsPrimary : false;
 				if (isPrimaryField)
@@ -1413,7 +1397,6 @@ namespace Infragistics.Windows.DataPresenter
 			if (null != this._fieldLayoutInfo)
 				return this._fieldLayoutInfo;
 
-			// AS 3/15/11 TFS67824
 			// Fall back to the auto-generated positions if requested.
 			if (fallbackToAutogenerated && this._autoGeneratedPositions != null)
 				return this._autoGeneratedPositions;
