@@ -11,14 +11,14 @@ namespace Infragistics.Windows.DataPresenter
 	{
 		#region Member Variables
 
-		private HeaderPrefixArea _rs;
+		private HeaderPrefixArea _headerPrefixArea;
 
 		#endregion // Member Variables
 
 		#region Constructor
-		internal HeaderPrefixAreaStyleSelectorHelper(HeaderPrefixArea rs) : base(rs)
+		internal HeaderPrefixAreaStyleSelectorHelper(HeaderPrefixArea headerPrefixArea) : base(headerPrefixArea)
 		{
-			_rs = rs;
+			_headerPrefixArea = headerPrefixArea;
 		}
 		#endregion // Constructor
 
@@ -33,14 +33,14 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				// Returns null when there is no element, no field layout, or a layout without a
 				// data presenter, so no style is selected.
-				if (null == _rs)
+				if (null == _headerPrefixArea)
 					return null;
 
-				FieldLayout fl = _rs.FieldLayout;
+				FieldLayout fl = _headerPrefixArea.FieldLayout;
 
 				if (null != fl && null != fl.DataPresenter)
 				{
-					return fl.DataPresenter.InternalHeaderPrefixAreaStyleSelector.SelectStyle(_rs.DataContext, _rs);
+					return fl.DataPresenter.InternalHeaderPrefixAreaStyleSelector.SelectStyle(_headerPrefixArea.DataContext, _headerPrefixArea);
 				}
 
 				return null;

@@ -234,10 +234,10 @@ namespace Infragistics.Windows.DataPresenter
 
 		private static void OnBindingRetentionModeChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
 		{
-			UnboundField fb = target as UnboundField;
+			UnboundField unboundField = target as UnboundField;
 
-			if (fb != null)
-				fb.SetCurrentValue(Field.AlternateBindingRetentionModeProperty, e.NewValue);
+			if (unboundField != null)
+				unboundField.SetCurrentValue(Field.AlternateBindingRetentionModeProperty, e.NewValue);
 		}
 
 		#endregion // OnBindingRetentionModeChanged	

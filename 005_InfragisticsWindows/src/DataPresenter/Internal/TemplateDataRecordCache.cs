@@ -1926,7 +1926,7 @@ namespace Infragistics.Windows.DataPresenter.Internal
             // sort the fields - they aren't supposed to be but why not...
             cellPlaceHolders.Sort(CoreUtilities.CreateComparer<CellPlaceholder>(comparison));
 
-            int i2 = 0;
+            int templateCellIndex = 0;
 
             for (int i = 0, count = cellPlaceHolders.Count; i < count; i++)
             {
@@ -1940,8 +1940,8 @@ namespace Infragistics.Windows.DataPresenter.Internal
 
                 // Need to store the position in the Field's own structure.
                 //
-                field.TemplateCellIndex = i2;
-                i2++;
+                field.TemplateCellIndex = templateCellIndex;
+                templateCellIndex++;
 
                 bool virtualizable = false;
 
