@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 
-namespace ValriNex
+namespace ValriNex.Common.Utils
 {
     /// <summary>
     /// Reads the per-member values that an enum member carries as attributes
