@@ -77,9 +77,9 @@ namespace Infragistics.Windows
                 return new CollectionViewExtendedProxyWithList(list);
             }
 
-            if (((object)view) != null)
+            if (view != null)
             {
-                Type type = ((object)view).GetType();
+                Type type = view.GetType();
 
                 Tuple<PropertyInfo, MethodInfo, MethodInfo> map = GetReflectionMethods(type);
                 if (map != null)
@@ -98,7 +98,7 @@ namespace Infragistics.Windows
         /// </summary>
         public static bool IsCollectionViewValid(ICollectionView view)
         {
-            return ((object)view) != null && GetReflectionMethods(((object)view).GetType()) != null;
+            return view != null && GetReflectionMethods(view.GetType()) != null;
         }
 
         private static Tuple<PropertyInfo, MethodInfo, MethodInfo> GetReflectionMethods(Type type)

@@ -1207,7 +1207,7 @@ namespace Infragistics.Controls.Description
 					{
 						var component = this.Adapter.GetRootObject(container);
 						state.AddComponent(node.Id, component, node, this.ProvideRefValueCore);
-						var newActions = this.ToActions((DescriptionTreeNode)node);
+						var newActions = this.ToActions(node);
 						this.ProcessActionsImmediate(container, state, newActions);
 
 						finished = true;
@@ -1326,7 +1326,7 @@ namespace Infragistics.Controls.Description
 					var component = Adapter.GetRootObject(container);
 
 					state.AddComponent(node.Id, component, node, this.ProvideRefValueCore);
-					var newActions = ToActions((DescriptionTreeNode)node);
+					var newActions = ToActions(node);
 					this.ProcessActionsImmediate(container, state, newActions);
 
 					finished = true;
@@ -1376,7 +1376,7 @@ namespace Infragistics.Controls.Description
 			{
 				var node = (DescriptionTreeNode)newValue;
 				state.AddComponent(node.Id, obj, node, this.ProvideRefValueCore);
-				var newActions = this.ToActions((DescriptionTreeNode)node);
+				var newActions = this.ToActions(node);
 				this.ProcessActionsImmediate(container, state, newActions);
 			}
 			if(newValue is string && type.ToLower() != "string")

@@ -951,8 +951,7 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			// Each call creates a new report control bound to this presenter for printing and
 			// export pagination.
-			DataPresenterReportControl dpReport = new DataPresenterReportControl(this);
-			return dpReport;
+			return new DataPresenterReportControl(this);
 		}
 
 		#endregion // IEmbeddedVisualPaginatorFactory Members

@@ -260,7 +260,7 @@ namespace Infragistics.Windows.DataPresenter
 			}
 			else
 			{
-				editor.ClearValue( _EditorPropInfos[ (int)propIndex ]._editorProperty );
+				editor.ClearValue( _EditorPropInfos[ propIndex ]._editorProperty );
 			}
 		}
 

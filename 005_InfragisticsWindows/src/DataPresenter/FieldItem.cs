@@ -2695,7 +2695,7 @@ namespace Infragistics.Windows.DataPresenter
 			if (!w_or_h.IsStar)
 				return 0;
 
-			return (float)Convert.ToDouble(w_or_h.Value);
+			return (float)w_or_h.Value;
 		}
 
 		internal virtual double GetCellHeightResolvedHelper(bool provideDefault)

@@ -1590,9 +1590,7 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				bool isRecordHidden = false;
 
-				int position = GetOverallScrollPosition( false, ref isRecordHidden );
-
-				return position;
+				return GetOverallScrollPosition( false, ref isRecordHidden );
 			}
 		}
 		#endregion OverallScrollPosition

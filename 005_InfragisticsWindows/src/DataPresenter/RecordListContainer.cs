@@ -240,8 +240,7 @@ namespace Infragistics.Windows.DataPresenter
 			{
 				// Derived from the current Child on every read, so it changes as soon as SetChild
 				// replaces the child.
-				RecordPresenter rp = RecordListControl.GetRecordPresenterFromContainer(Child);
-				return rp;
+				return RecordListControl.GetRecordPresenterFromContainer(Child);
 			}
 		}
 

@@ -920,7 +920,7 @@ namespace Infragistics.Windows.DataPresenter
 				return;
 
 			Record record = _sorted.Count > 0
-				? (Record)_sorted[Math.Min(sortedIndex, _sorted.Count - 1)]
+				? _sorted[Math.Min(sortedIndex, _sorted.Count - 1)]
 				: _parentRecord;
 
 			if (null == record)

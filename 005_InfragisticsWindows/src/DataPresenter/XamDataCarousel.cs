@@ -83,7 +83,7 @@ namespace Infragistics.Windows.DataPresenter
 			// Initialize the ViewSettings property here if we are not in design mode.
 			// By doing it here it has a chance to be initialized by any properties in
 			// the xaml that precede the <XamDataGrid.ViewSettings...> element.
-			if (DesignerProperties.GetIsInDesignMode((DependencyObject)this) == false)
+			if (DesignerProperties.GetIsInDesignMode(this) == false)
 				this.SetValue(ViewSettingsProperty, this.ViewSettings);
 
 			// add code to bind the ViewSettings of the implicit view to the XamDataCarousel

@@ -24,8 +24,7 @@ namespace ValriNex.Common.Utils
                 .AddJsonFile("appConfig.json");
             var config = builder.Build();
 
-            var section = config.GetSection("AppSettings");
-            return section;
+            return config.GetSection("AppSettings");
         }
 
         public static string GetAppSettingPath(string key)

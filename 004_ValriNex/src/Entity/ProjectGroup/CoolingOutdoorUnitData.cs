@@ -40,8 +40,7 @@ namespace ValriNex.Entity.ProjectGroup
         protected object CloneableClone()
         {
             //新しいインスタンスを作成
-            CoolingOutdoorUnitData copy = (CoolingOutdoorUnitData)this.MemberwiseClone();
-            return (copy);
+            return this.MemberwiseClone();
         }
 
 

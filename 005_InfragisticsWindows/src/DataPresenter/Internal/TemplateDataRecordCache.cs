@@ -1128,7 +1128,7 @@ namespace Infragistics.Windows.DataPresenter.Internal
             if (fl.IsHorizontal)
             {
                 nearOffset = point1.Y + hostSize.Height;
-                farOffset = ((FrameworkElement)rp).DesiredSize.Height - point2.Y;
+                farOffset = rp.DesiredSize.Height - point2.Y;
 
                 // For some reason the point2 was a little off in some cases - not much
                 // more than .00005 which ends up being treated like a pixel off. Will
@@ -1138,14 +1138,14 @@ namespace Infragistics.Windows.DataPresenter.Internal
 
                 if ( nearOffset != 0 || farOffset != 0 )
                 {
-                    Thickness margin = ((FrameworkElement)rp).Margin;
+                    Thickness margin = rp.Margin;
                     nearOffset += margin.Top + margin.Bottom;
                 }
             }
             else
             {
                 nearOffset = point1.X;
-                farOffset = ((FrameworkElement)rp).DesiredSize.Width - point2.X;
+                farOffset = rp.DesiredSize.Width - point2.X;
 
                 // For some reason the point2 was a little off in some cases - not much
                 // more than .00005 which ends up being treated like a pixel off. Will
