@@ -484,7 +484,7 @@ namespace Infragistics.Windows.DataPresenter
 				{
 					// Reads the control's current state flags to learn whether the active record
 					// is already the last or first displayed one.
-					States currentState = (States)((ICommandHost)this).GetCurrentState(96L);
+					States currentState = (States)((ICommandHost)this).GetCurrentState((long)(States.RecordFirstDisplayed | States.RecordLastDisplayed));
 
 					if ((DataPresenterCommands.RecordPageBelow == command || DataPresenterCommands.RecordPageRight == command) &&
 						(currentState & States.RecordLastDisplayed) == 0)

@@ -321,8 +321,8 @@ namespace Infragistics.Windows.DataPresenter
 						// as long as nothing was handled as a result of this key, do our own logic
 						if  ( !e.Handled )
 						{
-							long currentState = ((ICommandHost)this).GetCurrentState( 0x100100000L );
-							if ( currentState == 0x100000L )
+							long currentState = ((ICommandHost)this).GetCurrentState( (long)( States.Cell | States.IsInEditMode ) );
+							if ( currentState == (long)States.Cell )
 							{							
 								this.Commands.ProcessKeyboardInput( e, this );
 								e.Handled = true;

@@ -549,8 +549,8 @@ namespace Infragistics.Windows.DataPresenter
 
 		internal protected virtual void ClearEditorProperties( Infragistics.Windows.Editors.ValueEditor editor, bool isInFilterCell )
 		{
-			if ( this._wasEverTreeField && 0 == ( this._editorPropsSetBits & ( 1L << 24 ) ) )
-				this.ClearEditorProperty( editor, 24 );
+			if ( this._wasEverTreeField && 0 == ( this._editorPropsSetBits & ( 1L << (int)EditorPropId.HorizontalContentAlignment ) ) )
+				this.ClearEditorProperty( editor, (int)EditorPropId.HorizontalContentAlignment );
 
 			if ( 0 == this._editorPropsSetBits )
 				return;
@@ -562,7 +562,7 @@ namespace Infragistics.Windows.DataPresenter
 				if ( FilterOperandUIType.UseFieldEditor != this.FilterOperandUITypeResolved )
 					return;
 
-				long propBit = 1L << 30;
+				long propBit = 1L << (int)EditorPropId.IsReadOnly;
 				if ( this.GetIsEditorPropSet( propBit ) )
 					remainingEditorPropsSetBits &= ~propBit;
 			}

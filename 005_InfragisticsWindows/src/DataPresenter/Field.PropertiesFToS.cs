@@ -649,7 +649,7 @@ namespace Infragistics.Windows.DataPresenter
             {
                 Editors.InvalidValueBehavior behavior = 0;
 
-                if (this.GetIsEditorPropSet(0x10000000L))
+                if (this.GetIsEditorPropSet(1L << (int)EditorPropId.InvalidValueBehavior))
                 {
                     Editors.InvalidValueBehavior? behaviorNullable = this.InvalidValueBehavior;
 

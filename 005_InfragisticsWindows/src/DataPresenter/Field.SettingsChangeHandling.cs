@@ -168,11 +168,11 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			// a field that was ever a tree field clears these editor properties
 			// when they were not explicitly set
-			if (this._wasEverTreeField && (this._editorPropsSetBits & (1L << 24)) == 0)
+			if (this._wasEverTreeField && (this._editorPropsSetBits & (1L << (int)EditorPropId.HorizontalContentAlignment)) == 0)
 			{
-				// Bit 24 is tested against the explicitly set bits. Only when it is not set does a
-				// field that was ever a tree field clear that editor state.
-				this.ClearEditorProperty(editor, 24);
+				// The HorizontalContentAlignment bit is tested against the explicitly set bits. Only
+				// when it is not set does a field that was ever a tree field clear that editor state.
+				this.ClearEditorProperty(editor, (int)EditorPropId.HorizontalContentAlignment);
 			}
 
 			// With no bits set there is nothing to copy, and the loop below would not run anyway.
@@ -192,7 +192,7 @@ namespace Infragistics.Windows.DataPresenter
 
 				// If the field's IsReadOnly property has been explicitly set, it should not be cloned on the editor
 				// because it may differ from the field's value.
-				long readOnlyFlag = 1L << 30;
+				long readOnlyFlag = 1L << (int)EditorPropId.IsReadOnly;
 
 				if (this.GetIsEditorPropSet(readOnlyFlag))
 					propsSet &= ~readOnlyFlag;

@@ -95,7 +95,7 @@ namespace Infragistics.Windows.DataPresenter
 		{
 			// Example: after AddRecord is set to 4 this returns true; after ResetAddRecord it
 			// returns false.
-			return -1 != this._addRecordOrder;
+			return DEFAULT_ORDER_VALUE != this._addRecordOrder;
 		}
 
 		/// <summary>
@@ -147,9 +147,7 @@ namespace Infragistics.Windows.DataPresenter
 		[EditorBrowsable( EditorBrowsableState.Never )]
 		public bool ShouldSerializeFilterRecord( )
 		{
-			// Compares with the literal -1, which must stay equal to DEFAULT_ORDER_VALUE so that
-			// Reset and ShouldSerialize agree.
-			return -1 != this._filterRecordOrder;
+			return DEFAULT_ORDER_VALUE != this._filterRecordOrder;
 		}
 
 		/// <summary>
@@ -199,7 +197,7 @@ namespace Infragistics.Windows.DataPresenter
 		public bool ShouldSerializeSummaryRecord( )
 		{
 			// Returns false only when the position is -1.
-			return -1 != this._summaryRecordOrder;
+			return DEFAULT_ORDER_VALUE != this._summaryRecordOrder;
 		}
 
 		/// <summary>
