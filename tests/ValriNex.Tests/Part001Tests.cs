@@ -17,7 +17,7 @@ namespace ValriNex.Tests
     public class Part001Tests : TempFolderTests
     {
         [Fact]
-        public void Job1_ProjectFiles_CreateListReadWrite_FileNameRules_SkipUnreadable()
+        public void ProjectFiles_CreateListReadWrite_FileNameRules_SkipUnreadable()
         {
             var manager = new ProjectManager();
             var project = new Project(DateTime.Today, "user") { ProjectName = "Smith house" };
@@ -46,7 +46,7 @@ namespace ValriNex.Tests
         }
 
         [Fact]
-        public void Job5_DailyPatterns_ReadShipped_GetPatternByHousehold()
+        public void DailyPatterns_ReadShipped_GetPatternByHousehold()
         {
             var patterns = new DailyPatternManager().Read<DailyPatternCollection>();
 
@@ -61,7 +61,7 @@ namespace ValriNex.Tests
         }
 
         [Fact]
-        public void Job6_WeatherData_BothCsvForms_HeaderSkipped_CountryQueries()
+        public void WeatherData_BothCsvForms_HeaderSkipped_CountryQueries()
         {
             var countries = new GenericXmlSerializer<CountryInformationCollection>()
                 .ReadObject(Path.Combine(AppUtils.GetAppPath(), "Data", "CountryInformation.xml"));
@@ -92,7 +92,7 @@ namespace ValriNex.Tests
         }
 
         [Fact]
-        public void Job7_Tracer_LogsInnerExceptions_UnwrapsAggregate()
+        public void Tracer_LogsInnerExceptions_UnwrapsAggregate()
         {
             var target = new NLog.Targets.MemoryTarget { Layout = "${message}" };
             var config = new NLog.Config.LoggingConfiguration();
@@ -179,7 +179,7 @@ namespace ValriNex.Tests
         }
 
         [Fact]
-        public void Job2_LanguagePreference_CreatedOnFirstLoad_SavedAndReloaded()
+        public void LanguagePreference_CreatedOnFirstLoad_SavedAndReloaded()
         {
             var first = new LanguageManager().Load();
             Assert.Equal(("en", "UK"), (first.Language, first.LanguegeCountry));
@@ -193,7 +193,7 @@ namespace ValriNex.Tests
         }
 
         [Fact]
-        public void Job3_ProxySettings_DefaultsThenSaveAndLoad()
+        public void ProxySettings_DefaultsThenSaveAndLoad()
         {
             var first = new ProxySettingManager().Load();
             Assert.False(first.UseProxySetting);
@@ -206,7 +206,7 @@ namespace ValriNex.Tests
         }
 
         [Fact]
-        public void Job4_Links_DefaultsWithoutFile_RoundTrip()
+        public void Links_DefaultsWithoutFile_RoundTrip()
         {
             var path = AppUtils.GetAppSettingPath("Link");
             var shipped = File.ReadAllBytes(path);

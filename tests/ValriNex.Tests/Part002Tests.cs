@@ -11,7 +11,7 @@ namespace ValriNex.Tests
     public class Part002Tests
     {
         [Fact]
-        public void Job20_Parameter_HoldsState_RaisesChanges_MasterModeNeverBackToNormal()
+        public void Parameter_HoldsState_RaisesChanges_MasterModeNeverBackToNormal()
         {
             var parameter = new Parameter();
             var changed = new List<string>();

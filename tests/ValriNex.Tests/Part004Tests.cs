@@ -138,7 +138,7 @@ namespace ValriNex.Tests
         #region jobs
 
         [Fact]
-        public void Job1_Settings_DefaultsOnMissingFile_RoundTrip_ExportImport_AddRemoveFreeNo()
+        public void Settings_DefaultsOnMissingFile_RoundTrip_ExportImport_AddRemoveFreeNo()
         {
             var manager = new SettingManager("Settings.xml");
             Assert.True(manager.Read(temp));
@@ -190,7 +190,7 @@ namespace ValriNex.Tests
         }
 
         [Fact]
-        public void Job2_UnitCatalogue_ReadShipped_Lookups_Names_CombineLists_Patterns()
+        public void UnitCatalogue_ReadShipped_Lookups_Names_CombineLists_Patterns()
         {
             var list = ShippedUnitList();
             foreach (HeatingRange range in Enum.GetValues(typeof(HeatingRange)))
@@ -235,7 +235,7 @@ namespace ValriNex.Tests
         }
 
         [Fact]
-        public void Job3_UnitCosts_ReadCsv_LocalSupplyRows_LookupEveryUnit_WriteRead()
+        public void UnitCosts_ReadCsv_LocalSupplyRows_LookupEveryUnit_WriteRead()
         {
             var csv = Path.Combine(temp, "cost.csv");
             File.WriteAllText(csv, CostCsv + "\n");
@@ -275,7 +275,7 @@ namespace ValriNex.Tests
         }
 
         [Fact]
-        public void Job4_OperationHours_ClassifiesEachHour_CountsHoursPerTemperature()
+        public void OperationHours_ClassifiesEachHour_CountsHoursPerTemperature()
         {
             var calculater = new TemperatureCalculater(MakeProject(), MakeSetting());
             var weather = calculater.SetWeatherTempratureOperation();
@@ -302,7 +302,7 @@ namespace ValriNex.Tests
         }
 
         [Fact]
-        public void Job5_WaterCurves_Constant_AutoCurveClamped_CalculateDataPerHeatingRange()
+        public void WaterCurves_Constant_AutoCurveClamped_CalculateDataPerHeatingRange()
         {
             var project = MakeProject();
             project.ConditionSetting.UseAutoCurveCheck = true;
@@ -345,7 +345,7 @@ namespace ValriNex.Tests
         }
 
         [Fact]
-        public void Job6_RunningCosts_RateAndBlockTariffs_AnnualMonthlyWeekly()
+        public void RunningCosts_RateAndBlockTariffs_AnnualMonthlyWeekly()
         {
             var result = MakeResult();
             var calculater = new CostCalculater(result);
@@ -386,19 +386,19 @@ namespace ValriNex.Tests
             Assert.Equal(1.975, blockAnnual[FuelTypes.KEROSENE], 9);
             Assert.Equal(0.95, block.GetMonthlyCost()[1], 9);
 
-            var gapTariff = MakeTariff(AccountTypes.Uniform, false);
-            gapTariff.RateChargeTypeSetting.AccountInformationList.RemoveAll(x => x.SpecifiedDay == DayOfWeek.Monday && x.SpecifiedTime == 10);
-            var gap = MakeResult();
-            new CostCalculater(gap).SetElectricPrice(gapTariff);
-            Assert.Equal(new[] { 0, 0.2, 0.3, 0, 0.3, 0 }, gap.WeatherData.Select(x => x.SolvotorPrice));
-            gapTariff.BlockChargeTypeSetting.UseCheck = true;
-            var gapBlock = MakeResult();
-            new CostCalculater(gapBlock).SetElectricPrice(gapTariff);
-            Assert.Equal(new[] { 0, 0.25, 0.35, 0, 0.3, 0 }, gapBlock.WeatherData.Select(x => x.SolvotorPrice));
+            var missingHourTariff = MakeTariff(AccountTypes.Uniform, false);
+            missingHourTariff.RateChargeTypeSetting.AccountInformationList.RemoveAll(x => x.SpecifiedDay == DayOfWeek.Monday && x.SpecifiedTime == 10);
+            var missingHour = MakeResult();
+            new CostCalculater(missingHour).SetElectricPrice(missingHourTariff);
+            Assert.Equal(new[] { 0, 0.2, 0.3, 0, 0.3, 0 }, missingHour.WeatherData.Select(x => x.SolvotorPrice));
+            missingHourTariff.BlockChargeTypeSetting.UseCheck = true;
+            var missingHourBlock = MakeResult();
+            new CostCalculater(missingHourBlock).SetElectricPrice(missingHourTariff);
+            Assert.Equal(new[] { 0, 0.25, 0.35, 0, 0.3, 0 }, missingHourBlock.WeatherData.Select(x => x.SolvotorPrice));
         }
 
         [Fact]
-        public void Job7_OtherFuels_CapacityFeeAndCo2()
+        public void OtherFuels_CapacityFeeAndCo2()
         {
             var fuels = new OtherFuelEntity();
             var all = new EnergyTemplateEntity[] { fuels.Electricity, fuels.Gas, fuels.Oil, fuels.Wood, fuels.Coal, fuels.WoodPellets };
@@ -591,10 +591,10 @@ namespace ValriNex.Tests
 
         #endregion
 
-        #region mended faults
+        #region regressions
 
         [Fact]
-        public void Fault_UnitList_WriteRead_KeepsSetCostAndVisibledTrue()
+        public void UnitList_WriteRead_KeepsSetCostAndVisibledTrue()
         {
             var manager = new UnitManager();
             manager.Read(AppUtils.GetAppPath());
@@ -609,7 +609,7 @@ namespace ValriNex.Tests
         }
 
         [Fact]
-        public void Fault_UnitCostCsv_ReadUnderCommaDecimalCulture()
+        public void UnitCostCsv_ReadUnderCommaDecimalCulture()
         {
             var csv = Path.Combine(temp, "cost.csv");
             File.WriteAllText(csv, CostCsv);
@@ -628,7 +628,7 @@ namespace ValriNex.Tests
         }
 
         [Fact]
-        public void Fault_BlockTariffUpdate_EditsTheTierWithTheSameNo()
+        public void BlockTariffUpdate_EditsTheTierWithTheSameNo()
         {
             var block = new BlockChargeTypeSettingEntity();
             for (int i = 1; i <= 3; i++)
