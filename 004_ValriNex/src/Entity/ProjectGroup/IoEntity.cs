@@ -42,11 +42,7 @@ namespace ValriNex.Entity.ProjectGroup
         protected object CloneableClone()
         {
             var io = (IoEntity)this.MemberwiseClone();
-            io.SharedID = this.SharedID == null ? null : new List<string>();
-            foreach (var id in this.SharedID ?? new List<string>())
-            {
-                io.SharedID.Add(id);
-            }
+            io.SharedID = this.SharedID == null ? null : new List<string>(this.SharedID);
 
             return io;
         }

@@ -47,21 +47,8 @@ namespace ValriNex.Entity.ProjectGroup
         protected object CloneableClone()
         {
             var loc = (LocalSupplyDevice)this.MemberwiseClone();
-            var com = new List<string>();
-            foreach (var id in this.CombineDevices ?? new List<string>())
-            {
-                com.Add(id);
-            }
-
-            loc.CombineDevices = this.CombineDevices == null ? null : com;
-
-            var syn = new List<string>();
-            foreach (var id in this.SynchronizeDevices ?? new List<string>())
-            {
-                syn.Add(id);
-            }
-
-            loc.SynchronizeDevices = this.SynchronizeDevices == null ? null : syn;
+            loc.CombineDevices = this.CombineDevices == null ? null : new List<string>(this.CombineDevices);
+            loc.SynchronizeDevices = this.SynchronizeDevices == null ? null : new List<string>(this.SynchronizeDevices);
 
             return loc;
         }

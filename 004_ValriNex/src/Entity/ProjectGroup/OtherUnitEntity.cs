@@ -48,20 +48,8 @@ namespace ValriNex.Entity.ProjectGroup
         protected object CloneableClone()
         {
             var sec = (OtherUnitEntity)this.MemberwiseClone();
-            var loc = new List<string>();
-            foreach (var id in this.CombineLocalSupplyDevices ?? new List<string>())
-            {
-                loc.Add(id);
-            }
-
-            sec.CombineLocalSupplyDevices = this.CombineLocalSupplyDevices == null ? null : loc;
-            loc = new List<string>();
-            foreach (var id in this.CombineIOs ?? new List<string>())
-            {
-                loc.Add(id);
-            }
-
-            sec.CombineIOs = this.CombineIOs == null ? null : loc;
+            sec.CombineLocalSupplyDevices = this.CombineLocalSupplyDevices == null ? null : new List<string>(this.CombineLocalSupplyDevices);
+            sec.CombineIOs = this.CombineIOs == null ? null : new List<string>(this.CombineIOs);
 
             return sec;
         }

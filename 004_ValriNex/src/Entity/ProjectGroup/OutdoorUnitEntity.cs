@@ -112,13 +112,7 @@ namespace ValriNex.Entity.ProjectGroup
             clone.Heating = this.Heating?.Clone();
             clone.Cooling = this.Cooling?.Clone();
             clone.Size = this.Size?.Clone();
-            var list = new List<string>();
-            foreach (var item in this.CombineHydroUnits ?? new List<string>())
-            {
-                list.Add(item);
-            }
-
-            clone.CombineHydroUnits = this.CombineHydroUnits == null ? null : list;
+            clone.CombineHydroUnits = this.CombineHydroUnits == null ? null : new List<string>(this.CombineHydroUnits);
 
             return clone;
         }
