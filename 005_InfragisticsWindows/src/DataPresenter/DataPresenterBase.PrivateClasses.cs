@@ -443,16 +443,10 @@ namespace Infragistics.Windows.DataPresenter
                             PropertyChangedEventManager.AddListener(dataRecord, this, "IsDynamicDataPending");
                         }
                     }
-                    else
-                    {
-                        if (existingWeakReference != null)
-                        {
-                            PropertyChangedEventManager.RemoveListener(dataRecord, this, "IsDynamicDataPending");
-                            _recordsWithPendingData.Remove(existingWeakReference);
-                        }
-                    }
                 }
 
+                // Every watched record that is not kept, whether its data arrived or it left the
+                // view, stops being listened to.
                 foreach (WeakReference oldWeakReference in _recordsWithPendingData)
                 {
                     if (newRecordsWithPendingData.Contains(oldWeakReference))
