@@ -506,14 +506,10 @@ namespace Infragistics.Windows.DataPresenter
 				// Any other display mode leaves every property untouched.
 				default:
 					return;
-				// In these modes the active-filter state is reset to its defaults (false and
-				// null) and then recomputed below, together with the option checks.
+				// These modes go on to the option checks, and the active-filter state is set or
+				// reset at the end.
 				case HeaderPrefixAreaDisplayMode.MenuAndFilterUIWhenActive:
 				case HeaderPrefixAreaDisplayMode.FilterUIWhenActive:
-					this.ClearValue(HeaderPrefixArea.HasActiveFiltersPropertyKey);
-					this.ClearValue(HeaderPrefixArea.ActiveFiltersDescriptionPropertyKey);
-					break;
-				// Menu mode also continues on to the option checks.
 				case HeaderPrefixAreaDisplayMode.Menu:
 					break;
 			}
