@@ -524,10 +524,10 @@ namespace ValriNex.Drivers.Controller
                 this.outputDocument.UpdateFields();
                 this.outputDocument.Save(tempPath);
 
-                var mergeBasePdf = new Aspose.Pdf.Document(tempPath);
+                using var mergeBasePdf = new Aspose.Pdf.Document(tempPath);
                 foreach (var path in mergePath)
                 {
-                    var pdf = new Aspose.Pdf.Document(path);
+                    using var pdf = new Aspose.Pdf.Document(path);
                     foreach (var page in pdf.Pages)
                     {
                         mergeBasePdf.Pages.Add(page);

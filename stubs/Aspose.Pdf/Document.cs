@@ -1,6 +1,7 @@
 // Stand-in for Aspose.Pdf.Document, PageCollection and Page.
 // Opening, page import and saving are handed on to PDFsharp: the file is read into memory, its pages are listed from a copy
 // opened for import and added pages are imported into a copy opened for editing, which Save writes out.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -13,7 +14,7 @@ namespace Aspose.Pdf
     /// <summary>
     /// A PDF file held in memory.
     /// </summary>
-    public class Document
+    public class Document : IDisposable
     {
         private byte[] content;
         private PdfDocument target;
@@ -52,6 +53,17 @@ namespace Aspose.Pdf
             content = saved.ToArray();
             File.WriteAllBytes(outputFileName, content);
             // PDFsharp saves a document once; go on from the saved file.
+            target = null;
+            source = null;
+        }
+
+        /// <summary>
+        /// Lets go of the copies.
+        /// </summary>
+        public void Dispose()
+        {
+            target?.Dispose();
+            source?.Dispose();
             target = null;
             source = null;
         }
