@@ -309,7 +309,7 @@ namespace ValriNex.Drivers.Controller
             {
                 values[i] = GetValue((startRow + i), column);
 
-                if (values[i].ToString() == "#DIV/0!")
+                if (values[i]?.ToString() == "#DIV/0!")
                 {
                     values[i] = 0.0;
                 }
