@@ -284,7 +284,7 @@ namespace Infragistics.Controls.Description
 						sb.AppendString(v == null ? null : v.ToString());
 						break;
 					case DataSourceSchemaPropertyType.BooleanValue:
-						sb.Append(v == null ? "null" : "\"" + v.ToString() + "\"");
+						sb.Append(v == null ? "null" : v.ToString().ToLower());
 						break;
 					case DataSourceSchemaPropertyType.IntValue:
 					case DataSourceSchemaPropertyType.LongValue:
@@ -296,10 +296,10 @@ namespace Infragistics.Controls.Description
 						sb.Append(v == null ? "null" : v.ToString());
 						break;
 					case DataSourceSchemaPropertyType.DateTimeOffsetValue:
-						sb.Append("\"" + ((DateTimeOffset)v).ToString("o") + "\"");
+						sb.Append(v == null ? "null" : "\"" + ((DateTimeOffset)v).ToString("o") + "\"");
 						break;
 					case DataSourceSchemaPropertyType.DateTimeValue:
-						sb.Append("\"" + ((DateTime)v).ToString("o") + "\"");
+						sb.Append(v == null ? "null" : "\"" + ((DateTime)v).ToString("o") + "\"");
 						break;
 					case DataSourceSchemaPropertyType.ObjectValue:
 						this.SerializeRefValue(sb, v);
@@ -400,7 +400,7 @@ namespace Infragistics.Controls.Description
 			object[] res = new object[valArr.Items.Length];
 			for(int i = 0; i < valArr.Items.Length; i++)
 			{
-				object o = this.ConvertJsonObjectToObject((JsonDictionaryObject)valArr.Items[i]);
+				object o = valArr.Items[i] is JsonDictionaryValue ? ((JsonDictionaryValue)valArr.Items[i]).Value : this.ConvertJsonObjectToObject((JsonDictionaryObject)valArr.Items[i]);
 				res[i] = o;
 			}
 			return res;
