@@ -547,8 +547,8 @@ namespace Infragistics.Windows.DataPresenter
 			}
 
 			/// <summary>
-			/// Returns null only when a mapping layout is in use, the field belongs to a different
-			/// layout, and it has no mapped tree field. Otherwise the field is returned unchanged.
+			/// When a mapping layout is in use and the field belongs to a different layout, returns
+			/// its mapped tree field, or null when it has none. Otherwise the field is returned unchanged.
 			/// </summary>
 			private Field GetMappedField(Field field)
 			{
@@ -558,6 +558,9 @@ namespace Infragistics.Windows.DataPresenter
 					FieldItem mappedField = field.MappedTreeField;
 					if (Field.UnMappedField == mappedField)
 						return null;
+
+					if (null != mappedField)
+						return mappedField as Field;
 				}
 
 				return field;

@@ -829,7 +829,7 @@ namespace Infragistics.Windows.DataPresenter
 				// item.
 				if (null != _styleGenerator && 
 					false == _styleGenerator.IsGeneratingTemplates &&
-					_templateDataRecordCache.IsInitializingCache)
+					false == _templateDataRecordCache.IsInitializingCache)
 				{
 					_styleGenerator.GenerateTemplates();
 				}
